@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Network;
 
 public abstract class AccessoryDialogBase : DialogBase
 {
@@ -853,7 +852,7 @@ public abstract class AccessoryDialogBase : DialogBase
 	
 	protected void SetWearMannequinSpecialPose(WearAccessoryInfo wearAccessoryInfo, AccessoryMannequin mannequin)
 	{
-		if (wearAccessoryInfo.SpecialMotion == SpecialMotion.None)
+		if (wearAccessoryInfo.SpecialMotion == CharaAnime.None)
 		{
 			mannequin.DisableSpecialPose();
 		}

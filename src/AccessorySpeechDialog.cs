@@ -233,7 +233,7 @@ public class AccessorySpeechDialog : DialogBase
 		}
 
 		// 特別モーションの有無
-		if( wearAccessoryInfo.SpecialMotion == SpecialMotion.none )
+		if( wearAccessoryInfo.SpecialMotion == CharaAnime.None )
 		{
 			m_SpecialMotion.SetActive(false);
 		}

@@ -127,7 +127,7 @@ public class CharacterAccessoryManager : MonoBehaviour
 	public bool HasSpecialMotion()
 	{
 		foreach (Accessory accessory in this.m_AccessoryList) {
-			if(accessory.wearAccessoryInfo.SpecialMotion != WearAccessoryInfo.SpecialMotionType.None){
+			if(accessory.wearAccessoryInfo.SpecialMotion != CharaAnime.None){
 				return true;
 			}
 		}
@@ -152,7 +152,7 @@ public class CharacterAccessoryManager : MonoBehaviour
 	{
 		var wearInfoList = new List<WearAccessoryInfo>();
 		foreach (Accessory accessory in this.m_AccessoryList) {
-			if(accessory.wearAccessoryInfo.SpecialMotion == WearAccessoryInfo.SpecialMotionType.None){
+			if(accessory.wearAccessoryInfo.SpecialMotion == CharaAnime.None){
 				continue;
 			}
 			if(!wearInfoList.Contains(accessory.wearAccessoryInfo)){

@@ -62,7 +62,7 @@ public class CharacterState_Explorer : CharacterStateBase
 
 			// If exploring already ended while the worker was walking in, it skips the ride and
 			// goes straight to the finish sequence.
-			if ( !resumed && this.explorer.m_ExplorerState != ExplorerManager.EXPLORER_STATE.NORMAL )
+			if ( !resumed && this.explorer.m_ExplorerState != ExplorerManager.ExplorerState.EXPLORING )
 			{
 				RunAsyncAndBlockedResume( _FinishExploring( entryPosition ) );
 				yield break;
@@ -76,7 +76,7 @@ public class CharacterState_Explorer : CharacterStateBase
 			yield return null;
 			// One pass is one round trip: into the cave, wait roundTime, out again and throw the
 			// sandbags.
-			while ( this.explorer.m_ExplorerState == ExplorerManager.EXPLORER_STATE.NORMAL )
+			while ( this.explorer.m_ExplorerState == ExplorerManager.ExplorerState.EXPLORING )
 			{
 				this.SetPosition( ridePosition );
 
@@ -89,7 +89,7 @@ public class CharacterState_Explorer : CharacterStateBase
 				{
 					// The state is checked every frame during the wait, so the ride can end
 					// partway through a round, with the truck reset by _FinishExploring.
-					if ( this.explorer.m_ExplorerState != ExplorerManager.EXPLORER_STATE.NORMAL )
+					if ( this.explorer.m_ExplorerState != ExplorerManager.ExplorerState.EXPLORING )
 					{
 						this.RunAsyncAndBlockedResume( this._FinishExploring( entryPosition ) );
 						yield break;
@@ -105,7 +105,7 @@ public class CharacterState_Explorer : CharacterStateBase
 				this.truck.SetActiveSandbag( false );
 			}
 
-			if ( this.explorer.m_ExplorerState != ExplorerManager.EXPLORER_STATE.NORMAL )
+			if ( this.explorer.m_ExplorerState != ExplorerManager.ExplorerState.EXPLORING )
 			{
 				this.truck.ResetParam();
 			}
@@ -259,7 +259,7 @@ public class CharacterState_Explorer : CharacterStateBase
 
 		// Sandbags are shown only if exploring is still running, so no sandbag appears after the
 		// state has changed.
-		if ( this.explorer.m_ExplorerState == ExplorerManager.EXPLORER_STATE.NORMAL )
+		if ( this.explorer.m_ExplorerState == ExplorerManager.ExplorerState.EXPLORING )
 		{
 			this.explorer.PlaySandbagAnimation( true );
 		}

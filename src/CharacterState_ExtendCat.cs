@@ -1,4 +1,3 @@
-using Fox.Map;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -57,7 +57,7 @@ using System.Collections.Generic;
         for( int i = 0; i < nonWateredField.Count; ++i ){
           var field = nonWateredField[ i ];
           // Fields no longer holding crops are dropped; i-- keeps the index valid after RemoveAt.
-          if( field.m_State != FieldManager.State.WithCrops ){ nonWateredField.RemoveAt( i-- ); continue; }
+          if( field.m_State != FieldManager.FieldState.WithCrops ){ nonWateredField.RemoveAt( i-- ); continue; }
           // Distance is taken to the nearer of two standing points, 2 units left or right and 1 up
           // from the cat.
           var left = (pos + new Vector3( -2, 1, 0 ) - field.transform.localPosition).sqrMagnitude;
@@ -87,14 +87,14 @@ using System.Collections.Generic;
           yield return null;
           // The field may have been harvested while the cat was moving; water only if crops are
           // still there.
-          if( currentTargetField.m_State == FieldManager.State.WithCrops ){
+          if( currentTargetField.m_State == FieldManager.FieldState.WithCrops ){
             this.RunAsyncAndBlockedResume( Watering( currentTargetField ) );
             yield return null;
           }
           this.UnregisterMoveTarget();
           // With a single field the cat walks around it and waters from the other side too, so it
           // does not stand still.
-          if( currentTargetField.m_State == FieldManager.State.WithCrops && fieldSet.Count == 1 ){
+          if( currentTargetField.m_State == FieldManager.FieldState.WithCrops && fieldSet.Count == 1 ){
             var basePosition = currentTargetField.transform.localPosition;
             var up = basePosition + new Vector3( 0, 2, 0 );
             Vector3 opposite = basePosition.x < GetPosition().x ? new Vector3(-2, 1, 0 ) : new Vector3( 2, 1, 0 );

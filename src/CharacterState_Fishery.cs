@@ -144,7 +144,7 @@ using System.Collections.Generic;
       // 釣り中
       if( !resumed ){
         // Pinned to the boat every frame while it idles, since the boat may drift.
-        while (FisheryManager.sInstance.m_FisheryState == FisheryManager.FisheryState.IDOL){
+        while (FisheryManager.sInstance.m_FisheryState == FisheryManager.FisheryState.RIDING){
           Vector3 _boatBasePosition = FisheryController.sInstance.GetUsingBoatObject().transform.FindChild("Boat").transform.position + fishery.boatOffset;
           boatActionPosition = _boatBasePosition + fishery.boatActionPoint;
 

@@ -391,7 +391,7 @@ public class ConfigDialog : DialogBase
 		{
 			Singleton<HTTPRequest2>.I.RequestAPI<UserSettingResModel>("/usersetting/resetstopper", new APISuccess<UserSettingResModel>(delegate(UserSettingResModel result)
 			{
-				if (result.GetErrorCode() == ErrorCode.SUCCESS)
+				if (result.GetErrorCode() == ErrorCode.NON_ERROR)
 				{
 					this.m_TopGroup.SetActive(false);
 					this.m_TopGroupUS.SetActive(false);
@@ -413,7 +413,7 @@ public class ConfigDialog : DialogBase
 		{
 			Singleton<HTTPRequest2>.I.RequestAPI<UserSettingResModel>("/usersetting/setstopper", new APISuccess<UserSettingResModel>(delegate(UserSettingResModel result)
 			{
-				if (result.GetErrorCode() == ErrorCode.SUCCESS)
+				if (result.GetErrorCode() == ErrorCode.NON_ERROR)
 				{
 					this.m_TopGroup.SetActive(false);
 					this.m_TopGroupUS.SetActive(false);
@@ -445,7 +445,7 @@ public class ConfigDialog : DialogBase
 				this.m_InputPassword.GetText()
 			}), new APISuccess<UserSettingResModel>(delegate(UserSettingResModel result)
 			{
-				if (result.GetErrorCode() == ErrorCode.SUCCESS)
+				if (result.GetErrorCode() == ErrorCode.NON_ERROR)
 				{
 					this.m_SecurityError = false;
 					this.m_InputPasswordGroup.SetActive(false);
@@ -477,7 +477,7 @@ public class ConfigDialog : DialogBase
 				this.m_ConfirmPassword.GetText()
 			}), new APISuccess<UserSettingResModel>(delegate(UserSettingResModel result)
 			{
-				if (result.GetErrorCode() == ErrorCode.SUCCESS)
+				if (result.GetErrorCode() == ErrorCode.NON_ERROR)
 				{
 					this.m_SecurityError = false;
 					this.m_SetPasswordGroup.SetActive(false);

@@ -1039,8 +1039,8 @@ public class DebugMenu : MonoBehaviour
                 {
                     foreach (ItemList itemList in System.Enum.GetValues(typeof(ItemList)))
                     {
-                        // NONE is skipped because it is not a real item.
-                        if (itemList == ItemList.NONE)
+                        // NONE and the negative map markers are skipped because they are not real items.
+                        if (itemList <= ItemList.NONE)
                         {
                             continue;
                         }
@@ -1064,7 +1064,7 @@ public class DebugMenu : MonoBehaviour
                 {
                     foreach (ItemList itemList in System.Enum.GetValues(typeof(ItemList)))
                     {
-                        if (itemList == ItemList.NONE)
+                        if (itemList <= ItemList.NONE)
                         {
                             continue;
                         }

@@ -9,9 +9,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Dalvovia.IO;
-using ex2D;
-using ex2D.Runtime;
+using Nyanko;
 
 
 public class EventController : EL_Singleton<EventController>

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Linq;
-using Standard;
 using Nyanko;
-using Cocos;
 
 public class GameController : MonoBehaviour
 {
@@ -244,7 +242,7 @@ public class GameController : MonoBehaviour
 			{
 				bool isSuccessed = false;
 				ErrorCode returnCode = result.GetErrorCode();
-				if (returnCode == ErrorCode.NONE)
+				if (returnCode == ErrorCode.NON_ERROR)
 				{
 					try
 					{
@@ -302,7 +300,7 @@ public class GameController : MonoBehaviour
 		Action onSuccessed)
 	{
 
-		// onSuccessed runs only on ErrorCode.NONE. Server errors open the network error dialog,
+		// onSuccessed runs only on ErrorCode.NON_ERROR. Server errors open the network error dialog,
 		// and transport failures are only logged.
 		Singleton<HTTPRequest2>.I.RequestAPI<RegisterModel> (
 			"/register/createnyankoaccount",
@@ -316,7 +314,7 @@ public class GameController : MonoBehaviour
 			result =>{
 				ErrorCode returnCode = result.GetErrorCode();
 
-				if(returnCode == ErrorCode.NONE)
+				if(returnCode == ErrorCode.NON_ERROR)
 				{
 					onSuccessed();
 				}
@@ -353,7 +351,7 @@ public class GameController : MonoBehaviour
 			result =>{
 				ErrorCode returnCode = result.GetErrorCode();
 
-				if(returnCode == ErrorCode.NONE)
+				if(returnCode == ErrorCode.NON_ERROR)
 				{
 					Restore(result.userId.ToString(),onSuccessed,onFaild);
 				}
@@ -1520,8 +1518,8 @@ public class GameController : MonoBehaviour
 			"scale", Vector3.zero, 
 			"time", 0.5f,
 			"easetype", "easeInBack",
-			"oncompleate", "ShopLevelEffectOnCompleate", 
-			"oncompleatetarget", this.gameObject));
+			"oncomplete", "ShopLevelEffectOnCompleate", 
+			"oncompletetarget", this.gameObject));
 		UIController.sInstance.HideClackerParticle();
 		ShopDialog.m_BuyExtendShop = false;
 		TouchController.m_TouchableFlag = true;

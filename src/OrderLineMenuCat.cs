@@ -334,7 +334,7 @@ public class OrderLineMenuCat : OrderLineMenu
 								icon_sprite.SetImage("PresentBoxRed", new Vector2(50,50));
 							}
 
-							CPInfo.ItemListParam.InnerClass param = GameController.sInstance.m_ItemList.Param[(int)iName];
+							ItemListParam.InnerClass param = GameController.sInstance.m_ItemList.Param[(int)iName];
 							int eventId = param.EventId;
 							DateTimeOffset currentTime=DateTime.Now;
 					        DateTimeOffset endTime = DateTimeOffset.Parse(EventController.SNOOPY_COIN_CAMPAIGN_END_DATE);

@@ -454,7 +454,7 @@ public class PresentBoxDialog : DialogBase
 		{
 			m_AcceptAllButton.SetActive(value: false);
 			m_EmptyText.gameObject.SetActive(value: true);
-			UIController.SetPresentIconVisibility(isActive: false);
+			UIController.SetPresentIconVisibility(visibility: false);
 			m_PageText.SetText(GameString.GetString("PAGE") + " 1");
 		}
 	}

@@ -476,7 +476,7 @@ public class ProcessingFacilityManager : MonoBehaviour
 		{
 			// An item belongs to this menu when either its FacilityId or its NewFacilityId matches
 			// this facility, and its function is unlocked.
-			if (value == ItemList.NONE || (itemList.Param[(int)value].FacilityId != m_ProcessingFacilityId && itemList.Param[(int)value].NewFacilityId != m_ProcessingFacilityId) || !EL_Singleton<FunctionController>.GetInstance().IsFunctionUnlocked(itemList.Param[(int)value].FunctionType))
+			if (value <= ItemList.NONE || (itemList.Param[(int)value].FacilityId != m_ProcessingFacilityId && itemList.Param[(int)value].NewFacilityId != m_ProcessingFacilityId) || !EL_Singleton<FunctionController>.GetInstance().IsFunctionUnlocked(itemList.Param[(int)value].FunctionType))
 			{
 				continue;
 			}

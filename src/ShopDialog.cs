@@ -2338,7 +2338,7 @@ public class ShopDialog : DialogBase
 	private void SetFacility(ItemList facility)
 	{
 		string noSpaceFacilityName = facility.ToString();
-		List<Transform> facilities = GameController.GetFacilityTransforms();
+		List<Transform> facilities = GameController.GetFacilityTransforms().ToList();
 		foreach (var trans in facilities)
 		{
 			if (trans.name == noSpaceFacilityName)
@@ -2354,7 +2354,7 @@ public class ShopDialog : DialogBase
 	private void SetSoldOutAmuse(ItemList amuseItemList)
 	{
 		string soldoutFacility = amuseItemList.ToString();
-		List<Transform> amuses = GameController.GetAmuseTransforms();
+		List<Transform> amuses = GameController.GetAmuseTransforms().ToList();
 		foreach (Transform amuse in amuses)
 		{
 			if (amuse.name == soldoutFacility)

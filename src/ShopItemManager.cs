@@ -594,12 +594,12 @@ public class ShopItemManager : ShopIconHelper
 		bool result = true;
 		if (m_ItemIcon != null && ! m_ItemIcon.IsLoadComplete())
 		{
-			m_ItemIcon.SetDynamicSpritePriority(ResourceLoader.PRIORITY.HIGHTEST);
+			m_ItemIcon.SetDynamicSpritePriority(ResourceLoader.PRIORITY.HIGHEST);
 			result = false;
 		}
 		if (m_ExtendShopIcon != null && ! m_ExtendShopIcon.IsLoadComplete())
 		{
-			m_ExtendShopIcon.SetDynamicSpritePriority(ResourceLoader.PRIORITY.HIGHTEST);
+			m_ExtendShopIcon.SetDynamicSpritePriority(ResourceLoader.PRIORITY.HIGHEST);
 			result = false;
 		}
 		if (m_ItemIconOptions != null)
@@ -609,14 +609,14 @@ public class ShopItemManager : ShopIconHelper
 				// Elements of the options array are not null-checked.
 				if(! m_ItemIconOptions[i].IsLoadComplete())
 				{
-					m_ItemIconOptions[i].SetDynamicSpritePriority(ResourceLoader.PRIORITY.HIGHTEST);
+					m_ItemIconOptions[i].SetDynamicSpritePriority(ResourceLoader.PRIORITY.HIGHEST);
 					result = false;
 				}
 			}
 		}
 		if (m_UnlockTexture != null && ! m_UnlockTexture.IsLoadComplete())
 		{
-			m_UnlockTexture.SetDynamicSpritePriority(ResourceLoader.PRIORITY.HIGHTEST);
+			m_UnlockTexture.SetDynamicSpritePriority(ResourceLoader.PRIORITY.HIGHEST);
 			result = false;
 		}
 		return result;

@@ -408,7 +408,7 @@ public class ShopLineManager : MonoBehaviour
 			OrderShopCatManager catManager = waitCat.GetComponent<OrderShopCatManager>();
 			if (catManager == null) continue;
 
-			if (catManager.CharaState == OrderShopCatManager.State.OFF)
+			if (catManager.CharaState <= OrderShopCatManager.State.WAITDEFAULT)
 			{
 				m_VisitCats.Add(waitCat);
 				// Removing from m_WaitCats inside the foreach is only safe because the method

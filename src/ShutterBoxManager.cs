@@ -1,5 +1,4 @@
 using UnityEngine;
-using ConstValue;
 
 /// <summary>
 /// Storage box showing one item: a stack of icons sized by quantity, a count label, and a sold-out

@@ -43,7 +43,7 @@ public class ShutterNormalBoxManager : MonoBehaviour {
         m_ItemSpriteBig.dynamicAtlasAutoLoad = false;
         m_ItemSpriteBig.CancelLoad();
         SpriteUtility.SetItemSprite(m_ItemSpriteBig, m_ItemName, ItemMaterialType.Default);
-        m_ItemSpriteBig.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.HIGHT);
+        m_ItemSpriteBig.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.HIGH);
         // Sprites from a static atlas are ready at once and can be shown now; dynamic ones wait
         // for load completion in _SetChildActive.
         if (m_ItemSpriteBig.atlas != null

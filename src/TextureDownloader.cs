@@ -159,7 +159,7 @@ public class TextureDownloader : Singleton<TextureDownloader>
                     WWWAllRequestCompleted onAllRequestSuccess = delegate (List<WWW> wwwList, ErrorCode error_code, LoadCommand command) {
                         if (command != null)
                         {
-                            if (((error_code != ErrorCode.OK) || (wwwList == null)) || (wwwList.Count <= 0))
+                            if (((error_code != ErrorCode.NON_ERROR) || (wwwList == null)) || (wwwList.Count <= 0))
                             {
                                 Debug.LogError("Texture Download error occured. ");
                                 this.m_HasDownloadErrorOccured = true;

@@ -285,7 +285,7 @@ public partial class TouchController : MonoBehaviour {
                     ButtonOnGame button = hit.transform.GetComponent<ButtonOnGame>();
                     // Down-type buttons fire on press. Ended-type buttons fire in the release
                     // branch.
-                    if (button != null && button.touchType == ButtonOnGame.TouchType.Down) {
+                    if (button != null && button.touchType == ButtonOnGame.TouchType.Begin) {
                         button.Touch( inputPosition );
                     }
                 }

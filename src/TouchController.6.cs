@@ -1,10 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Generic.Extension;
 using System.Linq;
 using UnityEngine;
-using Facebook.MiniJSON;
-using ex2D.Detail;
 
 
 /*

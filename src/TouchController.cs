@@ -1,4 +1,3 @@
-using ExLib.Model;
 using UnityEngine;
 
 public partial class TouchController : MonoBehaviour

@@ -2,7 +2,6 @@
 using System;
 
 using UnityEngine;
-using Facebook;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -1911,7 +1910,7 @@ public partial class UIController : MonoBehaviour
 					SetAnimalItemCount(indexItem);
 
 					SpriteUtility.SetItemSprite(img, indexItem, ItemMaterialType.Default);
-					img.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.IMMEDIATE);
+					img.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.IMMEDIATELY);
 				}
 			}
 		}
@@ -2947,7 +2946,7 @@ public partial class UIController : MonoBehaviour
 		img.CancelLoad();
 		SpriteUtility.SetItemSprite( img , item, ItemMaterialType.Default);
 		_SetSpriteScale(img , scaleRate);
-		img.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.IMMEDIATE);
+		img.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.IMMEDIATELY);
 	}
 
 	public static void SetItemSpriteAutoScaleFromName(exSprite img , string name , float scaleRate)
@@ -2957,7 +2956,7 @@ public partial class UIController : MonoBehaviour
 		img.CancelLoad();
 		SpriteUtility.SetSpriteFromName( img , name, ItemMaterialType.Default);
 		_SetSpriteScale(img , scaleRate);
-		img.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.IMMEDIATE);
+		img.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.IMMEDIATELY);
 	}
 	//--- 所持数が999以上であれば、「999+」を返す ---
 	public static string GetItemCountText(int count)

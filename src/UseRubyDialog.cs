@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using DynamicAtlas;
 using System.Linq;
-using ButtonEvent;
-using Gsw;
-using Gsw.Utilities;
 using UI;
 using UnityEngine;
 
@@ -300,7 +297,7 @@ public class UseRubyDialog : DialogBase
         }
 
         // アイテム追加用のスプライトをブリットして利用する
-        m_UISprite.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.HIGH_PRIORITY);
+        m_UISprite.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.HIGH);
 
         // 動的テクスチャ生成メッシュが未生成の場合は生成
         if (m_UISprite.atlas != null && !m_UISprite.atlas.dynamic && m_UISprite.meshFilter.mesh == null)
@@ -727,7 +724,7 @@ public class UseRubyDialog : DialogBase
 
                     UIController.sInstance.SetSpriteAutoScale(m_GrowItemSprite, m_GrowItemSprite.textureGUID, scaleSize, m_GrowItemSprite.atlas);
                     // アイテム追加用のスプライトをブリットして利用する
-                    m_GrowItemSprite.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.HIGH_PRIORITY);
+                    m_GrowItemSprite.LoadDynamicSprite(DynamicAtlas.ResourceLoader.PRIORITY.HIGH);
 
                     m_GrowItemSprite.GetComponent<Renderer>().enabled = false;  // Blit 処理が完了する前までは透明にしておく
                 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// Animal shed layout sent by the server.
+/// </summary>
+[System.Serializable]
+public class AnimalShedModel
+{
+}

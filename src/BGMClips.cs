@@ -1,0 +1,9 @@
+/// <summary>
+/// Background music tracks (SoundManager.PlayBGM / FadeinBGM).
+/// </summary>
+public enum BGMClips
+{
+	BGM_MainTitle,
+	BGM_Game_DL,
+	BGM_AccessoryShop_DL,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A cat of the player's island.
+/// </summary>
+public class Cat : Character
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Answer of the cat-food item request.
+/// </summary>
+[System.Serializable]
+public class CatfoodGetItemModel
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the quiz data tables (QuizList, QuizDefine).
+/// </summary>
+public class DataClassBase : ScriptableObject
+{
+}

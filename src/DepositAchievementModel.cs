@@ -1,0 +1,7 @@
+/// <summary>
+/// Answer of the achievement reward request.
+/// </summary>
+[System.Serializable]
+public class DepositAchievementModel
+{
+}

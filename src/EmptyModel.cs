@@ -1,0 +1,7 @@
+/// <summary>
+/// Answer with no content.
+/// </summary>
+[System.Serializable]
+public class EmptyModel
+{
+}

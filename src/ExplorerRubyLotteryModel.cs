@@ -1,0 +1,9 @@
+/// <summary>
+/// Answer of the explorer ruby lottery.
+/// </summary>
+[System.Serializable]
+public class ExplorerRubyLotteryModel
+{
+	public bool IS_WIN;
+	public int RUBY_COUNT;
+}

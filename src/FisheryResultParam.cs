@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Fishery catch table: the rate of each fish per route.
+/// </summary>
+public class FisheryResultParam : ScriptableObject
+{
+
+	[Serializable]
+	public class Param
+	{
+		public ItemList Name;
+		public ItemList FishName;
+		public float Rate;
+		public int Sea;
+	}
+}

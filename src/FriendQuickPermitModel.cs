@@ -1,0 +1,7 @@
+/// <summary>
+/// Answer of the quick friend permit.
+/// </summary>
+[System.Serializable]
+public class FriendQuickPermitModel
+{
+}

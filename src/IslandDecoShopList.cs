@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Island decoration (fireworks) shop table.
+/// </summary>
+public class IslandDecoShopList : ScriptableObject
+{
+
+	[Serializable]
+	public class InnerClass
+	{
+		public string NameKey;
+		public string DecoPrefabName;
+		public int Price;
+		public int TimeMin;
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Material variant of an item sprite (SpriteUtility).
+/// </summary>
+public enum ItemMaterialType
+{
+	Default,
+}

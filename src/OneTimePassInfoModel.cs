@@ -1,0 +1,9 @@
+/// <summary>
+/// A one-time invite code and its lifetime in seconds.
+/// </summary>
+[System.Serializable]
+public class OneTimePassInfoModel
+{
+	public string inviteCode;
+	public float lifeTime;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A store item being bought.
+/// </summary>
+[System.Serializable]
+public class PurchaseItemModel
+{
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Save form of the quiz: the questions waiting.
+/// </summary>
+[System.Serializable]
+public class QuizModel
+{
+	public List<QuizModel.QuestionDefine> DefList;
+
+	/// <summary>
+	/// A question to come: its difficulty and when it is asked.
+	/// </summary>
+	[System.Serializable]
+	public class QuestionDefine
+	{
+		public string Difficulty;
+		public long NextQuestionTime;
+	}
+}

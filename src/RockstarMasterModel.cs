@@ -1,0 +1,9 @@
+/// <summary>
+/// Star rock settings: the most rocks and the respawn interval in hours.
+/// </summary>
+[System.Serializable]
+public class RockstarMasterModel
+{
+	public int maxStarNum;
+	public int interval;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Which hint DialogRodHint shows (UIController.OpenDialogRodHint).
+/// </summary>
+public enum RodHintType
+{
+}

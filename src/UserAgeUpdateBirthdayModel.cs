@@ -1,0 +1,7 @@
+/// <summary>
+/// Answer of the birthday update.
+/// </summary>
+[System.Serializable]
+public class UserAgeUpdateBirthdayModel
+{
+}

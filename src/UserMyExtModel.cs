@@ -1,0 +1,7 @@
+/// <summary>
+/// Cached answer of /user/myext.
+/// </summary>
+[System.Serializable]
+public class UserMyExtModel
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Cached answer of /user/my.
+/// </summary>
+[System.Serializable]
+public class UserMyModel
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Answer of the password check: "OK" when it matches.
+/// </summary>
+[System.Serializable]
+public class UserSettingCheckPasswordModel
+{
+	public string status;
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Answer of the user setting requests.
+/// </summary>
+[System.Serializable]
+public class UserSettingResModel
+{
+	public ErrorCode GetErrorCode()
+	{
+		throw new System.NotImplementedException();
+	}
+}
