@@ -2,7 +2,7 @@
 /// Answer of the advanced-account status request.
 /// </summary>
 [System.Serializable]
-public class AdvancedModel
+public class AdvancedModel : ErrorResponseModel
 {
 	public AdvancedModel.GuestUser guestUser;
 	public bool isNotOpen;

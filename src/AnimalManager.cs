@@ -1,8 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// One animal inside a pen (chicken coop, apiary, cow pasture, pig pen). It grows its product while
-/// GROWING and waits for harvest in FINISH.
+/// An animal in a pen. Hungry (NONE) until it is fed its crop, then it produces the pen's item
+/// (GROWING) for the item's WaitTime, then the product waits to be collected (FINISH).
 /// </summary>
 public class AnimalManager : MonoBehaviour
 {
@@ -13,9 +14,6 @@ public class AnimalManager : MonoBehaviour
 		FINISH,
 	}
 
-	/// <summary>
-	/// Pen kinds; the value indexes DomesticAnimalManager.m_AnimalMax.
-	/// </summary>
 	public enum AnimalType
 	{
 		CHICKEN,
@@ -27,52 +25,128 @@ public class AnimalManager : MonoBehaviour
 	public AnimalType m_AnimalType;
 	public AnimalState m_State = AnimalState.NONE;
 	/// <summary>
-	/// The pen this animal belongs to (its DomesticAnimalManager sits there).
+	/// The pen (its DomesticAnimalManager).
 	/// </summary>
 	public Transform m_Parent;
+	/// <summary>
+	/// The product (an ItemList id).
+	/// </summary>
 	public ItemListProperty m_GrowItem;
 	/// <summary>
-	/// Seconds the product needs to grow.
+	/// Seconds the product needs.
 	/// </summary>
 	public float GrowTime;
-	/// <summary>
-	/// Seconds grown so far.
-	/// </summary>
 	public float m_FixedTime;
 
 	/// <summary>
-	/// True when this animal is the one named by the care item.
+	/// The crop each animal eats.
 	/// </summary>
-	public bool CheckAnimal(string itemName)
+	static ItemList GetFeed(AnimalType type)
 	{
-		throw new System.NotImplementedException();
+		switch (type)
+		{
+			case AnimalType.CHICKEN: return ItemList.WHEAT;
+			case AnimalType.BEE: return ItemList.ASTRAGALUS;
+			case AnimalType.COW: return ItemList.CORN;
+			default: return ItemList.CARROT;
+		}
+	}
+
+	void Update()
+	{
+		if (m_State != AnimalState.GROWING || FriendIslandController.In())
+		{
+			return;
+		}
+		m_FixedTime += Time.deltaTime;
+		if (m_FixedTime >= GrowTime)
+		{
+			m_State = AnimalState.FINISH;
+		}
 	}
 
 	/// <summary>
-	/// True when the care item fits this animal's type.
+	/// True when itemName is this animal's feed.
+	/// </summary>
+	public bool CheckAnimal(string itemName)
+	{
+		return GetFeed(m_AnimalType).ToString() == itemName;
+	}
+
+	/// <summary>
+	/// Feeds the animal with itemName when it is hungry and that is its feed: one feed is used and
+	/// the product starts. False when it did not eat.
 	/// </summary>
 	public bool CheckType(string itemName)
 	{
-		throw new System.NotImplementedException();
+		ItemList feed = GetFeed(m_AnimalType);
+		if (m_State != AnimalState.NONE || !CheckAnimal(itemName) || PlayerController.GetItemCount(feed) < 1)
+		{
+			return false;
+		}
+		PlayerController.AddItemCount(feed, -1);
+		if (UIController.sInstance != null && UIController.sInstance.m_AnimalPopUp != null
+			&& UIController.sInstance.m_AnimalPopUp.transform.Find("Dialog/Counter/Count") != null)
+		{
+			UIController.SetAnimalItemCount(feed);
+		}
+		GrowTime = GameController.sInstance.m_ItemList.Param[(int)m_GrowItem].WaitTime;
+		m_FixedTime = 0f;
+		m_State = AnimalState.GROWING;
+		return true;
 	}
 
 	public int GetRemainingTime()
 	{
-		throw new System.NotImplementedException();
+		if (m_State != AnimalState.GROWING)
+		{
+			return 0;
+		}
+		return Mathf.Max(0, Mathf.CeilToInt(GrowTime - m_FixedTime));
 	}
 
 	public void SkipTime()
 	{
-		throw new System.NotImplementedException();
+		if (m_State != AnimalState.GROWING)
+		{
+			return;
+		}
+		m_FixedTime = GrowTime;
+		m_State = AnimalState.FINISH;
 	}
 
+	/// <summary>
+	/// Finishes every growing animal of the same kind on the island.
+	/// </summary>
 	public void SkipTimeAll()
 	{
-		throw new System.NotImplementedException();
+		foreach (AnimalManager animal in SameKindGrowing())
+		{
+			animal.SkipTime();
+		}
 	}
 
 	public void SendSkipTimeActionLog(bool isSkipAll, string useRuby)
 	{
-		throw new System.NotImplementedException();
+		if (m_State != AnimalState.GROWING)
+		{
+			return;
+		}
+		int count = isSkipAll ? SameKindGrowing().Count : 1;
+		string location = m_Parent != null && m_Parent.parent != null ? m_Parent.parent.name : name;
+		WebRequest.sInstance.sendSkiptimeActionLog(UseRubyType.skiptime_animal.ToString(), ((ItemList)m_GrowItem).ToString(), location, count, useRuby);
+	}
+
+	List<AnimalManager> SameKindGrowing()
+	{
+		List<AnimalManager> list = new List<AnimalManager>();
+		foreach (AnimalManager animal in FindObjectsOfType<AnimalManager>())
+		{
+			if (animal.m_AnimalType == m_AnimalType && animal.m_State == AnimalState.GROWING)
+			{
+				list.Add(animal);
+			}
+		}
+		return list;
 	}
 }

@@ -1,17 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// The buoy of the fishery; it hides while the boat is near.
+/// The buoy of the fishery, shown while the boat is away from it.
 /// </summary>
 public class Buoy : MonoBehaviour
 {
 	public void Show()
 	{
-		throw new System.NotImplementedException();
+		if (!gameObject.activeSelf) gameObject.SetActive(true);
 	}
 
 	public void Hide()
 	{
-		throw new System.NotImplementedException();
+		if (gameObject.activeSelf) gameObject.SetActive(false);
 	}
 }

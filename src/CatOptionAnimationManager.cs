@@ -8,9 +8,23 @@ namespace CPInfo
 	/// </summary>
 	public class CatOptionAnimationManager : MonoBehaviour
 	{
+		/// <summary>
+		/// Starts the part's own animation again from its beginning (the body has just restarted).
+		/// </summary>
 		public void SetAnimation()
 		{
-			throw new System.NotImplementedException();
+			var spriteAnimation = GetComponent<exSpriteAnimation>();
+			if (spriteAnimation != null)
+			{
+				spriteAnimation.Stop();
+				spriteAnimation.PlayDefault();
+			}
+			var animation = GetComponent<Animation>();
+			if (animation != null && animation.clip != null)
+			{
+				animation.Stop();
+				animation.Play(animation.clip.name);
+			}
 		}
 	}
 }

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CharaAnimeOptionParam : ScriptableObject
 {
+	public InnerClass[] Param;
 
 	[Serializable]
 	public class InnerClass

@@ -1,5 +1,6 @@
 /// <summary>
-/// Kinds of character state; each is served by one CharacterStateBase subclass.
+/// Kinds of character state; each is served by one CharacterStateBase subclass. The works run from
+/// Build to GateNyan (PlayerController counts the working cats by this range).
 /// </summary>
 public enum CharacterState
 {

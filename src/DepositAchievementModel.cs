@@ -2,6 +2,6 @@
 /// Answer of the achievement reward request.
 /// </summary>
 [System.Serializable]
-public class DepositAchievementModel
+public class DepositAchievementModel : ErrorResponseModel
 {
 }

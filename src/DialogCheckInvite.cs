@@ -34,8 +34,13 @@ public class DialogCheckInvite : DialogBase
         Debug.Log(base.name + "is closed");
     }
 
+    /// <summary>
+    /// A choice closes this dialog and opens "Dialog" + the button's name; Back goes to the first choice.
+    /// </summary>
     public override void ButtonReleased(ButtonManager iButton)
     {
+        string next = iButton.name == "BackButton" ? "DialogCheckInviteMode" : "Dialog" + iButton.name;
+        UIController.CloseDialog(base.name, iButton.name == "CloseButton" ? null : (System.Action)(() => UIController.OpenDialog(next)));
     }
 
     public override bool IsMoneyEnable()

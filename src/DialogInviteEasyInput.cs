@@ -119,7 +119,7 @@ public class DialogInviteEasyInput : DialogBase
 	{
 		// Whatever NumberCode holds is sent as typed, even when empty.
 		string text = m_InputButton.GetText();
-		WebRequest.sInstance.FriendInvite(text, delegate
+		WebRequest.sInstance.FriendEasyInvite(text, delegate
 		{
 			// A successful invite can grant presents, so the present list is fetched again.
 			WebRequest.sInstance.GetPresentList(null, null);

@@ -7,11 +7,15 @@ namespace DynamicAtlas
 	{
 		/// <summary>
 		/// True when the sprite's texture (textureName, or the sprite's own) has been copied into
-		/// the atlas, so the sprite can be shown.
+		/// the atlas, so the sprite can be shown: its load is complete and it still shows that texture.
 		/// </summary>
 		public static bool NotifyBlitComplete(exSprite sprite, string textureName = null)
 		{
-			throw new System.NotImplementedException();
+			if (sprite == null || !sprite.IsLoadComplete())
+			{
+				return false;
+			}
+			return textureName == null || textureName == sprite.textureName;
 		}
 	}
 }

@@ -2,6 +2,6 @@
 /// Answer with no content.
 /// </summary>
 [System.Serializable]
-public class EmptyModel
+public class EmptyModel : ErrorResponseModel
 {
 }

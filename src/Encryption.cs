@@ -1,16 +1,21 @@
+using System;
+using UnityEngine;
+
 /// <summary>
-/// The game's encryption of user ids in LINE invitation links (Rijndael 256).
+/// The game's encryption of user ids in LINE invitation links (Rijndael 256, by AES with its shared
+/// key), Base64 text.
 /// </summary>
 public class Encryption
 {
 	public static string EncryptRJ256(string text)
 	{
-		throw new System.NotImplementedException();
+		return AES.Encrypt(text);
 	}
 
 	public static string DecryptRJ256(string text)
 	{
-		throw new System.NotImplementedException();
+		// The decrypted buffer keeps the cipher text's length: the padding bytes are zeros.
+		return AES.DecryptSharedKey(text).TrimEnd('\0');
 	}
 
 	/// <summary>
@@ -18,6 +23,8 @@ public class Encryption
 	/// </summary>
 	public static void EncryptionCheck(string text)
 	{
-		throw new System.NotImplementedException();
+		string encrypted = EncryptRJ256(text);
+		string decrypted = DecryptRJ256(encrypted);
+		Debug.Log("[Encryption] " + text + " -> " + encrypted + " -> " + decrypted + (decrypted == text ? " (same)" : " (DIFFERENT)"));
 	}
 }

@@ -26,17 +26,17 @@ public class ExplorerParameterSettingsUtil
 	/// </summary>
 	public float SetExploringTime(ItemList tool)
 	{
-		throw new System.NotImplementedException();
+		return _Get(ExplorerParameterSettings.EXPLORING_TIME, tool);
 	}
 
 	public int SetExploringMinDeliverablesAtOneTime(ItemList tool)
 	{
-		throw new System.NotImplementedException();
+		return _Get(ExplorerParameterSettings.EXPLORING_MIN_DELIVERABLES_AT_ONE_TIME, tool);
 	}
 
 	public int SetExploringMaxDeliverablesAtOneTime(ItemList tool)
 	{
-		throw new System.NotImplementedException();
+		return _Get(ExplorerParameterSettings.EXPLORING_MAX_DELIVERABLES_AT_ONE_TIME, tool);
 	}
 
 	/// <summary>
@@ -44,7 +44,18 @@ public class ExplorerParameterSettingsUtil
 	/// </summary>
 	public ItemList LotMineral(ItemList tool)
 	{
-		throw new System.NotImplementedException();
+		// a weighted draw over the scoop's row (the weights sum to 1000)
+		System.Collections.Generic.Dictionary<ItemList, int> rates;
+		if (!ExplorerParameterSettings.MINERAL_POP_RATE.TryGetValue(tool, out rates)) return ItemList.NONE;
+		int total = 0;
+		foreach (int w in rates.Values) total += w;
+		int lot = UnityEngine.Random.Range(0, total);
+		foreach (var rate in rates)
+		{
+			if (lot < rate.Value) return rate.Key;
+			lot -= rate.Value;
+		}
+		return ItemList.NONE;
 	}
 
 	/// <summary>
@@ -52,6 +63,21 @@ public class ExplorerParameterSettingsUtil
 	/// </summary>
 	public Pair<ItemList, int> LotOrderScoop()
 	{
-		throw new System.NotImplementedException();
+		// a weighted draw over the rows (scoop and count); the weights of a count sum to 1000
+		int total = 0;
+		foreach (DropPerItem drop in ExplorerParameterSettings.ORDER_SCOOP_TYPE_RATE) total += drop.Per;
+		int lot = UnityEngine.Random.Range(0, total);
+		foreach (DropPerItem drop in ExplorerParameterSettings.ORDER_SCOOP_TYPE_RATE)
+		{
+			if (lot < drop.Per) return new Pair<ItemList, int>(drop.Item, drop.Qua);
+			lot -= drop.Per;
+		}
+		return new Pair<ItemList, int>(ItemList.EXPLORERSCOOP, 1);
+	}
+
+	static int _Get(System.Collections.Generic.Dictionary<ItemList, int> table, ItemList tool)
+	{
+		int value;
+		return table.TryGetValue(tool, out value) ? value : 0;
 	}
 }

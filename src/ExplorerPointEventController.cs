@@ -31,7 +31,7 @@ public class ExplorerPointEventController
 	/// </summary>
 	public bool IsNewEvent(string key)
 	{
-		throw new System.NotImplementedException();
+		return m_SaveData == null || m_SaveData.key != key;
 	}
 
 	/// <summary>
@@ -39,6 +39,7 @@ public class ExplorerPointEventController
 	/// </summary>
 	public void Initialize(string key)
 	{
-		throw new System.NotImplementedException();
+		// a new event starts from no points
+		m_SaveData = new ExplorerPointEventModel { key = key };
 	}
 }

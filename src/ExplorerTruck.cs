@@ -14,49 +14,76 @@ namespace TamaExtra.Tools
 		/// <summary>
 		/// Seconds of one way of the ride.
 		/// </summary>
-		public float truckSpeed;
+		public float truckSpeed = 2f;
 		/// <summary>
 		/// Seconds of one round in the cave.
 		/// </summary>
-		public float roundTime;
+		public float roundTime = 5f;
 		public Vector3 charaOffset;
 		/// <summary>
 		/// Degrees the riding worker tilts at most.
 		/// </summary>
 		public float charaMaxRotate;
-		public float charaRotateCoefficient;
+		public float charaRotateCoefficient = 1f;
+		/// <summary>
+		/// The sandbag the truck carries out of the cave.
+		/// </summary>
+		public GameObject m_Sandbag;
+
+		Character m_Chara;
 
 		/// <summary>
 		/// Puts the worker on the truck at position.
 		/// </summary>
 		public void Setup(Character chara, Vector3 position)
 		{
-			throw new System.NotImplementedException();
+			m_Chara = chara;
+			if (m_Chara != null)
+			{
+				m_Chara.transform.position = position;
+			}
 		}
 
+		/// <summary>
+		/// The truck back at its start, empty.
+		/// </summary>
 		public void ResetParam()
 		{
-			throw new System.NotImplementedException();
+			transform.localPosition = startPoint;
+			SetActiveSandbag(false);
 		}
 
 		public void SetActiveSandbag(bool active)
 		{
-			throw new System.NotImplementedException();
+			if (m_Sandbag != null)
+			{
+				m_Sandbag.SetActive(active);
+			}
 		}
 
 		public void PlayIntoCaveAnimation()
 		{
-			throw new System.NotImplementedException();
+			Play("IntoCave");
 		}
 
 		public void PlayOutOfCaveAnimation()
 		{
-			throw new System.NotImplementedException();
+			Play("OutOfCave");
 		}
 
 		public void PlayThrowSandbagAnimation()
 		{
-			throw new System.NotImplementedException();
+			Play("ThrowSandbag");
+			SetActiveSandbag(false);
+		}
+
+		void Play(string clip)
+		{
+			Animation anime = GetComponent<Animation>();
+			if (anime != null && anime[clip] != null)
+			{
+				anime.Play(clip);
+			}
 		}
 	}
 }

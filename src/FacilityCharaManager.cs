@@ -5,8 +5,11 @@ using UnityEngine;
 /// </summary>
 public class FacilityCharaManager : MonoBehaviour
 {
+	/// <summary>
+	/// The facility this character belongs to (the nearest above it); null when none.
+	/// </summary>
 	public ProcessingFacilityManager GetParentFacility()
 	{
-		throw new System.NotImplementedException();
+		return transform.parent != null ? transform.parent.GetComponentInParent<ProcessingFacilityManager>() : null;
 	}
 }

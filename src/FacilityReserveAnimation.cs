@@ -7,11 +7,22 @@ public class FacilityReserveAnimation : MonoBehaviour
 {
 	public void StartOpen()
 	{
-		throw new System.NotImplementedException();
+		gameObject.SetActive(true);
+		Play("OpenReserve");
 	}
 
 	public void Close()
 	{
-		throw new System.NotImplementedException();
+		Play("CloseReserve");
+		gameObject.SetActive(false);
+	}
+
+	void Play(string clip)
+	{
+		Animation anime = GetComponent<Animation>();
+		if (anime != null && anime[clip] != null)
+		{
+			anime.Play(clip);
+		}
 	}
 }

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class FishListParam : ScriptableObject
 {
+	public InnerClass[] Param;
 
 	[Serializable]
 	public class InnerClass

@@ -126,99 +126,129 @@ public class FisheryBoat : MonoBehaviour
 
 	public RepairRouteParam RepairRoute;
 	/// <summary>
-	/// Cats the boat needs.
+	/// The boarding and return routes of the cats, by their place in the queue.
 	/// </summary>
+	public List<CompleteRouteParam> m_CompleteRoutes = new List<CompleteRouteParam>();
 	public int m_NeedCat;
-	/// <summary>
-	/// Position of the boat at the pier.
-	/// </summary>
 	public Vector3 m_OriginPosition;
-	public float m_MoveSpeed;
+	/// <summary>
+	/// Where the boat waits while it is out at sea.
+	/// </summary>
+	public Vector3 m_OutsidePosition;
+	public float m_MoveSpeed = 1f;
 	public GameObject m_Rope;
+	public GameObject m_BrokenTexture;
+	public GameObject m_Sandbag;
+	public GameObject m_RichEffect;
+
+	private int m_WaitCatCount;
+	private int m_RidingCatCount;
 
 	/// <summary>
-	/// Creates the cats that go fishing and sends them along the routes; returns them.
+	/// The nearest free cats board the boat (as many as the route needs, fewer when there are not).
 	/// </summary>
 	public List<Character> AddCatController(int needPeople)
 	{
-		throw new System.NotImplementedException();
+		return _SendCats(needPeople, false);
 	}
 
-	/// <summary>
-	/// Creates the cats of a trip under way (after a restart) and returns them.
-	/// </summary>
 	public List<Character> ResumeAddCatController(int needPeople)
 	{
-		throw new System.NotImplementedException();
+		return _SendCats(needPeople, true);
+	}
+
+	List<Character> _SendCats(int needPeople, bool resumed)
+	{
+		m_NeedCat = needPeople;
+		List<Character> cats = new List<Character>();
+		Character[] free = CatController.GetNearFreeCat(transform.position, needPeople);
+		for (int i = 0; i < free.Length; i++)
+		{
+			CompleteRouteParam route = i < m_CompleteRoutes.Count ? m_CompleteRoutes[i] : new CompleteRouteParam
+			{
+				middlePoint = new List<Vector3>(),
+				boatMiddlePoint = new List<PointData>(),
+				boatReturnPoint = new List<PointData>(),
+				actionAnime = new List<CharaAnimeData>(),
+				resultAnime = new List<CharaAnimeData>(),
+			};
+			route.number = i;
+			free[i].ChangeState(CharacterState.Fishery, route, resumed);
+			cats.Add(free[i]);
+		}
+		return cats;
 	}
 
 	/// <summary>
-	/// Moves the boat to target at speed, then sets the fishery to state.
+	/// Moves the boat to target at speed (units a second); on arrival the fishery takes state. isOut
+	/// hides the boat once it is out at sea.
 	/// </summary>
 	public IEnumerator MoveBoat(Vector3 target, float speed, FisheryManager.FisheryState state, bool isOut)
 	{
-		throw new System.NotImplementedException();
+		while (transform.position != target)
+		{
+			transform.position = Vector3.MoveTowards(transform.position, target, Mathf.Max(0.01f, speed) * Time.deltaTime);
+			yield return null;
+		}
+		if (isOut) SetPositionOutSide();
+		if (FisheryManager.sInstance != null) FisheryManager.sInstance.SetState(state);
 	}
 
-	/// <summary>
-	/// Cats that have reached the boarding place.
-	/// </summary>
 	public int GetWaitCatCount()
 	{
-		throw new System.NotImplementedException();
+		return m_WaitCatCount;
 	}
 
 	public void AddWaitCatCount()
 	{
-		throw new System.NotImplementedException();
+		m_WaitCatCount++;
 	}
 
 	public void ResetWaitCatCount()
 	{
-		throw new System.NotImplementedException();
+		m_WaitCatCount = 0;
 	}
 
 	/// <summary>
-	/// A cat is on board.
+	/// A cat is aboard; with the whole crew aboard the boat goes out to sea.
 	/// </summary>
 	public void AddRidingCat()
 	{
-		throw new System.NotImplementedException();
+		m_RidingCatCount++;
+		if (m_RidingCatCount >= m_NeedCat && FisheryManager.sInstance != null && FisheryManager.sInstance.m_FisheryState == FisheryManager.FisheryState.RIDING)
+		{
+			FisheryManager.sInstance.SetState(FisheryManager.FisheryState.FISHING);
+			StartCoroutine(MoveBoat(m_OutsidePosition, m_MoveSpeed, FisheryManager.FisheryState.OUTFISHING, true));
+		}
 	}
 
-	/// <summary>
-	/// A cat has left the boat.
-	/// </summary>
 	public void TakeRidingCat()
 	{
-		throw new System.NotImplementedException();
+		m_RidingCatCount = Mathf.Max(0, m_RidingCatCount - 1);
 	}
 
 	public void ResetRidingCat()
 	{
-		throw new System.NotImplementedException();
+		m_RidingCatCount = 0;
 	}
 
 	public void SetPositionOutSide()
 	{
-		throw new System.NotImplementedException();
+		transform.position = m_OutsidePosition;
 	}
 
 	public void SetActiveBrokenTexture(bool active)
 	{
-		throw new System.NotImplementedException();
+		if (m_BrokenTexture != null) m_BrokenTexture.SetActive(active);
 	}
 
 	public void SetActiveSandbag(bool active)
 	{
-		throw new System.NotImplementedException();
+		if (m_Sandbag != null) m_Sandbag.SetActive(active);
 	}
 
-	/// <summary>
-	/// Shows the boat with a rich catch.
-	/// </summary>
 	public void SetRichFlag(bool rich)
 	{
-		throw new System.NotImplementedException();
+		if (m_RichEffect != null) m_RichEffect.SetActive(rich);
 	}
 }

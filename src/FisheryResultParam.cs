@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,6 +7,7 @@ using UnityEngine;
 /// </summary>
 public class FisheryResultParam : ScriptableObject
 {
+	public List<Param> Params;
 
 	[Serializable]
 	public class Param

@@ -1,17 +1,40 @@
 using UnityEngine;
 
 /// <summary>
-/// Tells the player that a fishing rod has broken ("DialogFishingBroken").
+/// The rod broke ("DialogFishingBroken"): names the rod; any button closes it and the callback runs
+/// once it has closed.
 /// </summary>
 public class FishingBrokenDialog : DialogBase
 {
+	public TextMeshHelper m_MainText;
+
+	private System.Action m_Callback;
+
 	public void SetUp(ItemList rodItem, System.Action callback)
 	{
-		throw new System.NotImplementedException();
+		m_Callback = callback;
+		m_MainText.SetText(string.Format(GameString.GetString("CAUTION11"), GameString.GetString(rodItem.ToString())));
 	}
 
 	public SoundManager.SE GetSE()
 	{
-		throw new System.NotImplementedException();
+		return SoundManager.SE.NotEnough;
+	}
+
+	public override void ButtonReleased(ButtonManager iButton)
+	{
+		// buttons count only once the dialog is open, so a second tap does not close it twice
+		if (GetState() != PanelState.OPENED)
+		{
+			return;
+		}
+		System.Action act = m_Callback;
+		m_Callback = null;
+		UIController.CloseDialog(name, act);
+	}
+
+	protected override void FinishClose()
+	{
+		gameObject.SetActive(false);
 	}
 }

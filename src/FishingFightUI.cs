@@ -1,29 +1,56 @@
 using UnityEngine;
 
 /// <summary>
-/// The UI shown while a fish is on the line, with the fight gauge.
+/// The fishing UI ("UIFishingFight" under UI): the fishing level and experience ("FishingExp"), and
+/// the fight gauge shown while a fish is on the line. Its panel objects are optional.
 /// </summary>
 public class FishingFightUI : MonoBehaviour
 {
 	public static FishingFightUI sInstance;
 
+	public GameObject m_Panel;
+	public GameObject m_FightGauge;
+	public TextMeshHelper m_LevelText;
+	public TextMeshHelper m_ExpText;
+
+	void Awake()
+	{
+		sInstance = this;
+	}
+
+	void OnDestroy()
+	{
+		if (sInstance == this) sInstance = null;
+	}
+
 	public void OpenUI()
 	{
-		throw new System.NotImplementedException();
+		if (m_Panel != null) m_Panel.SetActive(true);
+		if (FishingController.sInstance != null) FishingController.sInstance.UpdateFishingUI();
 	}
 
 	public void CloseUI()
 	{
-		throw new System.NotImplementedException();
+		CloseFightGauge();
+		if (m_Panel != null) m_Panel.SetActive(false);
 	}
 
 	public void OpenFightGauge()
 	{
-		throw new System.NotImplementedException();
+		if (m_FightGauge != null) m_FightGauge.SetActive(true);
 	}
 
 	public void CloseFightGauge()
 	{
-		throw new System.NotImplementedException();
+		if (m_FightGauge != null) m_FightGauge.SetActive(false);
+	}
+
+	/// <summary>
+	/// The fishing level and the experience toward the next one.
+	/// </summary>
+	public void SetLevel(int level, int exp, int nextExp)
+	{
+		if (m_LevelText != null) m_LevelText.SetText(level.ToString());
+		if (m_ExpText != null) m_ExpText.SetText(exp + "/" + nextExp);
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,6 +7,10 @@ using UnityEngine;
 /// </summary>
 public class FishingLevelParam : ScriptableObject
 {
+	/// <summary>
+	/// Levels from 1 in order: Params[level - 1].
+	/// </summary>
+	public List<Param> Params;
 
 	[Serializable]
 	public class Param

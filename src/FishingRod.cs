@@ -1,13 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// The rod in the fishing cat's paws and how much it bends.
+/// The rod a fishing cat holds: how far it bends, fixed or following the line, a transform or the
+/// holder's animation.
 /// </summary>
 public class FishingRod : MonoBehaviour
 {
-	/// <summary>
-	/// What the bend follows.
-	/// </summary>
 	public enum MODE
 	{
 		Fixed,
@@ -17,16 +15,29 @@ public class FishingRod : MonoBehaviour
 	}
 
 	public MODE Mode;
-	/// <summary>
-	/// Bend used in Fixed mode.
-	/// </summary>
 	public float FixedBend;
+	/// <summary>
+	/// The transform followed in SyncTransform mode (its z angle, a quarter turn is a full bend).
+	/// </summary>
+	public Transform m_SyncTarget;
 
 	/// <summary>
-	/// The bend now.
+	/// The bend, 0 (straight) to 1 (full).
 	/// </summary>
 	public float GetBend()
 	{
-		throw new System.NotImplementedException();
+		switch (Mode)
+		{
+			case MODE.SyncLineLength:
+				// the line is taut while a fish fights
+				return (FishingController.sInstance != null && FishingController.sInstance.m_State == FishingController.FishingState.FIGHT) ? 1f : FixedBend;
+			case MODE.SyncTransform:
+				return m_SyncTarget != null ? Mathf.Clamp01(Mathf.Abs(Mathf.DeltaAngle(0f, m_SyncTarget.localEulerAngles.z)) / 90f) : FixedBend;
+			case MODE.SyncObjectAnimation:
+				Animation anim = GetComponentInParent<Animation>();
+				return (anim != null && anim.isPlaying) ? 1f : FixedBend;
+			default:
+				return FixedBend;
+		}
 	}
 }

@@ -14,7 +14,7 @@ public class FishingRodParam : ScriptableObject
 	/// </summary>
 	public Param GetParamByName(ItemList name)
 	{
-		throw new NotImplementedException();
+		return Params.Find(p => p.Name == name);
 	}
 
 	[Serializable]

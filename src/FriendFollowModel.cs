@@ -2,6 +2,6 @@
 /// Answer of the follow and unfollow requests.
 /// </summary>
 [System.Serializable]
-public class FriendFollowModel
+public class FriendFollowModel : ErrorResponseModel
 {
 }

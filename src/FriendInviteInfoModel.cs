@@ -2,7 +2,7 @@
 /// The player's invite state: code, counts and flags.
 /// </summary>
 [System.Serializable]
-public class FriendInviteInfoModel
+public class FriendInviteInfoModel : ErrorResponseModel
 {
 	public string inviteCode;
 	public int inviteCount;

@@ -1,10 +1,17 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Visits to a friend's island: which island is shown and the way back home.
+/// Visits to a friend's island: which island is shown and the way back home. The island scene is
+/// reloaded for each move; SaveDataManager.FriendSaveData tells the load which island to show.
 /// </summary>
 public class FriendIslandController : MonoBehaviour
 {
+	// The scene the island is built in.
+	const string ISLAND_LEVEL = "Boot";
+	const string DECO_SHOP_LIST = "MasterData/IslandDecoShopList";
+	const string FIREWORKS_PREFAB_PATH = "Prefabs/";
+
 	/// <summary>
 	/// The friend whose island is shown.
 	/// </summary>
@@ -15,39 +22,96 @@ public class FriendIslandController : MonoBehaviour
 	public static bool IsFunassyi = false;
 
 	/// <summary>
+	/// Set while a friend's island is shown (by the move there, cleared by the way back home).
+	/// </summary>
+	private static bool m_In;
+
+	// The player's own island: its level when it was left, and its fireworks as the friend list reported them.
+	private static int m_MyIslandLevel = -1;
+	private static FireworksInfoModel m_MyIslandFireworks = new FireworksInfoModel();
+	// A move that waits for the island data.
+	private static bool m_IsMoving;
+
+	/// <summary>
 	/// True while a friend's island is shown.
 	/// </summary>
 	public static bool In()
 	{
-		throw new System.NotImplementedException();
+		return m_In;
 	}
 
 	/// <summary>
-	/// Moves to the island islandId, whose friend is detail.
+	/// Moves to the island islandId (the owner's user id), whose friend is detail: the island's save
+	/// comes from the server, the own island is saved first, then the scene is built again with it.
 	/// </summary>
 	public static void MoveIsland(string islandId, FriendListDetailModel detail)
 	{
-		throw new System.NotImplementedException();
+		int userId;
+		if (m_IsMoving || !int.TryParse(islandId, out userId))
+		{
+			return;
+		}
+		m_IsMoving = true;
+		WebRequest.sInstance.GetFriendIslandData(userId, result =>
+		{
+			m_IsMoving = false;
+			if (!m_In)
+			{
+				// Leaving the own island: keep it as it is now.
+				SaveDataManager.Save();
+				m_MyIslandLevel = PlayerController.GetLevel();
+			}
+			FriendIslandDetail = detail;
+			SaveDataManager.FriendSaveData = result.saveData;
+			m_In = true;
+			IsCatFood = true;
+			IsButterfly = true;
+			IsFunassyi = true;
+			GameController.BackToHome = false;
+			Application.LoadLevel(ISLAND_LEVEL);
+		}, () =>
+		{
+			m_IsMoving = false;
+		});
 	}
 
+	/// <summary>
+	/// Back to the own island; the move dialog opens there.
+	/// </summary>
 	public static void BackToHome()
 	{
-		throw new System.NotImplementedException();
+		BackToHome(false);
 	}
 
+	/// <summary>
+	/// Back to the own island. isError: the friend's island could not be shown, so the move dialog
+	/// is not opened again. Nothing happens on the own island.
+	/// </summary>
 	public static void BackToHome(bool isError)
 	{
-		throw new System.NotImplementedException();
+		if (!m_In)
+		{
+			return;
+		}
+		m_In = false;
+		FriendIslandDetail = null;
+		SaveDataManager.FriendSaveData = null;
+		IsCatFood = false;
+		IsButterfly = false;
+		IsFunassyi = false;
+		GameController.BackToHome = true;
+		GameController.DontOpenMoveFriendIslandDialog = isError;
+		Application.LoadLevel(ISLAND_LEVEL);
 	}
 
 	public static string GetFriendIslandName()
 	{
-		throw new System.NotImplementedException();
+		return (FriendIslandDetail == null || FriendIslandDetail.name == null) ? string.Empty : FriendIslandDetail.name;
 	}
 
 	public static string GetFriendIslandAddress()
 	{
-		throw new System.NotImplementedException();
+		return (FriendIslandDetail == null || FriendIslandDetail.address == null) ? string.Empty : FriendIslandDetail.address;
 	}
 
 	/// <summary>
@@ -55,7 +119,7 @@ public class FriendIslandController : MonoBehaviour
 	/// </summary>
 	public static int GetFriendUserId()
 	{
-		throw new System.NotImplementedException();
+		return (m_In && FriendIslandDetail != null) ? FriendIslandDetail.userId : -1;
 	}
 
 	/// <summary>
@@ -63,16 +127,43 @@ public class FriendIslandController : MonoBehaviour
 	/// </summary>
 	public static int GetLevelFromMyIsland()
 	{
-		throw new System.NotImplementedException();
+		return (m_In && m_MyIslandLevel >= 0) ? m_MyIslandLevel : PlayerController.GetLevel();
 	}
 
+	/// <summary>
+	/// The fireworks set on the player's own island.
+	/// </summary>
 	public static FireworksInfoModel GetMyIslandFireworks()
 	{
-		throw new System.NotImplementedException();
+		return m_MyIslandFireworks;
 	}
 
+	/// <summary>
+	/// Takes the own island's fireworks as the server reports them.
+	/// </summary>
+	public static void SetMyIslandFireworks(FireworksInfoModel fireworks)
+	{
+		m_MyIslandFireworks = fireworks ?? new FireworksInfoModel();
+	}
+
+	/// <summary>
+	/// The fireworks of the decoration shop, in the order of its table (those that have a view).
+	/// </summary>
 	public static GameObject[] GetFireworkPrefabs()
 	{
-		throw new System.NotImplementedException();
+		List<GameObject> prefabs = new List<GameObject>();
+		IslandDecoShopList list = Resources.Load<IslandDecoShopList>(DECO_SHOP_LIST);
+		if (list != null)
+		{
+			foreach (IslandDecoShopList.InnerClass row in list.Param)
+			{
+				GameObject prefab = Resources.Load<GameObject>(FIREWORKS_PREFAB_PATH + row.DecoPrefabName);
+				if (prefab != null)
+				{
+					prefabs.Add(prefab);
+				}
+			}
+		}
+		return prefabs.ToArray();
 	}
 }

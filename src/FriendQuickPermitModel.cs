@@ -2,6 +2,6 @@
 /// Answer of the quick friend permit.
 /// </summary>
 [System.Serializable]
-public class FriendQuickPermitModel
+public class FriendQuickPermitModel : ErrorResponseModel
 {
 }

@@ -3,18 +3,23 @@
 /// </summary>
 public class GetFacilityInfoInItemList
 {
+	readonly ItemList m_Item;
+
 	public GetFacilityInfoInItemList(ItemList item)
 	{
-		throw new System.NotImplementedException();
+		m_Item = item;
 	}
 
+	/// <summary>
+	/// The facility id; -1 when the item is no facility.
+	/// </summary>
 	public int GetFacilityId()
 	{
-		throw new System.NotImplementedException();
+		return GetFacilityInfoInFacilityId.IdOf(m_Item);
 	}
 
 	public string GetName()
 	{
-		throw new System.NotImplementedException();
+		return m_Item.ToString();
 	}
 }

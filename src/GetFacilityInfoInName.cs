@@ -3,18 +3,27 @@
 /// </summary>
 public class GetFacilityInfoInName
 {
+	readonly ItemList m_Item = ItemList.NONE;
+
 	public GetFacilityInfoInName(string name)
 	{
-		throw new System.NotImplementedException();
+		ItemList item;
+		if (System.Enum.TryParse(name, out item))
+		{
+			m_Item = item;
+		}
 	}
 
+	/// <summary>
+	/// The facility id; -1 when the name is no facility.
+	/// </summary>
 	public int GetFacilityId()
 	{
-		throw new System.NotImplementedException();
+		return GetFacilityInfoInFacilityId.IdOf(m_Item);
 	}
 
 	public ItemList GetItemList()
 	{
-		throw new System.NotImplementedException();
+		return GetFacilityInfoInFacilityId.IdOf(m_Item) < 0 ? ItemList.NONE : m_Item;
 	}
 }

@@ -6,6 +6,10 @@ using UnityEngine;
 /// </summary>
 public class IslandDecoShopList : ScriptableObject
 {
+	/// <summary>
+	/// The row index is the decoration's type id.
+	/// </summary>
+	public InnerClass[] Param;
 
 	[Serializable]
 	public class InnerClass

@@ -9,9 +9,12 @@
 ///   the animal houses the tile rule of FIELD and CHICKENCOOP, and TREE2 and TREE3 the rule of ROCK and
 ///   TREE1. So TREE2 is 41 and TREE3 42, and COWPASTURE, APIARY and PIGPEN take 15 to 17 in the order
 ///   CautionDialog names their animals (the order among the three is a choice).
+/// - AX 36 and PICKAX 37: TouchController's no-axe and no-pickaxe cautions pass these ids to CautionDialog.
 /// - RUBY 33 and COIN 34: CautionDialog shows Param[33] for too few rubies and Param[34] for too little money.
 /// - SLOPE 411: MapDefaultTypes gives cell 915 the value 411, the cell MapController.SetSlope puts SLOPE on.
 /// - EXPLORERCAVE 1243: BrokenExplorerCave gates the cave with Param[1243].UnLockLevel.
+/// - FISHBAIT1-4 1330-1333: the baits of the bait factory (ProcessingFacilityManager.SetItemMenu lists named items only).
+/// - FISHERYMAP1-4 1340-1343: the fishery routes; FisheryController keys its route list "FISHERYMAP" + number.
 /// - FLORISTSEEDnnnn: the number in the name.
 /// - The map markers are negative, so the item passes of GameController.MapSet (0 &lt;= id &lt; Param.Length)
 ///   skip them: MapDefaultTypes restores -1000 on the rows SetUpDefaultMap fills with OBJ, -1001 on the
@@ -39,7 +42,7 @@ public enum ItemList
 	APPLEHOUSE = 6,
 	APPLETREE = 7,
 	ASTRAGALUS = 8,
-	AX = 9,
+	AX = 36,
 	AX10 = 10,
 	BAKERY = 11,
 	BALLOONWAGON = 12,
@@ -66,8 +69,8 @@ public enum ItemList
 	RUBY = 33,
 	COIN = 34,
 	BLACKBENCH = 35,
-	BLACKFENCE = 36,
-	BLACKSTOOL = 37,
+	BLACKFENCE = 9,
+	BLACKSTOOL = 277,
 	ROCK = 38,
 	BLACKTILE = 39,
 	TREE1 = 40,
@@ -307,7 +310,7 @@ public enum ItemList
 	PEARFUNASSYITOTAL = 274,
 	PEARTREE = 275,
 	PENCILPFENCE = 276,
-	PICKAX = 277,
+	PICKAX = 37,
 	PICKAX10 = 278,
 	PIG = 279,
 	PINKFENCE = 280,
@@ -479,4 +482,12 @@ public enum ItemList
 	FLORISTSEED1169 = 1169,
 	FLORISTSEED1170 = 1170,
 	EXPLORERCAVE = 1243,
+	FISHBAIT1 = 1330,
+	FISHBAIT2 = 1331,
+	FISHBAIT3 = 1332,
+	FISHBAIT4 = 1333,
+	FISHERYMAP1 = 1340,
+	FISHERYMAP2 = 1341,
+	FISHERYMAP3 = 1342,
+	FISHERYMAP4 = 1343,
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -14,7 +15,13 @@ public class ItemListParam : ScriptableObject
 	/// </summary>
 	public PriceParam GetPrice(ItemList item)
 	{
-		throw new NotImplementedException();
+		// A coin price of -1 (or none with a ruby price) marks a ruby-priced item.
+		InnerClass param = Param[(int)item];
+		if (param.BuyMoney < 0 || (param.BuyMoney == 0 && param.Ruby > 0))
+		{
+			return new PriceParam { count = param.Ruby, isRuby = true };
+		}
+		return new PriceParam { count = param.BuyMoney, isRuby = false };
 	}
 
 	/// <summary>
@@ -22,20 +29,24 @@ public class ItemListParam : ScriptableObject
 	/// </summary>
 	public EventCurrencyPriceParam GetEventCurrencyPrice(ItemList item)
 	{
-		throw new NotImplementedException();
-	}
-
-	public InnerClass GetParamByName(ItemList item)
-	{
-		throw new NotImplementedException();
+		return new EventCurrencyPriceParam { count = Param[(int)item].EventCurrency };
 	}
 
 	/// <summary>
-	/// Rows still locked by the fishing level.
+	/// The row whose ObjectName is the item; null when there is none.
+	/// </summary>
+	public InnerClass GetParamByName(ItemList item)
+	{
+		return Param.FirstOrDefault(c => c.ObjectName == item);
+	}
+
+	/// <summary>
+	/// Rows that need a fishing level the player has not reached yet.
 	/// </summary>
 	public IEnumerable<InnerClass> GetLockedItemsRequiredFishingLv()
 	{
-		throw new NotImplementedException();
+		int fishingLevel = FishingController.GetLevel();
+		return Param.Where(c => c.IsRequiredFishingLevel && fishingLevel < c.UnLockFishingLevel);
 	}
 
 	[Serializable]
@@ -46,7 +57,7 @@ public class ItemListParam : ScriptableObject
 		public ShopType ShopType;
 		public ShopType AnyThingShopType;
 		public FunctionType FunctionType;
-		public DecoType DecoType;
+		public DecoType DecoType = DecoType.NONE;
 		public CopyRightType CopyRightType;
 		public int UnLockLevel;
 		public bool IsUnlockedLevel;
@@ -60,13 +71,14 @@ public class ItemListParam : ScriptableObject
 		public int ExperiencePoint;
 		public int WaitTime;
 		public float NewWaitTime;
-		public int FacilityId;
-		public int NewFacilityId;
+		// -1: made in no facility (0 is FEEDMILL).
+		public int FacilityId = -1;
+		public int NewFacilityId = -1;
 		public int FacilityItemCount;
-		public ItemList Material_0;
-		public ItemList Material_1;
-		public ItemList Material_2;
-		public ItemList Material_3;
+		public ItemList Material_0 = ItemList.NONE;
+		public ItemList Material_1 = ItemList.NONE;
+		public ItemList Material_2 = ItemList.NONE;
+		public ItemList Material_3 = ItemList.NONE;
 		public int MaterialCount_0;
 		public int MaterialCount_1;
 		public int MaterialCount_2;
@@ -82,11 +94,15 @@ public class ItemListParam : ScriptableObject
 		public bool InvolvedWithCatFalg;
 
 		/// <summary>
-		/// Whether the item is unlocked for the player.
+		/// Whether the player's level (and fishing level, for items that need one) has reached the item.
 		/// </summary>
 		public bool IsUnlocked()
 		{
-			throw new NotImplementedException();
+			if (PlayerController.GetLevel() < UnLockLevel)
+			{
+				return false;
+			}
+			return !IsRequiredFishingLevel || UnLockFishingLevel <= FishingController.GetLevel();
 		}
 	}
 

@@ -1,14 +1,16 @@
 /// <summary>
-/// Map cell object types.
+/// Special object types of map cells: the values at or below -1000 (sea, shop ground, locked
+/// cells ...) that MapDefaultTypes puts on the ground and that nothing may be built on.
 /// </summary>
 public class MAP_ID
 {
+	const int SYSTEM_GRID_MAX = -1000;
+
 	/// <summary>
-	/// True for the object types the map reserves for itself (the -1000 .. -1005 cells of
-	/// MapDefaultTypes); such cells carry no tile.
+	/// True when objectType is one of the map's own cell types rather than an item.
 	/// </summary>
 	public static bool IsSystemGrid(int objectType)
 	{
-		throw new System.NotImplementedException();
+		return objectType <= SYSTEM_GRID_MAX;
 	}
 }

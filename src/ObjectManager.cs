@@ -7,6 +7,12 @@ using UnityEngine;
 /// </summary>
 public class ObjectManager : MonoBehaviour
 {
+	// Lifted objects are drawn this much nearer the camera and this much bigger.
+	const float LIFT_OFFSET_Z = -9f;
+	const float LIFT_SCALE = 1.1f;
+	// Seconds of one blink (white or red and back).
+	const float BLINK_TIME = 0.6f;
+
 	/// <summary>
 	/// The object the player is moving now (null: none).
 	/// </summary>
@@ -45,17 +51,84 @@ public class ObjectManager : MonoBehaviour
 	public bool m_BlinkColorFlag;
 	public List<exSprite> m_ObjectAllSprite;
 
+	// True while the object holds its cells on the map.
+	bool m_OnMap;
+	Vector3 m_DefaultScale = Vector3.one;
+	float m_BlinkTime;
+
+	void Awake()
+	{
+		Vector3 s = transform.localScale;
+		m_DefaultScale = new Vector3(Mathf.Abs(s.x), s.y, s.z);
+		if (m_ObjectAllSprite == null || m_ObjectAllSprite.Count == 0)
+		{
+			m_ObjectAllSprite = new List<exSprite>(GetComponentsInChildren<exSprite>(true));
+		}
+		// The footprint comes from the item table when the view does not give it.
+		if (m_SideDiamond <= 0)
+		{
+			ItemList item;
+			if (GameController.sInstance != null && System.Enum.TryParse(name.Replace("(Clone)", string.Empty), out item))
+			{
+				m_SideDiamond = GameController.GetDiamondSide(item);
+			}
+			if (m_SideDiamond <= 0)
+			{
+				m_SideDiamond = 1;
+			}
+		}
+	}
+
+	void Update()
+	{
+		if (!m_IsBlink)
+		{
+			return;
+		}
+		// Fades between full colour and half alpha; red while the object cannot be put here.
+		m_BlinkTime += Time.deltaTime;
+		float a = 0.5f + 0.5f * Mathf.Abs(Mathf.Cos(m_BlinkTime * Mathf.PI / BLINK_TIME));
+		Color c = m_BlinkColorFlag ? Color.red : Color.white;
+		SetColor(new Color(c.r, c.g, c.b, a));
+	}
+
+	void OnDestroy()
+	{
+		if (m_MovingObject == this)
+		{
+			m_MovingObject = null;
+		}
+	}
+
 	/// <summary>
 	/// Cells per side of the footprint (1 to 4).
 	/// </summary>
 	public int EdgeLength()
 	{
-		throw new System.NotImplementedException();
+		switch (m_SideDiamond)
+		{
+			case 4: return 2;
+			case 9: return 3;
+			case 16: return 4;
+			default: return 1;
+		}
 	}
 
+	/// <summary>
+	/// World centre of the footprint: between the anchor cell and the far corner.
+	/// </summary>
 	public Vector3 GetCenter()
 	{
-		throw new System.NotImplementedException();
+		int len = EdgeLength() - 1;
+		if (m_MapId < 0 || m_MapId >= MapController.m_MapGrid.Length)
+		{
+			return transform.position;
+		}
+		Vector2Int far = MapController.GetCoordinateByMapId(m_MapId) + new Vector2Int(-len, len);
+		Vector3 a = MapController.m_MapGrid[m_MapId].m_MapPoint;
+		Vector3 b = MapController.Inside(far) ? MapController.GetPosition(far) : a;
+		Vector3 c = (a + b) * 0.5f;
+		return new Vector3(c.x, c.y, transform.position.z);
 	}
 
 	/// <summary>
@@ -63,7 +136,7 @@ public class ObjectManager : MonoBehaviour
 	/// </summary>
 	public bool IsFixed()
 	{
-		throw new System.NotImplementedException();
+		return m_OnMap && m_MovingObject != this;
 	}
 
 	/// <summary>
@@ -71,7 +144,14 @@ public class ObjectManager : MonoBehaviour
 	/// </summary>
 	public bool IsReady()
 	{
-		throw new System.NotImplementedException();
+		foreach (exSprite sprite in m_ObjectAllSprite)
+		{
+			if (sprite != null && !sprite.IsLoadComplete())
+			{
+				return false;
+			}
+		}
+		return true;
 	}
 
 	/// <summary>
@@ -79,7 +159,11 @@ public class ObjectManager : MonoBehaviour
 	/// </summary>
 	public bool IsReady(MapController.AREA area)
 	{
-		throw new System.NotImplementedException();
+		if (!InArea(area))
+		{
+			return true;
+		}
+		return IsReady();
 	}
 
 	/// <summary>
@@ -87,7 +171,21 @@ public class ObjectManager : MonoBehaviour
 	/// </summary>
 	public void SpriteLoad(bool cancel)
 	{
-		throw new System.NotImplementedException();
+		foreach (exSprite sprite in m_ObjectAllSprite)
+		{
+			if (sprite == null)
+			{
+				continue;
+			}
+			if (cancel)
+			{
+				sprite.CancelLoad();
+			}
+			else
+			{
+				sprite.LoadDynamicSprite();
+			}
+		}
 	}
 
 	/// <summary>
@@ -95,7 +193,17 @@ public class ObjectManager : MonoBehaviour
 	/// </summary>
 	public bool SpriteLoad(bool cancel, MapController.AREA area)
 	{
-		throw new System.NotImplementedException();
+		if (!InArea(area))
+		{
+			return false;
+		}
+		SpriteLoad(cancel);
+		return true;
+	}
+
+	bool InArea(MapController.AREA area)
+	{
+		return area == MapController.AREA.NONE || MapController.GetArea(m_MapId) == area;
 	}
 
 	/// <summary>
@@ -103,7 +211,19 @@ public class ObjectManager : MonoBehaviour
 	/// </summary>
 	public void SetOnMap(int mapId, System.Action onComplete = null)
 	{
-		throw new System.NotImplementedException();
+		if (mapId < 0 || mapId >= MapController.m_MapGrid.Length)
+		{
+			Debug.LogError(name + ": no map cell " + mapId);
+			return;
+		}
+		m_MapId = mapId;
+		SetDefaultPosition();
+		MapController.SetObjectType(mapId, EdgeLength(), m_ObjectType, this);
+		m_OnMap = true;
+		if (onComplete != null)
+		{
+			onComplete();
+		}
 	}
 
 	/// <summary>
@@ -111,7 +231,17 @@ public class ObjectManager : MonoBehaviour
 	/// </summary>
 	public void SetOnMap(int mapId, int objectType)
 	{
-		throw new System.NotImplementedException();
+		m_ObjectType = objectType;
+		m_Item = (ItemList)objectType;
+		if (GameController.sInstance != null)
+		{
+			int side = GameController.GetDiamondSide(m_Item);
+			if (side > 0)
+			{
+				m_SideDiamond = side;
+			}
+		}
+		SetOnMap(mapId);
 	}
 
 	/// <summary>
@@ -119,33 +249,54 @@ public class ObjectManager : MonoBehaviour
 	/// </summary>
 	public void ObjectTurn()
 	{
-		throw new System.NotImplementedException();
+		TurnFlag = !TurnFlag;
+		SetDefaultScale();
+		if (m_StartLifting)
+		{
+			transform.localScale = new Vector3(transform.localScale.x * LIFT_SCALE, transform.localScale.y * LIFT_SCALE, transform.localScale.z);
+		}
 	}
 
 	/// <summary>
-	/// Marks the object as just bought from the shop.
+	/// Marks the object as just taken from the box or the shop: it has no cell to go back to, so
+	/// a cancelled move removes it.
 	/// </summary>
 	public void SetBuySelectFlag()
 	{
-		throw new System.NotImplementedException();
+		m_OldMapId = -1;
+		m_OnMap = false;
 	}
 
 	/// <summary>
-	/// Lifts the object for moving.
+	/// Lifts the object for moving: it leaves its cells and is drawn in front, a little bigger.
 	/// </summary>
 	public void IsLifted()
 	{
-		throw new System.NotImplementedException();
+		m_OnMap = false;
+		m_StartLifting = true;
+		SetDefaultPosition();
+		Vector3 p = transform.localPosition;
+		transform.localPosition = new Vector3(p.x, p.y, p.z + LIFT_OFFSET_Z);
+		SetDefaultScale();
+		transform.localScale = new Vector3(transform.localScale.x * LIFT_SCALE, transform.localScale.y * LIFT_SCALE, transform.localScale.z);
 	}
 
+	/// <summary>
+	/// Back on its cell: depth from the cell's y, one unit below the cell point (as ItemPurchase places).
+	/// </summary>
 	public void SetDefaultPosition()
 	{
-		throw new System.NotImplementedException();
+		if (m_MapId < 0 || m_MapId >= MapController.m_MapGrid.Length)
+		{
+			return;
+		}
+		Vector3 point = MapController.m_MapGrid[m_MapId].m_MapPoint;
+		transform.localPosition = new Vector3(point.x, point.y - 1, point.y - 10);
 	}
 
 	public void SetDefaultScale()
 	{
-		throw new System.NotImplementedException();
+		transform.localScale = new Vector3(TurnFlag ? -m_DefaultScale.x : m_DefaultScale.x, m_DefaultScale.y, m_DefaultScale.z);
 	}
 
 	/// <summary>
@@ -153,7 +304,8 @@ public class ObjectManager : MonoBehaviour
 	/// </summary>
 	public void TapWhite()
 	{
-		throw new System.NotImplementedException();
+		m_BlinkColorFlag = false;
+		SetColor(Color.white);
 	}
 
 	/// <summary>
@@ -161,12 +313,26 @@ public class ObjectManager : MonoBehaviour
 	/// </summary>
 	public void TapRed()
 	{
-		throw new System.NotImplementedException();
+		m_BlinkColorFlag = true;
+		SetColor(Color.red);
 	}
 
 	public void RemoveBlink()
 	{
-		throw new System.NotImplementedException();
+		m_IsBlink = false;
+		m_BlinkTime = 0f;
+		SetColor(Color.white);
+	}
+
+	void SetColor(Color color)
+	{
+		foreach (exSprite sprite in m_ObjectAllSprite)
+		{
+			if (sprite != null)
+			{
+				sprite.color = color;
+			}
+		}
 	}
 
 	/// <summary>
@@ -174,6 +340,15 @@ public class ObjectManager : MonoBehaviour
 	/// </summary>
 	public void Destroy()
 	{
-		throw new System.NotImplementedException();
+		if (m_OnMap)
+		{
+			MapController.SetObjectType(m_MapId, EdgeLength(), -1, this);
+			m_OnMap = false;
+		}
+		if (m_MovingObject == this)
+		{
+			m_MovingObject = null;
+		}
+		Object.Destroy(gameObject);
 	}
 }

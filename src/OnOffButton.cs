@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A switch of the config dialog.
+/// A switch of the config dialog; its children "On" and "Off" show the state.
 /// </summary>
 public class OnOffButton : MonoBehaviour
 {
@@ -23,16 +23,33 @@ public class OnOffButton : MonoBehaviour
 
 	public void On()
 	{
-		throw new System.NotImplementedException();
+		m_IsOn = true;
+		Show();
 	}
 
 	public void Off()
 	{
-		throw new System.NotImplementedException();
+		m_IsOn = false;
+		Show();
 	}
 
 	public void toggle()
 	{
-		throw new System.NotImplementedException();
+		if (m_IsOn)
+		{
+			Off();
+		}
+		else
+		{
+			On();
+		}
+	}
+
+	void Show()
+	{
+		Transform on = transform.Find("On");
+		Transform off = transform.Find("Off");
+		if (on != null) on.gameObject.SetActive(m_IsOn);
+		if (off != null) off.gameObject.SetActive(!m_IsOn);
 	}
 }

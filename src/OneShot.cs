@@ -10,6 +10,15 @@ public class OneShot : MonoBehaviour
 	/// </summary>
 	public void SetOneShot(float lifeTime)
 	{
-		throw new System.NotImplementedException();
+		foreach (ParticleEmitter emitter in GetComponentsInChildren<ParticleEmitter>(true))
+		{
+			emitter.emit = true;
+		}
+		Animation anime = GetComponent<Animation>();
+		if (anime != null && anime.clip != null)
+		{
+			anime.Play();
+		}
+		Destroy(gameObject, lifeTime);
 	}
 }

@@ -33,8 +33,8 @@ public class OrderLineMenu : MonoBehaviour
 	/// </summary>
 	public bool m_MovingFlag = false;
 	/// <summary>
-	/// Set while the customer is away; m_RevisitTime is when it left and m_RevisitMaxTime how long
-	/// it stays away, in seconds.
+	/// Set while the customer is away; m_RevisitTime is when it comes back (ticks) and
+	/// m_RevisitMaxTime how long it stays away, in seconds.
 	/// </summary>
 	public bool m_TimeCountFlag = false;
 	public long m_RevisitTime;
@@ -44,9 +44,21 @@ public class OrderLineMenu : MonoBehaviour
 	/// </summary>
 	public int m_WaitId;
 
+	/// <summary>
+	/// While the customer is away, the timer shows the time left.
+	/// </summary>
 	protected void Update()
 	{
-		throw new System.NotImplementedException();
+		if (!m_TimeCountFlag)
+		{
+			return;
+		}
+		Transform timer = transform.Find("Timer/Text");
+		if (timer != null && GameController.sInstance != null)
+		{
+			long left = GetDiffTime();
+			timer.GetComponent<TextMeshHelper>().SetText(GameController.sInstance.ConvertTimer(left > 0 ? (int)left : 0));
+		}
 	}
 
 	/// <summary>
@@ -54,7 +66,7 @@ public class OrderLineMenu : MonoBehaviour
 	/// </summary>
 	public long GetDiffTime()
 	{
-		throw new System.NotImplementedException();
+		return -GameController.GetDiffTime(m_RevisitTime);
 	}
 
 	/// <summary>
@@ -62,24 +74,51 @@ public class OrderLineMenu : MonoBehaviour
 	/// </summary>
 	public void SetOrderLineMove()
 	{
-		throw new System.NotImplementedException();
+		m_Manager = null;
+		m_MovingFlag = true;
+		m_TimeCountFlag = false;
+		ShowOnly("Title", "CatParent");
+		SetTitle("ORDER_LINE_MOVE");
 	}
 
 	/// <summary>
-	/// Shows the entry as a customer of wait slot id that left at revisitTime and stays away
-	/// maxRevisitTime seconds.
+	/// Shows the entry as a customer of wait slot id that comes back at revisitTime after staying
+	/// away maxRevisitTime seconds.
 	/// </summary>
 	public void SetOrderLineWait(int id, long revisitTime, long maxRevisitTime)
 	{
-		throw new System.NotImplementedException();
+		m_Manager = null;
+		m_MovingFlag = false;
+		m_TimeCountFlag = true;
+		m_WaitId = id;
+		m_RevisitTime = revisitTime;
+		m_RevisitMaxTime = (int)maxRevisitTime;
+		ShowOnly("Title", "Timer", "ShortageButton");
+		SetTitle("ORDER_LINE_WAIT");
+		Update();
 	}
 
 	/// <summary>
-	/// Fills the item slot t with the index-th ordered item.
+	/// Fills the item slot t with the index-th ordered item: its icon and the count ordered, red
+	/// while the player has fewer.
 	/// </summary>
 	protected void SetUpItem(Transform t, int index)
 	{
-		throw new System.NotImplementedException();
+		t.gameObject.SetActive(true);
+		ItemList item = m_OrderItem[index];
+		int count = m_OrderItemCount[index];
+		Transform icon = t.Find("Item");
+		if (icon != null)
+		{
+			icon.GetComponent<ItemIconSprite>().SetSprite(item, new Vector2(60, 60));
+		}
+		Transform text = t.Find("Count");
+		if (text != null)
+		{
+			TextMeshHelper helper = text.GetComponent<TextMeshHelper>();
+			helper.Color = PlayerController.GetItemCount(item) < count ? INCREASE_TEXT_COLOR : NORMAL_TEXT_COLOR;
+			helper.SetText(count.ToString());
+		}
 	}
 
 	/// <summary>
@@ -87,11 +126,51 @@ public class OrderLineMenu : MonoBehaviour
 	/// </summary>
 	public virtual void SkipTimeAll()
 	{
-		throw new System.NotImplementedException();
+		foreach (Transform t in transform.parent)
+		{
+			OrderLineMenu menu = t.GetComponent<OrderLineMenu>();
+			if (menu != null && menu.GetType() == GetType() && t.gameObject.activeSelf && menu.m_TimeCountFlag)
+			{
+				menu.m_RevisitTime = GameController.GetNowTime();
+			}
+		}
 	}
 
 	public virtual void SendSkipTimeActionLog(bool isSkipAll, string useRuby)
 	{
-		throw new System.NotImplementedException();
+		int count = 1;
+		if (isSkipAll)
+		{
+			count = 0;
+			foreach (Transform t in transform.parent)
+			{
+				OrderLineMenu menu = t.GetComponent<OrderLineMenu>();
+				if (menu != null && menu.GetType() == GetType() && menu.m_TimeCountFlag && menu.m_RevisitMaxTime > 0)
+				{
+					count++;
+				}
+			}
+		}
+		WebRequest.sInstance.sendSkiptimeActionLog(UseRubyType.skiptime_visitor.ToString(), string.Empty, string.Empty, count, useRuby);
+	}
+
+	// Shows the named children of the entry and hides the others.
+	void ShowOnly(params string[] names)
+	{
+		foreach (Transform t in transform)
+		{
+			t.gameObject.SetActive(System.Array.IndexOf(names, t.name) >= 0);
+		}
+	}
+
+	void SetTitle(string key)
+	{
+		Transform title = transform.Find("Title");
+		if (title != null)
+		{
+			TextMeshHelper text = title.GetComponent<TextMeshHelper>();
+			text.Color = NORMAL_TITLE_COLOR;
+			text.SetTextByKeyString(key);
+		}
 	}
 }

@@ -9,19 +9,35 @@ public class OrderList : ScriptableObject
 	public InnerClass[] Param;
 
 	/// <summary>
-	/// Whether the order asks for fish.
+	/// Level of the orders that are not drawn by player level: fish and flower-bed orders
+	/// (ShopOrderManager.GetFishOrderId, ExtractionFlowerBedOrder).
+	/// </summary>
+	private const int SPECIAL_ORDER_MIN_LEVEL = 999;
+
+	/// <summary>
+	/// Whether the order is a fish order (drawn by fishing level).
 	/// </summary>
 	public bool IsFishingOrder(int orderId)
 	{
-		throw new NotImplementedException();
+		if (orderId < 0 || Param.Length <= orderId)
+		{
+			return false;
+		}
+		InnerClass order = Param[orderId];
+		return order.OrderMinLevel == SPECIAL_ORDER_MIN_LEVEL && 0 < order.OrderFishMaxLevel;
 	}
 
 	/// <summary>
-	/// Whether the order asks for flower-bed flowers.
+	/// Whether the order is a flower-bed order (drawn by player level from the flower-bed range).
 	/// </summary>
 	public bool IsFlowerBedOrder(int orderId)
 	{
-		throw new NotImplementedException();
+		if (orderId < 0 || Param.Length <= orderId)
+		{
+			return false;
+		}
+		InnerClass order = Param[orderId];
+		return order.OrderMinLevel == SPECIAL_ORDER_MIN_LEVEL && 0 < order.OrderFlowerBedMaxLevel;
 	}
 
 	[Serializable]
@@ -36,12 +52,12 @@ public class OrderList : ScriptableObject
 		public int OrderFishMaxLevel;
 		public int OrderFlowerBedMinLevel;
 		public int OrderFlowerBedMaxLevel;
-		public ItemList Order_0;
-		public ItemList Order_1;
-		public ItemList Order_2;
-		public ItemList Order_3;
-		public ItemList Order_4;
-		public ItemList Order_5;
+		public ItemList Order_0 = ItemList.NONE;
+		public ItemList Order_1 = ItemList.NONE;
+		public ItemList Order_2 = ItemList.NONE;
+		public ItemList Order_3 = ItemList.NONE;
+		public ItemList Order_4 = ItemList.NONE;
+		public ItemList Order_5 = ItemList.NONE;
 		public int OrderCount_0;
 		public int OrderCount_1;
 		public int OrderCount_2;

@@ -1,235 +1,302 @@
+using UnityEngine;
+
 /// <summary>
 /// Named values kept in PlayerPrefs: settings, shown badges, saved server lists and progress flags.
+/// Each value has its own key and is written to disk at once.
 /// </summary>
 public class PrefsAccessor
 {
+	const string KEY_CAMPAIGN_BADGE = "CampaignBadgeShown_";
+	const string KEY_CAMPAIGN_RECOMMENDED = "CampaignDecoPartsRecommended_";
+	const string KEY_FUNASSYI_BADGE = "FunassyiBadgeShown";
+	const string KEY_FUNASSYI_RECOMMENDED = "FunassyiDecoPartsRecommended";
+	const string KEY_SNOOPY_BADGE = "SnoopyBadgeShown";
+	const string KEY_SNOOPY_RECOMMENDED = "SnoopyDecoPartsRecommended";
+	const string KEY_SHOP_DECOPARTS = "ShopDecoPartsList";
+	const string KEY_ACCESSORY_RECOMMEND = "AccessoryRecommendSpaceList";
+	const string KEY_ACCESSORY_HEAD = "AccessoryHeadSpaceList";
+	const string KEY_ACCESSORY_BODY = "AccessoryBodySpaceList";
+	const string KEY_BUTTERFLY_COUNT = "ButterflyCount";
+	const string KEY_BUTTERFLY_TERM = "ButterflyTerm";
+	const string KEY_USE_SE = "UseSE";
+	const string KEY_USE_BGM = "UseBGM";
+	const string KEY_USE_PUSH = "UsePush";
+	const string KEY_USE_SECURITY = "UseSecurity";
+	const string KEY_USE_STOPPER = "UseStopper";
+	const string KEY_USE_SNS = "UseSNS";
+	const string KEY_EASY_DRAW = "EasyDraw";
+	const string KEY_ADVANCED = "Advanced";
+	const string KEY_FIRST_ACTIVE = "FirstActive";
+	const string KEY_MOVE_BREAD = "MoveBreadFinish";
+	const string KEY_MOVE_PANCAKE = "MovePancakeFinish";
+
+	static bool GetBool(string key, bool defaultValue)
+	{
+		return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;
+	}
+
+	static void SetBool(string key, bool value)
+	{
+		PlayerPrefs.SetInt(key, value ? 1 : 0);
+		PlayerPrefs.Save();
+	}
+
+	static void SetText(string key, string value)
+	{
+		PlayerPrefs.SetString(key, value);
+		PlayerPrefs.Save();
+	}
+
 	#region campaign badges
 	public static void EnableCampaignBadgeShown(string campaignName)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_CAMPAIGN_BADGE + campaignName, true);
 	}
 
 	public static void EnableCampaignDecoPartsRecommended(string campaignName)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_CAMPAIGN_RECOMMENDED + campaignName, true);
 	}
 
 	public static void EnableFunassyiBadgeShown()
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_FUNASSYI_BADGE, true);
 	}
 
 	public static void EnableFunassyiDecoPartsRecommended()
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_FUNASSYI_RECOMMENDED, true);
 	}
 
 	public static void EnableSnoopyBadgeShown()
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_SNOOPY_BADGE, true);
 	}
 
 	public static void EnableSnoopyDecoPartsRecommended()
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_SNOOPY_RECOMMENDED, true);
 	}
 
 	public static bool HasCampaingBadgeShown(string campaignName)
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_CAMPAIGN_BADGE + campaignName, false);
 	}
 
 	public static bool HasCampaignDecoPartsRecommended(string campaignName)
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_CAMPAIGN_RECOMMENDED + campaignName, false);
 	}
 
 	public static bool HasFunassyiBadgeShown()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_FUNASSYI_BADGE, false);
 	}
 
 	public static bool HasFunassyiDecoPartsRecommended()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_FUNASSYI_RECOMMENDED, false);
 	}
 
 	public static bool HasSnoopyBadgeShown()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_SNOOPY_BADGE, false);
 	}
 
 	public static bool HasSnoopyDecoPartsRecommended()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_SNOOPY_RECOMMENDED, false);
 	}
 	#endregion
 
 	#region shop deco parts and accessory shelves (JSON)
 	public static string GetShopDecoPartsList()
 	{
-		throw new System.NotImplementedException();
+		return PlayerPrefs.GetString(KEY_SHOP_DECOPARTS, string.Empty);
 	}
 
 	public static void SetShopDecoPartsList(string json)
 	{
-		throw new System.NotImplementedException();
+		SetText(KEY_SHOP_DECOPARTS, json);
 	}
 
 	public static string GetAccessoryRecommendSpaceList()
 	{
-		throw new System.NotImplementedException();
+		return PlayerPrefs.GetString(KEY_ACCESSORY_RECOMMEND, string.Empty);
 	}
 
 	public static void SetAccessoryRecommendSpaceList(string json)
 	{
-		throw new System.NotImplementedException();
+		SetText(KEY_ACCESSORY_RECOMMEND, json);
 	}
 
 	public static string GetAccessoryHeadSpaceList()
 	{
-		throw new System.NotImplementedException();
+		return PlayerPrefs.GetString(KEY_ACCESSORY_HEAD, string.Empty);
 	}
 
 	public static void SetAccessoryHeadSpaceList(string json)
 	{
-		throw new System.NotImplementedException();
+		SetText(KEY_ACCESSORY_HEAD, json);
 	}
 
 	public static string GetAccessoryBodySpaceList()
 	{
-		throw new System.NotImplementedException();
+		return PlayerPrefs.GetString(KEY_ACCESSORY_BODY, string.Empty);
 	}
 
 	public static void SetAccessoryBodySpaceList(string json)
 	{
-		throw new System.NotImplementedException();
+		SetText(KEY_ACCESSORY_BODY, json);
 	}
 	#endregion
 
 	#region flower bed butterflies
 	public static int GetButterflyCount()
 	{
-		throw new System.NotImplementedException();
+		return PlayerPrefs.GetInt(KEY_BUTTERFLY_COUNT, 0);
 	}
 
 	public static void SetButterflyCount(int count)
 	{
-		throw new System.NotImplementedException();
+		PlayerPrefs.SetInt(KEY_BUTTERFLY_COUNT, count);
+		PlayerPrefs.Save();
 	}
 
+	/// <summary>
+	/// The date and time slot the butterfly count belongs to, as one string.
+	/// </summary>
 	public static string GetButterflyTerm()
 	{
-		throw new System.NotImplementedException();
+		return PlayerPrefs.GetString(KEY_BUTTERFLY_TERM, string.Empty);
 	}
 
 	public static void SetButterflyTerm(string date, string term)
 	{
-		throw new System.NotImplementedException();
+		SetText(KEY_BUTTERFLY_TERM, date + term);
 	}
 	#endregion
 
 	#region settings
 	public static bool GetUseSE()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_USE_SE, true);
 	}
 
 	public static void SetUseSE(bool isOn)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_USE_SE, isOn);
 	}
 
 	public static bool GetUseBGM()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_USE_BGM, true);
 	}
 
 	public static void SetUseBGM(bool isOn)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_USE_BGM, isOn);
 	}
 
 	public static bool GetUsePush()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_USE_PUSH, true);
 	}
 
 	public static void SetUsePush(bool isOn)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_USE_PUSH, isOn);
 	}
 
+	/// <summary>
+	/// The password lock (off until the server accepts a password).
+	/// </summary>
 	public static bool GetUseSecurity()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_USE_SECURITY, false);
 	}
 
 	public static void SetUseSecurity(bool isOn)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_USE_SECURITY, isOn);
 	}
 
+	/// <summary>
+	/// The purchase stopper (off until the server accepts it).
+	/// </summary>
 	public static bool GetUseStopper()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_USE_STOPPER, false);
 	}
 
 	public static void SetUseStopper(bool isOn)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_USE_STOPPER, isOn);
 	}
 
 	public static bool GetUseSNS()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_USE_SNS, true);
 	}
 
 	public static void SetUseSNS(bool isOn)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_USE_SNS, isOn);
 	}
 
+	/// <summary>
+	/// Lighter item effects; nothing in the game turns it on, so it stays off unless the pref is set.
+	/// </summary>
 	public static bool GetEasyDraw()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_EASY_DRAW, false);
 	}
 
+	/// <summary>
+	/// Records that the player has an advanced (backed-up) account.
+	/// </summary>
 	public static void SetAdvanced(bool isAdvanced)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_ADVANCED, isAdvanced);
 	}
 	#endregion
 
 	#region progress flags
+	/// <summary>
+	/// True until the first activation is recorded: the start then builds the starting island.
+	/// </summary>
 	public static bool GetFirstActive()
 	{
-		throw new System.NotImplementedException();
+		return !GetBool(KEY_FIRST_ACTIVE, false);
 	}
 
-	public static void SetFirstActive(bool isFirst)
+	/// <summary>
+	/// Records the first activation as done (true), so later starts load the save instead of
+	/// building the starting island; a restored save is recorded the same way.
+	/// </summary>
+	public static void SetFirstActive(bool activated)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_FIRST_ACTIVE, activated);
 	}
 
 	public static bool GetMoveBreadFinish()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_MOVE_BREAD, false);
 	}
 
 	public static void SetMoveBreadFinish(bool isFinished)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_MOVE_BREAD, isFinished);
 	}
 
 	public static bool GetMovePancakeFinish()
 	{
-		throw new System.NotImplementedException();
+		return GetBool(KEY_MOVE_PANCAKE, false);
 	}
 
 	public static void SetMovePancakeFinish(bool isFinished)
 	{
-		throw new System.NotImplementedException();
+		SetBool(KEY_MOVE_PANCAKE, isFinished);
 	}
 	#endregion
 }

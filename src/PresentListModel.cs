@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// The present box: the presents, the result of an accept, and the player's gold.
 /// </summary>
 [System.Serializable]
-public class PresentListModel
+public class PresentListModel : ErrorResponseModel
 {
 	public List<PresentDetailModel> list;
 	public PresentListModel.AcceptList acceptList;

@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Build flags and the language of the game.
 /// </summary>
@@ -47,6 +45,6 @@ public class Property
 
 	public static bool IsJP()
 	{
-		throw new NotImplementedException();
+		return LanguageIndex == eLanguageIndex.JAPANESE;
 	}
 }

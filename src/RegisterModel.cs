@@ -1,16 +1,8 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// Answer of the account requests: the user id, or the error lines.
 /// </summary>
 [System.Serializable]
-public class RegisterModel
+public class RegisterModel : ErrorResponseModel
 {
 	public int userId;
-	public List<string> error;
-
-	public ErrorCode GetErrorCode()
-	{
-		throw new System.NotImplementedException();
-	}
 }

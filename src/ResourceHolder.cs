@@ -5,13 +5,29 @@ using UnityEngine;
 /// </summary>
 public class ResourceHolder
 {
-	public bool Contains(string name)
+	public readonly string path;
+	private AssetBundle m_Bundle;
+
+	public ResourceHolder(string path, AssetBundle bundle)
 	{
-		throw new System.NotImplementedException();
+		this.path = path;
+		m_Bundle = bundle;
 	}
 
+	public bool Contains(string name)
+	{
+		return m_Bundle != null && m_Bundle.Contains(name);
+	}
+
+	/// <summary>
+	/// The named asset, or null when the bundle does not hold it.
+	/// </summary>
 	public Object Load(string name)
 	{
-		throw new System.NotImplementedException();
+		if (!Contains(name))
+		{
+			return null;
+		}
+		return m_Bundle.LoadAsset(name);
 	}
 }

@@ -2,7 +2,7 @@
 /// Star rock settings: the most rocks and the respawn interval in hours.
 /// </summary>
 [System.Serializable]
-public class RockstarMasterModel
+public class RockstarMasterModel : ErrorResponseModel
 {
 	public int maxStarNum;
 	public int interval;

@@ -3,4 +3,6 @@
 /// </summary>
 public enum RodHintType
 {
+	ROD_LEVEL,
+	BAIT_LEVEL,
 }

@@ -1,4 +1,4 @@
-using System;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -6,8 +6,22 @@ using UnityEngine;
 /// </summary>
 public class SEParameter : ScriptableObject
 {
+	/// <summary>
+	/// Length of the stand-in clip of a sound that is not here.
+	/// </summary>
+	const float STAND_IN_LENGTH = 1f;
+
+	/// <summary>
+	/// The clip at the Resources path, or, as there are no sound files, a silent clip named after the
+	/// file (a missing sound is silent, not an error).
+	/// </summary>
 	public virtual AudioClip GetClip(string path)
 	{
-		throw new NotImplementedException();
+		AudioClip clip = Resources.Load<AudioClip>(path);
+		if (clip != null)
+		{
+			return clip;
+		}
+		return new AudioClip(Path.GetFileName(path), STAND_IN_LENGTH);
 	}
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// explorer, flower bed, PKids and order gifts. Times are seconds left.
 /// </summary>
 [System.Serializable]
-public class ServerParameterModel
+public class ServerParameterModel : ErrorResponseModel
 {
 	#region coin campaign
 	public bool IS_CAMPAIGN;
@@ -19,7 +19,7 @@ public class ServerParameterModel
 	public bool IS_FISHING_CAMPAIGN;
 	public int FISHING_EVENT_VERSION;
 	public float FISHING_EVENT_TIME_REMAINING;
-	public int[] FISHING_EVENT_AIM_VALUE_ARRAY;
+	public int[] FISHING_EVENT_AIM_VALUE_ARRAY = new int[0];
 	#endregion
 
 	#region deco part campaigns
@@ -58,12 +58,12 @@ public class ServerParameterModel
 	#endregion
 
 	#region point and visitor events
-	public FlowerPointEventModel FLOWER_POINT_EVENT;
-	public ExplorerPointEventModel EXPLORER_POINT_EVENT;
-	public FunassyiOrderEventModel FUNASSYI_ORDER_EVENT;
-	public FunassyiPearEventModel FUNASSYI_PEAR_EVENT;
-	public PKidsOrderEventModel PKIDS_ORDER_EVENT;
-	public PKidsCoinEventModel PKIDS_COIN_EVENT;
+	public FlowerPointEventModel FLOWER_POINT_EVENT = new FlowerPointEventModel();
+	public ExplorerPointEventModel EXPLORER_POINT_EVENT = new ExplorerPointEventModel();
+	public FunassyiOrderEventModel FUNASSYI_ORDER_EVENT = new FunassyiOrderEventModel();
+	public FunassyiPearEventModel FUNASSYI_PEAR_EVENT = new FunassyiPearEventModel();
+	public PKidsOrderEventModel PKIDS_ORDER_EVENT = new PKidsOrderEventModel();
+	public PKidsCoinEventModel PKIDS_COIN_EVENT = new PKidsCoinEventModel();
 	public bool IS_EVENT_BOARD_ENABLE;
 	public bool IS_EVENT_BALLOON_ENABLE;
 	#endregion
@@ -119,11 +119,11 @@ public class ServerParameterModel
 	}
 
 	/// <summary>
-	/// The gift lots used when the server sent none.
+	/// The gift lots used when the server sent none: none, so no bonus lot is drawn.
 	/// </summary>
 	public static List<ServerParameterModel.LotItem> GetDefaultItemList()
 	{
-		throw new System.NotImplementedException();
+		return new List<ServerParameterModel.LotItem>();
 	}
 	#endregion
 }

@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The shutter at the bottom of the screen that opens to show the items held.
+/// The shutter at the bottom of the screen that opens to show the items held. The list inside
+/// (ShutterNormalManager) and the sort frames may be absent; then only the state changes.
 /// </summary>
 public class ShutterParentManager : MonoBehaviour
 {
@@ -20,24 +21,48 @@ public class ShutterParentManager : MonoBehaviour
 	public static ShutterParentManager sInstance;
 
 	public ShutterState m_ShutterState = ShutterState.CLOSE;
-	public Transform[] m_SortFrames;
+	public Transform[] m_SortFrames = new Transform[0];
+
+	// how far the list may scroll, and whether it slides
+	private float m_Limit;
+	private bool m_IsSlide = true;
+
+	void Awake()
+	{
+		sInstance = this;
+		if (m_SortFrames == null) m_SortFrames = new Transform[0];
+	}
+
+	void OnDestroy()
+	{
+		if (sInstance == this) sInstance = null;
+	}
 
 	/// <summary>
 	/// Opens the shutter. cautionItems and holdItems, when given, are the items sorted to the front.
 	/// </summary>
 	public void AutoOpen(bool afterPermit, ShutterType type, Dictionary<ItemList, int> cautionItems = null, Dictionary<ItemList, int> holdItems = null)
 	{
-		throw new System.NotImplementedException();
+		m_ShutterState = ShutterState.OPEN;
+		if (ShutterNormalManager.sInstance != null)
+			ShutterNormalManager.sInstance.SetInnerShutter(cautionItems, holdItems);
 	}
 
 	public void AutoClose(bool afterPermit)
 	{
-		throw new System.NotImplementedException();
+		m_ShutterState = ShutterState.CLOSE;
+		// a closed shutter sorts nothing to the front any more
+		SetStepSort(false, null, null);
+		foreach (Transform frame in m_SortFrames)
+		{
+			if (frame != null) frame.gameObject.SetActive(false);
+		}
 	}
 
 	public void SetStepSort(bool isSort, Dictionary<ItemList, int> cautionItems, Dictionary<ItemList, int> holdItems)
 	{
-		throw new System.NotImplementedException();
+		if (ShutterNormalManager.sInstance != null)
+			ShutterNormalManager.sInstance.SetStepSort(isSort, cautionItems, holdItems);
 	}
 
 	/// <summary>
@@ -45,11 +70,11 @@ public class ShutterParentManager : MonoBehaviour
 	/// </summary>
 	public void SetLimit(float limit)
 	{
-		throw new System.NotImplementedException();
+		m_Limit = Mathf.Max(0f, limit);
 	}
 
 	public void SetSlideParam(bool isSlide)
 	{
-		throw new System.NotImplementedException();
+		m_IsSlide = isSlide;
 	}
 }

@@ -5,13 +5,24 @@ using UnityEngine;
 /// </summary>
 public class SignboardController : MonoBehaviour
 {
+	/// <summary>
+	/// The sparkle of the board.
+	/// </summary>
+	public GameObject m_Particle;
+
 	public void SetEnabledAllChildren(bool enabled)
 	{
-		throw new System.NotImplementedException();
+		foreach (Transform child in transform)
+		{
+			child.gameObject.SetActive(enabled);
+		}
 	}
 
 	public void SetEnabledParticle(bool enabled)
 	{
-		throw new System.NotImplementedException();
+		if (m_Particle != null)
+		{
+			m_Particle.SetActive(enabled);
+		}
 	}
 }

@@ -12,8 +12,9 @@ public class SpecialPresentRateParam : ScriptableObject
 	public class InnerClass
 	{
 		public ItemList ItemName;
-		public int[] RateList;
-		public int[] MinCountList;
-		public int[] MaxCountList;
+		// By shop level: chance (0 to 1) and the count range.
+		public float[] RateList;
+		public float[] MinCountList;
+		public float[] MaxCountList;
 	}
 }

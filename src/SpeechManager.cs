@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the speech of a character.
+/// Shows the speech of a character: the object it sits on is the speech balloon, shown while it
+/// is active.
 /// </summary>
 public class SpeechManager : MonoBehaviour
 {
@@ -9,4 +10,18 @@ public class SpeechManager : MonoBehaviour
 	/// Set while a speech is shown; touch stays off meanwhile.
 	/// </summary>
 	public static bool m_SpeechingFlag = false;
+
+	static int sShowing;
+
+	void OnEnable()
+	{
+		sShowing++;
+		m_SpeechingFlag = true;
+	}
+
+	void OnDisable()
+	{
+		sShowing = Mathf.Max(0, sShowing - 1);
+		m_SpeechingFlag = sShowing > 0;
+	}
 }

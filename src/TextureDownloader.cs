@@ -70,11 +70,11 @@ public class TextureDownloader : Singleton<TextureDownloader>
     }
 
     /// <summary>
-    /// Builds one DownLoadTask per entry in m_DownloadList. It appends to m_DownLoadTasks, so
-    /// calling it twice queues every texture twice.
+    /// Builds one DownLoadTask per entry in m_DownloadList, in place of the tasks of an earlier list.
     /// </summary>
     public void PrePareDownload()
     {
+        this.m_DownLoadTasks.Clear();
         foreach (KeyValuePair<string, int> pair in this.m_DownloadList)
         {
             string key = pair.Key;
@@ -207,9 +207,8 @@ public class TextureDownloader : Singleton<TextureDownloader>
         }
         if (!this.m_HasDownloadErrorOccured)
         {
-            // On success, waits until every callback has added its path. If a request never calls
-            // back, this loops forever.
-            while (!this.IsDone())
+            // Waits until every callback has added its path, or until one reports an error.
+            while (!this.IsDone() && !this.m_HasDownloadErrorOccured)
             {
                 yield return null;
             }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,10 +7,17 @@ using UnityEngine;
 public class TransformUtil
 {
 	/// <summary>
-	/// Every transform below the given one, at any depth.
+	/// Every transform below the given one, at any depth (depth first; the given one is not included).
 	/// </summary>
 	public static IEnumerable<Transform> FindChildRecursive(Transform parent)
 	{
-		throw new NotImplementedException();
+		foreach (Transform child in parent)
+		{
+			yield return child;
+			foreach (Transform grandChild in FindChildRecursive(child))
+			{
+				yield return grandChild;
+			}
+		}
 	}
 }

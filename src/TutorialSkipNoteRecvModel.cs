@@ -6,7 +6,7 @@ namespace Constants
 	/// Tutorials to skip, each for a list of user ids.
 	/// </summary>
 	[System.Serializable]
-	public class TutorialSkipNoteRecvModel
+	public class TutorialSkipNoteRecvModel : ErrorResponseModel
 	{
 		public List<TutorialSkipNoteRecvModel.Element> elements;
 

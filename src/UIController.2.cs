@@ -16,7 +16,12 @@ public partial class UIController : MonoBehaviour
 	/// </summary>
 	public static T GetDialog<T>(string dialogName) where T : DialogBase
 	{
-		throw new System.NotImplementedException();
+		GameObject dialog = _GetDialog(dialogName);
+		if (dialog == null)
+		{
+			return null;
+		}
+		return dialog.GetComponent<T>();
 	}
 
 	/// <summary>

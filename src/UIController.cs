@@ -1462,7 +1462,7 @@ public partial class UIController : MonoBehaviour
 	public static void OpenPresentGetDialog( List<PresentBoxDialog.AcceptedItem> itemInfoList )
 	{
 		PresentGetDialog dialog = GetDialog<PresentGetDialog>("DialogPresentGet");
-		if (dialog != null || Singleton<DialogManager>.I.ForefrontPanel.name != dialog.name)
+		if (dialog != null && (Singleton<DialogManager>.I.ForefrontPanel == null || Singleton<DialogManager>.I.ForefrontPanel.name != dialog.name))
 		{
 			dialog.gameObject.SetActive(true);
 			dialog.GetComponent<DialogBase>().PlayOpenAnimation("OpenDialog", dialog.GetComponent<DialogBase>());
@@ -1474,7 +1474,7 @@ public partial class UIController : MonoBehaviour
 	static public void OpenNetworkNoConnection(string type)
 	{
 		var dialog = GetDialog<NetworkNoConnectionDialog>("DialogNetworkNoConnection");
-		if ( dialog != null || Singleton<DialogManager>.I.ForefrontPanel.name != dialog.name) {
+		if ( dialog != null && (Singleton<DialogManager>.I.ForefrontPanel == null || Singleton<DialogManager>.I.ForefrontPanel.name != dialog.name)) {
 			dialog.gameObject.SetActive(true);
 			dialog.GetComponent<DialogBase>().PlayOpenAnimation("OpenDialog" , dialog.GetComponent<DialogBase>());
 			dialog.SetDialog(type);

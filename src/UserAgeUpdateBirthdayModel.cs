@@ -2,6 +2,8 @@
 /// Answer of the birthday update.
 /// </summary>
 [System.Serializable]
-public class UserAgeUpdateBirthdayModel
+public class UserAgeUpdateBirthdayModel : ErrorResponseModel
 {
+	public int year;
+	public int month;
 }

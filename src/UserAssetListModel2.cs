@@ -4,12 +4,7 @@ using System.Collections.Generic;
 /// Answer of the texture list request.
 /// </summary>
 [System.Serializable]
-public class UserAssetListModel2
+public class UserAssetListModel2 : ErrorResponseModel
 {
 	public List<AssetBundleModel> downloadTextureList;
-
-	public bool IsError()
-	{
-		throw new System.NotImplementedException();
-	}
 }

@@ -2,6 +2,6 @@
 /// Cached answer of /user/myext.
 /// </summary>
 [System.Serializable]
-public class UserMyExtModel
+public class UserMyExtModel : ErrorResponseModel
 {
 }

@@ -2,7 +2,7 @@
 /// Answer of the password check: "OK" when it matches.
 /// </summary>
 [System.Serializable]
-public class UserSettingCheckPasswordModel
+public class UserSettingCheckPasswordModel : ErrorResponseModel
 {
 	public string status;
 }

@@ -2,10 +2,6 @@
 /// Answer of the user setting requests.
 /// </summary>
 [System.Serializable]
-public class UserSettingResModel
+public class UserSettingResModel : ErrorResponseModel
 {
-	public ErrorCode GetErrorCode()
-	{
-		throw new System.NotImplementedException();
-	}
 }
