@@ -391,9 +391,9 @@ public abstract class AccessoryDialogBase : DialogBase
 			AccessoryHeadShelfModel obsm = items[i];
 			for (int j = 0; j < obsm.items.Count; j++)
 			{
-				// Indexing throws if the item has no entry in m_RegisteredHeadParts.
-				// LoadRegisteredWearAccessoryInfo must run first.
-				WearAccessoryInfo wai = m_RegisteredHeadParts[(ItemList)obsm.items[j]];
+				WearAccessoryInfo wai;
+				// The closet registers no parts: its shelves stay empty.
+				if (!m_RegisteredHeadParts.TryGetValue((ItemList)obsm.items[j], out wai)) continue;
 
 				// A mannequin that survived a previous opening only gets its price refreshed. It
 				// keeps its old position and shelf.
@@ -526,9 +526,9 @@ public abstract class AccessoryDialogBase : DialogBase
 			AccessoryBodyShelfModel obsm = items[i];
 			for (int j = 0; j < obsm.items.Count; j++)
 			{
-				// Indexing throws if the item has no entry in m_RegisteredBodyParts. The
-				// registered data must be loaded first.
-				WearAccessoryInfo wai = m_RegisteredBodyParts[(ItemList)obsm.items[j]];
+				WearAccessoryInfo wai;
+				// The closet registers no parts: its shelves stay empty.
+				if (!m_RegisteredBodyParts.TryGetValue((ItemList)obsm.items[j], out wai)) continue;
 
 				if (m_BodyMannequins.ContainsKey(wai.name))
 				{						

@@ -24,14 +24,46 @@ public class CharacterState_DecopartsBase : CharacterStateBase
 	/// </summary>
 	protected bool playing;
 
+	ObjectManager m_DecopartsObject;
+	bool m_Finished;
+
 	public CharacterState_DecopartsBase(Character chara, CharacterAnimeManager anime, CharacterState state)
 		: base(chara, anime, state, CharacterStateType.Play)
 	{
+		// Moving the decoration (or its going) stops the play: OnDecopartsMoving runs instead.
+		RegisterInterrupt(() => decoparts != null ? IsObjectMoved() : !ReferenceEquals(decoparts, null), OnDecopartsMoving);
+	}
+
+	public override IEnumerator Routine(object param, bool resumed)
+	{
+		var p = param as DecopartsManager.Param;
+		if (p == null || p.manager == null)
+		{
+			yield break;
+		}
+		decoparts = p.manager;
+		objManager = decoparts.GetComponent<FieldManager>();
+		m_DecopartsObject = decoparts.GetComponent<ObjectManager>();
+		if (m_DecopartsObject != null)
+		{
+			RegisterMoveTarget(m_DecopartsObject);
+		}
+		yield return DecopartsRoutine(p.param, resumed);
+	}
+
+	protected override void OnLeave()
+	{
+		if (m_Finished || ReferenceEquals(decoparts, null))
+		{
+			return;
+		}
+		m_Finished = true;
+		OnFinished();
 	}
 
 	protected virtual IEnumerator DecopartsRoutine(object param, bool resumed)
 	{
-		throw new System.NotImplementedException();
+		yield break;
 	}
 
 	/// <summary>
@@ -39,23 +71,32 @@ public class CharacterState_DecopartsBase : CharacterStateBase
 	/// </summary>
 	public virtual void OnFinished()
 	{
-		throw new System.NotImplementedException();
+		playing = false;
+		UnregisterMoveTarget();
 	}
 
 	/// <summary>
-	/// Runs in place of the play when the decoration is moved.
+	/// Runs in place of the play when the decoration is moved: the character stands idle a moment,
+	/// jumps off if it is shut in where it stands, then goes back to its life.
 	/// </summary>
 	protected virtual IEnumerator OnDecopartsMoving()
 	{
-		throw new System.NotImplementedException();
+		playing = false;
+		UnregisterMoveTarget();
+		WaitAsync(0.5f);
+		yield return null;
+		if (IsNotMovableLight())
+		{
+			yield return JumpToSpaceRoutine();
+		}
 	}
 
 	/// <summary>
-	/// True when the play should end early (the decoration is moved or the character called).
+	/// True when the play should end early (the decoration is moved or gone).
 	/// </summary>
 	protected bool RequestingAbort()
 	{
-		throw new System.NotImplementedException();
+		return decoparts == null || IsObjectMoved();
 	}
 
 	/// <summary>
@@ -63,7 +104,15 @@ public class CharacterState_DecopartsBase : CharacterStateBase
 	/// </summary>
 	protected void WaitForSecondWithRequestingAbort(float seconds)
 	{
-		throw new System.NotImplementedException();
+		RunAsyncAndBlockedResume(WaitWithAbort(seconds));
+	}
+
+	IEnumerator WaitWithAbort(float seconds)
+	{
+		for (float t = 0f; t < seconds && !RequestingAbort(); t += Time.deltaTime)
+		{
+			yield return null;
+		}
 	}
 
 	/// <summary>
@@ -71,7 +120,7 @@ public class CharacterState_DecopartsBase : CharacterStateBase
 	/// </summary>
 	protected void SetDirection(bool left)
 	{
-		throw new System.NotImplementedException();
+		character.SetLeftOrRight(left);
 	}
 
 	/// <summary>
@@ -79,6 +128,6 @@ public class CharacterState_DecopartsBase : CharacterStateBase
 	/// </summary>
 	protected void KeepGotoNoNormalize(Vector3 position)
 	{
-		throw new System.NotImplementedException();
+		GotoWalkLinerNoNormalize(position);
 	}
 }

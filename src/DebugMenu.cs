@@ -116,8 +116,10 @@ public class DebugMenu : MonoBehaviour
         tex.Apply();
         byte[] bytes = tex.EncodeToPNG();
 
-        // Writing to file.
-        string filePath = "/sdcard/Pictures/Screenshots/" + fileName;
+        // Writing to file: the phone's picture folder, here under the app's data folder.
+        string directory = System.IO.Path.Combine(Application.persistentDataPath, "Pictures/Screenshots");
+        System.IO.Directory.CreateDirectory(directory);
+        string filePath = System.IO.Path.Combine(directory, fileName);
         using (System.IO.FileStream stream = System.IO.File.OpenWrite(filePath))
         {
             stream.Write(bytes, 0, bytes.Length);

@@ -162,7 +162,9 @@ public class DomesticAnimalManager : MonoBehaviour
 			}
 			else
 			{
-				PlayerController.AddExperience(GameController.sInstance.m_ItemList.Param[(int)item].ExperiencePoint);
+				int exp = GameController.sInstance.m_ItemList.Param[(int)item].ExperiencePoint;
+				PlayerController.AddExperience(exp);
+				PlayerController.AddDummyExperience(exp);
 			}
 			animal.m_State = AnimalManager.AnimalState.NONE;
 			animal.m_FixedTime = 0f;

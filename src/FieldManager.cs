@@ -52,6 +52,8 @@ public class FieldManager : MonoBehaviour
 			set = new HashSet<FieldManager>();
 			sGrowingFields.Add(item, set);
 		}
+		// Fields of an island that is gone leave the set.
+		set.RemoveWhere(f => f == null);
 		return set;
 	}
 
@@ -161,7 +163,9 @@ public class FieldManager : MonoBehaviour
 		}
 		else
 		{
-			PlayerController.AddExperience(GameController.sInstance.m_ItemList.Param[(int)item].ExperiencePoint);
+			int exp = GameController.sInstance.m_ItemList.Param[(int)item].ExperiencePoint;
+			PlayerController.AddExperience(exp);
+			PlayerController.AddDummyExperience(exp);
 		}
 		EL_Singleton<SoundManager>.GetInstance().Play(SoundManager.SE.CommonTap, -1);
 

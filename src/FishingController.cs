@@ -66,6 +66,9 @@ public class FishingController : MonoBehaviour
 	void Awake()
 	{
 		sInstance = this;
+		// a new scene starts with no level-up pending and no event until the save or server gives one
+		s_LvUpFlag = false;
+		s_EventModel = new FishingModel.Event();
 		if (fishLevelParam == null) fishLevelParam = Resources.Load<FishingLevelParam>("MasterData/FishingLevelParam");
 		if (fishRodParam == null) fishRodParam = Resources.Load<FishingRodParam>("MasterData/FishingRodParam");
 		if (fishBaitParam == null) fishBaitParam = Resources.Load<FishBaitParam>("MasterData/FishBaitParam");
@@ -187,8 +190,17 @@ public class FishingController : MonoBehaviour
 		if (GetEquipRod() == ItemList.NONE) EquipRod(rod);
 	}
 
+	/// <summary>
+	/// Equips an owned rod; one above the fishing level shows the hint instead.
+	/// </summary>
 	public static void EquipRod(ItemList rod)
 	{
+		FishingRodParam.Param param = GetRodParam(rod);
+		if (param != null && GetLevel() < param.UnlockFishingLevel)
+		{
+			UIController.OpenDialogRodHint(RodHintType.ROD_LEVEL);
+			return;
+		}
 		PlayerPrefs.SetString(PREFS_EQUIP, rod.ToString());
 	}
 

@@ -26,6 +26,14 @@ public class FlowerBedUtil
 	/// </summary>
 	public string GetFacilitySprite(FlowerBedSettingsBase.VARIETY variety)
 	{
-		throw new System.NotImplementedException();
+		// The picture of a variety is that of its first flower in the material table.
+		foreach (var flower in FlowerBedSettings.FLOWER_MATERIAL)
+		{
+			if (flower.Value.Variety == variety)
+			{
+				return string.Format("Item{0:D4}", GameController.GetItemParam(flower.Key).ObjectId);
+			}
+		}
+		return string.Empty;
 	}
 }

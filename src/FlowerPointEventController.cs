@@ -31,7 +31,7 @@ public class FlowerPointEventController
 	/// </summary>
 	public bool IsNewEvent(string key)
 	{
-		throw new System.NotImplementedException();
+		return m_SaveData == null || m_SaveData.key != key;
 	}
 
 	/// <summary>
@@ -39,6 +39,7 @@ public class FlowerPointEventController
 	/// </summary>
 	public void Initialize(string key)
 	{
-		throw new System.NotImplementedException();
+		m_SaveData = new FlowerPointEventModel();
+		m_SaveData.key = key;
 	}
 }

@@ -52,21 +52,100 @@ public class Fountain2 : DecopartsManager
 	public Action[] actions;
 	public MovePoint[] movePoints;
 
+	/// <summary>
+	/// Where cats come to the fountain, and the move point each leads to (relative to it).
+	/// </summary>
+	[SerializeField] public Vector3[] entryPoints;
+	[SerializeField] public int[] entryMovePointIndex;
+	/// <summary>
+	/// Cats that may play at the fountain at once.
+	/// </summary>
+	[SerializeField] public int maxUsers = 2;
+	/// <summary>
+	/// Ripples made on the water (copied at the cat, removed after their time).
+	/// </summary>
+	[SerializeField] public GameObject touchRipple;
+	[SerializeField] public GameObject frolicRipple;
+	[SerializeField] public float rippleTime = 1f;
+
+	int m_Users;
+
+	public override Vector3[] GetEntryPoints()
+	{
+		return RevisionTurn(entryPoints);
+	}
+
+	public override bool IsBusy()
+	{
+		return m_Users > 0;
+	}
+
+	public override bool IsAllBusy()
+	{
+		return m_Users >= maxUsers;
+	}
+
+	public override bool IsPlayingAnimation()
+	{
+		return IsAllBusy();
+	}
+
 	public void CreateTouchRipple(Character chara)
 	{
-		throw new System.NotImplementedException();
+		CreateRipple(touchRipple, chara);
 	}
 
 	public void CreateFrolicRipple(Character chara)
 	{
-		throw new System.NotImplementedException();
+		CreateRipple(frolicRipple, chara);
+	}
+
+	void CreateRipple(GameObject prefab, Character chara)
+	{
+		if (chara == null)
+		{
+			return;
+		}
+		EL_Singleton<SoundManager>.GetInstance().Play(SoundManager.SE.Ripple, -1);
+		if (prefab == null)
+		{
+			return;
+		}
+		GameObject ripple = (GameObject)Instantiate(prefab);
+		ripple.transform.parent = transform.parent;
+		ripple.transform.localPosition = chara.transform.localPosition + new Vector3(0f, 0f, 0.01f);
+		ripple.SetActive(true);
+		Destroy(ripple, rippleTime);
 	}
 
 	/// <summary>
-	/// The cat has left; frees what it held.
+	/// The cat has left; frees its place.
 	/// </summary>
 	public void Finish(RoutineParam param)
 	{
-		throw new System.NotImplementedException();
+		if (m_Users > 0)
+		{
+			m_Users--;
+		}
+	}
+
+	protected override DecopartsManager.Param IsUsable(Character chara)
+	{
+		if (IsAllBusy() || entryPoints == null || movePoints == null || movePoints.Length == 0)
+		{
+			return null;
+		}
+		Vector3 charaDist = chara.transform.localPosition - transform.localPosition;
+		for (int i = 0; i < entryPoints.Length; i++)
+		{
+			if ((RevisionTurn(entryPoints[i]) - charaDist).sqrMagnitude > ENTRY_DISTANCE_LIMIT_SQR)
+			{
+				continue;
+			}
+			int index = entryMovePointIndex != null && i < entryMovePointIndex.Length ? entryMovePointIndex[i] : 0;
+			m_Users++;
+			return CreateParam(CharacterState.Decoparts_Fountain2, new RoutineParam { movePointIndex = index });
+		}
+		return null;
 	}
 }

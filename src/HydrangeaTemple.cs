@@ -4,6 +4,7 @@ using UnityEngine;
 /// <summary>
 /// A temple among hydrangeas, with a house door and a deck door: a cat goes into the house or on
 /// through it to the deck, waits, and comes back out (CharacterState_Decoparts_HydrangeaTemple).
+/// Each entry takes one cat.
 /// </summary>
 public class HydrangeaTemple : DecopartsManager
 {
@@ -27,24 +28,89 @@ public class HydrangeaTemple : DecopartsManager
 		public float runSpeed;
 	}
 
+	/// <summary>
+	/// An entry: where the cat comes, the points of its way and where it leaves.
+	/// </summary>
+	[System.Serializable]
+	public class Entry
+	{
+		public Vector3 entryPoint;
+		public List<Vector3> actionPoints;
+		public Vector3 exitPoint;
+	}
+
+	[SerializeField] public Entry[] entries;
+	[SerializeField] public float runSpeed = 1f;
+	/// <summary>
+	/// The doors, shown open while a cat passes.
+	/// </summary>
+	[SerializeField] public GameObject door;
+	[SerializeField] public GameObject deckDoor;
+
+	int m_Uses;
+
+	public override Vector3[] GetEntryPoints()
+	{
+		var list = new List<Vector3>();
+		foreach (var entry in entries)
+		{
+			list.Add(entry.entryPoint);
+		}
+		return RevisionTurn(list.ToArray());
+	}
+
+	public override bool IsBusy()
+	{
+		return m_Uses != 0;
+	}
+
+	public override bool IsAllBusy()
+	{
+		int full = (1 << entries.Length) - 1;
+		return (m_Uses & full) == full;
+	}
+
+	public override bool IsBusyByEntryPoint(int entryPointIndex)
+	{
+		return (m_Uses & (1 << entryPointIndex)) != 0;
+	}
+
+	public override bool IsPlayingAnimation()
+	{
+		return IsAllBusy();
+	}
+
 	public void OpenDoor()
 	{
-		throw new System.NotImplementedException();
+		SetDoor(door, true);
 	}
 
 	public void CloseDoor()
 	{
-		throw new System.NotImplementedException();
+		SetDoor(door, false);
 	}
 
 	public void OpenDeckDoor()
 	{
-		throw new System.NotImplementedException();
+		SetDoor(deckDoor, true);
 	}
 
 	public void CloseDeckDoor()
 	{
-		throw new System.NotImplementedException();
+		SetDoor(deckDoor, false);
+	}
+
+	static void SetDoor(GameObject target, bool open)
+	{
+		if (target == null)
+		{
+			return;
+		}
+		// The open door is the child "Open", the shut one the child "Close".
+		Transform openObj = target.transform.FindChild("Open");
+		Transform closeObj = target.transform.FindChild("Close");
+		if (openObj != null) openObj.gameObject.SetActive(open);
+		if (closeObj != null) closeObj.gameObject.SetActive(!open);
 	}
 
 	/// <summary>
@@ -52,7 +118,7 @@ public class HydrangeaTemple : DecopartsManager
 	/// </summary>
 	public void Finish(int entryIndex)
 	{
-		throw new System.NotImplementedException();
+		m_Uses &= ~(1 << entryIndex);
 	}
 
 	/// <summary>
@@ -60,6 +126,36 @@ public class HydrangeaTemple : DecopartsManager
 	/// </summary>
 	public void Finish()
 	{
-		throw new System.NotImplementedException();
+		CloseDoor();
+		CloseDeckDoor();
+	}
+
+	protected override DecopartsManager.Param IsUsable(Character chara)
+	{
+		Vector3 charaDist = chara.transform.localPosition - transform.localPosition;
+		for (int i = 0; i < entries.Length; i++)
+		{
+			if (IsBusyByEntryPoint(i))
+			{
+				continue;
+			}
+			Entry entry = entries[i];
+			Vector3 entryPoint = RevisionTurn(entry.entryPoint);
+			if ((entryPoint - charaDist).sqrMagnitude > ENTRY_DISTANCE_LIMIT_SQR)
+			{
+				continue;
+			}
+			m_Uses |= 1 << i;
+			// A fresh list: the state turns the points into map positions in place.
+			return CreateParam(CharacterState.Decoparts_HydrangeaTemple, new RoutineParam
+			{
+				entryIndex = i,
+				entryPoint = entryPoint,
+				actionPoint = RevisionTurn(entry.actionPoints),
+				exitPoint = RevisionTurn(entry.exitPoint),
+				runSpeed = runSpeed,
+			});
+		}
+		return null;
 	}
 }

@@ -55,9 +55,21 @@ public class ObjectManager : MonoBehaviour
 	bool m_OnMap;
 	Vector3 m_DefaultScale = Vector3.one;
 	float m_BlinkTime;
+	// The tap box of the view: it stands for the sprite's own collider, so it follows the
+	// MeshCollider's switch and comes back after TouchController swaps colliders for a move.
+	bool m_HasTapBox;
+	Vector3 m_TapBoxCenter;
+	Vector3 m_TapBoxSize;
 
 	void Awake()
 	{
+		BoxCollider tapBox = GetComponent<BoxCollider>();
+		if (tapBox != null)
+		{
+			m_HasTapBox = true;
+			m_TapBoxCenter = tapBox.center;
+			m_TapBoxSize = tapBox.size;
+		}
 		Vector3 s = transform.localScale;
 		m_DefaultScale = new Vector3(Mathf.Abs(s.x), s.y, s.z);
 		if (m_ObjectAllSprite == null || m_ObjectAllSprite.Count == 0)
@@ -90,6 +102,26 @@ public class ObjectManager : MonoBehaviour
 		float a = 0.5f + 0.5f * Mathf.Abs(Mathf.Cos(m_BlinkTime * Mathf.PI / BLINK_TIME));
 		Color c = m_BlinkColorFlag ? Color.red : Color.white;
 		SetColor(new Color(c.r, c.g, c.b, a));
+	}
+
+	void LateUpdate()
+	{
+		if (!m_HasTapBox || m_MovingObject == this)
+		{
+			return;
+		}
+		BoxCollider box = GetComponent<BoxCollider>();
+		if (box == null)
+		{
+			box = gameObject.AddComponent<BoxCollider>();
+			box.center = m_TapBoxCenter;
+			box.size = m_TapBoxSize;
+		}
+		MeshCollider mesh = GetComponent<MeshCollider>();
+		if (mesh != null)
+		{
+			box.enabled = mesh.enabled;
+		}
 	}
 
 	void OnDestroy()

@@ -320,6 +320,17 @@ public class PanelManager : MonoBehaviour {
 		{
 			this.m_AfterCloseAction = afterAct;
 		}
+		// A panel that another has already replaced in front (e.g. a caution that has just opened
+		// the ruby dialog) closes at once, out of the stack; the panel in front stays. A panel that
+		// is not showing has nothing to close.
+		if(PanelManager.m_CurrentPanel != null && PanelManager.m_CurrentPanel != this)
+		{
+			if(this.gameObject.activeSelf)
+			{
+				CloseBehind();
+			}
+			return;
+		}
 		if(animationName != null)
 		{
 			m_NowPlayAnimName = animationName;
@@ -330,6 +341,29 @@ public class PanelManager : MonoBehaviour {
 		}
 		PanelManager.SetState(PanelState.START_CLOSE);
 	}
+	void CloseBehind()
+	{
+		PanelManager[] panels = PanelManager.m_OldPanelList.ToArray();
+		PanelState[] states = PanelManager.m_OldStateList.ToArray();
+		PanelManager.m_OldPanelList.Clear();
+		PanelManager.m_OldStateList.Clear();
+		for(int i = panels.Length - 1; i >= 0; i--)
+		{
+			if(panels[i] != this && i < states.Length)
+			{
+				PanelManager.m_OldPanelList.Push(panels[i]);
+				PanelManager.m_OldStateList.Push(states[i]);
+			}
+		}
+		this.FinishClose();
+		if(m_AfterCloseAction != null)
+		{
+			Action act = m_AfterCloseAction;
+			m_AfterCloseAction = null;
+			act();
+		}
+	}
+
 	public void CloseNonAnimation(Action afterAct = null)
 	{
 		if(afterAct != null)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -21,24 +22,87 @@ public class Pier : DecopartsManager
 	/// </summary>
 	public GameObject Circle;
 
+	/// <summary>
+	/// The fishing rod given to the cat that fishes.
+	/// </summary>
+	public FishingRod Rod;
+
+	readonly Dictionary<Position, Character> m_Users = new Dictionary<Position, Character>();
+
+	/// <summary>
+	/// The cat that fishes now, if any.
+	/// </summary>
+	public Character FishingCat { get; private set; }
+
+	/// <summary>
+	/// Takes a free place for a cat: false when the place is taken.
+	/// </summary>
+	public bool Reserve(Position position)
+	{
+		if (m_Users.ContainsKey(position))
+		{
+			return false;
+		}
+		position.Pier = this;
+		m_Users.Add(position, null);
+		return true;
+	}
+
+	/// <summary>
+	/// The cat has reached its place: it gets the rod and starts once no other cat fishes.
+	/// </summary>
 	public void NotifyArrival(Position position, Character chara)
 	{
-		throw new System.NotImplementedException();
+		m_Users[position] = chara;
+		var state = chara.CurrentState as CharacterState_Fishing;
+		if (state == null || FishingCat != null)
+		{
+			return;
+		}
+		FishingCat = chara;
+		state.Rod = Rod;
+		state.StartFishing();
 	}
 
 	public void NotifyPreStartFishingFromCat(Character chara, Position position)
 	{
-		throw new System.NotImplementedException();
+		if (Circle != null)
+		{
+			Circle.SetActive(false);
+		}
 	}
 
 	public void NotifyStartFishingFromCat(Character chara, Position position)
 	{
-		throw new System.NotImplementedException();
+		if (Circle != null)
+		{
+			Circle.SetActive(true);
+		}
 	}
 
 	public void NotifyEndFishingFromCat(Character chara, Position position)
 	{
-		throw new System.NotImplementedException();
+		if (Circle != null)
+		{
+			Circle.SetActive(false);
+		}
+		if (FishingCat == chara)
+		{
+			FishingCat = null;
+		}
+		// The next cat waiting at the pier may fish now.
+		foreach (var pair in new List<KeyValuePair<Position, Character>>(m_Users))
+		{
+			if (pair.Value != null && pair.Value != chara)
+			{
+				var state = pair.Value.CurrentState as CharacterState_Fishing;
+				if (state != null && state.IsWaiting())
+				{
+					NotifyArrival(pair.Key, pair.Value);
+					break;
+				}
+			}
+		}
 	}
 
 	/// <summary>
@@ -46,6 +110,11 @@ public class Pier : DecopartsManager
 	/// </summary>
 	public void ReleasePoint(Position position)
 	{
-		throw new System.NotImplementedException();
+		Character chara;
+		if (m_Users.TryGetValue(position, out chara) && chara != null && FishingCat == chara)
+		{
+			FishingCat = null;
+		}
+		m_Users.Remove(position);
 	}
 }

@@ -698,6 +698,18 @@ public class PlayerController : MonoBehaviour
 		m_PresentIds = new List<int>(data.presentIds ?? new List<int>());
 		m_TurnObjectMapId = new List<int>(data.turnObjectMapIds ?? new List<int>());
 		m_TurnTileMapId = new List<int>(data.turnTileMapIds ?? new List<int>());
+
+		// The HUD shows the loaded values at once (the money without counting up to them).
+		if (UIController.sInstance != null)
+		{
+			UIController.SetLevel();
+			UIController.SetExperience();
+			UIController.SetCatCount();
+		}
+		if (MoneyCounterManager.sInstance != null && MoneyCounterManager.sInstance.isActiveAndEnabled)
+		{
+			MoneyCounterManager.sInstance.SetMoney(false);
+		}
 	}
 
 	/// <summary>

@@ -14,4 +14,33 @@ public class Rafflesia : Flower
 		public Vector3 entryPoint;
 		public Vector3 wateringPoint;
 	}
+
+	[SerializeField] public Vector3[] entryPoints;
+	[SerializeField] public Vector3 wateringPoint;
+
+	public override Vector3[] GetEntryPoints()
+	{
+		return RevisionTurn(entryPoints);
+	}
+
+	protected override DecopartsManager.Param IsUsable(Character chara)
+	{
+		if (m_Using || entryPoints == null)
+		{
+			return null;
+		}
+		Vector3 charaDist = chara.transform.localPosition - transform.localPosition;
+		foreach (Vector3 p in entryPoints)
+		{
+			Vector3 entryPoint = RevisionTurn(p);
+			if ((entryPoint - charaDist).sqrMagnitude > ENTRY_DISTANCE_LIMIT_SQR)
+			{
+				continue;
+			}
+			m_Using = true;
+			return CreateParam(CharacterState.Decoparts_Rafflesia,
+				new RoutineParam { entryPoint = entryPoint, wateringPoint = RevisionTurn(wateringPoint) });
+		}
+		return null;
+	}
 }

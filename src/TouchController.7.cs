@@ -451,6 +451,7 @@ public partial class TouchController : MonoBehaviour
 			switch (field.m_State)
 			{
 				case FieldManager.FieldState.NONE:
+					_ShowFocus(target);
 					UIController.HarvestPopUpOpen(screenPos);
 					break;
 				case FieldManager.FieldState.WithCrops:
@@ -484,6 +485,7 @@ public partial class TouchController : MonoBehaviour
 		ObstacleTreeManager obstacleTree = target.GetComponent<ObstacleTreeManager>();
 		if (obstacleTree != null)
 		{
+			_ShowFocus(target);
 			UIController.AXPopUpOpen(screenPos);
 			return;
 		}
@@ -492,6 +494,7 @@ public partial class TouchController : MonoBehaviour
 		{
 			if (rock.GetState() != RockManager.State.DESTROY)
 			{
+				_ShowFocus(target);
 				UIController.PickaxPopUpOpen(screenPos);
 			}
 			return;
@@ -601,9 +604,18 @@ public partial class TouchController : MonoBehaviour
 		}
 	}
 
+	// The orange focus on the object a popup works on (the drop hides it again).
+	void _ShowFocus(GameObject target)
+	{
+		Transform focus = target.transform.Find("Focus");
+		if (focus != null)
+		{
+			focus.gameObject.SetActive(true);
+		}
+	}
+
 	void _OpenTreePopUp(string tool, Vector3 screenPos)
 	{
-		UIController.TreePopUpOpen(screenPos);
 		foreach (Transform child in UIController.sInstance.m_TreePopUp.transform)
 		{
 			if (child.tag == "UIObject")
@@ -611,6 +623,7 @@ public partial class TouchController : MonoBehaviour
 				child.gameObject.SetActive(child.name == tool);
 			}
 		}
+		UIController.TreePopUpOpen(screenPos);
 	}
 
 	// A pen or one of its animals: finished products are collected; otherwise the feed popup,

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// An animation shown in a tutorial: the black background behind speeches, or the object shown in
@@ -7,20 +8,35 @@ using UnityEngine;
 public class TutorialAnimeBase : MonoBehaviour
 {
 	/// <summary>
-	/// Plays animeName for tutorial.
+	/// Plays animeName for tutorial; the dialog's close button shows when it has played.
 	/// </summary>
 	public void Play(TutorialBase tutorial, string animeName)
 	{
-		throw new System.NotImplementedException();
+		gameObject.SetActive(true);
+		StartCoroutine(_Play(animeName));
+	}
+
+	IEnumerator _Play(string animeName)
+	{
+		Animation anime = GetComponent<Animation>();
+		if (anime != null && anime[animeName] != null)
+		{
+			anime.Play(animeName);
+			while (anime.IsPlaying(animeName))
+			{
+				yield return null;
+			}
+		}
+		TutorialController.ActiveCloseButton();
 	}
 
 	public void SetOpenAnima()
 	{
-		throw new System.NotImplementedException();
+		gameObject.SetActive(true);
 	}
 
 	public void SetCloseAnima()
 	{
-		throw new System.NotImplementedException();
+		gameObject.SetActive(false);
 	}
 }

@@ -41,7 +41,8 @@ public class TutorialBase : MonoBehaviour
 	/// </summary>
 	public virtual void Setup(int progress)
 	{
-		throw new System.NotImplementedException();
+		CurrentState = State.RUNNING;
+		OnTutorialStart();
 	}
 
 	/// <summary>
@@ -54,14 +55,20 @@ public class TutorialBase : MonoBehaviour
 
 	#region Dialog lock (one tutorial dialog or speech at a time)
 
+	// The tutorial that shows a dialog or speech now.
+	static TutorialBase sLockOwner;
+
+	/// <summary>
+	/// True while another tutorial holds the lock.
+	/// </summary>
 	public bool _IsLocked()
 	{
-		throw new System.NotImplementedException();
+		return sLockOwner != null && sLockOwner != this;
 	}
 
 	public void _Lock()
 	{
-		throw new System.NotImplementedException();
+		sLockOwner = this;
 	}
 
 	/// <summary>
@@ -69,7 +76,10 @@ public class TutorialBase : MonoBehaviour
 	/// </summary>
 	public void _IfUnlock()
 	{
-		throw new System.NotImplementedException();
+		if (sLockOwner == this)
+		{
+			sLockOwner = null;
+		}
 	}
 
 	#endregion

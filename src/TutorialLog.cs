@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Logs the start and end of each tutorial.
 /// </summary>
@@ -5,11 +7,11 @@ public class TutorialLog
 {
 	public static void StartTutorial(string name)
 	{
-		throw new System.NotImplementedException();
+		Debug.Log("Tutorial: start " + name);
 	}
 
 	public static void EndTutorial(string name)
 	{
-		throw new System.NotImplementedException();
+		Debug.Log("Tutorial: end " + name);
 	}
 }

@@ -1,30 +1,84 @@
+using UnityEngine;
+
 /// <summary>
-/// The fishery tutorial: tap the sandbag, send the boat, collect the catch.
+/// When the fishery opens: the captain shows the fishery; the first trip brings the richest catch;
+/// the player collects it (the sandbag) to finish.
 /// </summary>
-public class Tutorial_LetsFishery : TutorialBase2<Tutorial_LetsFishery>
+public class Tutorial_LetsFishery : TutorialSteps<Tutorial_LetsFishery>
 {
-	public static void OnTapSandbag()
+	static bool sTapSandbag;
+
+	public enum StateList
 	{
-		throw new System.NotImplementedException();
+		Speech1,
+		FinishFishing,
+		TapSandbag,
+		Speech2,
 	}
 
+	public static bool IsTrigger()
+	{
+		return FisheryController.sInstance != null && FisheryController.sInstance.m_FisheryManager != null
+			&& FunctionController.I.IsFunctionUnlocked(FunctionType.FISHERY);
+	}
+
+	/// <summary>
+	/// The player collected a catch.
+	/// </summary>
+	public static void OnTapSandbag()
+	{
+		sTapSandbag = true;
+		Fire("TapSandbag");
+	}
+
+	/// <summary>
+	/// True when the player has collected a catch before (the tutorial is then skipped).
+	/// </summary>
 	public static bool IsTapSandbag()
 	{
-		throw new System.NotImplementedException();
+		return sTapSandbag;
 	}
 
 	public static void OnFinishFishing()
 	{
-		throw new System.NotImplementedException();
+		Fire("FinishFishing");
 	}
 
+	/// <summary>
+	/// True once the tutorial's first trip has come back (until then trips bring the richest catch).
+	/// </summary>
 	public static bool IsFinishFishing()
 	{
-		throw new System.NotImplementedException();
+		return IsPassed((int)StateList.FinishFishing);
 	}
 
+	/// <summary>
+	/// The rest of the tutorial is skipped: it counts as done.
+	/// </summary>
 	public static void OnTutorialSkip()
 	{
-		throw new System.NotImplementedException();
+		Finish();
+	}
+
+	public void Speech1()
+	{
+		Speech(Tutorial.SpeechCatType.SAILOR_CAT, "_LETSFISHERY1");
+	}
+
+	public void FinishFishing()
+	{
+		ArrowOn<FisheryManager>();
+		WaitEvent("FinishFishing");
+	}
+
+	public void TapSandbag()
+	{
+		ArrowOn<FisheryManager>();
+		WaitEvent("TapSandbag");
+	}
+
+	public void Speech2()
+	{
+		Speech(Tutorial.SpeechCatType.SAILOR_CAT, "_LETSFISHERY2");
 	}
 }

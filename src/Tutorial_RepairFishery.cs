@@ -1,20 +1,62 @@
+using UnityEngine;
+
 /// <summary>
-/// The tutorial of repairing a broken fishery boat.
+/// After a fishery boat broke (its dialog closed): the captain shows the fishery and waits for the
+/// tap on the repair button.
 /// </summary>
-public class Tutorial_RepairFishery : TutorialBase2<Tutorial_RepairFishery>
+public class Tutorial_RepairFishery : TutorialSteps<Tutorial_RepairFishery>
 {
-	public static void OnBrokenBoat()
+	static bool sBroken;
+	static bool sDialogClosed;
+
+	public enum StateList
 	{
-		throw new System.NotImplementedException();
+		Speech1,
+		TapRepair,
+		Speech2,
 	}
 
+	public static bool IsTrigger()
+	{
+		return sDialogClosed;
+	}
+
+	public static void OnBrokenBoat()
+	{
+		sBroken = true;
+	}
+
+	/// <summary>
+	/// The dialog of the broken boat closed: the tutorial starts.
+	/// </summary>
 	public static void OnCloseDialog()
 	{
-		throw new System.NotImplementedException();
+		if (sBroken)
+		{
+			sDialogClosed = true;
+		}
 	}
 
 	public static void OnTapRepairButton()
 	{
-		throw new System.NotImplementedException();
+		Fire("TapRepairButton");
+	}
+
+	public void Speech1()
+	{
+		sBroken = false;
+		sDialogClosed = false;
+		Speech(Tutorial.SpeechCatType.SAILOR_CAT, "_REPAIRFISHERY1");
+	}
+
+	public void TapRepair()
+	{
+		ArrowOn<FisheryManager>();
+		WaitEvent("TapRepairButton");
+	}
+
+	public void Speech2()
+	{
+		Speech(Tutorial.SpeechCatType.SAILOR_CAT, "_REPAIRFISHERY2");
 	}
 }

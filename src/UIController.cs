@@ -122,7 +122,7 @@ public partial class UIController : MonoBehaviour
 	public GameObject m_SailorSpeechYesNo;
 	public GameObject m_FriendAddress;
 
-	private List<GameObject> m_DefaultUIPrefabs;
+	[SerializeField] private List<GameObject> m_DefaultUIPrefabs;
 
 	public UINamePlate NamePlate
 	{

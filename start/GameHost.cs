@@ -1,5 +1,5 @@
 // The host's part of the game, as Unity's player did it: a fresh engine on a data folder, the server the game
-// talks to, and the scenes. A scene's root objects are views in src/Resources/Scene/<level>/ built with the real
+// talks to, and the scenes. A scene's root objects are views in src/Resources/Scene/ built with the real
 // classes; the few links between roots are set here, then the roots wake (Awake) in the listed order.
 // Used by the start program and by the tests.
 using System;
@@ -12,26 +12,36 @@ using Object = UnityEngine.Object;
 
 public static class GameHost
 {
-	/// The root views of each level that Application.LoadLevel is called with, in the order they wake.
+	/// The root views (under src/Resources/Scene/) of each level that Application.LoadLevel is called with, in the
+	/// order they wake. "Island" is the field and HUD without the opening (moving between islands).
 	static readonly Dictionary<string, string[]> sScenes = new Dictionary<string, string[]>
 	{
-		{ "Boot", new[] { "Boot", "Controllers", "GameCamera", "UI", "BackGround", "Game" } },
-		{ "CacheClear", new[] { "CacheClear" } },
+		{ "Boot", new[] { "Boot/Boot", "Boot/Controllers", "Boot/GameCamera", "Boot/UI", "Boot/BackGround", "Boot/Game" } },
+		{ "Island", new[] { "Boot/Controllers", "Boot/GameCamera", "Boot/UI", "Boot/BackGround", "Boot/Game" } },
+		{ "CacheClear", new[] { "CacheClear/CacheClear" } },
 	};
 
 	/// The server the game talks to, and the stand-in when it is hosted here.
 	public static string ServerUrl { get; private set; }
 	public static GameServer.GameServerHost Server { get; private set; }
 
+	/// The setting that makes this a debug build ("1": Property.debugMenu, the debug menu and its clock); off otherwise.
+	public const string DEBUG_MENU_VARIABLE = "GAME_DEBUG_MENU";
+
+	const double FrameSeconds = 1.0 / 30;
+	static readonly Stopwatch sClock = Stopwatch.StartNew();
+	static double sNextFrame;
+
 	/// A fresh engine on the data folder, with the scenes registered, and the game pointed at its server: the
-	/// given URL, else the GAME_SERVER_URL setting, else the server stand-in hosted here on a free loopback port.
-	/// Load "Boot" to start the game.
+	/// given URL, else the GAME_SERVER_URL setting, else the server stand-in hosted here on a free loopback port;
+	/// a debug build when GAME_DEBUG_MENU is "1". Load "Boot" to start the game.
 	public static void Begin(string dataPath, string serverUrl = null)
 	{
 		End();
 		EngineHost.Reset();
 		EngineHost.SetDataPath(dataPath);
 		EngineHost.RegisterSceneBuilder(BuildScene);
+		Property.debugMenu = Environment.GetEnvironmentVariable(DEBUG_MENU_VARIABLE) == "1";
 		ServerUrl = serverUrl ?? Environment.GetEnvironmentVariable(HTTP.SERVER_URL_VARIABLE);
 		if (string.IsNullOrEmpty(ServerUrl))
 		{
@@ -53,16 +63,18 @@ public static class GameHost
 
 	public static void BuildScene(string level)
 	{
-		string[] names;
-		if (!sScenes.TryGetValue(level, out names))
+		string[] views;
+		if (!sScenes.TryGetValue(level, out views))
 		{
 			Debug.LogError("LoadLevel: no scene '" + level + "'");
 			return;
 		}
-		var roots = new Dictionary<string, GameObject>();
-		foreach (string name in names) roots[name] = Root("Scene/" + level + "/" + name);
-		if (level == "Boot") LinkBoot(roots);
-		foreach (string name in names) roots[name].SetActive(true);
+		var roots = new List<GameObject>();
+		foreach (string view in views) roots.Add(Root("Scene/" + view));
+		var byName = new Dictionary<string, GameObject>();
+		foreach (GameObject root in roots) byName[root.name] = root;
+		if (byName.ContainsKey("Game")) LinkIsland(byName);
+		foreach (GameObject root in roots) root.SetActive(true);
 	}
 
 	/// A root object from its view, asleep until the whole scene is there.
@@ -85,10 +97,6 @@ public static class GameHost
 		sNextFrame = Math.Max(sNextFrame, now) + FrameSeconds;
 		EngineHost.Step();
 	}
-	const double FrameSeconds = 1.0 / 30;
-	static readonly Stopwatch sClock = Stopwatch.StartNew();
-	static double sNextFrame;
-
 	/// Frames until Application.Quit or n frames.
 	public static void RunFrames(int n)
 	{
@@ -128,8 +136,8 @@ public static class GameHost
 		return !EngineHost.IsQuit;
 	}
 
-	/// What the Boot scene links between its roots: the cameras, the UI root, the bridge and staircase.
-	static void LinkBoot(Dictionary<string, GameObject> roots)
+	/// What the island's roots link between them: the cameras, the UI root, the bridge and staircase.
+	static void LinkIsland(Dictionary<string, GameObject> roots)
 	{
 		Camera gameCamera = roots["GameCamera"].GetComponent<Camera>();
 		GameController game = roots["Game"].GetComponent<GameController>();

@@ -149,7 +149,9 @@ namespace GameServer
 
 		static Dictionary<string, object> PresentDetail(Present p)
 		{
-			return Obj("id", p.Id, "type", p.Type.ToString(), "nm", p.Name, "count", p.Count.ToString(), "text", p.Text);
+			// The list names the kind as PresentBoxDialog reads it; the accept maps keep the numbers.
+			string type = p.Type == PRESENT_RUBY ? "gold" : p.Type == PRESENT_COIN ? "money" : "product";
+			return Obj("id", p.Id, "type", type, "nm", p.Name, "count", p.Count.ToString(), "text", p.Text);
 		}
 
 		static void Log(UserState user, string line)

@@ -28,6 +28,7 @@ namespace UnityEngine
 			PlayerPrefs.ClearCache();
 			Resources.ClearCache();
 			Input.Clear();
+			GUI.Clear();
 		}
 
 		public static void SetDataPath(string path)

@@ -20,6 +20,7 @@ namespace UnityEngine
 		/// Host: the next SelectionGrid returns this index.
 		public static void SelectNext(int index) { sSelections.Enqueue(index); }
 
+		internal static void Clear() { sPresses.Clear(); sTexts.Clear(); sSelections.Clear(); }
 		internal static bool Pressed(string label)
 		{
 			int i = sPresses.IndexOf(label ?? "");

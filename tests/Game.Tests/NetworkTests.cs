@@ -87,7 +87,7 @@ public class NetworkTests : IDisposable
 		PresentListModel list = null;
 		web.GetPresentList(r => list = r, null);
 		RunUntil(() => list != null);
-		Assert.Equal(new[] { "1", "2" }, list.list.Select(p => p.type).ToArray());
+		Assert.Equal(new[] { "gold", "money" }, list.list.Select(p => p.type).ToArray());
 		Assert.Equal("300", list.list[1].count);
 
 		PresentListModel accepted = null;

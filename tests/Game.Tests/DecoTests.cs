@@ -1,0 +1,279 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Flower beds (H1), event state from the server (H2) and decorations the player taps (C8), on the
+/// island the start boots.
+/// </summary>
+public class DecoTests
+{
+	#region scene
+
+	/// The boot as the start runs it, then the player on the island with its starting ground open.
+	static void Boot(System.Action<GameServer.ServerState> server = null)
+	{
+		GameHost.Begin(TestWorld.Begin());
+		if (server != null)
+		{
+			server(GameHost.Server.State);
+		}
+		EngineHost.LoadLevel("Boot");
+		if (GameHost.RunUntilTitleOpen(300))
+		{
+			GameHost.Tap(GameObject.Find("Title/Start"));
+			EngineHost.RunUntil(() => BootController.sInstance == null || BootController.sInstance.m_opening == null, 300);
+		}
+		EngineHost.RunFrames(10);
+		TouchController.m_TouchableFlag = true;
+		Assert.NotNull(GameController.sInstance);
+		foreach (MapGridController grid in MapController.m_MapGrid)
+		{
+			if (grid.m_IsExtended && grid.m_ObjectType == -1)
+			{
+				grid.m_ObjectType = (int)ItemList.FIELD;
+				grid.m_TileType = (int)ItemList.FIELD;
+			}
+		}
+		MapController.SetEmptyMapId();
+	}
+
+	/// A free cell whose neighbourhood (radius cells each way) is free too.
+	static int FreeCell(int radius)
+	{
+		return FreeCell(-radius, radius, -radius, radius);
+	}
+
+	/// A free cell with the cells from dx0 to dx1 columns and dy0 to dy1 rows around it free too.
+	static int FreeCell(int dx0, int dx1, int dy0, int dy1)
+	{
+		var empty = new HashSet<int>(MapController.GetEmptyMapId());
+		int column = MapController.m_MaxMapColumn;
+		return empty.First(id =>
+		{
+			for (int dy = dy0; dy <= dy1; dy++)
+				for (int dx = dx0; dx <= dx1; dx++)
+					if (id % column + dx < 0 || id % column + dx >= column || !empty.Contains(id + dx + dy * column))
+						return false;
+			return true;
+		});
+	}
+
+	/// An item put on the map from its view, as placing a bought one leaves it.
+	static GameObject Place(ItemList item, int mapId, GameObject box)
+	{
+		GameObject obj = Object.Instantiate(Resources.Load<GameObject>(item.ToString()));
+		obj.name = item.ToString();
+		obj.transform.parent = box.transform;
+		obj.GetComponent<ObjectManager>().SetOnMap(mapId, (int)item);
+		EngineHost.Step();
+		return obj;
+	}
+
+	static Vector3 GameScreen(Vector3 world) { return TouchController.sInstance.m_GameCamera.WorldToScreenPoint(world); }
+
+	/// The finger on the middle of the object's tap box, after scrolling it into view.
+	static void Tap(GameObject obj)
+	{
+		Transform cam = TouchController.sInstance.m_GameCamera.transform;
+		cam.position = new Vector3(obj.transform.position.x + 5f, obj.transform.position.y + 5f, cam.position.z);
+		EngineHost.Step();
+		Vector3 p = GameScreen(obj.GetComponent<BoxCollider>().bounds.center);
+		Input.SetMouse(p, true); EngineHost.Step();
+		Input.SetMouse(p, false); EngineHost.Step();
+		EngineHost.Step();
+	}
+
+	#endregion
+
+	#region H1 flower beds
+
+	// H1: a seed planted in a bed (as the seed dropped on it does) uses one seed and grows a flower of
+	// that seed's table; blooming gives the flower, records it and, the first time, shows it in the
+	// new-flower dialog.
+	[Fact]
+	public void APlantedBedBloomsIntoAFlowerShownTheFirstTime()
+	{
+		Boot();
+		var bed = Place(ItemList.FLOWERBED, FreeCell(2), GameController.sInstance.m_FlowerBedBox).GetComponent<FlowerBedManager>();
+		PlayerController.AddItemCount(ItemList.FLORISTSEED1170, 2 - PlayerController.GetItemCount(ItemList.FLORISTSEED1170));
+
+		bed.PlantFlowerSeed(ItemList.FLORISTSEED1170.ToString());
+		Assert.Equal(1, PlayerController.GetItemCount(ItemList.FLORISTSEED1170));
+		Assert.Equal(FlowerBedManager.GrowState.GROWING, bed.m_GrowState);
+		ItemList flower = bed.m_GrowItem;
+		Assert.Contains(flower, FlowerBedSettings.FLOWER_POP_RATE[ItemList.FLORISTSEED1170].Keys);
+		Assert.True(bed.GetRemainingTime() > 0);
+		int had = PlayerController.GetItemCount(flower);
+
+		bed.SkipTime();
+		Assert.Equal(FlowerBedManager.GrowState.NONE, bed.m_GrowState);
+		Assert.Equal(had + 1, PlayerController.GetItemCount(flower));
+		Assert.False(FlowerBedController.I.IsFirstGet(flower));
+		Assert.True(EngineHost.RunUntil(() =>
+		{
+			GameObject dialog = UIController._GetDialog("DialogNewFlower");
+			return dialog != null && dialog.activeSelf;
+		}, 120));
+		Assert.Equal(flower, UIController._GetDialog("DialogNewFlower").GetComponent<NewFlowerDialog>().m_Item);
+	}
+
+	// H1: a tap on an empty bed opens the seeds; a seed dragged onto it plants it.
+	[Fact(Skip = "waits for TutorialController.IsTutorialEnd (FlowerBedPopUpHelper.SetUI asks it)")]
+	public void SeedDroppedOnAnEmptyBedPlantsIt()
+	{
+		Boot();
+		GameObject popup = Object.Instantiate(Resources.Load<GameObject>("Field/FlowerBedPopUp"));
+		popup.name = "FlowerBedPopUp";
+		popup.transform.parent = UIController.sInstance.transform;
+		UIController.sInstance.m_FlowerBedPopUp = popup;
+		var bed = Place(ItemList.FLOWERBED, FreeCell(2), GameController.sInstance.m_FlowerBedBox).GetComponent<FlowerBedManager>();
+		PlayerController.AddItemCount(ItemList.FLORISTSEED1168, 3 - PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
+
+		Tap(bed.gameObject);
+		Assert.True(popup.activeSelf);
+		Transform seed = popup.transform.Find("FLORISTSEED1168");
+		Vector3 from = UIController.sInstance.m_UICamera.WorldToScreenPoint(seed.position);
+		Vector3 to = GameScreen(bed.GetComponent<BoxCollider>().bounds.center);
+		Input.SetMouse(from, true); EngineHost.Step();
+		for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / 4f), true); EngineHost.Step(); }
+		Input.SetMouse(to, false); EngineHost.Step();
+
+		Assert.Equal(FlowerBedManager.GrowState.GROWING, bed.m_GrowState);
+		Assert.Equal(2, PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
+	}
+
+	// H1 rule: the flower lottery draws each flower as often as the rates it is given say.
+	[Fact]
+	public void TheFlowerLotteryFollowsTheRatesItIsGiven()
+	{
+		TestWorld.Begin();
+		var rates = new Dictionary<ItemList, Dictionary<ItemList, int>>
+		{
+			{ ItemList.FLORISTSEED1168, new Dictionary<ItemList, int> { { ItemList.FLORISTROSERED, 3 }, { ItemList.FLORISTTULIPRED, 1 }, { ItemList.FLORISTPANSYRED, 0 } } },
+		};
+		bool enabled = FlowerBedSettingsModel.IsEnable;
+		var saved = FlowerBedSettingsModel.FLOWER_POP_RATE;
+		try
+		{
+			FlowerBedSettingsModel.IsEnable = true;
+			FlowerBedSettingsModel.FLOWER_POP_RATE = rates;
+			FlowerBedSettingsUtil.I.ClearCache();
+			var counts = new Dictionary<ItemList, int>();
+			for (int i = 0; i < 4000; i++)
+			{
+				ItemList f = FlowerBedSettingsUtil.I.LotFlower(ItemList.FLORISTSEED1168);
+				counts[f] = counts.ContainsKey(f) ? counts[f] + 1 : 1;
+			}
+			Assert.False(counts.ContainsKey(ItemList.FLORISTPANSYRED));
+			Assert.InRange(counts[ItemList.FLORISTROSERED] / 4000f, 0.70f, 0.80f);
+		}
+		finally
+		{
+			FlowerBedSettingsModel.IsEnable = enabled;
+			FlowerBedSettingsModel.FLOWER_POP_RATE = saved;
+			FlowerBedSettingsUtil.I.ClearCache();
+		}
+	}
+
+	static bool[] Fences(GameObject bed)
+	{
+		return new[] { "FenceRU", "FenceLU", "FenceRD", "FenceLD" }.Select(n => bed.transform.Find(n).gameObject.activeSelf).ToArray();
+	}
+
+	// H1 rule: beds side by side take down the fences between them; lifting one puts them back up.
+	[Fact]
+	public void NeighbouringBedsJoinAndPart()
+	{
+		Boot();
+		int cell = FreeCell(-1, 2, -1, 1);
+		GameObject first = Place(ItemList.FLOWERBED, cell, GameController.sInstance.m_FlowerBedBox);
+		EngineHost.Step();
+		Assert.All(Fences(first), Assert.True);
+
+		GameObject second = Place(ItemList.FLOWERBED, cell + 1, GameController.sInstance.m_FlowerBedBox);
+		EngineHost.Step();
+		Assert.Equal(3, Fences(first).Count(up => up));
+		Assert.Equal(3, Fences(second).Count(up => up));
+
+		second.GetComponent<ObjectManager>().Destroy();
+		EngineHost.Step();
+		Assert.All(Fences(first), Assert.True);
+	}
+
+	#endregion
+
+	#region H2 events
+
+	// H2: the server's event parameters turn the events on at the boot; each runs out with its time
+	// (the pear event here after 15 seconds) and is off outside it.
+	[Fact]
+	public void AnEventOutsideItsTimeWindowIsOff()
+	{
+		Boot(state =>
+		{
+			state.EventParameters["FUNASSYI_PEAR_EVENT"] = new Dictionary<string, object> { { "eventId", 2 }, { "e_remaining", 15 }, { "t_remaining", 600 } };
+			state.EventParameters["IS_ORDER_REWARD_BONUS_EVENT"] = false;
+		});
+		Assert.True(EventController.IsFunassyiPearEventEnable());
+		Assert.True(EventController.IsFunassyiPearTradeEnable());
+		Assert.False(EventController.IS_ORDER_REWARD_BONUS_EVENT);
+		Assert.False(EventController.IsFlowerPointEventEnable());
+
+		Assert.True(EngineHost.RunUntil(() => !EventController.IsFunassyiPearEventEnable(), 450));
+		Assert.True(EventController.IsFunassyiPearTradeEnable());
+	}
+
+	#endregion
+
+	#region C8 decorations
+
+	// C8: a tap on a pond plays its ripple.
+	[Fact]
+	public void ATappedPondRipples()
+	{
+		Boot();
+		GameObject pond = Place(ItemList.BIGPOND, FreeCell(2), GameController.sInstance.m_Game);
+		Animation ripple = pond.transform.Find("Ripple").GetComponent<Animation>();
+		Assert.False(ripple.IsPlaying(DecoPond.RIPPLE_CLIP));
+
+		Tap(pond);
+		Assert.True(ripple.gameObject.activeSelf);
+		Assert.True(ripple.IsPlaying(DecoPond.RIPPLE_CLIP));
+	}
+
+	// C8: a tap on a stage calls a cat to watch; the stage calls performers, the show starts with its
+	// audience, the audience cheers and the show ends.
+	[Fact]
+	public void AStagePerformanceWithItsVisitorsStartsAndEnds()
+	{
+		Boot();
+		PlayerController.AddItemCount(ItemList.NYANKO, 4);
+		CatController.CreateFreeCats(4);
+		Stage stage = Place(ItemList.EASTERSTAGE, FreeCell(-2, 2, -1, 2), GameController.sInstance.m_Game).GetComponent<Stage>();
+		EngineHost.RunFrames(5);
+
+		Tap(stage.gameObject);
+		Assert.Contains(CatController.GetAllCat(), c => c.State == CharacterState.GotoDecoparts);
+		Assert.True(EngineHost.RunUntil(() => stage.GetVisitors() > 0, 300), "a visitor");
+
+		Assert.True(EngineHost.RunUntil(() => stage.NowPerformance, 600), "the show starts");
+		Assert.Equal(2, stage.GetPerformers().Count);
+		Assert.All(stage.GetPerformers(), p => Assert.Equal(CharacterState.Decoparts_StagePerfomer, p.chara.State));
+
+		// The show is over when every performer has done its last action.
+		bool watched = false;
+		Assert.True(EngineHost.RunUntil(() =>
+		{
+			watched |= stage.GetVisitors() > 0;
+			return stage.IsAllStandby();
+		}, 600), "the show ends");
+		Assert.True(watched, "an audience");
+		Assert.True(EngineHost.RunUntil(() => CatController.GetAllCat().Any(c => c.State == CharacterState.Decoparts_Stage
+			&& c.GetComponent<CharacterAnimeManager>().CurrentAnime == CharaAnime.Glad), 120), "the audience cheers");
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	#endregion
+}

@@ -1,0 +1,550 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The island field (jobs C1-C13): taps and drags on the player's own island through TouchController,
+/// as the start boots the game.
+/// </summary>
+public class FieldTests
+{
+	#region scene
+
+	/// The boot as the start runs it, then the player on the island.
+	static void Boot()
+	{
+		GameHost.Begin(TestWorld.Begin());
+		EngineHost.LoadLevel("Boot");
+		if (GameHost.RunUntilTitleOpen(300))
+		{
+			GameHost.Tap(GameObject.Find("Title/Start"));
+			EngineHost.RunUntil(() => BootController.sInstance == null || BootController.sInstance.m_opening == null, 300);
+		}
+		EngineHost.RunFrames(10);
+		AddFieldUI();
+		// Until the boot's opening hands the touch over by itself.
+		TouchController.m_TouchableFlag = true;
+		Assert.NotNull(GameController.sInstance);
+	}
+
+	/// The field's UI pieces (src/Resources/Field/) under "UI" and linked as the scene links them,
+	/// where the boot scene has none or an empty stand-in.
+	static void AddFieldUI()
+	{
+		UIController ui = UIController.sInstance;
+		ui.m_HarvestPopUp = UIPiece(ui.m_HarvestPopUp, "Field/HarvestPopUp", "WHEAT");
+		ui.m_ExplorerPopUp = UIPiece(ui.m_ExplorerPopUp, "Field/ExplorerPopUp", "EXPLORERSCOOP");
+		ui.m_TreePopUp = UIPiece(ui.m_TreePopUp, "Field/TreePopUp", "WateringCan");
+		ui.m_AXPopUp = UIPiece(ui.m_AXPopUp, "Field/AXPopUp", "AX");
+		ui.m_PickaxPopUp = UIPiece(ui.m_PickaxPopUp, "Field/PickaxPopUp", "PICKAX");
+		ui.m_AnimalPopUp = UIPiece(ui.m_AnimalPopUp, "Field/AnimalPopUp", "Dialog");
+		if (ui.m_FlowerBedPopUp == null) ui.m_FlowerBedPopUp = new GameObject("FlowerBedPopUp");
+		ui.m_GrowMeter = UIPiece(ui.m_GrowMeter != null ? ui.m_GrowMeter.gameObject : null, "Field/GrowMeter", "Timer").GetComponent<GrowMeter>();
+		ui.m_ObjectMoveAssistButtons = UIPiece(ui.m_ObjectMoveAssistButtons != null ? ui.m_ObjectMoveAssistButtons.gameObject : null,
+			"Field/ObjectMoveAssistButtons", "ButtonsParent").GetComponent<AssistButtons>();
+		TouchController touch = TouchController.sInstance;
+		if (touch.m_FieldCautionText == null) touch.m_FieldCautionText = Resources.Load<GameObject>("Field/FieldText");
+		if (touch.m_UseItemSprite == null) touch.m_UseItemSprite = Resources.Load<GameObject>("Field/UseItem");
+		if (touch.m_ObjectMoveAssist == null)
+		{
+			GameObject arrow = Object.Instantiate(Resources.Load<GameObject>("Field/ObjectMoveAssist"));
+			arrow.transform.parent = GameController.sInstance.m_Game.transform;
+			touch.m_ObjectMoveAssist = arrow.GetComponent<AssistArrow>();
+		}
+		GameController game = GameController.sInstance;
+		if (game.m_ExpStar == null) game.m_ExpStar = Resources.Load<GameObject>("Field/ExpStar");
+		if (game.m_RockStar == null) game.m_RockStar = Resources.Load<GameObject>("ROCKSTAR");
+	}
+
+	/// The open ground of the starting strip as free land (object and tile FIELD), as a new island
+	/// has it; until the save's starting map sets it, the strip's free cells are still unset (-1).
+	static void OpenStartingGround()
+	{
+		foreach (MapGridController grid in MapController.m_MapGrid)
+		{
+			if (grid.m_IsExtended && grid.m_ObjectType == -1)
+			{
+				grid.m_ObjectType = (int)ItemList.FIELD;
+				grid.m_TileType = (int)ItemList.FIELD;
+			}
+		}
+		MapController.SetEmptyMapId();
+	}
+
+	static GameObject UIPiece(GameObject current, string path, string child)
+	{
+		if (current != null && current.transform.Find(child) != null)
+		{
+			return current;
+		}
+		if (current != null)
+		{
+			Object.Destroy(current);
+		}
+		GameObject obj = Object.Instantiate(Resources.Load<GameObject>(path));
+		obj.name = obj.name.Replace("(Clone)", string.Empty);
+		Vector3 local = obj.transform.localPosition;
+		obj.transform.parent = UIController.sInstance.transform;
+		obj.transform.localPosition = local;
+		// Wakes the singletons (GrowMeter, AssistButtons) as the scene's Awake does.
+		obj.SetActive(true);
+		obj.SetActive(false);
+		return obj;
+	}
+
+	#endregion
+
+	#region the player's finger
+
+	static Vector3 GameScreen(Vector3 world) { return TouchController.sInstance.m_GameCamera.WorldToScreenPoint(world); }
+	static Vector3 UIScreen(Transform ui) { return UIController.sInstance.m_UICamera.WorldToScreenPoint(ui.position); }
+
+	/// Where a finger taps an object on the island: the middle of its tap box.
+	static Vector3 ObjScreen(GameObject obj)
+	{
+		BoxCollider box = obj.GetComponent<BoxCollider>();
+		return GameScreen(box != null ? box.bounds.center : obj.transform.position);
+	}
+
+	/// The camera scrolled so that obj is in the lower left of the screen (clear of the HUD).
+	static void Focus(GameObject obj)
+	{
+		Transform cam = TouchController.sInstance.m_GameCamera.transform;
+		cam.position = new Vector3(obj.transform.position.x + 5f, obj.transform.position.y + 5f, cam.position.z);
+		EngineHost.Step();
+	}
+
+	static void Down(Vector3 screen) { Input.SetMouse(screen, true); EngineHost.Step(); }
+	static void Move(Vector3 screen) { Input.SetMouse(screen, true); EngineHost.Step(); }
+	static void Up(Vector3 screen) { Input.SetMouse(screen, false); EngineHost.Step(); }
+	static void Tap(GameObject obj) { Vector3 p = ObjScreen(obj); Down(p); Up(p); EngineHost.Step(); }
+
+	/// Drags a popup icon along the given screen points and lets it go at the last.
+	static void DragIcon(Transform icon, params Vector3[] path)
+	{
+		Vector3 from = UIScreen(icon);
+		Down(from);
+		Vector3 last = from;
+		foreach (Vector3 p in path)
+		{
+			for (int i = 1; i <= 4; i++) Move(Vector3.Lerp(last, p, i / 4f));
+			last = p;
+		}
+		Up(last);
+		EngineHost.Step();
+	}
+
+	#endregion
+
+	static FieldManager[] Fields()
+	{
+		return GameController.sInstance.m_FieldBox.GetComponentsInChildren<FieldManager>();
+	}
+
+	static Transform PopUpIcon(GameObject popup, string name) { return popup.transform.Find(name); }
+
+	// C1: a tap on an empty field opens the seeds; a seed let go plants that field, using one seed.
+	[Fact(Skip = "waits for TutorialController.OnGoCat (the drop calls GoCat before planting)")]
+	public void SeedOnOneFieldPlantsIt()
+	{
+		Boot();
+		FieldManager field = Fields()[0];
+		PlayerController.AddItemCount(ItemList.WHEAT, 5 - PlayerController.GetItemCount(ItemList.WHEAT));
+		Tap(field.gameObject);
+		GameObject popup = UIController.sInstance.m_HarvestPopUp;
+		Assert.True(popup.activeSelf);
+
+		Transform wheat = PopUpIcon(popup, "WHEAT");
+		DragIcon(wheat, UIScreen(wheat));
+
+		Assert.Equal(FieldManager.FieldState.WithCrops, field.m_State);
+		Assert.Equal(ItemList.WHEAT, field.m_GrowItem);
+		Assert.Equal(4, PlayerController.GetItemCount(ItemList.WHEAT));
+		Assert.False(popup.activeSelf);
+	}
+
+	// C1: a seed dragged over several empty fields plants each of them, one seed each.
+	[Fact]
+	public void SeedDraggedOverFieldsPlantsEach()
+	{
+		Boot();
+		FieldManager[] fields = Fields();
+		PlayerController.AddItemCount(ItemList.WHEAT, 10 - PlayerController.GetItemCount(ItemList.WHEAT));
+		Tap(fields[0].gameObject);
+		Transform wheat = PopUpIcon(UIController.sInstance.m_HarvestPopUp, "WHEAT");
+		DragIcon(wheat, fields.Select(f => ObjScreen(f.gameObject)).ToArray());
+
+		Assert.All(fields, f => Assert.Equal(FieldManager.FieldState.WithCrops, f.m_State));
+		Assert.Equal(10 - fields.Length, PlayerController.GetItemCount(ItemList.WHEAT));
+	}
+
+	// C1 check: without seeds nothing is planted and the empty-crops caution opens.
+	[Fact]
+	public void NoSeedsShowsEmptyCrops()
+	{
+		Boot();
+		FieldManager field = Fields()[0];
+		PlayerController.AddItemCount(ItemList.WHEAT, -PlayerController.GetItemCount(ItemList.WHEAT));
+		Tap(field.gameObject);
+		Transform wheat = PopUpIcon(UIController.sInstance.m_HarvestPopUp, "WHEAT");
+		DragIcon(wheat, UIScreen(wheat));
+
+		Assert.Equal(FieldManager.FieldState.NONE, field.m_State);
+		GameObject caution = UIController._GetDialog("DialogCaution");
+		Assert.True(caution != null && caution.activeSelf, "caution dialog");
+	}
+
+	// C1 check: with no free cat (and none farming that crop) nothing is planted and the cat caution opens.
+	[Fact(Skip = "waits for the DialogSHOP view (UIController.OpenCatEmptyDialog asks ShopDialog.GetBuyableNyankoCount)")]
+	public void NoFreeCatShowsCatCaution()
+	{
+		Boot();
+		FieldManager field = Fields()[0];
+		PlayerController.AddItemCount(ItemList.WHEAT, 5);
+		PlayerController.AddItemCount(ItemList.NYANKO, -PlayerController.GetItemCount(ItemList.NYANKO));
+		Tap(field.gameObject);
+		Transform wheat = PopUpIcon(UIController.sInstance.m_HarvestPopUp, "WHEAT");
+		DragIcon(wheat, UIScreen(wheat));
+
+		Assert.Equal(FieldManager.FieldState.NONE, field.m_State);
+		GameObject caution = UIController._GetDialog("DialogCaution");
+		Assert.True(caution != null && caution.activeSelf, "caution dialog");
+	}
+
+	// C2: a growing field shows the meter with the time left; ripe, a tap harvests two and the
+	// field is empty again.
+	[Fact]
+	public void GrowMeterThenHarvest()
+	{
+		Boot();
+		FieldManager field = Fields()[0];
+		PlayerController.AddItemCount(ItemList.WHEAT, 1);
+		field.CheckType("WHEAT");
+		int wheat = PlayerController.GetItemCount(ItemList.WHEAT);
+		Tap(field.gameObject);
+		GrowMeter meter = UIController.sInstance.m_GrowMeter;
+		Assert.True(meter.gameObject.activeSelf);
+		Assert.Same(field, meter.Farm);
+		Assert.Matches("^0[12]:[0-5][0-9]$", meter.m_Timer.text);
+
+		Assert.True(EngineHost.RunUntil(() => field.m_State == FieldManager.FieldState.Harvest, 30 * 130));
+		int exp = PlayerController.GetExperience() + PlayerController.GetLevel() * 100000;
+		Tap(field.gameObject);
+		Assert.Equal(wheat + 2, PlayerController.GetItemCount(ItemList.WHEAT));
+		Assert.Equal(FieldManager.FieldState.NONE, field.m_State);
+		Assert.True(PlayerController.GetExperience() + PlayerController.GetLevel() * 100000 > exp);
+	}
+
+	static ObstacleTreeManager OpenTree()
+	{
+		ObstacleTreeManager tree = GameController.sInstance.m_TreeBox.GetComponentsInChildren<ObstacleTreeManager>()
+			.First(t => t.GetComponent<MeshCollider>().enabled);
+		Focus(tree.gameObject);
+		return tree;
+	}
+
+	static void SetCount(ItemList item, int count)
+	{
+		PlayerController.AddItemCount(item, count - PlayerController.GetItemCount(item));
+	}
+
+	// C5: the axe dragged onto a tree uses one axe; a cat fells it and its cell is free.
+	[Fact]
+	public void AxeFellsTree()
+	{
+		Boot();
+		ObstacleTreeManager tree = OpenTree();
+		int mapId = tree.GetComponent<ObjectManager>().m_MapId;
+		SetCount(ItemList.AX, 2);
+		Tap(tree.gameObject);
+		Assert.True(UIController.sInstance.m_AXPopUp.activeSelf);
+		DragIcon(PopUpIcon(UIController.sInstance.m_AXPopUp, "AX"), ObjScreen(tree.gameObject));
+
+		Assert.Equal(1, PlayerController.GetItemCount(ItemList.AX));
+		Assert.True(EngineHost.RunUntil(() => tree == null, 30 * 10));
+		Assert.Equal((int)ItemList.FIELD, MapController.m_MapGrid[mapId].m_ObjectType);
+	}
+
+	// C5 check: without an axe the tree stays and the tool caution opens.
+	[Fact]
+	public void NoAxeShowsToolShortage()
+	{
+		Boot();
+		ObstacleTreeManager tree = OpenTree();
+		SetCount(ItemList.AX, 0);
+		Tap(tree.gameObject);
+		DragIcon(PopUpIcon(UIController.sInstance.m_AXPopUp, "AX"), ObjScreen(tree.gameObject));
+
+		Assert.True(tree.GetComponent<MeshCollider>().enabled);
+		EngineHost.RunFrames(30 * 5);
+		Assert.True(tree != null);
+		Assert.True(UIController._GetDialog("DialogCaution").activeSelf);
+	}
+
+	// C5, C6: a star rock spawned on an empty cell; the pickaxe breaks it, its present is given and
+	// shown, the cell is free and the respawn clock starts.
+	[Fact]
+	public void PickaxeBreaksStarRock()
+	{
+		Boot();
+		OpenStartingGround();
+		GameController game = GameController.sInstance;
+		int before = game.m_StarRockBox.transform.childCount;
+		int mapId = game.SetUpStarRock(new System.Collections.Generic.List<int>(MapController.GetEmptyMapId()), 1, new RockstarMasterModel())[0];
+		Assert.Equal(before + 1, game.m_StarRockBox.transform.childCount);
+		RockManager rock = game.m_StarRockBox.GetComponentsInChildren<RockManager>().First(r => r.GetComponent<ObjectManager>().m_MapId == mapId);
+		Assert.Equal((int)ItemList.ROCKSTAR, MapController.m_MapGrid[mapId].m_ObjectType);
+		GameController.SetStarRockTime(0);
+		SetCount(ItemList.PICKAX, 1);
+		int money = PlayerController.GetMoney();
+		int boxCount = PlayerController.GetCountInBox(ItemList.ROCKSTARDECO);
+		ItemList present = rock.m_RockStarItem;
+		int presentCount = PlayerController.GetItemCount(present);
+
+		Focus(rock.gameObject);
+		Tap(rock.gameObject);
+		Assert.True(UIController.sInstance.m_PickaxPopUp.activeSelf);
+		DragIcon(PopUpIcon(UIController.sInstance.m_PickaxPopUp, "PICKAX"), ObjScreen(rock.gameObject));
+		Assert.Equal(0, PlayerController.GetItemCount(ItemList.PICKAX));
+		Assert.True(EngineHost.RunUntil(() => rock == null, 30 * 10));
+
+		Assert.Equal((int)ItemList.FIELD, MapController.m_MapGrid[mapId].m_ObjectType);
+		Assert.True(UIController._GetDialog("DialogRockStarItem").activeSelf);
+		Assert.True(PlayerController.GetMoney() > money || PlayerController.GetCountInBox(ItemList.ROCKSTARDECO) > boxCount
+			|| PlayerController.GetItemCount(present) > presentCount);
+		Assert.NotEqual(0L, GameController.GetStarRockTime());
+	}
+
+	static ObjectManager BuyCushion()
+	{
+		ObjectManager obj = GameController.sInstance.ItemPurchase(ItemList.APPLECUSHION);
+		EngineHost.Step();
+		Assert.True(TouchController.GetMovingModeFlag());
+		return obj;
+	}
+
+	/// Drags the moving object onto the cell mapId.
+	static void DragTo(ObjectManager obj, int mapId)
+	{
+		Vector3 from = ObjScreen(obj.gameObject);
+		Vector3 to = GameScreen(MapController.m_MapGrid[mapId].m_MapPoint);
+		Down(from);
+		for (int i = 1; i <= 4; i++) Move(Vector3.Lerp(from, to, i / 4f));
+		Up(to);
+		EngineHost.Step();
+	}
+
+	static void Decide()
+	{
+		GameHost.Tap(AssistButtons.sInstance.m_DecideButton);
+		EngineHost.Step();
+	}
+
+	// C7: a bought decoration moved onto a taken cell shows FIELDCAUTION4 and stays in moving mode;
+	// on a free cell it is placed and paid for then.
+	[Fact(Skip = "waits for TutorialController.OnOpenObjectMoveAssist (ItemPurchase opens the move assist through it)")]
+	public void BoughtObjectIsPlacedAndPaidOnDecide()
+	{
+		Boot();
+		OpenStartingGround();
+		int price = GameController.GetCoinPrice(ItemList.APPLECUSHION);
+		PlayerController.AddMoney(1000);
+		int money = PlayerController.GetMoney();
+		ObjectManager obj = BuyCushion();
+		int taken = Fields()[0].GetComponent<ObjectManager>().m_MapId;
+		Focus(Fields()[0].gameObject);
+		DragTo(obj, taken);
+		Decide();
+		Assert.True(TouchController.GetMovingModeFlag());
+		Assert.Equal(money, PlayerController.GetMoney());
+		Assert.Contains(GameController.sInstance.m_GameTextBox.GetComponentsInChildren<TextMesh>(),
+			t => t.text == GameString.GetString("FIELDCAUTION4"));
+
+		int free = MapController.GetEmptyMapId().First(id => System.Math.Abs(id - taken) > 60);
+		Focus(obj.gameObject);
+		DragTo(obj, free);
+		Decide();
+		Assert.False(TouchController.GetMovingModeFlag());
+		Assert.Equal((int)ItemList.APPLECUSHION, MapController.m_MapGrid[free].m_ObjectType);
+		Assert.Equal(money - price, PlayerController.GetMoney());
+	}
+
+	// C7 check: short of money the decide opens the money caution with the exact shortfall.
+	[Fact(Skip = "waits for TutorialController.OnOpenObjectMoveAssist (ItemPurchase opens the move assist through it)")]
+	public void ShortOfMoneyShowsShortfall()
+	{
+		Boot();
+		OpenStartingGround();
+		int price = GameController.GetCoinPrice(ItemList.APPLECUSHION);
+		PlayerController.AddMoney(-PlayerController.GetMoney() + price - 7);
+		ObjectManager obj = BuyCushion();
+		int free = MapController.GetEmptyMapId().First();
+		Focus(obj.gameObject);
+		DragTo(obj, free);
+		Decide();
+
+		GameObject caution = UIController._GetDialog("DialogCaution");
+		Assert.True(caution.activeSelf);
+		Assert.Contains(caution.GetComponentsInChildren<TextMesh>(true), t => t.text.Contains("7"));
+		Assert.Equal(price - 7, PlayerController.GetMoney());
+	}
+
+	// C3: the feed let go over the coop feeds a hungry chicken, using one wheat.
+	[Fact]
+	public void FeedLetGoOverCoopFeedsChicken()
+	{
+		Boot();
+		DomesticAnimalManager coop = GameController.sInstance.m_ChickenCoopBox.GetComponentInChildren<DomesticAnimalManager>();
+		AnimalManager hen = coop.m_AnimalsObject.GetComponentsInChildren<AnimalManager>().First();
+		SetCount(ItemList.WHEAT, 3);
+		Focus(coop.gameObject);
+		Tap(coop.gameObject);
+		GameObject popup = UIController.sInstance.m_AnimalPopUp;
+		Assert.True(popup.activeSelf);
+		Transform feed = PopUpIcon(popup, "Dialog");
+		DragIcon(feed, UIScreen(feed));
+
+		Assert.Equal(AnimalManager.AnimalState.GROWING, hen.m_State);
+		Assert.Equal(2, PlayerController.GetItemCount(ItemList.WHEAT));
+	}
+
+	// C3: a finished product is collected with a tap on its pen; the animal is hungry again.
+	[Fact]
+	public void FinishedEggIsCollectedByTap()
+	{
+		Boot();
+		DomesticAnimalManager coop = GameController.sInstance.m_ChickenCoopBox.GetComponentInChildren<DomesticAnimalManager>();
+		AnimalManager hen = coop.m_AnimalsObject.GetComponentsInChildren<AnimalManager>().First();
+		SetCount(ItemList.WHEAT, 1);
+		Assert.False(hen.CheckType("CORN"));
+		Assert.True(hen.CheckType("WHEAT"));
+		hen.SkipTime();
+		int eggs = PlayerController.GetItemCount(ItemList.EGG);
+		Focus(coop.gameObject);
+		Tap(coop.gameObject);
+
+		Assert.Equal(eggs + 1, PlayerController.GetItemCount(ItemList.EGG));
+		Assert.Equal(AnimalManager.AnimalState.NONE, hen.m_State);
+	}
+
+	static ExtendFieldManager Signboard()
+	{
+		return GameController.sInstance.m_BushBox.GetComponentsInChildren<ExtendFieldManager>().First(e => e.m_SignboardId == 0);
+	}
+
+	// C9 check: a signboard tapped below its level shows the level caution and opens nothing.
+	[Fact]
+	public void SignboardBelowLevelShowsLevelCaution()
+	{
+		Boot();
+		ExtendFieldManager kanban = Signboard();
+		// The signboard's tap box, as its view in the scene has it.
+		kanban.tag = "GameObject";
+		BoxCollider box = kanban.gameObject.AddComponent<BoxCollider>();
+		box.size = new Vector3(2f, 2f, 1f);
+		Assert.True(PlayerController.GetLevel() < kanban.GetUnlockLevel());
+		Focus(kanban.gameObject);
+		Tap(kanban.gameObject);
+
+		string text = string.Format(GameString.GetString("FIELDCAUTION0"), kanban.GetUnlockLevel());
+		Assert.Contains(GameController.sInstance.m_GameTextBox.GetComponentsInChildren<TextMesh>(), t => t.text == text);
+		GameObject dialog = UIController._GetDialog("DialogExtendField");
+		Assert.True(dialog == null || !dialog.activeSelf);
+	}
+
+	// C9: the extend dialog shows the price; short of money it opens the money caution and takes
+	// nothing; with the money it takes the price and the extension starts.
+	[Fact]
+	public void ExtendDialogTakesPriceOrCautions()
+	{
+		Boot();
+		ExtendFieldManager kanban = Signboard();
+		int price = kanban.GetPrice();
+		PlayerController.AddMoney(price - 1 - PlayerController.GetMoney());
+		UIController.OpenExtendFieldDialog(kanban);
+		ExtendFieldDialog dialog = UIController.GetDialog<ExtendFieldDialog>("DialogExtendField");
+		Assert.True(EngineHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 60));
+		Assert.Equal(price.ToString(), dialog.m_PriceFont.GetComponent<TextMesh>().text);
+
+		dialog.transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		EngineHost.Step();
+		Assert.True(UIController._GetDialog("DialogCaution").activeSelf);
+		Assert.Equal(price - 1, PlayerController.GetMoney());
+		Assert.False(kanban.m_IsExtending);
+
+		PlayerController.AddMoney(1);
+		dialog.transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		EngineHost.Step();
+		Assert.Equal(0, PlayerController.GetMoney());
+		Assert.True(kanban.m_IsExtending);
+	}
+
+	// C4: a placed fruit tree waits for water; watered it grows its fruit, and the basket dragged over
+	// the fruits takes each of them; with none left the tree waits again.
+	[Fact(Skip = "waits for TutorialController.OnFruitCut (FruitManager.FruitCut calls it before TreeManager.CheckFruit)")]
+	public void WateredTreeBearsFruitTakenWithBasket()
+	{
+		Boot();
+		OpenStartingGround();
+		// A banana tree as placing a bought one leaves it.
+		GameObject obj = Object.Instantiate(Resources.Load<GameObject>("BANANATREE"));
+		obj.name = "BANANATREE";
+		obj.transform.parent = GameController.sInstance.m_ValuableTreeBox.transform;
+		obj.GetComponent<ObjectManager>().SetOnMap(MapController.GetEmptyMapId().First(), (int)ItemList.BANANATREE);
+		TreeManager tree = obj.GetComponent<TreeManager>();
+		tree.SetWait();
+		EngineHost.Step();
+		Focus(obj);
+
+		Tap(obj);
+		GameObject popup = UIController.sInstance.m_TreePopUp;
+		Assert.True(popup.activeSelf);
+		Transform can = PopUpIcon(popup, "WateringCan");
+		DragIcon(can, UIScreen(can));
+		Assert.Equal(TreeManager.TreeState.GROW, tree.m_State);
+
+		tree.SkipTime();
+		Assert.Equal(TreeManager.TreeState.FRUIT, tree.m_State);
+		int bananas = PlayerController.GetItemCount(ItemList.BANANA);
+		FruitManager[] fruits = obj.GetComponentsInChildren<FruitManager>();
+		Tap(obj);
+		Transform basket = PopUpIcon(popup, "FRUITBASKET");
+		Assert.True(basket.gameObject.activeSelf);
+		DragIcon(basket, fruits.Select(f => GameScreen(f.transform.position)).ToArray());
+
+		Assert.Equal(bananas + fruits.Length, PlayerController.GetItemCount(ItemList.BANANA));
+		Assert.Equal(TreeManager.TreeState.WAIT, tree.m_State);
+		Assert.Equal(1, tree.m_HarvestCount);
+	}
+
+	// C7: a field held on is lifted into moving mode, its cell free while it moves.
+	[Fact(Skip = "waits for PlayerController.IsMoveModeActived (it must tell that moving is unlocked, not that moving mode is on)")]
+	public void HeldFieldIsLifted()
+	{
+		Boot();
+		FieldManager field = Fields()[0];
+		ObjectManager obj = field.GetComponent<ObjectManager>();
+		Vector3 p = ObjScreen(field.gameObject);
+		Down(p);
+		for (int i = 0; i < 20; i++) Move(p);
+		Assert.True(TouchController.GetMovingModeFlag());
+		Assert.Same(obj, ObjectManager.m_MovingObject);
+		Assert.Equal((int)ItemList.FIELD, MapController.m_MapGrid[obj.m_MapId].m_ObjectType);
+		Up(p);
+	}
+
+	// C12: a tapped cat shows its name plate.
+	[Fact(Skip = "waits for the Prefabs/UINamePlate view (UIController.NamePlate loads it)")]
+	public void TappedCatShowsNamePlate()
+	{
+		Boot();
+		Character cat = CatController.GetAllCat().First();
+		Collider collider = cat.GetComponentInChildren<Collider>();
+		Focus(cat.gameObject);
+		Vector3 p = GameScreen(collider != null ? collider.bounds.center : cat.transform.position);
+		Down(p);
+		Up(p);
+		EngineHost.Step();
+		Assert.True(UIController.sInstance.NamePlate.gameObject.activeSelf);
+	}
+}
