@@ -160,7 +160,7 @@ public class StartTests
 	// Pause: the game saves and backs up (on the phone and on the server) before it goes to the background, so the
 	// island comes back with the change even when the app is killed there. B7: on resume a waiting present shows its icon.
 	[Fact]
-	public void PauseSavesTheIsland()
+	public void PauseSavesTheIslandAndResumeShowsAWaitingPresent()
 	{
 		string dataPath = TestWorld.Begin();
 		Boot(dataPath);

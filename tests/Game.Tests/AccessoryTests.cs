@@ -1,0 +1,234 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Cat outfits (jobs I1-I4) from the start's boot: the shop opened for an island cat as its name plate's
+/// "ClosetButton" does, the buttons of the views pressed as PanelManager delivers them. One boot serves
+/// the class: the server offers head items 1480 (coins) and 1483 (rubies) and body item 1486 (coins); the
+/// player has 5 rubies on the server.
+/// </summary>
+public class AccessoryTests : IClassFixture<AccessoryTests.Island>
+{
+	public class Island : System.IDisposable
+	{
+		public Island()
+		{
+			string dir = TestWorld.Begin();
+			GameHost.Begin(dir);
+			var state = GameHost.Server.State;
+			lock (state)
+			{
+				state.StartRuby = 5;
+				state.EventParameters["SHOP_ACCESSORY"] = new[] { 1480, 1483, 1486 }
+					.Select(id => new Dictionary<string, object> { { "id", id }, { "isBuyable", true }, { "rem", 1e9 } }).ToList();
+				state.EventParameters["ACCESSORY_HEAD_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1480, 1483 } } } };
+				state.EventParameters["ACCESSORY_BODY_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1486 } } } };
+				state.EventParameters["IS_SHOW_ACCESSORY_NEWS"] = true;
+			}
+			EngineHost.LoadLevel("Boot");
+			Assert.True(GameHost.RunUntilTitleOpen(300));
+			GameHost.Tap(GameObject.Find("Title/Start"));
+			Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && Singleton<DialogManager>.I.ForefrontPanel == null
+				&& ServerParameterLoadState.m_IsServerRequestSuccess && CatController.GetAllCat().Any(), 300));
+		}
+
+		public void Dispose() { GameHost.End(); }
+	}
+
+	static GameObject Dialog(string name) { return UIController._GetDialog(name); }
+
+	static bool Shown(string name)
+	{
+		GameObject dialog = Dialog(name);
+		return dialog != null && dialog.activeSelf;
+	}
+
+	/// The player's tap on the named object of a view (a frame apart, as taps come).
+	static void Press(GameObject root, string path)
+	{
+		Transform found = root.transform.Find(path);
+		ButtonManager button = found != null ? found.GetComponent<ButtonManager>()
+			: root.GetComponentsInChildren<ButtonManager>(true).First(b => b.name == path);
+		GameHost.Step();
+		button.OnTouchEndCallBack();
+		GameHost.Step();
+	}
+
+	static Character OpenShop()
+	{
+		Character cat = CatController.GetAllCat().First();
+		UIController.OpenDialogAccessoryShop(cat);
+		Assert.True(GameHost.RunUntil(() => PanelManager.m_CurrentPanel != null && PanelManager.m_CurrentPanel.name == "DialogAccessoryShop", 60));
+		GameHost.RunFrames(12); // its opening
+		return cat;
+	}
+
+	static void TryOn(string mannequin)
+	{
+		Press(Dialog("DialogAccessoryShop"), mannequin);
+		GameHost.RunFrames(20); // the fitting room's 0.5 s
+	}
+
+	static void CloseAll()
+	{
+		foreach (string name in new[] { "DialogOk", "DialogUpdateNyankoName", "DialogAccessorySpeech", "DialogAccessoryShop", "DialogAccessoryCloset" })
+			if (Shown(name)) UIController.CloseDialog(name);
+		GameHost.RunFrames(15);
+	}
+
+	static CharacterAccessoryManager FittingRoomCat(GameObject dialog)
+	{
+		return dialog.transform.Find("FittingRoom/Character").GetComponent<CharacterAccessoryManager>();
+	}
+
+	// I1: the shop shows the shelves the server sets with their prices; a mannequin tapped dresses the fitting
+	// room's cat and turns Wear into Buy; the web button opens the accessory page.
+	[Fact]
+	public void ShopShowsShelvesAndTriesOn()
+	{
+		OpenShop();
+		GameObject shop = Dialog("DialogAccessoryShop");
+		Transform mannequin = shop.GetComponentsInChildren<Transform>(true).First(t => t.name == "HEADPART_1483" && t.GetComponent<AccessoryMannequin>() != null);
+		Assert.Equal("10", mannequin.Find("InStock/RubyPrice").GetComponent<TextMesh>().text);
+		Assert.True(shop.transform.Find("Header/AnchorButton_Web").gameObject.activeSelf);
+
+		TryOn("HEADPART_1480");
+		Assert.True(FittingRoomCat(shop).IsWearing("ACC1480"));
+		Assert.Equal(GameString.GetString("SHOP_BUY"), shop.transform.Find("PositiveButton/Text").GetComponent<TextMesh>().text);
+		TryOn("HEADPART_1483"); // same part: the ribbon comes off
+		Assert.False(FittingRoomCat(shop).IsWearing("ACC1480"));
+		Assert.True(FittingRoomCat(shop).IsWearing("ACC1483"));
+
+		Press(shop, "Header/AnchorButton_Web");
+		Assert.True(GameHost.RunUntil(() => Shown("DialogNews") || Shown("DialogWebView"), 60));
+		CloseAll();
+	}
+
+	// I2 with coins: Buy opens the speech dialog; Purchase takes the price, gives the item, dresses the cat
+	// and closes both dialogs. Check: with too few coins the shortage caution shows and nothing is bought.
+	[Fact]
+	public void BuysWithCoinsAndRefusesWhenShort()
+	{
+		Character cat = OpenShop();
+		TryOn("BODYPART_1486");
+		PlayerController.AddMoney(-PlayerController.GetMoney() + 100);
+		Press(Dialog("DialogAccessoryShop"), "PositiveButton");
+		Assert.True(GameHost.RunUntil(() => Shown("DialogAccessorySpeech"), 30));
+		Transform speech = Dialog("DialogAccessorySpeech").transform;
+		Assert.Equal(GameString.GetString("1486"), speech.Find("Item/Name").GetComponent<TextMesh>().text);
+		Assert.Equal("900", speech.Find("Total/CoinPrice").GetComponent<TextMesh>().text);
+		Press(speech.gameObject, "PurchaseButton");
+		Assert.True(GameHost.RunUntil(() => Shown("DialogCaution"), 30));
+		Assert.Equal(0, PlayerController.GetItemCount((ItemList)1486));
+		Assert.Equal(100, PlayerController.GetMoney());
+		Press(Dialog("DialogCaution"), "CloseButton");
+		GameHost.RunFrames(15);
+
+		PlayerController.AddMoney(1000);
+		Press(Dialog("DialogAccessorySpeech"), "PurchaseButton");
+		Assert.Equal(1, PlayerController.GetItemCount((ItemList)1486));
+		Assert.Equal(1100 - 900, PlayerController.GetMoney());
+		Assert.True(cat.GetComponent<CharacterAccessoryManager>().IsWearing("ACC1486"));
+		Assert.True(GameHost.RunUntil(() => !Shown("DialogAccessorySpeech") && !Shown("DialogAccessoryShop"), 60));
+	}
+
+	// I2 with rubies: Purchase asks the server (CheckRuby); while it answers the dialog takes no button;
+	// refused (5 rubies for a 10-ruby crown) the crown stays unbought and the buttons work again.
+	[Fact]
+	public void RubiesRefusedByTheServerLeaveItUnbought()
+	{
+		Character cat = OpenShop();
+		TryOn("HEADPART_1483");
+		Press(Dialog("DialogAccessoryShop"), "PositiveButton");
+		Assert.True(GameHost.RunUntil(() => Shown("DialogAccessorySpeech"), 30));
+		GameObject speech = Dialog("DialogAccessorySpeech");
+		GameHost.Step();
+		speech.transform.Find("PurchaseButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		speech.transform.Find("CancelButton").GetComponent<ButtonManager>().OnTouchEndCallBack(); // locked: the request is pending
+		Assert.True(Shown("DialogAccessorySpeech"));
+		Assert.True(GameHost.RunUntil(() => Shown("DialogCaution"), 90));
+		Assert.Equal(0, PlayerController.GetItemCount((ItemList)1483));
+		Assert.False(cat.GetComponent<CharacterAccessoryManager>().IsWearing("ACC1483"));
+		Press(Dialog("DialogCaution"), "CloseButton");
+		GameHost.RunFrames(15);
+		Press(speech, "CancelButton"); // unlocked again
+		GameHost.RunFrames(15);
+		Assert.False(Shown("DialogAccessorySpeech"));
+		CloseAll();
+	}
+
+	// I3: the closet's copy puts the outfit worn in the closet on every cat; back in the closet, Change dresses
+	// the cat and closes.
+	[Fact]
+	public void ClosetCopiesTheOutfitToAllCats()
+	{
+		Character cat = CatController.GetAllCat().First();
+		cat.GetComponent<CharacterAccessoryManager>().SetAccessory("ACC1480");
+		UIController.OpenDialogAccessoryCloset(cat);
+		Assert.True(GameHost.RunUntil(() => PanelManager.m_CurrentPanel != null && PanelManager.m_CurrentPanel.name == "DialogAccessoryCloset", 60));
+		GameHost.RunFrames(12);
+		GameObject closet = Dialog("DialogAccessoryCloset");
+		Assert.True(FittingRoomCat(closet).IsWearing("ACC1480"));
+
+		Press(closet, "CopyButton");
+		GameObject copy = GameObject.Find("UI").transform.Find("UIAccessoryCopy").gameObject;
+		Assert.True(copy.activeSelf);
+		Assert.False(closet.activeSelf);
+		Press(copy, "AllCopyButton");
+		Assert.All(CatController.GetCharacterAccessory(true), c => Assert.True(c.IsWearing("ACC1480")));
+		Press(copy, "CloseButton");
+		Assert.False(copy.activeSelf);
+		Assert.True(closet.activeSelf);
+
+		Press(closet, "UndressButton");
+		Press(closet, "ChangeButton");
+		Assert.False(cat.GetComponent<CharacterAccessoryManager>().IsWearing("ACC1480"));
+		Assert.True(GameHost.RunUntil(() => !Shown("DialogAccessoryCloset"), 60));
+	}
+
+	// I4: the name typed on the keyboard is the cat's and the shop's label. Checks: empty, over 10 characters
+	// and a '"' are refused with their message and the name stays.
+	[Fact]
+	public void RenamesTheCatAndRefusesBadNames()
+	{
+		Character cat = OpenShop();
+		Press(Dialog("DialogAccessoryShop"), "Header/ChangeNameButton");
+		Assert.True(GameHost.RunUntil(() => Shown("DialogUpdateNyankoName"), 30));
+		GameObject dialog = Dialog("DialogUpdateNyankoName");
+		string before = cat.m_NName;
+		var refused = new Dictionary<string, string>
+		{
+			{ "   ", GameString.GetString("ERROR_INPUT_EMPTY") },
+			{ "\"Tama\"", string.Format(GameString.GetString("ERROR_INPUT_INVALID_CHARA"), '"') },
+		};
+		foreach (var name in refused)
+		{
+			Press(dialog, "NameInputButton");
+			TouchScreenKeyboard.Answer(name.Key);
+			GameHost.RunFrames(2);
+			Press(dialog, "RegisterButton");
+			Assert.True(GameHost.RunUntil(() => Shown("DialogOk"), 30));
+			Assert.Equal(name.Value, Dialog("DialogOk").transform.Find("Message").GetComponent<TextMesh>().text);
+			Press(Dialog("DialogOk"), "OkButton");
+			GameHost.RunUntil(() => !Shown("DialogOk"), 30);
+			Assert.Equal(before, cat.m_NName);
+		}
+		// The keyboard cuts at 10; a longer name set straight on the field is refused.
+		dialog.GetComponent<UpdateNyankoNameDialog>().transform.Find("NameInputButton").GetComponent<Keyboard>().InputText = "ABCDEFGHIJK";
+		Press(dialog, "RegisterButton");
+		Assert.True(GameHost.RunUntil(() => Shown("DialogOk"), 30));
+		Assert.Equal(string.Format(GameString.GetString("ERROR_INPUT_LENGTH_OVER"), 10), Dialog("DialogOk").transform.Find("Message").GetComponent<TextMesh>().text);
+		Press(Dialog("DialogOk"), "OkButton");
+		GameHost.RunUntil(() => !Shown("DialogOk"), 30);
+
+		Press(dialog, "NameInputButton");
+		TouchScreenKeyboard.Answer("  Tama  ");
+		GameHost.RunFrames(2);
+		Press(dialog, "RegisterButton");
+		Assert.Equal("Tama", cat.m_NName);
+		Assert.Equal("Tama", Dialog("DialogAccessoryShop").transform.Find("Header/Name").GetComponent<TextMesh>().text);
+		CloseAll();
+	}
+}
