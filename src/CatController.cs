@@ -42,6 +42,7 @@ public class CatController : MonoBehaviour
 	int m_NextCharaId;
 	float m_FarmingCheckTime;
 	bool m_ResumeFarming;
+	int m_ShownFreeCatCount = -1;
 
 	void Awake()
 	{
@@ -58,6 +59,12 @@ public class CatController : MonoBehaviour
 
 	void Update()
 	{
+		// The HUD's free-cat count follows cats starting or ending work and cats joining.
+		if (UIController.sInstance != null && PlayerController.sInstance != null && PlayerController.GetFreeCatCount() != m_ShownFreeCatCount)
+		{
+			m_ShownFreeCatCount = PlayerController.GetFreeCatCount();
+			UIController.SetCatCount();
+		}
 		m_FarmingCheckTime -= Time.deltaTime;
 		if (m_FarmingCheckTime > 0f)
 		{

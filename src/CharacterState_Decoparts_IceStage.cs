@@ -1,18 +1,10 @@
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// A visitor of the ice stage: takes a seat of the audience, watches the show and reacts to it, then
-/// leaves when the stage lets its audience go.
+/// A visitor of the ice stage (see CharacterState_Decoparts_StageVisitorBase).
 /// </summary>
-public class CharacterState_Decoparts_IceStage : CharacterState_DecopartsBase
+public class CharacterState_Decoparts_IceStage : CharacterState_Decoparts_StageVisitorBase<IceStage, IceStage.Visitor>
 {
-	IceStage m_Stage;
-	IceStage.Visitor m_Visitor;
-	IceStage.VisitorAction m_Action = IceStage.VisitorAction.None;
-	long m_ActionTime;
-	bool m_Quit;
-
 	public CharacterState_Decoparts_IceStage(Character chara, CharacterAnimeManager anime)
 		: base(chara, anime, CharacterState.Decoparts_IceStage)
 	{
@@ -23,81 +15,13 @@ public class CharacterState_Decoparts_IceStage : CharacterState_DecopartsBase
 	/// </summary>
 	public void Action(IceStage.VisitorAction action, long time)
 	{
-		m_Action = action;
-		m_ActionTime = time;
+		React(action != IceStage.VisitorAction.None, action == IceStage.VisitorAction.Glad, time);
 	}
 
-	/// <summary>
-	/// Leaves the stage.
-	/// </summary>
-	public void Quit()
-	{
-		m_Quit = true;
-	}
-
-	public override void OnFinished()
-	{
-		base.OnFinished();
-		Release();
-	}
-
-	void Release()
-	{
-		if (m_Visitor != null && m_Stage != null)
-		{
-			m_Stage.ReleaseVisitor(m_Visitor);
-		}
-		m_Visitor = null;
-	}
-
-	protected override IEnumerator DecopartsRoutine(object param, bool resumed)
-	{
-		m_Stage = (IceStage)decoparts;
-		var routineParam = (IceStage.RoutineParam)param;
-		m_Visitor = m_Stage.AssignVisitor(character, this);
-		routineParam.visitor = m_Visitor;
-		if (m_Visitor == null)
-		{
-			yield break;
-		}
-		playing = true;
-		float nextAction = Random.Range(m_Stage.minVisitorActionInterval, m_Stage.maxVisitorActionInterval);
-		while (!m_Quit && !RequestingAbort())
-		{
-			// The seat moves when the audience grows or shrinks.
-			Vector3 seat = m_Stage.GetVisitorPosition(m_Visitor);
-			if (((Vector2)(seat - GetPosition())).sqrMagnitude > 0.0001f)
-			{
-				GotoWalkLinerNoNormalize(seat);
-				yield return null;
-				continue;
-			}
-			SetLookDirection(m_Stage.GetLookPoint());
-			if (m_Action != IceStage.VisitorAction.None && GameController.GetNowTime() <= m_ActionTime)
-			{
-				var action = m_Action;
-				m_Action = IceStage.VisitorAction.None;
-				PlayAnimeAsync(action == IceStage.VisitorAction.Glad ? CharaAnime.Glad : CharaAnime.Angry, 1, false);
-				yield return null;
-				continue;
-			}
-			m_Action = IceStage.VisitorAction.None;
-			// Now and then the cat cheers by itself while a show is on.
-			nextAction -= Time.deltaTime;
-			if (nextAction <= 0f)
-			{
-				nextAction = Random.Range(m_Stage.minVisitorActionInterval, m_Stage.maxVisitorActionInterval);
-				if (m_Stage.NowPerformance)
-				{
-					PlayAnimeAsync(CharaAnime.Glad, 1, false);
-					yield return null;
-					continue;
-				}
-			}
-			animeManager.PlayLoop(CharaAnime.Wait, true);
-			yield return null;
-		}
-		playing = false;
-		Release();
-	}
+	protected override IceStage.Visitor AssignVisitor(object param) { return ((IceStage.RoutineParam)param).visitor = m_Stage.AssignVisitor(character, this); }
+	protected override void ReleaseVisitor() { m_Stage.ReleaseVisitor(m_Visitor); }
+	protected override Vector3 GetVisitorPosition() { return m_Stage.GetVisitorPosition(m_Visitor); }
+	protected override Vector3 GetLookPoint() { return m_Stage.GetLookPoint(); }
+	protected override float NextActionInterval() { return Random.Range(m_Stage.minVisitorActionInterval, m_Stage.maxVisitorActionInterval); }
+	protected override bool NowPerformance() { return m_Stage.NowPerformance; }
 }

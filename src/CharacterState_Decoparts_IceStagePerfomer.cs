@@ -1,12 +1,11 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A performer of the ice stage: waits its turn at the stage, performs the show, plays an encore or
-/// leaves.
+/// A performer of the ice stage (see CharacterState_Decoparts_StagePerformerBase).
 /// </summary>
-public class CharacterState_Decoparts_IceStagePerfomer : CharacterState_DecopartsBase
+public class CharacterState_Decoparts_IceStagePerfomer
+	: CharacterState_Decoparts_StagePerformerBase<CharacterState_Decoparts_IceStagePerfomer.qp, IceStage, IceStage.Performer, IceStage.Performance, IceStage.PerformerAction>
 {
 	/// <summary>
 	/// Where the performer is; bit flags, tested by the stage against masks of several states.
@@ -21,254 +20,66 @@ public class CharacterState_Decoparts_IceStagePerfomer : CharacterState_Decopart
 		Quited = 8,
 	}
 
-	public qp PerformerState;
-
-	/// <summary>
-	/// Set by the stage to stop the show (its audience has gone).
-	/// </summary>
-	public bool AbortPerformance;
-
-	/// <summary>
-	/// True once the performer has left the stage for good.
-	/// </summary>
-	public bool QuitState;
-
-	IceStage m_Stage;
-	IceStage.Performer m_Performer;
-	IceStage.Performance m_Performance;
-	GameObject m_Micstand;
-	bool m_Encore;
-
+	// Flags of: the show started, gone, walking to the waiting point, waiting, done with the show.
 	public CharacterState_Decoparts_IceStagePerfomer(Character chara, CharacterAnimeManager anime)
-		: base(chara, anime, CharacterState.Decoparts_IceStagePerfomer)
+		: base(chara, anime, CharacterState.Decoparts_IceStagePerfomer, qp.Encoring, qp.Quited, qp.Exit, qp.Wait, qp.Exit)
 	{
 	}
 
-	public void StartPerformance(IceStage.Performance performance)
+	protected override IceStage.Performer AssignPerformer() { return m_Stage.AssignPerformer(character, this); }
+	protected override void ReleasePerformer() { m_Stage.ReleasePerformer(m_Performer); m_Stage.NotifyLeave(this); }
+	protected override int PerformerIndex() { return m_Performer.index; }
+	protected override bool FullPerformer() { return m_Stage.FullPerformer(m_Performer); }
+	protected override Vector3 GetPerformerWaitPoint() { return m_Stage.GetPerformerWaitPoint(m_Performer); }
+	protected override Vector3 GetLookPoint() { return m_Stage.GetLookPoint(); }
+
+	protected override bool WalkRoute(bool outRoute, int index)
 	{
-		m_Performance = performance;
-		m_Encore = false;
-		// The stage watches the state from the same frame on.
-		PerformerState = qp.Encoring;
-	}
-
-	public void Encore()
-	{
-		m_Encore = true;
-	}
-
-	/// <summary>
-	/// Another performer has left.
-	/// </summary>
-	public void NotifyLeave(CharacterState_Decoparts_IceStagePerfomer state)
-	{
-		// The places are numbered again; the routine walks to its new waiting point.
-	}
-
-	public override void OnFinished()
-	{
-		base.OnFinished();
-		Release();
-	}
-
-	void Release()
-	{
-		QuitState = true;
-		PerformerState = qp.Quited;
-		if (m_Stage != null)
+		IceStage.Route[] route = outRoute ? m_Stage.perfomerOutRoute : m_Stage.perfomerInRoute;
+		if (route == null || index >= route.Length || route[index].routes == null)
 		{
-			if (m_Micstand != null)
+			return false;
+		}
+		foreach (var point in route[index].routes)
+		{
+			Vector3 position = m_Stage.TransformPoint(point.routePosition);
+			if (point.isjumpMove)
 			{
-				m_Stage.SetInactiveMicstand(m_Micstand);
-				m_Micstand = null;
-			}
-			if (m_Performer != null)
-			{
-				m_Stage.ReleasePerformer(m_Performer);
-				m_Stage.NotifyLeave(this);
-			}
-		}
-		m_Performer = null;
-	}
-
-	bool Aborted()
-	{
-		return AbortPerformance || RequestingAbort();
-	}
-
-	protected override IEnumerator DecopartsRoutine(object param, bool resumed)
-	{
-		m_Stage = (IceStage)decoparts;
-		m_Performer = m_Stage.AssignPerformer(character, this);
-		if (m_Performer == null)
-		{
-			QuitState = true;
-			PerformerState = qp.Quited;
-			yield break;
-		}
-		while (true)
-		{
-			// Waiting at its point until the show starts.
-			while (m_Performance == null)
-			{
-				if (RequestingAbort() || m_Stage.FullPerformer(m_Performer))
-				{
-					yield return Leave();
-					yield break;
-				}
-				Vector3 waitPoint = m_Stage.GetPerformerWaitPoint(m_Performer);
-				if (((Vector2)(waitPoint - GetPosition())).sqrMagnitude > 0.0001f)
-				{
-					PerformerState = qp.Exit;
-					GotoWalkLinerNoNormalize(waitPoint);
-					yield return null;
-					continue;
-				}
-				PerformerState = qp.Wait;
-				SetLookDirection(m_Stage.GetLookPoint());
-				animeManager.PlayLoop(CharaAnime.Wait, true);
-				yield return null;
-			}
-
-			var performance = m_Performance;
-			m_Performance = null;
-			playing = true;
-			yield return Perform(performance);
-			playing = false;
-
-			PerformerState = qp.Exit;
-			// The stage chooses the encore as soon as every performer is done.
-			yield return null;
-			yield return null;
-			if (!m_Encore || Aborted())
-			{
-				break;
-			}
-			m_Encore = false;
-			PlayAnimeAsync(CharaAnime.Glad, 1, false);
-			yield return null;
-			// Back to the waiting point for the next show.
-			if (m_Stage.perfomerRepeatRoute != null)
-			{
-				foreach (var point in m_Stage.perfomerRepeatRoute)
-				{
-					GotoWalkLinerNoNormalize(m_Stage.TransformPoint(point));
-				}
-				yield return null;
-			}
-		}
-		yield return Leave();
-	}
-
-	IEnumerator Perform(IceStage.Performance performance)
-	{
-		int index = m_Performer.index;
-		// On to the stage and to its start point.
-		if (m_Stage.perfomerInRoute != null && index < m_Stage.perfomerInRoute.Length && m_Stage.perfomerInRoute[index].routes != null)
-		{
-			foreach (var point in m_Stage.perfomerInRoute[index].routes)
-			{
-				Vector3 position = m_Stage.TransformPoint(point.routePosition);
-				if (point.isjumpMove)
-				{
-					PlayJumpMotionAsync(position, DEFAULT_JUMP_SPEED, 1f);
-				}
-				else
-				{
-					GotoWalkLinerNoNormalize(position);
-				}
-			}
-			yield return null;
-		}
-		if (index < performance.startPoint.Length)
-		{
-			GotoWalkLinerNoNormalize(m_Stage.TransformPoint(performance.startPoint[index]));
-			yield return null;
-		}
-		m_Micstand = m_Stage.SetActiveMicstand(m_Performer);
-		if (index == 0)
-		{
-			m_Stage.PlayIceStageBGM();
-		}
-		bool singer = m_Stage.IsSinger(m_Performer);
-		yield return Actions(singer ? performance.singerFirstActions : performance.firstActions);
-		for (int i = 0; i < performance.loopCount && !Aborted(); i++)
-		{
-			yield return Actions(singer ? performance.singerLoopActions : performance.loopActions);
-		}
-		yield return Actions(singer ? performance.singerLastActions : performance.lastActions);
-		if (m_Micstand != null)
-		{
-			m_Stage.SetInactiveMicstand(m_Micstand);
-			m_Micstand = null;
-		}
-		if (index == 0)
-		{
-			m_Stage.StopIceStageBGM();
-		}
-	}
-
-	IEnumerator Actions(List<IceStage.PerformerAction> actions)
-	{
-		if (actions == null)
-		{
-			yield break;
-		}
-		foreach (var action in actions)
-		{
-			if (Aborted())
-			{
-				yield break;
-			}
-			character.SetFront();
-			SetDirection(m_Stage.IsTurned() ? !action.left : action.left);
-			if (action.withJump)
-			{
-				PlayJumpMotionAsync(m_Stage.TransformPoint(action.moveTo), DEFAULT_JUMP_SPEED, 1f);
-			}
-			else if (action.withMove)
-			{
-				PlayAnimeAndMoveAsync(action.anime, m_Stage.TransformPoint(action.moveTo), -1f);
+				PlayJumpMotionAsync(position, DEFAULT_JUMP_SPEED, 1f);
 			}
 			else
 			{
-				PlayAnimeAsync(action.anime, action.loopCount, false);
+				GotoWalkLinerNoNormalize(position);
 			}
-			yield return null;
 		}
+		return true;
 	}
 
-	/// <summary>
-	/// Off the stage along the out route to its last point, then the stage lets it go.
-	/// </summary>
-	IEnumerator Leave()
+	protected override Vector3[] RepeatRoute() { return m_Stage.perfomerRepeatRoute; }
+	protected override Vector3[] LastPoint() { return m_Stage.perfomerLastPoint; }
+	protected override GameObject SetActiveMicstand() { return m_Stage.SetActiveMicstand(m_Performer); }
+	protected override void SetInactiveMicstand(GameObject micstand) { m_Stage.SetInactiveMicstand(micstand); }
+	protected override bool IsSinger() { return m_Stage.IsSinger(m_Performer); }
+	protected override Vector3[] StartPoint(IceStage.Performance p) { return p.startPoint; }
+	protected override int LoopCount(IceStage.Performance p) { return p.loopCount; }
+	protected override List<IceStage.PerformerAction> Part(IceStage.Performance p, int part) { return new[] { p.firstActions, p.loopActions, p.lastActions, p.singerFirstActions, p.singerLoopActions, p.singerLastActions }[part]; }
+	protected override void ShowStarts() { m_Stage.PlayIceStageBGM(); }
+	protected override void ShowEnds() { m_Stage.StopIceStageBGM(); }
+
+	protected override void Act(IceStage.PerformerAction action)
 	{
-		PerformerState = qp.Exit;
-		if (m_Performer != null)
+		SetDirection(m_Stage.IsTurned() ? !action.left : action.left);
+		if (action.withJump)
 		{
-			int index = m_Performer.index;
-			if (m_Stage.perfomerOutRoute != null && index < m_Stage.perfomerOutRoute.Length && m_Stage.perfomerOutRoute[index].routes != null)
-			{
-				foreach (var point in m_Stage.perfomerOutRoute[index].routes)
-				{
-					Vector3 position = m_Stage.TransformPoint(point.routePosition);
-					if (point.isjumpMove)
-					{
-						PlayJumpMotionAsync(position, DEFAULT_JUMP_SPEED, 1f);
-					}
-					else
-					{
-						GotoWalkLinerNoNormalize(position);
-					}
-				}
-				yield return null;
-			}
-			if (m_Stage.perfomerLastPoint != null && m_Stage.perfomerLastPoint.Length > 0)
-			{
-				GotoWalkLinerNoNormalize(m_Stage.TransformPoint(m_Stage.perfomerLastPoint[index % m_Stage.perfomerLastPoint.Length]));
-				yield return null;
-			}
+			PlayJumpMotionAsync(m_Stage.TransformPoint(action.moveTo), DEFAULT_JUMP_SPEED, 1f);
 		}
-		Release();
+		else if (action.withMove)
+		{
+			PlayAnimeAndMoveAsync(action.anime, m_Stage.TransformPoint(action.moveTo), -1f);
+		}
+		else
+		{
+			PlayAnimeAsync(action.anime, action.loopCount, false);
+		}
 	}
 }

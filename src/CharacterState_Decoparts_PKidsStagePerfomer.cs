@@ -1,12 +1,11 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A performer of the kids' stage: waits its turn at the stage, performs the show, plays an encore or
-/// leaves.
+/// A performer of the kids' stage (see CharacterState_Decoparts_StagePerformerBase).
 /// </summary>
-public class CharacterState_Decoparts_PKidsStagePerfomer : CharacterState_DecopartsBase
+public class CharacterState_Decoparts_PKidsStagePerfomer
+	: CharacterState_Decoparts_StagePerformerBase<CharacterState_Decoparts_PKidsStagePerfomer.su, PKidsStage, PKidsStage.Performer, PKidsStage.Performance, PKidsStage.PerformerAction>
 {
 	/// <summary>
 	/// Where the performer is; bit flags, tested by the stage against masks of several states.
@@ -19,229 +18,33 @@ public class CharacterState_Decoparts_PKidsStagePerfomer : CharacterState_Decopa
 		Sit = 4,
 	}
 
-	public su PerformerState;
-
-	/// <summary>
-	/// Set by the stage to stop the show (its audience has gone).
-	/// </summary>
-	public bool AbortPerformance;
-
-	/// <summary>
-	/// True once the performer has left the stage for good.
-	/// </summary>
-	public bool QuitState;
-
-	PKidsStage m_Stage;
-	PKidsStage.Performer m_Performer;
-	PKidsStage.Performance m_Performance;
-	GameObject m_Micstand;
-	bool m_Encore;
-
+	// Flags of: the show started, gone, walking to the waiting point, waiting, done with the show.
 	public CharacterState_Decoparts_PKidsStagePerfomer(Character chara, CharacterAnimeManager anime)
-		: base(chara, anime, CharacterState.Decoparts_PKidsStagePerfomer)
+		: base(chara, anime, CharacterState.Decoparts_PKidsStagePerfomer, su.Standby, (su)0, (su)0, su.Wait, (su)0)
 	{
 	}
 
-	public void StartPerformance(PKidsStage.Performance performance)
+	protected override PKidsStage.Performer AssignPerformer() { return m_Stage.AssignPerformer(character, this); }
+	protected override void ReleasePerformer() { m_Stage.ReleasePerformer(m_Performer); m_Stage.NotifyLeave(this); }
+	protected override int PerformerIndex() { return m_Performer.index; }
+	protected override bool FullPerformer() { return m_Stage.FullPerformer(m_Performer); }
+	protected override Vector3 GetPerformerWaitPoint() { return m_Stage.GetPerformerWaitPoint(m_Performer); }
+	protected override Vector3 GetLookPoint() { return m_Stage.GetLookPoint(); }
+	protected override bool WalkRoute(bool outRoute, int index) { return Walk(outRoute ? m_Stage.perfomerOutRoute : m_Stage.perfomerInRoute); }
+	protected override Vector3[] RepeatRoute() { return m_Stage.perfomerRepeatRoute; }
+	protected override Vector3[] LastPoint() { return m_Stage.perfomerLastPoint; }
+	protected override GameObject SetActiveMicstand() { return m_Stage.SetActiveMicstand(m_Performer); }
+	protected override void SetInactiveMicstand(GameObject micstand) { m_Stage.SetInactiveMicstand(micstand); }
+	protected override bool IsSinger() { return m_Stage.IsSinger(m_Performer); }
+	protected override Vector3[] StartPoint(PKidsStage.Performance p) { return p.startPoint; }
+	protected override int LoopCount(PKidsStage.Performance p) { return p.loopCount; }
+	protected override List<PKidsStage.PerformerAction> Part(PKidsStage.Performance p, int part) { return new[] { p.firstActions, p.loopActions, p.lastActions, p.singerFirstActions, p.singerLoopActions, p.singerLastActions }[part]; }
+	protected override void ShowStarts() { m_Stage.PlayStageBGM(); m_Stage.SetActiveLightObject(); }
+	protected override void ShowEnds() { m_Stage.StopStageBGM(); m_Stage.SetInactiveLightObject(); }
+
+	protected override void Act(PKidsStage.PerformerAction action)
 	{
-		m_Performance = performance;
-		m_Encore = false;
-		// The stage watches the state from the same frame on.
-		PerformerState = su.Standby;
-	}
-
-	public void Encore()
-	{
-		m_Encore = true;
-	}
-
-	/// <summary>
-	/// Another performer has left.
-	/// </summary>
-	public void NotifyLeave(CharacterState_Decoparts_PKidsStagePerfomer state)
-	{
-		// The places are numbered again; the routine walks to its new waiting point.
-	}
-
-	public override void OnFinished()
-	{
-		base.OnFinished();
-		Release();
-	}
-
-	void Release()
-	{
-		QuitState = true;
-		PerformerState = (su)0;
-		if (m_Stage != null)
-		{
-			if (m_Micstand != null)
-			{
-				m_Stage.SetInactiveMicstand(m_Micstand);
-				m_Micstand = null;
-			}
-			if (m_Performer != null)
-			{
-				m_Stage.ReleasePerformer(m_Performer);
-				m_Stage.NotifyLeave(this);
-			}
-		}
-		m_Performer = null;
-	}
-
-	bool Aborted()
-	{
-		return AbortPerformance || RequestingAbort();
-	}
-
-	protected override IEnumerator DecopartsRoutine(object param, bool resumed)
-	{
-		m_Stage = (PKidsStage)decoparts;
-		m_Performer = m_Stage.AssignPerformer(character, this);
-		if (m_Performer == null)
-		{
-			QuitState = true;
-			PerformerState = (su)0;
-			yield break;
-		}
-		while (true)
-		{
-			// Waiting at its point until the show starts.
-			while (m_Performance == null)
-			{
-				if (RequestingAbort() || m_Stage.FullPerformer(m_Performer))
-				{
-					yield return Leave();
-					yield break;
-				}
-				Vector3 waitPoint = m_Stage.GetPerformerWaitPoint(m_Performer);
-				if (((Vector2)(waitPoint - GetPosition())).sqrMagnitude > 0.0001f)
-				{
-					PerformerState = (su)0;
-					GotoWalkLinerNoNormalize(waitPoint);
-					yield return null;
-					continue;
-				}
-				PerformerState = su.Wait;
-				SetLookDirection(m_Stage.GetLookPoint());
-				animeManager.PlayLoop(CharaAnime.Wait, true);
-				yield return null;
-			}
-
-			var performance = m_Performance;
-			m_Performance = null;
-			playing = true;
-			yield return Perform(performance);
-			playing = false;
-
-			PerformerState = (su)0;
-			// The stage chooses the encore as soon as every performer is done.
-			yield return null;
-			yield return null;
-			if (!m_Encore || Aborted())
-			{
-				break;
-			}
-			m_Encore = false;
-			PlayAnimeAsync(CharaAnime.Glad, 1, false);
-			yield return null;
-			// Back to the waiting point for the next show.
-			if (m_Stage.perfomerRepeatRoute != null)
-			{
-				foreach (var point in m_Stage.perfomerRepeatRoute)
-				{
-					GotoWalkLinerNoNormalize(m_Stage.TransformPoint(point));
-				}
-				yield return null;
-			}
-		}
-		yield return Leave();
-	}
-
-	IEnumerator Perform(PKidsStage.Performance performance)
-	{
-		int index = m_Performer.index;
-		// On to the stage and to its start point.
-		if (m_Stage.perfomerInRoute != null)
-		{
-			foreach (var point in m_Stage.perfomerInRoute)
-			{
-				GotoWalkLinerNoNormalize(m_Stage.TransformPoint(point));
-			}
-			yield return null;
-		}
-		if (index < performance.startPoint.Length)
-		{
-			GotoWalkLinerNoNormalize(m_Stage.TransformPoint(performance.startPoint[index]));
-			yield return null;
-		}
-		m_Micstand = m_Stage.SetActiveMicstand(m_Performer);
-		if (index == 0)
-		{
-			m_Stage.PlayStageBGM();
-			m_Stage.SetActiveLightObject();
-		}
-		bool singer = m_Stage.IsSinger(m_Performer);
-		yield return Actions(singer ? performance.singerFirstActions : performance.firstActions);
-		for (int i = 0; i < performance.loopCount && !Aborted(); i++)
-		{
-			yield return Actions(singer ? performance.singerLoopActions : performance.loopActions);
-		}
-		yield return Actions(singer ? performance.singerLastActions : performance.lastActions);
-		if (m_Micstand != null)
-		{
-			m_Stage.SetInactiveMicstand(m_Micstand);
-			m_Micstand = null;
-		}
-		if (index == 0)
-		{
-			m_Stage.StopStageBGM();
-			m_Stage.SetInactiveLightObject();
-		}
-	}
-
-	IEnumerator Actions(List<PKidsStage.PerformerAction> actions)
-	{
-		if (actions == null)
-		{
-			yield break;
-		}
-		foreach (var action in actions)
-		{
-			if (Aborted())
-			{
-				yield break;
-			}
-			character.SetFront();
-			SetDirection(m_Stage.IsTurned() ? !action.left : action.left);
-			PlayAnimeAsync(action.anime, action.loopCount, false);
-			yield return null;
-		}
-	}
-
-	/// <summary>
-	/// Off the stage along the out route to its last point, then the stage lets it go.
-	/// </summary>
-	IEnumerator Leave()
-	{
-		PerformerState = (su)0;
-		if (m_Performer != null)
-		{
-			int index = m_Performer.index;
-			if (m_Stage.perfomerOutRoute != null)
-			{
-				foreach (var point in m_Stage.perfomerOutRoute)
-				{
-					GotoWalkLinerNoNormalize(m_Stage.TransformPoint(point));
-				}
-				yield return null;
-			}
-			if (m_Stage.perfomerLastPoint != null && m_Stage.perfomerLastPoint.Length > 0)
-			{
-				GotoWalkLinerNoNormalize(m_Stage.TransformPoint(m_Stage.perfomerLastPoint[index % m_Stage.perfomerLastPoint.Length]));
-				yield return null;
-			}
-		}
-		Release();
+		SetDirection(m_Stage.IsTurned() ? !action.left : action.left);
+		PlayAnimeAsync(action.anime, action.loopCount, false);
 	}
 }

@@ -2383,6 +2383,8 @@ public class GameController : MonoBehaviour
 		    }
 		}
 		
+		// The open ground left unset (-1 while placing) is free land.
+		SaveDataManager.SetFreeGround();
 		// 配置終わったので空マップを再度算出する
 		MapController.SetEmptyMapId();
 

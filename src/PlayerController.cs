@@ -658,11 +658,12 @@ public class PlayerController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Whether an object is being moved.
+	/// Whether moving objects is unlocked (a held object lifts, guided placement ends). The first-run
+	/// tutorials unlock it; they have no steps in the game's code and count as done, so it always is.
 	/// </summary>
 	public static bool IsMoveModeActived()
 	{
-		return TouchController.GetMovingModeFlag();
+		return true;
 	}
 	#endregion
 

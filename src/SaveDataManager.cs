@@ -232,9 +232,15 @@ public class SaveDataManager
 			{
 				grid[i].m_ObjectType = data.mapObjectTypes[i];
 				grid[i].m_TileType = data.mapTileTypes[i];
+				// Free land (FIELD on an unlocked tile) is no crop field for MapSet to build.
+				if (grid[i].m_ObjectType == (int)ItemList.FIELD && grid[i].m_TileType != (int)ItemList.TILENONE)
+				{
+					grid[i].m_ObjectType = (int)ItemList.NONE;
+				}
 			}
 			// A local save has no shed layout from the server.
 			game.MapSet(null);
+			SetFreeGround();
 			_ApplyObjects(data);
 		}
 
@@ -247,6 +253,21 @@ public class SaveDataManager
 
 		GameController.SetStarRockTime(data.starRockTime);
 		game.m_RockStarUniqueId = data.rockStarUniqueId;
+	}
+
+	/// <summary>
+	/// The open ground that no object holds (-1) is free land (object and tile FIELD), as opening an
+	/// area leaves it; the empty cells are counted again.
+	/// </summary>
+	public static void SetFreeGround()
+	{
+		foreach (MapGridController cell in MapController.m_MapGrid)
+		{
+			if (cell.m_ObjectType != (int)ItemList.NONE) continue;
+			cell.m_ObjectType = (int)ItemList.FIELD;
+			if (cell.m_TileType == (int)ItemList.NONE) cell.m_TileType = (int)ItemList.FIELD;
+		}
+		MapController.SetEmptyMapId();
 	}
 
 	/// <summary>

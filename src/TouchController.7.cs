@@ -345,6 +345,8 @@ public partial class TouchController : MonoBehaviour
 	// Hands a tapped object to its own handler.
 	void _TapGameObj(GameObject target, Vector3 inputPosition)
 	{
+		// A quiz balloon on the tapped object opens its question.
+		QuizWindow.CheckTap(target);
 		Vector3 screenPos = m_GameCamera.WorldToScreenPoint(target.transform.position);
 		Vector3 uiPos = m_UICamera.ScreenToWorldPoint(screenPos);
 		Vector3 meterPos = new Vector3(uiPos.x, uiPos.y, -50f);

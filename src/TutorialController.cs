@@ -104,6 +104,8 @@ public class TutorialController : MonoBehaviour
 	{
 		sInstance = this;
 		sRunning.Clear();
+		// The tutorials of the last scene are gone with it, and so are their arrows on the shop button.
+		TutorialBase.arrowCountOnShopButton = 0;
 		UpdateResource(string.Empty);
 	}
 

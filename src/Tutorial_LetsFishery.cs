@@ -19,6 +19,7 @@ public class Tutorial_LetsFishery : TutorialSteps<Tutorial_LetsFishery>
 	public static bool IsTrigger()
 	{
 		return FisheryController.sInstance != null && FisheryController.sInstance.m_FisheryManager != null
+			&& FisheryController.sInstance.m_HasExtended
 			&& FunctionController.I.IsFunctionUnlocked(FunctionType.FISHERY);
 	}
 

@@ -1,6 +1,6 @@
 // Part of the engine stand-in (no Unity counterpart): the host's side, for the start program and the tests.
 // Plain use:
-//   EngineHost.Reset();                             destroy every object, time to 0, forget caches (prefs, resources), no input
+//   EngineHost.Reset();                             destroy every object, time to 0, forget caches (prefs, resources), no input, Random from its start seed
 //   EngineHost.SetDataPath(dir);                    Application.persistentDataPath = dir, temporaryCachePath = dir/cache
 //   EngineHost.SetResourcesPath(dir);               where Resources.Load reads (default: "Resources" beside the program)
 //   EngineHost.RegisterSceneBuilder(name => ...);   builds a level's root objects (Application.LoadLevel and LoadLevel)
@@ -29,6 +29,7 @@ namespace UnityEngine
 			Resources.ClearCache();
 			Input.Clear();
 			GUI.Clear();
+			Random.seed = 0;
 		}
 
 		public static void SetDataPath(string path)

@@ -277,19 +277,9 @@ public class AccountTests : IDisposable
 		Assert.False(dialog.IsShowing());
 	}
 
-	/// The quiz as the scene holds it: the controller with its tables and its panel under UI, and a balloon on an
-	/// object of the island.
-	static QuizWindow QuizScene()
+	/// A balloon on an object of the island, for the scene's QuizController to put questions on.
+	static QuizWindow Balloon()
 	{
-		GameObject panel = UIController._GetDialog("QuizPanel");
-		var controllerObject = new GameObject("QuizController");
-		controllerObject.SetActive(false);
-		QuizController controller = controllerObject.AddComponent<QuizController>();
-		typeof(QuizController).GetField("quizPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(controller, panel.GetComponent<QuizPanel>());
-		typeof(QuizController).GetField("quizList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(controller, Resources.Load<QuizList>("MasterData/QuizList"));
-		typeof(QuizController).GetField("quizDefine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(controller, Resources.Load<QuizDefine>("MasterData/QuizDefine"));
-		controllerObject.SetActive(true);
-
 		var windowObject = new GameObject("Balloon");
 		windowObject.SetActive(false);
 		var balloon = new GameObject("Balloon");
@@ -306,9 +296,11 @@ public class AccountTests : IDisposable
 	[Fact]
 	public void QuizWrongAnswerShowsIncorrectAndWaits()
 	{
-		QuizWindow window = QuizScene();
+		QuizWindow window = Balloon();
 		Transform balloon = window.transform.Find("Balloon");
-		// The first question comes 5 to 20 s after the start: the debug menu's clock skips that.
+		// With a balloon there, the controller schedules the first question 5 to 20 s (of the clock) ahead; the debug
+		// menu's clock skips that wait.
+		RunUntil(() => QuizController.GetSaveData().DefList.Count > 0);
 		Property.debugMenu = true;
 		try
 		{
@@ -334,10 +326,13 @@ public class AccountTests : IDisposable
 
 		Press(panel, "Bg");
 		RunUntil(() => !balloon.gameObject.activeSelf);
+		// The controller's window list is static: the balloon leaves it as it goes.
+		UnityEngine.Object.Destroy(window.gameObject);
+		EngineHost.Step();
 	}
 
 	// B8: the share icon takes a screenshot and shows it to share.
-	[Fact(Skip = "waits for TutorialController.OnPopUpClose (UIController.Open closes the popups before the icon's action)")]
+	[Fact]
 	public void ScreenshotIconOpensTheShareDialog()
 	{
 		var writer = new StringWriter();

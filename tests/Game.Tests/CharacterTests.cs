@@ -290,7 +290,7 @@ public class CharacterTests
 	}
 
 	// The same through the save: a planted field's farming cat is back at its field after the next start.
-	[Fact(Skip = "needs CatController (m_CatPrefab) and the cat view Prefabs/Cat in the Boot scene's Game root")]
+	[Fact]
 	public void AFarmingCatIsBackAtItsFieldAfterSaveAndLoad()
 	{
 		string dir = TestWorld.Begin();

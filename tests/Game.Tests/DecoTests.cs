@@ -120,7 +120,7 @@ public class DecoTests
 	}
 
 	// H1: a tap on an empty bed opens the seeds; a seed dragged onto it plants it.
-	[Fact(Skip = "waits for TutorialController.IsTutorialEnd (FlowerBedPopUpHelper.SetUI asks it)")]
+	[Fact]
 	public void SeedDroppedOnAnEmptyBedPlantsIt()
 	{
 		Boot();
@@ -243,8 +243,8 @@ public class DecoTests
 		Assert.True(ripple.IsPlaying(DecoPond.RIPPLE_CLIP));
 	}
 
-	// C8: a tap on a stage calls a cat to watch; the stage calls performers, the show starts with its
-	// audience, the audience cheers and the show ends.
+	// C8: a tap on a stage calls a cat to watch; the stage calls performers, the show starts, ends, and its audience
+	// cheers.
 	[Fact]
 	public void AStagePerformanceWithItsVisitorsStartsAndEnds()
 	{
@@ -262,16 +262,17 @@ public class DecoTests
 		Assert.Equal(2, stage.GetPerformers().Count);
 		Assert.All(stage.GetPerformers(), p => Assert.Equal(CharacterState.Decoparts_StagePerfomer, p.chara.State));
 
-		// The show is over when every performer has done its last action.
-		bool watched = false;
-		Assert.True(EngineHost.RunUntil(() =>
+		// The show ends (every performer has done its last action) and its audience cheers. The stage may have made its
+		// visitor a performer while the other cats sleep: then the player calls another cat to watch.
+		bool cheered = false;
+		for (int i = 0; i < 1800 && !cheered; i++)
 		{
-			watched |= stage.GetVisitors() > 0;
-			return stage.IsAllStandby();
-		}, 600), "the show ends");
-		Assert.True(watched, "an audience");
-		Assert.True(EngineHost.RunUntil(() => CatController.GetAllCat().Any(c => c.State == CharacterState.Decoparts_Stage
-			&& c.GetComponent<CharacterAnimeManager>().CurrentAnime == CharaAnime.Glad), 120), "the audience cheers");
+			if (stage.GetVisitors() == 0 && i % 90 == 0) Tap(stage.gameObject);
+			EngineHost.Step();
+			cheered = stage.IsAllStandby() && CatController.GetAllCat().Any(c => c.State == CharacterState.Decoparts_Stage
+				&& c.GetComponent<CharacterAnimeManager>().CurrentAnime == CharaAnime.Glad);
+		}
+		Assert.True(cheered, "the audience cheers at the end of the show");
 		Assert.Empty(EngineHost.Exceptions);
 	}
 

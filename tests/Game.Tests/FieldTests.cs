@@ -6,90 +6,39 @@ using Xunit;
 /// The island field (jobs C1-C13): taps and drags on the player's own island through TouchController,
 /// as the start boots the game.
 /// </summary>
-public class FieldTests
+public class FieldTests : System.IDisposable
 {
 	#region scene
+
+	public void Dispose() { LeaveFriendIsland(); }
+
+	/// A visit left over would show the friend's island to the next boot.
+	static void LeaveFriendIsland()
+	{
+		typeof(FriendIslandController).GetField("m_In", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		SaveDataManager.FriendSaveData = null;
+	}
 
 	/// The boot as the start runs it, then the player on the island.
 	static void Boot()
 	{
+		LeaveFriendIsland();
 		GameHost.Begin(TestWorld.Begin());
 		EngineHost.LoadLevel("Boot");
+		StartFromTitle();
+		Assert.NotNull(GameController.sInstance);
+	}
+
+	/// The title's Start, then the island until it takes touches.
+	static void StartFromTitle()
+	{
 		if (GameHost.RunUntilTitleOpen(300))
 		{
 			GameHost.Tap(GameObject.Find("Title/Start"));
 			EngineHost.RunUntil(() => BootController.sInstance == null || BootController.sInstance.m_opening == null, 300);
 		}
+		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 600));
 		EngineHost.RunFrames(10);
-		AddFieldUI();
-		// Until the boot's opening hands the touch over by itself.
-		TouchController.m_TouchableFlag = true;
-		Assert.NotNull(GameController.sInstance);
-	}
-
-	/// The field's UI pieces (src/Resources/Field/) under "UI" and linked as the scene links them,
-	/// where the boot scene has none or an empty stand-in.
-	static void AddFieldUI()
-	{
-		UIController ui = UIController.sInstance;
-		ui.m_HarvestPopUp = UIPiece(ui.m_HarvestPopUp, "Field/HarvestPopUp", "WHEAT");
-		ui.m_ExplorerPopUp = UIPiece(ui.m_ExplorerPopUp, "Field/ExplorerPopUp", "EXPLORERSCOOP");
-		ui.m_TreePopUp = UIPiece(ui.m_TreePopUp, "Field/TreePopUp", "WateringCan");
-		ui.m_AXPopUp = UIPiece(ui.m_AXPopUp, "Field/AXPopUp", "AX");
-		ui.m_PickaxPopUp = UIPiece(ui.m_PickaxPopUp, "Field/PickaxPopUp", "PICKAX");
-		ui.m_AnimalPopUp = UIPiece(ui.m_AnimalPopUp, "Field/AnimalPopUp", "Dialog");
-		if (ui.m_FlowerBedPopUp == null) ui.m_FlowerBedPopUp = new GameObject("FlowerBedPopUp");
-		ui.m_GrowMeter = UIPiece(ui.m_GrowMeter != null ? ui.m_GrowMeter.gameObject : null, "Field/GrowMeter", "Timer").GetComponent<GrowMeter>();
-		ui.m_ObjectMoveAssistButtons = UIPiece(ui.m_ObjectMoveAssistButtons != null ? ui.m_ObjectMoveAssistButtons.gameObject : null,
-			"Field/ObjectMoveAssistButtons", "ButtonsParent").GetComponent<AssistButtons>();
-		TouchController touch = TouchController.sInstance;
-		if (touch.m_FieldCautionText == null) touch.m_FieldCautionText = Resources.Load<GameObject>("Field/FieldText");
-		if (touch.m_UseItemSprite == null) touch.m_UseItemSprite = Resources.Load<GameObject>("Field/UseItem");
-		if (touch.m_ObjectMoveAssist == null)
-		{
-			GameObject arrow = Object.Instantiate(Resources.Load<GameObject>("Field/ObjectMoveAssist"));
-			arrow.transform.parent = GameController.sInstance.m_Game.transform;
-			touch.m_ObjectMoveAssist = arrow.GetComponent<AssistArrow>();
-		}
-		GameController game = GameController.sInstance;
-		if (game.m_ExpStar == null) game.m_ExpStar = Resources.Load<GameObject>("Field/ExpStar");
-		if (game.m_RockStar == null) game.m_RockStar = Resources.Load<GameObject>("ROCKSTAR");
-	}
-
-	/// The open ground of the starting strip as free land (object and tile FIELD), as a new island
-	/// has it; until the save's starting map sets it, the strip's free cells are still unset (-1).
-	static void OpenStartingGround()
-	{
-		foreach (MapGridController grid in MapController.m_MapGrid)
-		{
-			if (grid.m_IsExtended && grid.m_ObjectType == -1)
-			{
-				grid.m_ObjectType = (int)ItemList.FIELD;
-				grid.m_TileType = (int)ItemList.FIELD;
-			}
-		}
-		MapController.SetEmptyMapId();
-	}
-
-	static GameObject UIPiece(GameObject current, string path, string child)
-	{
-		if (current != null && current.transform.Find(child) != null)
-		{
-			return current;
-		}
-		if (current != null)
-		{
-			Object.Destroy(current);
-		}
-		GameObject obj = Object.Instantiate(Resources.Load<GameObject>(path));
-		obj.name = obj.name.Replace("(Clone)", string.Empty);
-		Vector3 local = obj.transform.localPosition;
-		obj.transform.parent = UIController.sInstance.transform;
-		obj.transform.localPosition = local;
-		// Wakes the singletons (GrowMeter, AssistButtons) as the scene's Awake does.
-		obj.SetActive(true);
-		obj.SetActive(false);
-		return obj;
 	}
 
 	#endregion
@@ -143,8 +92,26 @@ public class FieldTests
 
 	static Transform PopUpIcon(GameObject popup, string name) { return popup.transform.Find(name); }
 
+	// A new island has free land on its open strip; saved and loaded again, the land is still free
+	// and no crop field has been added on it.
+	[Fact]
+	public void FreeLandStaysFreeAfterReload()
+	{
+		Boot();
+		int free = MapController.GetEmptyMapId().Count;
+		int fields = Fields().Length;
+		Assert.True(free > 0);
+		SaveDataManager.Save();
+		EngineHost.LoadLevel("Boot");
+		StartFromTitle();
+
+		Assert.Equal(fields, Fields().Length);
+		// (a star rock may have come back on a free cell)
+		Assert.InRange(MapController.GetEmptyMapId().Count, free - 3, free);
+	}
+
 	// C1: a tap on an empty field opens the seeds; a seed let go plants that field, using one seed.
-	[Fact(Skip = "waits for TutorialController.OnGoCat (the drop calls GoCat before planting)")]
+	[Fact]
 	public void SeedOnOneFieldPlantsIt()
 	{
 		Boot();
@@ -195,7 +162,7 @@ public class FieldTests
 	}
 
 	// C1 check: with no free cat (and none farming that crop) nothing is planted and the cat caution opens.
-	[Fact(Skip = "waits for the DialogSHOP view (UIController.OpenCatEmptyDialog asks ShopDialog.GetBuyableNyankoCount)")]
+	[Fact]
 	public void NoFreeCatShowsCatCaution()
 	{
 		Boot();
@@ -287,7 +254,6 @@ public class FieldTests
 	public void PickaxeBreaksStarRock()
 	{
 		Boot();
-		OpenStartingGround();
 		GameController game = GameController.sInstance;
 		int before = game.m_StarRockBox.transform.childCount;
 		int mapId = game.SetUpStarRock(new System.Collections.Generic.List<int>(MapController.GetEmptyMapId()), 1, new RockstarMasterModel())[0];
@@ -315,9 +281,14 @@ public class FieldTests
 		Assert.NotEqual(0L, GameController.GetStarRockTime());
 	}
 
+	/// A cushion bought as the shop's item does it: the shop open, the item taken, the shop closed.
 	static ObjectManager BuyCushion()
 	{
+		UIController.OpenDialog("DialogSHOP");
+		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
 		ObjectManager obj = GameController.sInstance.ItemPurchase(ItemList.APPLECUSHION);
+		UIController.CloseDialog("DialogSHOP", null);
 		EngineHost.Step();
 		Assert.True(TouchController.GetMovingModeFlag());
 		return obj;
@@ -342,11 +313,10 @@ public class FieldTests
 
 	// C7: a bought decoration moved onto a taken cell shows FIELDCAUTION4 and stays in moving mode;
 	// on a free cell it is placed and paid for then.
-	[Fact(Skip = "waits for TutorialController.OnOpenObjectMoveAssist (ItemPurchase opens the move assist through it)")]
+	[Fact]
 	public void BoughtObjectIsPlacedAndPaidOnDecide()
 	{
 		Boot();
-		OpenStartingGround();
 		int price = GameController.GetCoinPrice(ItemList.APPLECUSHION);
 		PlayerController.AddMoney(1000);
 		int money = PlayerController.GetMoney();
@@ -370,11 +340,10 @@ public class FieldTests
 	}
 
 	// C7 check: short of money the decide opens the money caution with the exact shortfall.
-	[Fact(Skip = "waits for TutorialController.OnOpenObjectMoveAssist (ItemPurchase opens the move assist through it)")]
+	[Fact]
 	public void ShortOfMoneyShowsShortfall()
 	{
 		Boot();
-		OpenStartingGround();
 		int price = GameController.GetCoinPrice(ItemList.APPLECUSHION);
 		PlayerController.AddMoney(-PlayerController.GetMoney() + price - 7);
 		ObjectManager obj = BuyCushion();
@@ -438,10 +407,6 @@ public class FieldTests
 	{
 		Boot();
 		ExtendFieldManager kanban = Signboard();
-		// The signboard's tap box, as its view in the scene has it.
-		kanban.tag = "GameObject";
-		BoxCollider box = kanban.gameObject.AddComponent<BoxCollider>();
-		box.size = new Vector3(2f, 2f, 1f);
 		Assert.True(PlayerController.GetLevel() < kanban.GetUnlockLevel());
 		Focus(kanban.gameObject);
 		Tap(kanban.gameObject);
@@ -449,6 +414,28 @@ public class FieldTests
 		string text = string.Format(GameString.GetString("FIELDCAUTION0"), kanban.GetUnlockLevel());
 		Assert.Contains(GameController.sInstance.m_GameTextBox.GetComponentsInChildren<TextMesh>(), t => t.text == text);
 		GameObject dialog = UIController._GetDialog("DialogExtendField");
+		Assert.True(dialog == null || !dialog.activeSelf);
+	}
+
+	// C10 checks: the broken explorer cave tapped below its level shows the level caution; at its
+	// level, while the bridge is still broken, the bridge hint; no extend dialog opens.
+	[Fact]
+	public void BrokenCaveTappedBeforeItsTimeShowsWhatIsMissing()
+	{
+		Boot();
+		ExtendBuildingObject cave = ExplorerController.sInstance.m_BrokenExplorerCave;
+		Assert.True(cave.gameObject.activeInHierarchy);
+		int level = GameController.sInstance.m_ItemList.Param[(int)ItemList.EXPLORERCAVE].UnLockLevel;
+		Assert.True(PlayerController.GetLevel() < level);
+		Focus(cave.gameObject);
+		Tap(cave.gameObject);
+		string caution = string.Format(GameString.GetString("FIELDCAUTION0"), level);
+		Assert.Contains(GameController.sInstance.m_GameTextBox.GetComponentsInChildren<TextMesh>(), t => t.text == caution);
+
+		PlayerController.sInstance.m_Level = level;
+		Tap(cave.gameObject);
+		Assert.Contains(GameController.sInstance.m_GameTextBox.GetComponentsInChildren<TextMesh>(), t => t.text == GameString.GetString("HINT17"));
+		GameObject dialog = UIController._GetDialog("DialogExtendCave");
 		Assert.True(dialog == null || !dialog.activeSelf);
 	}
 
@@ -481,11 +468,10 @@ public class FieldTests
 
 	// C4: a placed fruit tree waits for water; watered it grows its fruit, and the basket dragged over
 	// the fruits takes each of them; with none left the tree waits again.
-	[Fact(Skip = "waits for TutorialController.OnFruitCut (FruitManager.FruitCut calls it before TreeManager.CheckFruit)")]
+	[Fact]
 	public void WateredTreeBearsFruitTakenWithBasket()
 	{
 		Boot();
-		OpenStartingGround();
 		// A banana tree as placing a bought one leaves it.
 		GameObject obj = Object.Instantiate(Resources.Load<GameObject>("BANANATREE"));
 		obj.name = "BANANATREE";
@@ -518,7 +504,7 @@ public class FieldTests
 	}
 
 	// C7: a field held on is lifted into moving mode, its cell free while it moves.
-	[Fact(Skip = "waits for PlayerController.IsMoveModeActived (it must tell that moving is unlocked, not that moving mode is on)")]
+	[Fact]
 	public void HeldFieldIsLifted()
 	{
 		Boot();
@@ -533,11 +519,16 @@ public class FieldTests
 		Up(p);
 	}
 
-	// C12: a tapped cat shows its name plate.
-	[Fact(Skip = "waits for the Prefabs/UINamePlate view (UIController.NamePlate loads it)")]
+	// C12: with the accessory shop built, a tapped cat shows its name plate.
+	[Fact]
 	public void TappedCatShowsNamePlate()
 	{
 		Boot();
+		GameObject shop = Object.Instantiate(Resources.Load<GameObject>("ACCESSORYSHOP"));
+		shop.name = "ACCESSORYSHOP";
+		shop.transform.parent = GameController.sInstance.AmuseBox.transform;
+		shop.GetComponent<ObjectManager>().SetOnMap(MapController.GetEmptyMapId().Last(), (int)ItemList.ACCESSORYSHOP);
+		EngineHost.Step();
 		Character cat = CatController.GetAllCat().First();
 		Collider collider = cat.GetComponentInChildren<Collider>();
 		Focus(cat.gameObject);
@@ -546,5 +537,34 @@ public class FieldTests
 		Up(p);
 		EngineHost.Step();
 		Assert.True(UIController.sInstance.NamePlate.gameObject.activeSelf);
+	}
+
+	// C11: on a friend's island the cat food can, tapped, asks the server once for its present and
+	// shows it; a second tap asks nothing.
+	[Fact]
+	public void CatFoodOnFriendsIslandGivesItsPresentOnce()
+	{
+		Boot();
+		GameServer.ServerState server = GameHost.Server.State;
+		GameServer.UserState me, friend;
+		lock (server)
+		{
+			me = server.FindByDevice(NetworkNative.getUniqueDeviceId());
+			friend = server.UserOfDevice("friend-field");
+			friend.SaveData = SaveDataManager.GetSaveData();
+		}
+		FriendIslandController.MoveIsland(friend.UserId.ToString(), new FriendListDetailModel { userId = friend.UserId, name = "Field Isle" });
+		Assert.True(GameHost.RunUntil(() => FriendIslandController.In() && GameObject.Find("Title/Start") != null, 300));
+		StartFromTitle();
+		CatFood can = CatFood.sInstance;
+		Assert.True(can != null);
+
+		Focus(can.gameObject);
+		Tap(can.gameObject);
+		Assert.True(GameHost.RunUntil(() => UIController._GetDialog("DialogNekocan") != null && UIController._GetDialog("DialogNekocan").activeSelf, 300));
+		Assert.True(TouchController.m_TouchableFlag);
+		can.Tap();
+		GameHost.RunFrames(15);
+		lock (server) Assert.Equal(1, me.CatfoodCount);
 	}
 }

@@ -63,26 +63,28 @@ public class FishingTests
 		Assert.False(fishing.m_FishRecordList[fish.ToString()].isNew);
 	}
 
-	[Fact(Skip = "waits for the DialogCaution view's UI atlas (CautionDialog.SetHintSprite: m_UIAtlas is null)")]
+	// The checks of a cast: no bait, or a broken rod, show the caution and start nothing. (The caution
+	// stays open: closing it fires the tutorials, whose triggers outlive the test.)
+	[Fact]
 	public void CastWithoutBaitShowsTheCautionAndDoesNotFish()
 	{
 		FishingController fishing = Boot();
 		Assert.False(fishing.Cast(BAIT1));
-		Assert.True(Shows("DialogCaution"));
+		Caution(false, CautionDialog.CautionType.EMPTY_BAIT);
 		Assert.Equal(FishingController.FishingState.NONE, fishing.m_State);
 	}
 
-	[Fact(Skip = "waits for the DialogCaution view's UI atlas (CautionDialog.SetHintSprite: m_UIAtlas is null)")]
+	[Fact]
 	public void CastWithABrokenRodShowsTheCautionAndKeepsTheBait()
 	{
 		FishingController fishing = Boot();
 		PlayerController.AddItemCount(BAIT1, 1);
 		fishing.m_RodList[ROD1.ToString()].count = 1;
 		FishingController.UseFishingRod(ROD1.ToString());
-
 		Assert.False(fishing.Cast(BAIT1));
-		Assert.True(Shows("DialogCaution"));
+		Caution(false, CautionDialog.CautionType.BROKEN_ROD);
 		Assert.Equal(1, PlayerController.GetItemCount(BAIT1));
+		Assert.False(FishingPoint.IsActive);
 	}
 
 	[Fact]
@@ -155,77 +157,231 @@ public class FishingTests
 		Assert.Equal(ShutterParentManager.ShutterState.CLOSE, ShutterParentManager.sInstance.m_ShutterState);
 	}
 
-	const string WAITS_SCENE = "waits for TutorialController (IsTutorialEnd throws) and the start's Boot scene pieces (ExplorerController and cave, FisheryController, harbour and boats, facilities, amusement box)";
+	/// The finger on the middle of a field object's tap box, the camera scrolled to it (touch on, as
+	/// once the island shows).
+	static void FieldTap(GameObject obj)
+	{
+		TouchController.m_TouchableFlag = true;
+		Transform cam = TouchController.sInstance.m_GameCamera.transform;
+		cam.position = new Vector3(obj.transform.position.x + 5f, obj.transform.position.y + 5f, cam.position.z);
+		GameHost.Step();
+		Vector3 p = FieldScreen(obj);
+		Input.SetMouse(p, true); GameHost.Step();
+		Input.SetMouse(p, false); GameHost.Step();
+		GameHost.Step();
+	}
+
+	static Vector3 FieldScreen(GameObject obj)
+	{
+		return TouchController.sInstance.m_GameCamera.WorldToScreenPoint(obj.GetComponent<BoxCollider>().bounds.center);
+	}
+
+	/// A drag from a UI object onto a field object, as a scoop is dropped on the cave.
+	static void Drag(Transform ui, GameObject target)
+	{
+		TouchController.m_TouchableFlag = true;
+		Vector3 from = UIController.sInstance.m_UICamera.WorldToScreenPoint(ui.position);
+		Vector3 to = FieldScreen(target);
+		Input.SetMouse(from, true); GameHost.Step();
+		for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / 4f), true); GameHost.Step(); }
+		Input.SetMouse(to, false); GameHost.Step();
+	}
+
+	/// The caution of that type (one of them) shows; the player closes it.
+	static void Caution(params CautionDialog.CautionType[] types)
+	{
+		Caution(true, types);
+	}
+
+	static void Caution(bool close, params CautionDialog.CautionType[] types)
+	{
+		Assert.True(Shows("DialogCaution"), types[0].ToString());
+		CautionDialog caution = UIController.GetDialog<CautionDialog>("DialogCaution");
+		Assert.Contains((CautionDialog.CautionType)typeof(CautionDialog).GetField("m_CautionType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(caution), types);
+		if (!close) return;
+		caution.m_Shutter = ShutterParentManager.sInstance;
+		caution.ButtonReleased(System.Linq.Enumerable.First(caution.GetComponentsInChildren<ButtonManager>(true), b => b.name == "CloseButton"));
+		Assert.True(GameHost.RunUntil(() => !caution.gameObject.activeSelf, 60));
+	}
+
+	static void SetCats(int free)
+	{
+		PlayerController.AddItemCount(ItemList.NYANKO, free - PlayerController.GetFreeCatCount());
+	}
 
 	// G2: a boat goes out on a route, comes back with fish; the catch goes into stock and the boat
-	// wears once; a worn-out boat takes no route.
-	[Fact(Skip = WAITS_SCENE)]
+	// wears once; a worn-out boat takes no route. Repair needs a free cat and its materials.
+	[Fact]
 	public void FisheryTripBringsFishAndWearsTheBoat()
 	{
 		Boot();
 		FisheryController fishery = FisheryController.sInstance;
+		fishery.UnlockFishing(true);
+		fishery.OnFunctionInfoLoaded();
 		FisheryManager manager = FisheryManager.sInstance;
 		int uses = FisheryController.GetUsingBoatCount();
 		UIController.FisheryPopUpOpen();
 		FisheryBoatDialog.sInstance.transform.Find("FISHERYMAP1").GetComponent<ButtonManager>().OnTouchEndCallBack();
 		Assert.Equal(FisheryManager.FisheryState.RIDING, manager.m_FisheryState);
+		long start = manager.m_StartFisheryTime;
+		manager.StartFishing(ItemList.FISHERYMAP2);	// one trip at a time
+		Assert.Equal(start, manager.m_StartFisheryTime);
+		FisheryController.BuyBoat("FISHERYBOAT2");
+		fishery.ChangeUsingBoat();	// not while the boat is out
+		Assert.Equal(ItemList.FISHERYBOAT1, fishery.m_UsingBoat);
 		manager.SkipTime();
 		Assert.True(GameHost.RunUntil(() => manager.m_FisheryState == FisheryManager.FisheryState.FINISH, 600));
+		var before = new System.Collections.Generic.Dictionary<ItemList, int>();
+		foreach (var caught in manager.m_DeliverableItems) before[caught.Key] = PlayerController.GetItemCount(caught.Key);
+		Assert.NotEmpty(before);
 		manager.OnTap();
 		Assert.True(GameHost.RunUntil(() => manager.m_FisheryState == FisheryManager.FisheryState.RESULT, 60));
 		Assert.Equal(uses - 1, FisheryController.GetUsingBoatCount());
+		foreach (var caught in manager.m_DeliverableItems) Assert.Equal(before[caught.Key] + caught.Value, PlayerController.GetItemCount(caught.Key));
 		Assert.Contains(fishery.m_RouteList.Keys, k => k == "FISHERYMAP1");
 
-		FisheryController.sInstance.m_BoatList[fishery.m_UsingBoat.ToString()].count = 0;
+		fishery.m_BoatList[fishery.m_UsingBoat.ToString()].count = 0;
 		FisheryBoatDialog.sInstance.CloseUI();
 		manager.SetState(FisheryManager.FisheryState.NONE);
 		manager.OnTapSelectBoatButton();
 		Assert.False(FisheryBoatDialog.sInstance.gameObject.activeSelf);
+
+		// repair: no free cat, then missing materials, are refused; with both it runs its time
+		SetCats(0);
+		FisheryManager.StartRepairBoat();
+		Caution(CautionDialog.CautionType.EMPTY_CATS_WAIT, CautionDialog.CautionType.EMPTY_CATS_BUY);
+		SetCats(1);
+		FisheryManager.StartRepairBoat();
+		Caution(CautionDialog.CautionType.SHORTAGE_BOAT_FACILITY_ITEM);
+		Assert.False(FisheryManager.IsUsingBoatRepairing());
+		ItemListParam.InnerClass boat = GameController.GetItemParam(ItemList.FISHERYBOAT1);
+		PlayerController.AddItemCount(boat.Material_0, boat.MaterialCount_0);
+		PlayerController.AddItemCount(boat.Material_1, boat.MaterialCount_1);
+		int material = PlayerController.GetItemCount(boat.Material_0);
+		FisheryManager.StartRepairBoat();
+		Assert.True(FisheryManager.IsUsingBoatRepairing());
+		Assert.Equal(material - boat.MaterialCount_0, PlayerController.GetItemCount(boat.Material_0));
+		manager.SkipTime();
+		Assert.True(GameHost.RunUntil(() => !FisheryManager.IsUsingBoatRepairing(), 60));
+		Assert.Equal(fishery.GetUsingBoatParamByName().MaxUseCount, FisheryController.GetUsingBoatCount());
+
+		// the boat bought while out is taken once the boat is home
+		manager.SetState(FisheryManager.FisheryState.NONE);
+		manager.m_StartFisheryTime = 0;
+		fishery.ChangeUsingBoat(true);
+		Assert.Equal(ItemList.FISHERYBOAT2, fishery.m_UsingBoat);
 	}
 
-	// G1: a scoop sends a cat into the cave; after its time the minerals are collected and the ruby
-	// lottery is asked of the server.
-	[Fact(Skip = WAITS_SCENE)]
+	// G1: a scoop dropped on the cave sends a cat in; after its time the minerals are collected and
+	// the ruby lottery is asked of the server. Without a scoop, or a free cat, nothing starts.
+	[Fact]
 	public void ExplorerRunGivesMineralsAndAsksTheRubyLottery()
 	{
 		Boot();
+		ExplorerController.sInstance.OnFunctionInfoLoaded();
+		ExplorerController.sInstance.UnlockExploring();
+		TutorialSaveManager.SetTutorialEnd("LetsExplorer");
+		PlayerController.sInstance.m_Level = 35;	// the cave and the first scoop open at 35
 		ExplorerManager explorer = ExplorerController.sInstance.m_ExplorerManager;
-		PlayerController.AddItemCount(ItemList.EXPLORERSCOOP, 1);
-		explorer.StartExploring("EXPLORERSCOOP");
-		Assert.Equal(0, PlayerController.GetItemCount(ItemList.EXPLORERSCOOP));
-		explorer.m_StartExplorerTime = GameController.GetNowTime() - (long)explorer.m_ExplorerTime * 10000000L;
+		Transform scoop = UIController.sInstance.m_ExplorerPopUp.transform.Find("EXPLORERSCOOP");
+
+		FieldTap(explorer.gameObject);
+		Assert.True(UIController.sInstance.m_ExplorerPopUp.activeSelf);
+		Drag(scoop, explorer.gameObject);
+		Caution(CautionDialog.CautionType.EMPTY_EXPLORER_SCOOP);
+		Assert.Equal(ExplorerManager.ExplorerState.NONE, explorer.m_ExplorerState);
+
+		PlayerController.AddItemCount(ItemList.EXPLORERSCOOP, 2);
+		SetCats(0);
+		FieldTap(explorer.gameObject);
+		Assert.True(UIController.sInstance.m_ExplorerPopUp.activeSelf);
+		Drag(scoop, explorer.gameObject);
+		Caution(CautionDialog.CautionType.EMPTY_CATS_WAIT, CautionDialog.CautionType.EMPTY_CATS_BUY);
+		Assert.Equal(ExplorerManager.ExplorerState.NONE, explorer.m_ExplorerState);
+
+		SetCats(1);
+		FieldTap(explorer.gameObject);
+		Drag(scoop, explorer.gameObject);
+		Assert.Equal(ExplorerManager.ExplorerState.EXPLORING, explorer.m_ExplorerState);
+		Assert.Equal(1, PlayerController.GetItemCount(ItemList.EXPLORERSCOOP));
+		explorer.StartExploring("EXPLORERSCOOP");	// one run at a time
+		Assert.Equal(1, PlayerController.GetItemCount(ItemList.EXPLORERSCOOP));
+
+		explorer.SkipTime();
 		Assert.True(GameHost.RunUntil(() => explorer.m_ExplorerState == ExplorerManager.ExplorerState.FINISH, 120));
 		int minerals = explorer.m_DeliverableItems.Count;
-		explorer.OnTap();
+		Assert.True(minerals > 0);
+		FieldTap(explorer.gameObject);
 		Assert.True(GameHost.RunUntil(() => ExplorerController.GetRequestFinished() && explorer.m_DeliverableItems.Count == 0, 300));
 		Assert.True(Shows("DialogExplorerItem"));
 		Assert.Equal(minerals, PlayerController.GetItemCount(ItemList.EXPLORERSILVER) + PlayerController.GetItemCount(ItemList.EXPLORERGOLD) + PlayerController.GetItemCount(ItemList.EXPLORERDIAMOND));
+		Assert.Equal(ExplorerManager.ExplorerState.NONE, explorer.m_ExplorerState);
 	}
 
-	// F1: the scoop factory's popup takes a recipe; cooking uses the materials and queues the item.
-	[Fact(Skip = WAITS_SCENE)]
+	// F1: the scoop factory's popup takes a recipe; cooking uses the materials and queues the item;
+	// after its time the product is collected into storage. Refused: missing materials, no free cat,
+	// a full queue; the add-slot and skip buttons ask for rubies.
+	[Fact]
 	public void FacilityCooksARecipeWithItsMaterials()
 	{
 		Boot();
+		ExplorerController.sInstance.OnFunctionInfoLoaded();
+		ExplorerController.sInstance.UnlockExploring();
 		ProcessingFacilityManager factory = GameController.GetFacilityTransform("SCOOPFACTORY").GetComponent<ProcessingFacilityManager>();
 		ItemListParam.InnerClass scoop = GameController.GetItemParam(ItemList.EXPLORERSCOOP);
-		PlayerController.AddItemCount(scoop.Material_0, scoop.MaterialCount_0);
-		factory.OnTap();
+		FieldTap(factory.gameObject);
 		ProcessingFacilityUI2 popup = ProcessingFacilityUI2.sInstance;
 		Assert.True(popup.gameObject.activeSelf);
 		int index = factory.m_ItemMenuList.IndexOf(ItemList.EXPLORERSCOOP);
-		popup.m_MenuItemButton[index].GetComponent<ButtonManager>().OnTouchEndCallBack();
-		popup.transform.Find("Infos/Explorer/CookButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
-		Assert.Equal(0, PlayerController.GetItemCount(scoop.Material_0));
+		popup.m_MenuItemButton[index].GetComponent<ButtonManager>().OnTouchBeganCallBack();
+		ButtonManager cook = popup.transform.Find("Infos/Explorer/CookButton").GetComponent<ButtonManager>();
+		cook.OnTouchEndCallBack();
+		Caution(CautionDialog.CautionType.SHORTAGE_FACILITY_ITEM);
+		Assert.Empty(factory.GetWaitItemList());
+
+		PlayerController.AddItemCount(scoop.Material_0, scoop.MaterialCount_0 * 3);
+		SetCats(0);
+		GameHost.Step();
+		cook.OnTouchEndCallBack();
+		Caution(CautionDialog.CautionType.EMPTY_CATS_WAIT, CautionDialog.CautionType.EMPTY_CATS_BUY);
+		SetCats(1);
+		for (int i = 0; i < factory.GetFacilityReservableCount(); i++)
+		{
+			GameHost.Step();
+			cook.OnTouchEndCallBack();
+		}
+		Assert.Equal(scoop.MaterialCount_0, PlayerController.GetItemCount(scoop.Material_0));
 		Assert.Contains(ItemList.EXPLORERSCOOP, factory.GetWaitItemList());
+		GameHost.Step();
+		cook.OnTouchEndCallBack();
+		Caution(CautionDialog.CautionType.FULL_FACILITY);
+		Assert.Equal(factory.GetFacilityReservableCount(), factory.GetWaitItemList().Count);
+
+		// a slot more and the skip are paid with rubies
+		FieldTap(factory.gameObject);
+		popup = ProcessingFacilityUI2.sInstance;
+		Assert.True(popup.gameObject.activeSelf);
+		popup.m_ReserveAddSpace.GetComponent<ButtonManager>().OnTouchEndCallBack();
+		Assert.True(Shows("DialogUseRuby"));
+		UIController.GetDialog<UseRubyDialog>("DialogUseRuby").gameObject.SetActive(false);
+
+		// the first item's time passes: it waits in the facility, and a tap puts it in storage
+		int scoops = PlayerController.GetItemCount(ItemList.EXPLORERSCOOP);
+		popup.CloseUI();
+		factory.m_CookingStartTime = GameController.GetNowTime() - (long)(factory.m_WaitTime * 1e7f) - 10000000L;
+		Assert.True(GameHost.RunUntil(() => factory.GetCompletionItemCount() > 0, 60));
+		FieldTap(factory.gameObject);
+		Assert.True(GameHost.RunUntil(() => PlayerController.GetItemCount(ItemList.EXPLORERSCOOP) > scoops, 120));
 	}
 
 	// F3: an amusement building is built over its time (rubies skip it); the tap on the finished
-	// building opens it and gives its experience.
-	[Fact(Skip = WAITS_SCENE)]
+	// building opens it and gives its experience; the accessory shop then takes a free cat in.
+	[Fact]
 	public void AmusementBuildingIsBuiltThenOpenedForExperience()
 	{
 		Boot();
+		PlayerController.sInstance.m_Level = 15;
+		GameController.sInstance.ItemPurchase(ItemList.ACCESSORYSHOP, false, false, 500);
 		GameObject shop = GameController.GetAmuseTransform("ACCESSORYSHOP").gameObject;
 		AmuseBuildingManager amuse = shop.GetComponent<AmuseBuildingManager>();
 		amuse.SetBuilding();
@@ -235,5 +391,10 @@ public class FishingTests
 		int experience = PlayerController.GetExperience();
 		amuse.OnTap(Vector3.zero);
 		Assert.Equal(experience + GameController.GetItemParam(ItemList.ACCESSORYSHOP).ExperiencePoint * 10, PlayerController.GetExperience());
+		Assert.False(amuse.HasBuildingCompletion);
+
+		GameHost.RunFrames(240);	// the opening show
+		amuse.OnTap(Vector3.zero);
+		Assert.True(Shows("DialogAccessoryShop"));
 	}
 }

@@ -195,10 +195,27 @@ public class FriendTests : IDisposable
 		Assert.Equal(friend.UserId, Me.InvitedBy);
 	}
 
-	// J4: LINE matching at start and resume.
-	[Fact(Skip = "waits for a LINE token the host can set: the LINEMatching stand-in (stubs/Platform) never holds one")]
-	public void LineMatchingOpensTheMenuAtStart()
+	// J4: a LINE invitation's token (an encrypted user id) opens the matching menu once the opening is over, at start and
+	// on resume; closing the menu drops the token.
+	[Fact]
+	public void LineMatchingOpensTheMenuAtStartAndOnResume()
 	{
+		string token = Encryption.EncryptRJ256(Me.UserId.ToString());
+		PlayerPrefs.SetString("lt", token);
+		EngineHost.LoadLevel("Boot");
+		StartGame(false);
+		WaitOpened("DialogLineMatchingMenu");
+		Press(Dialog<DialogBase>("DialogLineMatchingMenu"), "CloseButton");
+		Assert.False(LINEMatching.CheckLineMatchingToken());
+		Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null, 300));
+
+		PlayerPrefs.SetString("lt", token);
+		EngineHost.SendApplicationPause(true);
+		EngineHost.SendApplicationPause(false);
+		// It waits for the dialog in front (the day's login bonus) to close.
+		Assert.True(GameHost.RunUntil(() => Opened("DialogLineMatchingMenu") || Opened("DialogLoginBonus"), 300));
+		if (Opened("DialogLoginBonus")) Press(Dialog<DialogBase>("DialogLoginBonus"), "ColliderBox");
+		WaitOpened("DialogLineMatchingMenu");
 	}
 
 	/// <summary>

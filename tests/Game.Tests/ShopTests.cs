@@ -13,8 +13,6 @@ public class ShopTests
 	{
 		GameHost.Begin(TestWorld.Begin());
 		EngineHost.LoadLevel("Boot");
-		// What the start's Boot scene does not hold yet, added as the scene would have it.
-		if (PlayerController.sInstance == null) new GameObject("PlayerController").AddComponent<PlayerController>();
 		Assert.True(GameHost.RunUntilTitleOpen(300));
 		GameHost.Tap(GameObject.Find("Title/Start"));
 		Assert.True(EngineHost.RunUntil(() => BootController.sInstance.m_opening == null && TouchController.m_TouchableFlag, 600));
@@ -160,59 +158,15 @@ public class ShopTests
 		Assert.Equal(coins + 10000, PlayerController.GetMoney());
 	}
 
-	// The cat shop's line as the Boot scene would hold it (the start's scene does not yet): the
-	// order manager and the line with its cats Cat_0.. waiting off the field.
-	static ShopLineManager ShopLine(int cats)
-	{
-		var lineObj = new GameObject("ShopLine");
-		lineObj.SetActive(false);
-		var line = lineObj.AddComponent<ShopLineManager>();
-		line.m_AllCats = new List<OrderShopCatManager>();
-		line.m_WaitCats = new List<GameObject>();
-		line.m_VisitCats = new List<GameObject>();
-		line.m_AllFunas = new List<OrderShopFunassyiManager>();
-		line.m_AllGachapins = new List<OrderShopGachapinManager>();
-		line.m_AllMukkus = new List<OrderShopMukkuManager>();
-		line.m_LineStartBox = new GameObject("LineStart").transform;
-		line.m_SpownerBox = new GameObject("Spowner").transform;
-		line.m_ExpObj = new GameObject("ExpStar");
-		line.m_ExpObj.AddComponent<UIExpStarAnimation>();
-		line.m_ExpObj.SetActive(false);
-		// the line's places, set in the scene's inspector
-		var places = Enumerable.Range(0, 11).Select(i => new Vector3(-2f * i, 0f, 0f)).ToList();
-		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-		typeof(ShopLineManager).GetField("m_VisitorPosition", flags).SetValue(line, places);
-		typeof(ShopLineManager).GetField("m_VisitorPrePosition", flags).SetValue(line, places.Select(p => p + new Vector3(0f, 1f, 0f)).ToList());
-		for (int i = 0; i < cats; i++)
-		{
-			var catObj = new GameObject("Cat_" + i);
-			catObj.transform.parent = lineObj.transform;
-			catObj.AddComponent<exSprite>();
-			catObj.AddComponent<exSpriteAnimation>();
-			catObj.AddComponent<OrderShopCatManager>().m_CatLooks = new CatLooks(Color.white, new List<string>(), Color.white);
-		}
-		var shopObj = new GameObject("ShopOrder");
-		shopObj.SetActive(false);
-		var orders = shopObj.AddComponent<ShopOrderManager>();
-		orders.m_ShopLineManager = line;
-		line.m_ShopOrderManager = orders;
-		var position = new GameObject("ShopPosition");
-		new GameObject("Closed").transform.parent = position.transform;
-		new GameObject("Shop_0").transform.parent = position.transform;
-		position.AddComponent<OrderShopPositionManager>();
-		lineObj.SetActive(true);
-		shopObj.SetActive(true);
-		EngineHost.Step();
-		return line;
-	}
-
-	// One cat of the line waiting at the shop with the given order.
+	// One cat of the line waiting at the open shop with the given order.
 	static OrderShopCatManager CatWaitingWithOrder(int orderId)
 	{
-		ShopLineManager line = ShopLine(1);
+		ShopLevelController.Open();
+		ShopLineManager line = ShopLineManager.sInstance;
 		OrderShopCatManager cat = line.m_AllCats[0];
 		cat.transform.localPosition = new Vector3(0f, 0f, 0f);
 		cat.m_OrderId = orderId;
+		cat.m_CatLooks = new CatLooks(cat);
 		cat.m_CharaState = OrderShopCharaManager.State.WAITSHOP;
 		line.m_WaitCats.Remove(cat.gameObject);
 		line.m_VisitCats.Add(cat.gameObject);
@@ -221,58 +175,18 @@ public class ShopTests
 
 	static ButtonManager CatHouse()
 	{
-		var house = new GameObject("CATHOUSE");
-		return house.AddComponent<ButtonManager>();
-	}
-
-	// E3, E4: items handed over are taken only when the order is full; an unused slot takes
-	// nothing; with the stock short the shortage caution shows the item and its ruby price.
-	[Fact]
-	public void OrderItemsAreTakenOnlyWhenFullAndAShortageShowsTheCaution()
-	{
-		Assert.True(EngineHost.RunUntil(() => PlayerController.GetRuby() == 10, 120));
-		OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[2];
-		Assert.Equal(ItemList.EGG, order.Order_0);
-		// The master data gives produce no ruby price yet (ItemListParam "Ruby" of EGG): one ruby each.
-		GameController.sInstance.m_ItemList.Param[(int)ItemList.EGG].Ruby = 1;
-		PlayerController.AddItemCount(ItemList.EGG, order.OrderCount_0 - 1 - PlayerController.GetItemCount(ItemList.EGG));
-		var cat = CatWaitingWithOrder(2);
-		int coins = PlayerController.GetMoney();
-		int exp = PlayerController.GetExperience();
-
-		ShopOrderManager.sInstance.ButtonReleased(CatHouse());
-		var dialog = Dialog<ShopOrderDialog>("DialogShopOrder");
-		Assert.True(EngineHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 90));
-		Assert.Equal("Cat_0", dialog.m_SelectCatName);
-		Assert.Equal("0/" + order.OrderCount_0, Text(dialog, "Items/Item_0/Count"));
-		Assert.False(dialog.transform.Find("Items/Item_1").gameObject.activeSelf);
-		// a slot the order does not use takes nothing
-		Assert.False(ShopOrderManager.sInstance.AddItem(1, ItemList.EGG));
-
-		var slot = dialog.m_ShopItemSprite[0].GetComponent<OrderUserItem>();
-		for (int i = 0; i < order.OrderCount_0 - 1; i++) slot.AddItemSingle();
-		Assert.Equal((order.OrderCount_0 - 1) + "/" + order.OrderCount_0, Text(dialog, "Items/Item_0/Count"));
-		Assert.Equal(order.OrderCount_0 - 1, PlayerController.GetItemCount(ItemList.EGG));
-
-		slot.AddItemSingle();
-		var caution = Dialog<CautionDialog>("DialogCaution");
-		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 90));
-		Assert.Equal(string.Format(GameString.GetString("CAUTION0"), GameString.GetString("EGG")), Text(caution, "CautionText"));
-		int price = GameController.GetRubyPrice(ItemList.EGG);
-		Assert.Equal(price.ToString(), Text(caution, "RubyButton/RubyCount"));
+		return OrderShopPositionManager.sInstance.transform.Find("CATHOUSE").GetComponent<ButtonManager>();
 	}
 
 	// E3, E4: the cat house opens the first waiting order; items are handed over one by one and
 	// taken only when the order is full; a missing item shows SHORTAGE_ORDER_ITEM, whose ruby
 	// shortcut buys it and completes the order: the coins, the experience, the visitor leaves.
-	[Fact(Skip = "waits for TutorialController (IsTutorialEnd in ShopLineManager.MaxVisitorCount, OnClearOrder)")]
+	[Fact]
 	public void DeliveringAnOrderWithTheMissingItemBoughtWithRubies()
 	{
 		Assert.True(EngineHost.RunUntil(() => PlayerController.GetRuby() == 10, 120));
 		OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[2];
 		Assert.Equal(ItemList.EGG, order.Order_0);
-		// The master data gives produce no ruby price yet (ItemListParam "Ruby" of EGG): one ruby each.
-		GameController.sInstance.m_ItemList.Param[(int)ItemList.EGG].Ruby = 1;
 		PlayerController.AddItemCount(ItemList.EGG, order.OrderCount_0 - 1 - PlayerController.GetItemCount(ItemList.EGG));
 		var cat = CatWaitingWithOrder(2);
 		int coins = PlayerController.GetMoney();
@@ -315,7 +229,7 @@ public class ShopTests
 	}
 
 	// E4: with nobody waiting at the shop, the cat house opens no order but a field caution.
-	[Fact(Skip = "waits for the field caution prefab (TouchController.m_FieldCautionText) in the start's Game scene")]
+	[Fact]
 	public void CatHouseOpensNoOrderWhileNobodyWaits()
 	{
 		var cat = CatWaitingWithOrder(1);
@@ -360,10 +274,10 @@ public class ShopTests
 
 	// E1: from level 5, with the shop open, visitors come until the line holds the shop level's
 	// number (3 at shop level 0).
-	[Fact(Skip = "waits for TutorialController.IsTutorialEnd and FishingController.GetLevel (ShopLineManager.MaxVisitorCount)")]
+	[Fact]
 	public void VisitorsComeByLevelUpToTheShopLevelsNumber()
 	{
-		ShopLineManager line = ShopLine(5);
+		ShopLineManager line = ShopLineManager.sInstance;
 		ShopLevelController.Open();
 		EngineHost.RunFrames(300);
 		Assert.Empty(line.m_VisitCats);
@@ -375,10 +289,9 @@ public class ShopTests
 	}
 
 	// E5: opening the shop: 7 s of show with touch off, then the shop of level 0 stands.
-	[Fact(Skip = "waits for TutorialController (OnPreOpenPlayerShop, SetMoveCamera) and TutorialSaveManager.SetShopOpenData")]
+	[Fact]
 	public void OpeningTheShopShowsItsOpeningAndThenTheShop()
 	{
-		ShopLine(0);
 		ShopOrderManager.sInstance.OpenShop();
 		EngineHost.RunFrames(30);
 		Assert.False(TouchController.m_TouchableFlag);
@@ -387,6 +300,154 @@ public class ShopTests
 		Transform shop = OrderShopPositionManager.sInstance.transform;
 		Assert.True(shop.Find("Shop_0").gameObject.activeSelf);
 		Assert.False(shop.Find("Closed").gameObject.activeSelf);
+	}
+
+	// D1: the HUD's SHOP button opens the shop (the first tap after the boot is swallowed once).
+	static ShopDialog OpenShop()
+	{
+		ButtonManager shopButton = GameObject.Find("UI/Shop/SHOP").GetComponent<ButtonManager>();
+		var shop = Dialog<ShopDialog>("DialogSHOP");
+		bool first = BootController.startGameBlocked;
+		shopButton.OnTouchEndCallBack();
+		EngineHost.Step();
+		if (first)
+		{
+			Assert.Equal(PanelState.NONE, shop.GetState());
+			shopButton.OnTouchEndCallBack();
+		}
+		WaitOpened(shop);
+		return shop;
+	}
+
+	// The shelf icon of an item, its shelf scrolled into the shop's view.
+	static ButtonManager ShopIcon(ShopDialog shop, string item)
+	{
+		ShopItemManager found = null;
+		Assert.True(EngineHost.RunUntil(() =>
+		{
+			found = shop.GetComponentsInChildren<ShopItemManager>(true).FirstOrDefault(m => m.name == item);
+			if (found == null) shop.SetScrollPosition(shop.m_ScrollObj.transform.localPosition.y < 100f ? -2000f : 0f);
+			return found != null;
+		}, 60));
+		return found.transform.Find("ShopItemIcon").GetComponent<ButtonManager>();
+	}
+
+	// The shop stays in the scene when closed (its renderers off), no longer the open panel.
+	static void ShopClosed(ShopDialog shop)
+	{
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.NONE && Singleton<DialogManager>.I.ForefrontPanel == null, 60));
+	}
+
+	static void Tap(ButtonManager button)
+	{
+		button.OnTouchEndCallBack();
+		EngineHost.Step();
+	}
+
+	// D1: a coin item: its icon opens the shopkeeper's speech with name and price; buying puts it on
+	// the field to place (paid on placement), the shop closes.
+	[Fact]
+	public void BuyingWithCoinsPutsTheItemOnTheFieldToPlace()
+	{
+		PlayerController.AddShopLineItemList(ItemList.APPLECUSHION);
+		var shop = OpenShop();
+		int coins = PlayerController.GetMoney();
+		Tap(ShopIcon(shop, "APPLECUSHION"));
+		Assert.True(shop.m_AkindoSpeech.gameObject.activeSelf);
+		Assert.Equal(GameController.GetCoinPrice(ItemList.APPLECUSHION).ToString(), Text(shop, "AkindoSpeech/PriceText"));
+		Assert.Equal(GameString.GetString("APPLECUSHION"), Text(shop, "AkindoSpeech/NameText"));
+
+		Press(shop, "AkindoSpeech/PurchaseButton");
+		Assert.True(TouchController.GetMovingModeFlag());
+		Assert.Equal(ItemList.APPLECUSHION, ObjectManager.m_MovingObject.m_Item);
+		ShopClosed(shop);
+		Assert.Equal(coins, PlayerController.GetMoney());
+	}
+
+	// D1: tools sell for rubies through the server's ruby check; a second tap while the check is
+	// pending sends nothing.
+	[Fact]
+	public void ToolsSellForRubiesOnceWhileTheCheckIsPending()
+	{
+		Assert.True(EngineHost.RunUntil(() => PlayerController.GetRuby() == 10, 120));
+		PlayerController.AddShopLineItemList(ItemList.AX);
+		int axes = PlayerController.GetItemCount(ItemList.AX);
+		int price = GameController.GetRubyPrice(ItemList.AX);
+		Assert.True(price > 0);
+		var shop = OpenShop();
+		Tap(ShopIcon(shop, "AX"));
+		var buy = shop.transform.Find("AkindoSpeech/PurchaseButton").GetComponent<ButtonManager>();
+		Tap(buy);
+		Tap(buy);
+		Assert.True(EngineHost.RunUntil(() => PlayerController.GetItemCount(ItemList.AX) == axes + 1, 120));
+		EngineHost.RunFrames(30);
+		Assert.Equal(axes + 1, PlayerController.GetItemCount(ItemList.AX));
+		Assert.Equal(10 - price, PlayerController.GetRuby());
+		Assert.Equal(10 - price, GameHost.Server.State.Users.First().Ruby);
+	}
+
+	// D1: a decoration already in the box is placed from there for free; an animal without a shed
+	// with room shows the empty-house caution and buys nothing.
+	[Fact]
+	public void AnAnimalNeedsRoomInAShedAndADecorationInTheBoxIsFree()
+	{
+		PlayerController.AddShopLineItemList(ItemList.BIGPOND);
+		PlayerController.AddBoxItemList(ItemList.BIGPOND);
+		DomesticAnimalManager coop = GameController.sInstance.m_ChickenCoopBox.GetComponentInChildren<DomesticAnimalManager>();
+		int hens = coop.GetActiveAnimalCount();
+		int coins = PlayerController.GetMoney();
+		int price = GameController.GetCoinPrice(ItemList.CHICKEN);
+		var shop = OpenShop();
+		Tap(ShopIcon(shop, "CHICKEN"));
+		Press(shop, "AkindoSpeech/PurchaseButton");
+		Assert.Equal(coins - price, PlayerController.GetMoney());
+		ShopClosed(shop);
+		Assert.True(EngineHost.RunUntil(() => coop.GetActiveAnimalCount() == hens + 1, 150));
+
+		// the coop's other hens active: no room left
+		foreach (Transform hen in coop.m_AnimalsObject.transform) hen.gameObject.SetActive(true);
+		Assert.True(coop.IsActiveAnimalFull());
+		coins = PlayerController.GetMoney();
+		OpenShop();
+		Tap(ShopIcon(shop, "CHICKEN"));
+		Press(shop, "AkindoSpeech/PurchaseButton");
+		var caution = Dialog<CautionDialog>("DialogCaution");
+		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 90));
+		Assert.Equal(string.Format(GameString.GetString("CAUTION1"), GameString.GetString("CHICKENCOOP")), Text(caution, "CautionText"));
+		Assert.Equal(coins, PlayerController.GetMoney());
+		Press(caution, "CloseButton");
+		WaitOpened(shop);
+
+		Tap(ShopIcon(shop, "BIGPOND"));
+		Press(shop, "AkindoSpeech/PurchaseButton");
+		Assert.True(TouchController.GetMovingModeFlag());
+		Assert.Equal(ItemList.BIGPOND, ObjectManager.m_MovingObject.m_Item);
+		ShopClosed(shop);
+		Assert.Equal(coins, PlayerController.GetMoney());
+	}
+
+	// D1: no boat is sold while a boat is out at sea: the caution shows, no coins go.
+	[Fact]
+	public void NoBoatIsSoldWhileABoatIsOut()
+	{
+		FisheryController fishery = FisheryController.sInstance;
+		fishery.UnlockFishing(true);
+		fishery.OnFunctionInfoLoaded();
+		FishingController.sInstance.m_FishingLevel = 5;
+		PlayerController.AddMoney(10000, false);
+		int coins = PlayerController.GetMoney();
+		FisheryManager.sInstance.StartFishing(ItemList.FISHERYMAP1);
+		Assert.NotEqual(FisheryManager.FisheryState.NONE, FisheryManager.sInstance.m_FisheryState);
+
+		var shop = OpenShop();
+		Tap(ShopIcon(shop, "FISHERYBOAT2"));
+		Assert.True(shop.transform.Find("FisheryBoatShopSpeech").gameObject.activeSelf);
+		Assert.Equal(GameController.GetCoinPrice(ItemList.FISHERYBOAT2).ToString(), Text(shop, "FisheryBoatShopSpeech/Purchase/PriceIcon/PriceText"));
+		Press(shop, "FisheryBoatShopSpeech/Purchase/FisheryBoatBuyButton");
+		var caution = Dialog<CautionDialog>("DialogCaution");
+		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 90));
+		Assert.Equal(coins, PlayerController.GetMoney());
+		Assert.False(FisheryController.GetBoatBuyStatus("FISHERYBOAT2"));
 	}
 
 	static int Answer(string question)

@@ -96,6 +96,20 @@ public class TutorialTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	// The explorer tutorial starts when the player reaches the cave's level (its broken cave on the
+	// island); the fishery tutorial once the harbour is repaired.
+	[Fact]
+	public void ExplorerAndFisheryTutorialsStartWhereTheirPlacesOpen()
+	{
+		Boot(TestWorld.Begin());
+		Assert.Null(Running("LetsExplorer"));
+		Assert.Null(Running("LetsFishery"));
+		PlayerController.sInstance.m_Level = 35;
+		Assert.True(GameHost.RunUntil(() => Running("LetsExplorer") != null, 30));
+		FisheryController.sInstance.UnlockFishing(true);
+		Assert.True(GameHost.RunUntil(() => Running("LetsFishery") != null, 30));
+	}
+
 	// A button or event outside the current step changes nothing.
 	[Fact]
 	public void AButtonOutsideTheCurrentStepIsIgnored()
