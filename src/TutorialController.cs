@@ -104,8 +104,11 @@ public class TutorialController : MonoBehaviour
 	{
 		sInstance = this;
 		sRunning.Clear();
-		// The tutorials of the last scene are gone with it, and so are their arrows on the shop button.
+		// The tutorials of the last scene are gone with it, and so are their arrows on the shop button
+		// and the effects that hid the arrows.
 		TutorialBase.arrowCountOnShopButton = 0;
+		TutorialBase.activeArrowOnCatShop = false;
+		TutorialArrowObject.Show = true;
 		UpdateResource(string.Empty);
 	}
 
