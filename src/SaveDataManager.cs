@@ -19,7 +19,9 @@ public class SaveDataManager
 	const string BACKUP_API = "/save/backup";
 
 	const int DEFAULT_MONEY = 1000;
-	const int DEFAULT_CAT_COUNT = 2;
+	// The cats of a first run: the shop's buyable count (ShopDialog.GetBuyableNyankoCount) and the cat
+	// price table (GameController.NyankoPrice) both begin at the third cat.
+	const int DEFAULT_CAT_COUNT = 3;
 
 	/// <summary>
 	/// False until a load of the own island has finished; while false nothing is saved over the data.
@@ -190,7 +192,7 @@ public class SaveDataManager
 			_ApplyIsland(data);
 		}
 		_ApplyExplorerAndFishery(data);
-		if (!isFriend && ShopLineManager.sInstance != null)
+		if (ShopLineManager.sInstance != null)
 		{
 			_ApplyVisitors(data);
 		}

@@ -277,27 +277,15 @@ public class AccountTests : IDisposable
 		Assert.False(dialog.IsShowing());
 	}
 
-	/// A balloon on an object of the island, for the scene's QuizController to put questions on.
-	static QuizWindow Balloon()
-	{
-		var windowObject = new GameObject("Balloon");
-		windowObject.SetActive(false);
-		var balloon = new GameObject("Balloon");
-		balloon.transform.parent = windowObject.transform;
-		QuizWindow window = windowObject.AddComponent<QuizWindow>();
-		BoxCollider collider = windowObject.AddComponent<BoxCollider>();
-		typeof(QuizWindow).GetField("balloon", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(window, balloon);
-		typeof(QuizWindow).GetField("collider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(window, collider);
-		windowObject.SetActive(true);
-		return window;
-	}
-
-	// M1: a balloon gets a question; a wrong answer shows the incorrect page and the next question waits Freq minutes.
+	// M1: the balloon over a cat gets a question and a tap on it opens it; a wrong answer shows the incorrect page and the
+	// next question waits Freq minutes.
 	[Fact]
 	public void QuizWrongAnswerShowsIncorrectAndWaits()
 	{
-		QuizWindow window = Balloon();
-		Transform balloon = window.transform.Find("Balloon");
+		PlayerController.AddItemCount(ItemList.NYANKO, 1);
+		CatController.CreateFreeCats(1);
+		QuizWindow window = null;
+		Transform balloon = null;
 		// With a balloon there, the controller schedules the first question 5 to 20 s (of the clock) ahead; the debug
 		// menu's clock skips that wait.
 		RunUntil(() => QuizController.GetSaveData().DefList.Count > 0);
@@ -305,14 +293,21 @@ public class AccountTests : IDisposable
 		try
 		{
 			GameController.sInstance.m_DeltaTime += 20L * 10000000L;
-			RunUntil(() => balloon.gameObject.activeSelf);
+			RunUntil(() => (window = UnityEngine.Object.FindObjectsOfType<QuizWindow>().FirstOrDefault(w => w.transform.Find("Balloon").gameObject.activeSelf)) != null);
+			balloon = window.transform.Find("Balloon");
 		}
 		finally
 		{
 			Property.debugMenu = false;
 		}
 
-		QuizWindow.CheckTap(window.gameObject);
+		// the player's finger on the balloon, through the camera of the island
+		TouchController.m_TouchableFlag = true;
+		Vector3 point = TouchController.sInstance.m_GameCamera.WorldToScreenPoint(window.transform.position);
+		Input.SetMouse(point, true);
+		EngineHost.Step();
+		Input.SetMouse(point, false);
+		EngineHost.Step();
 		var panel = UIController.GetDialog<QuizPanel>("QuizPanel");
 		RunUntil(() => panel.GetState() == PanelState.OPENED);
 		Assert.Contains("?", panel.transform.Find("Question/QuestionText").GetComponent<TextMesh>().text);
@@ -326,9 +321,6 @@ public class AccountTests : IDisposable
 
 		Press(panel, "Bg");
 		RunUntil(() => !balloon.gameObject.activeSelf);
-		// The controller's window list is static: the balloon leaves it as it goes.
-		UnityEngine.Object.Destroy(window.gameObject);
-		EngineHost.Step();
 	}
 
 	// B8: the share icon takes a screenshot and shows it to share.

@@ -42,7 +42,7 @@ public class SaveTests
 		Assert.Equal(700, PlayerController.GetDummyMoney());
 		Assert.Equal(5, PlayerController.GetItemCount(ItemList.WHEAT));
 		Assert.Equal(2, PlayerController.GetCountInBox(ItemList.WOODFENCE));
-		Assert.Equal(2, PlayerController.GetAllCatCount());
+		Assert.Equal(3, PlayerController.GetAllCatCount());
 		Assert.Equal(1, ShopLevelController.GetShopLevel());
 		Assert.Equal(new[] { 3 }, ExtendFieldManager.m_ExtendedFieldIds);
 	}

@@ -124,7 +124,7 @@ public class StartTests
 		Assert.Equal("1", Text(ui.Level));
 		Assert.Contains(">0<", Text(ui.ExperienceNow));
 		Assert.Equal("/50", Text(ui.Experience));
-		Assert.Equal("2", Text(ui.CatCount));
+		Assert.Equal("3", Text(ui.CatCount));
 		Assert.Equal("1000", Text(ui.MoneyCount));
 		Assert.Equal(GameHost.Server.State.Users.Single().Ruby.ToString(), Text(ui.RubyCount));
 		PlayerController.UpdateRuby(-1);
