@@ -46,6 +46,15 @@ public class FishingFightUI : MonoBehaviour
 	}
 
 	/// <summary>
+	/// A bait button of "FishingBaitPopUp" (named after its bait): the popup closes and the rod is cast with it.
+	/// </summary>
+	void OnTapBait(ButtonManager button)
+	{
+		UIController.FishingBaitPopUpClose();
+		FishingController.sInstance.Cast((ItemList)System.Enum.Parse(typeof(ItemList), button.name));
+	}
+
+	/// <summary>
 	/// The fishing level and the experience toward the next one.
 	/// </summary>
 	public void SetLevel(int level, int exp, int nextExp)

@@ -22,6 +22,15 @@ public class FishingPoint : MonoBehaviour
 		gameObject.SetActive(open);
 	}
 
+	/// <summary>
+	/// A tap on the point (its ButtonOnGame): the bait popup at the tap; while a fish is on the line, the catch.
+	/// </summary>
+	void OnTap(Vector3 position)
+	{
+		if (IsActive) FishingController.sInstance.Catch();
+		else UIController.FishingBaitPopUpOpen(position);
+	}
+
 	void OnDestroy()
 	{
 		IsActive = false;

@@ -2206,7 +2206,7 @@ public partial class UIController : MonoBehaviour
 	//釣りポップアップを非表示
 	public static void FishingBaitPopUpClose()
 	{
-		GameObject popup = sInstance.m_AXPopUp;
+		GameObject popup = _GetDialog( "FishingBaitPopUp" );
 		popup.SetActive ( false );
 	}
 

@@ -33,8 +33,9 @@ public class FishingTests
 		return EngineHost.RunUntil(() => panel != null && panel.GetState() == PanelState.OPENED, 60);
 	}
 
-	// Repairing the point gives the first rod; a cast takes one bait and starts the fight; the catch
-	// puts the fish in stock with its record and experience and wears the rod once.
+	// Repairing the point gives the first rod; a tap on the point opens the bait popup, a tap on a bait
+	// casts with it (one bait used) and starts the fight; a tap on the point then catches: the fish in
+	// stock with its record and experience, the rod worn once.
 	[Fact]
 	public void CastAndCatchGivesAFishAndWearsTheRod()
 	{
@@ -43,12 +44,17 @@ public class FishingTests
 		int uses = fishing.m_RodList[ROD1.ToString()].count;
 		PlayerController.AddItemCount(BAIT1, 2);
 
-		Assert.True(fishing.Cast(BAIT1));
+		FieldTap(fishing.m_FishingPoint.gameObject);
+		GameObject popup = UIController._GetDialog("FishingBaitPopUp");
+		Assert.True(popup.activeSelf);
+		GameHost.Tap(popup.transform.Find(BAIT1.ToString()).gameObject);
+		Assert.False(popup.activeSelf);
 		Assert.Equal(1, PlayerController.GetItemCount(BAIT1));
 		Assert.True(FishingPoint.IsActive);
 		Assert.True(Gauge().activeSelf);
 
-		ItemList fish = fishing.Catch();
+		FieldTap(fishing.m_FishingPoint.gameObject);
+		ItemList fish = (ItemList)System.Enum.Parse(typeof(ItemList), System.Linq.Enumerable.Single(fishing.m_FishRecordList.Keys));
 		Assert.Equal(1, PlayerController.GetItemCount(fish));
 		Assert.Equal(1, fishing.m_FishRecordList[fish.ToString()].count);
 		Assert.Equal(uses - 1, fishing.m_RodList[ROD1.ToString()].count);
