@@ -363,16 +363,39 @@ public class FishingTests
 		Caution(CautionDialog.CautionType.FULL_FACILITY);
 		Assert.Equal(factory.GetFacilityReservableCount(), factory.GetWaitItemList().Count);
 
-		// a slot more and the skip are paid with rubies
+		// a slot more and the skip are paid with rubies, which the server takes
+		GameServer.UserState user;
+		lock (GameHost.Server.State) (user = GameHost.Server.State.UserOfDevice(NetworkNative.getUniqueDeviceId())).Ruby = 100;
+		int slots = factory.GetFacilityReservableCount(), price = ProcessingFacilityUI2.NeedRubyCountAtAddSpace(slots);
 		FieldTap(factory.gameObject);
 		popup = ProcessingFacilityUI2.sInstance;
 		Assert.True(popup.gameObject.activeSelf);
 		popup.m_ReserveAddSpace.GetComponent<ButtonManager>().OnTouchEndCallBack();
 		Assert.True(Shows("DialogUseRuby"));
-		UIController.GetDialog<UseRubyDialog>("DialogUseRuby").gameObject.SetActive(false);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		useRuby.transform.Find("NormalButtons/ButtonOK").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		Assert.True(GameHost.RunUntil(() => factory.GetFacilityReservableCount() == slots + 1, 120));
+		Assert.Equal(100 - price, user.Ruby);
+		Assert.Equal(user.Ruby, PlayerController.GetRuby());
+		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 60));
 
-		// the first item's time passes: it waits in the facility, and a tap puts it in storage
+		// the skip readies the first item at once; a tap puts it in storage
+		Assert.Equal(0, factory.GetCompletionItemCount());
+		FieldTap(factory.gameObject);
+		popup = ProcessingFacilityUI2.sInstance;
+		popup.m_ReserveShortTimeBtn.GetComponent<ButtonManager>().OnTouchEndCallBack();
+		Assert.True(Shows("DialogUseRuby"));
+		price = int.Parse(useRuby.transform.Find("SkipTimeButtons/ButtonOK/Count").GetComponent<TextMesh>().text);
+		useRuby.transform.Find("SkipTimeButtons/ButtonOK").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		Assert.True(GameHost.RunUntil(() => factory.GetCompletionItemCount() > 0, 120));
+		Assert.Equal(100 - ProcessingFacilityUI2.NeedRubyCountAtAddSpace(slots) - price, user.Ruby);
+		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 60));
 		int scoops = PlayerController.GetItemCount(ItemList.EXPLORERSCOOP);
+		FieldTap(factory.gameObject);
+		Assert.True(GameHost.RunUntil(() => PlayerController.GetItemCount(ItemList.EXPLORERSCOOP) > scoops, 120));
+
+		// the next item's time passes: it waits in the facility, and a tap puts it in storage
+		scoops = PlayerController.GetItemCount(ItemList.EXPLORERSCOOP);
 		popup.CloseUI();
 		factory.m_CookingStartTime = GameController.GetNowTime() - (long)(factory.m_WaitTime * 1e7f) - 10000000L;
 		Assert.True(GameHost.RunUntil(() => factory.GetCompletionItemCount() > 0, 60));
