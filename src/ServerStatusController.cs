@@ -28,7 +28,9 @@ public class ServerStatusController : MonoBehaviour
 			ServerParameterController controller = ServerParameterController.I;
 			if (controller == null)
 			{
-				controller = gameObject.AddComponent<ServerParameterController>();
+				// Kept across scenes: EventController hands the fetched values on through it on the next island.
+				controller = new GameObject("ServerParameterController").AddComponent<ServerParameterController>();
+				DontDestroyOnLoad(controller.gameObject);
 			}
 			controller.SetParameters();
 		}, delegate

@@ -109,6 +109,11 @@ public class TutorialController : MonoBehaviour
 		TutorialBase.arrowCountOnShopButton = 0;
 		TutorialBase.activeArrowOnCatShop = false;
 		TutorialArrowObject.Show = true;
+		// Taps of the last scene (a friend's island, a boot before) start nothing in this one.
+		Tutorial_LetsFlower.HasTappedFlowerBed = false;
+		Tutorial_Florist.HasOpenFloristMenu = false;
+		Tutorial_BuyAccessoryShop.HasTappedAmuse = false;
+		Tutorial_BuyAccessoryShop.m_IsAutoScrollRequest = false;
 		UpdateResource(string.Empty);
 	}
 
@@ -148,12 +153,14 @@ public class TutorialController : MonoBehaviour
 
 	/// <summary>
 	/// Starts each tutorial whose trigger has fired (or that was left half done). Not on a
-	/// friend's island, before the own island has loaded, or before the skip list has come.
+	/// friend's island, before the own island has loaded, before the skip list has come, or while
+	/// the opening (the title, whose tap would close a speech) is over the island.
 	/// </summary>
 	public void CheckStart()
 	{
 		if (TutorialLine.StopTutorial || !SaveDataManager.LoadFinishFlag || FriendIslandController.In()
-			|| !TutorialSkipController.I.m_HasServerParamLoaded || PlayerController.sInstance == null)
+			|| !TutorialSkipController.I.m_HasServerParamLoaded || PlayerController.sInstance == null
+			|| (BootController.sInstance != null && BootController.sInstance.m_opening != null))
 		{
 			return;
 		}

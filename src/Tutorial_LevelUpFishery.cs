@@ -19,7 +19,7 @@ public class Tutorial_LevelUpFishery : TutorialSteps<Tutorial_LevelUpFishery>
 		return FisheryController.sInstance != null
 			&& TutorialController.IsTutorialEnd("LetsFishery")
 			&& FisheryController.sInstance.IsUnlockBoat(ItemList.FISHERYBOAT2)
-			&& FisheryController.GetBoatCount(ItemList.FISHERYBOAT2.ToString()) < 1;
+			&& !FisheryController.GetBoatBuyStatus(ItemList.FISHERYBOAT2.ToString());
 	}
 
 	/// <summary>

@@ -237,6 +237,8 @@ public class DecoTests
 		GameObject pond = Place(ItemList.BIGPOND, FreeCell(2), GameController.sInstance.m_Game);
 		Animation ripple = pond.transform.Find("Ripple").GetComponent<Animation>();
 		Assert.False(ripple.IsPlaying(DecoPond.RIPPLE_CLIP));
+		// a cat walking in front of the pond would take the tap
+		foreach (Character cat in CatController.GetAllCat()) cat.gameObject.SetActive(false);
 
 		Tap(pond);
 		Assert.True(ripple.gameObject.activeSelf);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Nyanko;
 using UnityEngine;
 using Xunit;
 
@@ -448,6 +449,57 @@ public class ShopTests
 		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 90));
 		Assert.Equal(coins, PlayerController.GetMoney());
 		Assert.False(FisheryController.GetBoatBuyStatus("FISHERYBOAT2"));
+	}
+
+	// E6: the Funassyi waiting in a friend's saved shop line comes along on a visit; a tap asks the
+	// server for its gift once, with touch off meanwhile, and shows FUNASSYIPEAR_GET_TEXT.
+	[Fact]
+	public void TheFunassyiOnAFriendsIslandGivesItsGiftOnce()
+	{
+		var state = GameHost.Server.State;
+		SaveDataModel save = JSONSerializer.Deserialize<SaveDataModel>(SaveDataManager.GetSaveData());
+		save.level = 27;
+		save.funassyis.Add(new OrderShopModel.Funa { x = 8, y = -1 });
+		GameServer.UserState me, friend;
+		lock (state)
+		{
+			state.EventParameters["FUNASSYI_ORDER_EVENT"] = new Dictionary<string, object> { { "e_remaining", 3600 } };
+			state.EventParameters["FUNASSYI_PEAR_EVENT"] = new Dictionary<string, object> { { "e_remaining", 3600 } };
+			me = state.FindByDevice(NetworkNative.getUniqueDeviceId());
+			friend = state.UserOfDevice("friend-pear");
+			friend.SaveData = JSONSerializer.Serialize(save);
+		}
+		ServerStatusController.sInstance.SetServerStatus();
+		Assert.True(EngineHost.RunUntil(() => EventController.FUNASSYIORDER_EVENT.e_remaining > 0, 120));
+		try
+		{
+			FriendIslandController.MoveIsland(friend.UserId.ToString(), new FriendListDetailModel { userId = friend.UserId, name = "Pear Isle" });
+			Assert.True(EngineHost.RunUntil(() => FriendIslandController.In(), 300) && GameHost.RunUntilTitleOpen(600));
+			GameHost.Tap(GameObject.Find("Title/Start"));
+			Assert.True(EngineHost.RunUntil(() => BootController.sInstance.m_opening == null && Singleton<DialogManager>.I.ForefrontPanel == null, 900));
+			EngineHost.RunFrames(60);
+			var funa = ShopLineManager.sInstance.m_VisitFunas.Single().GetComponent<OrderShopFunassyiManager>();
+			Assert.True(funa.gameObject.activeInHierarchy);
+
+			// the player's finger on the Funassyi, through the camera of the island
+			Vector3 point = TouchController.sInstance.m_GameCamera.WorldToScreenPoint(funa.transform.position);
+			Input.SetMouse(point, true);
+			EngineHost.Step();
+			Assert.False(TouchController.m_TouchableFlag);
+			Input.SetMouse(point, false);
+			var ok = Dialog<OkDialog>("DialogOk");
+			WaitOpened(ok);
+			Assert.Equal(GameString.GetString("FUNASSYIPEAR_GET_TEXT"), Text(ok, "Message"));
+			Press(ok, "OkButton");
+			funa.TapFunassyi();
+			EngineHost.RunFrames(60);
+			lock (state) Assert.Equal(1, me.FunassyiCount);
+			Assert.True(TouchController.m_TouchableFlag);
+		}
+		finally
+		{
+			FriendIslandController.BackToHome();
+		}
 	}
 
 	static int Answer(string question)

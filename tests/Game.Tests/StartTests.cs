@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using Nyanko;
 using UnityEngine;
 using Xunit;
 
@@ -96,6 +97,39 @@ public class StartTests
 		Assert.Equal(island, MapController.GetMapItemParamsToString());
 		Assert.Equal(money, PlayerController.GetMoney());
 		Assert.Equal(4, GameController.sInstance.m_FieldBox.transform.childCount);
+	}
+
+	// A6: a save of an older version at level 6 whose shop line still holds only the first run's items gets the
+	// line and the unlock counts of levels 2 to 6 on the next start; the start after that adds nothing more.
+	[Fact]
+	public void NextStartBackFillsAnOlderSaveOnce()
+	{
+		string dataPath = TestWorld.Begin();
+		Boot(dataPath);
+		GameHost.RunFrames(2);
+		Application.Quit();
+		GameHost.Step();
+		SaveDataModel save = JSONSerializer.Deserialize<SaveDataModel>(PlayerPrefs.GetString("savedata"));
+		Assert.DoesNotContain("ASTRAGALUS", save.shopLineItems);
+		save.level = 6;
+		PlayerPrefs.SetString("savedata", JSONSerializer.Serialize(save));
+		PlayerPrefs.Save();
+
+		Boot(dataPath);
+		GameHost.RunFrames(2);
+		Assert.True(PlayerController.CheckShopLineItem(ItemList.ASTRAGALUS) && PlayerController.CheckShopLineItem(ItemList.PICKAX));
+		// Level 2 unlocks 3 ASTRAGALUS, level 4 3 CORN.
+		Assert.Equal(3, PlayerController.GetItemCount(ItemList.ASTRAGALUS));
+		Assert.Equal(3, PlayerController.GetItemCount(ItemList.CORN));
+		var line = PlayerController.GetUnlockedShopLineItemList().ToList();
+		Application.Quit();
+		GameHost.Step();
+
+		Boot(dataPath);
+		GameHost.RunFrames(2);
+		Assert.Equal(line, PlayerController.GetUnlockedShopLineItemList());
+		Assert.Equal(3, PlayerController.GetItemCount(ItemList.ASTRAGALUS));
+		Assert.Equal(3, PlayerController.GetItemCount(ItemList.CORN));
 	}
 
 	// A4: a save that does not load is reported to the server with the error, then the app is killed without

@@ -64,6 +64,54 @@ public class TutorialTests
 		return (int)t.GetType().GetProperty("Progress").GetValue(t);
 	}
 
+	// The finger on the middle of a field object's tap box, the camera scrolled to it.
+	static void FieldTap(GameObject obj)
+	{
+		TouchController.m_TouchableFlag = true;
+		Transform cam = TouchController.sInstance.m_GameCamera.transform;
+		cam.position = new Vector3(obj.transform.position.x + 5f, obj.transform.position.y + 5f, cam.position.z);
+		GameHost.Step();
+		Vector3 p = TouchController.sInstance.m_GameCamera.WorldToScreenPoint(obj.GetComponent<BoxCollider>().bounds.center);
+		Input.SetMouse(p, true); GameHost.Step();
+		Input.SetMouse(p, false); GameHost.Step();
+		GameHost.Step();
+	}
+
+	// An item put on a free part of the open ground from its view, as placing a bought one leaves it.
+	static GameObject Place(ItemList item, GameObject box)
+	{
+		foreach (MapGridController grid in MapController.m_MapGrid)
+		{
+			if (grid.m_IsExtended && grid.m_ObjectType == -1) grid.m_ObjectType = grid.m_TileType = (int)ItemList.FIELD;
+		}
+		MapController.SetEmptyMapId();
+		var empty = new System.Collections.Generic.HashSet<int>(MapController.GetEmptyMapId());
+		int column = MapController.m_MaxMapColumn;
+		int cell = empty.First(id => Enumerable.Range(-1, 3).All(dy => Enumerable.Range(-1, 3).All(dx =>
+			id % column + dx >= 0 && id % column + dx < column && empty.Contains(id + dx + dy * column))));
+		GameObject obj = Object.Instantiate(Resources.Load<GameObject>(item.ToString()));
+		obj.name = item.ToString();
+		obj.transform.parent = box.transform;
+		obj.GetComponent<ObjectManager>().SetOnMap(cell, (int)item);
+		GameHost.Step();
+		return obj;
+	}
+
+	// The tutorial starts (its trigger fired) and shows its first speech, which the player closes.
+	static void Starts(string name, string speech)
+	{
+		Assert.True(GameHost.RunUntil(() => Running(name) != null, 30), name);
+		Assert.Equal(GameString.GetString(speech), TapSpeech());
+	}
+
+	// Its last speech shows and closes: the tutorial is done.
+	static void Ends(string name, string speech)
+	{
+		Assert.Equal(GameString.GetString(speech), TapSpeech());
+		Assert.Null(Running(name));
+		Assert.True(TutorialController.IsTutorialEnd(name));
+	}
+
 	// Nothing runs on a first run; the empty-bait caution starts FishingLostBait, whose speech sends
 	// the player to the bait factory; there the tutorial ends. The order tutorial starts after the
 	// first fishing order and holds the order items while it runs.
@@ -160,5 +208,151 @@ public class TutorialTests
 		GameHost.RunFrames(30);
 		Assert.Null(Running("FishingLostBait"));
 		Assert.Null(TutorialController.sInstance.GetSpeech());
+	}
+
+	// From the fishing level on, the broken fishing point's tutorial waits for the tap on it; once it
+	// is done, the bait factory's has the player open the factory and cook a bait.
+	[Fact]
+	public void FishingPointAndBaitFactoryTutorials()
+	{
+		Boot(TestWorld.Begin());
+		PlayerController.sInstance.m_Level = FishingController.sInstance.m_TutorialParam.UnlockLevel;
+		Starts("LetsFishing", "SPEECH_LETSFISHING1");
+		FieldTap(FishingController.sInstance.m_BrokenFishingPoint);
+		Ends("LetsFishing", "SPEECH_LETSFISHING2");
+
+		Starts("FishingCreateBait", "SPEECH_CREATEBAIT1");
+		ProcessingFacilityManager factory = GameController.GetFacilityTransform("FISHBAITFACTORY").GetComponent<ProcessingFacilityManager>();
+		FieldTap(factory.gameObject);
+		ProcessingFacilityUI2 popup = ProcessingFacilityUI2.sInstance;
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.Equal((int)Tutorial_FishingCreateBait.StateList.TapCook, Progress("FishingCreateBait"));
+		ItemListParam.InnerClass bait = GameController.GetItemParam(ItemList.FISHBAIT1);
+		PlayerController.AddItemCount(bait.Material_0, bait.MaterialCount_0);
+		PlayerController.AddItemCount(ItemList.NYANKO, 1 - PlayerController.GetFreeCatCount());
+		popup.m_MenuItemButton[factory.m_ItemMenuList.IndexOf(ItemList.FISHBAIT1)].GetComponent<ButtonManager>().OnTouchBeganCallBack();
+		popup.GetComponentsInChildren<ButtonManager>().First(b => b.name == "CookButton").OnTouchEndCallBack();
+		Assert.Contains(ItemList.FISHBAIT1, factory.GetWaitItemList());
+		popup.CloseUI();
+		Ends("FishingCreateBait", "SPEECH_CREATEBAIT2");
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// With a flower bed on the island from its level on, the flower tutorial waits for the bed to be
+	// opened; with a florist, the florist's waits for its menu.
+	[Fact]
+	public void FlowerBedAndFloristTutorials()
+	{
+		Boot(TestWorld.Begin());
+		FishingController.sInstance.UnlockFishing();	// the fishing point's tutorial is not wanted here
+		PlayerController.sInstance.m_Level = GameController.GetItemParam(ItemList.FLORIST).UnLockLevel;
+		GameObject bed = Place(ItemList.FLOWERBED, GameController.sInstance.m_FlowerBedBox);
+		Starts("LetsFlower", "SPEECH_LETSFLOWER1");
+		FieldTap(bed);
+		Assert.True(UIController.sInstance.m_FlowerBedPopUp.activeSelf);
+		UIController.AllPopUpClose();	// the last speech waits for the popup to close
+		Ends("LetsFlower", "SPEECH_LETSFLOWER2");
+		Assert.False(Tutorial_LetsFlower.HasTappedFlowerBed);
+
+		GameObject florist = Place(ItemList.FLORIST, GameController.sInstance.m_FacilityBox);
+		Starts("Florist", "SPEECH_FLORIST1");
+		FieldTap(florist);
+		Assert.True(ProcessingFacilityUI2.sInstance.gameObject.activeSelf);
+		ProcessingFacilityUI2.sInstance.CloseUI();
+		Ends("Florist", "SPEECH_FLORIST2");
+		Assert.False(Tutorial_Florist.HasOpenFloristMenu);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// After the fishery tutorial, the next boat's level sends the player to the shop's boats until
+	// the new boat is tapped; a boat saved broken starts the repair tutorial on the next load, which
+	// waits for the repair button.
+	[Fact]
+	public void FisheryBoatTutorials()
+	{
+		string dir = TestWorld.Begin();
+		Boot(dir);
+		FisheryController fishery = FisheryController.sInstance;
+		fishery.UnlockFishing(true);
+		fishery.OnFunctionInfoLoaded();
+		TutorialSaveManager.SetTutorialEnd("LetsFishery");
+		FishingController.sInstance.m_FishingLevel = fishery.GetBoatParamByName(ItemList.FISHERYBOAT2).UnlockFishingLevel;
+		Starts("LevelUpFishery", "CAPTAINSPEECH_LEVELUPFISHERY1");
+		ButtonManager shopButton = GameObject.Find("UI/Shop/SHOP").GetComponent<ButtonManager>();
+		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
+		Assert.True(GameHost.RunUntil(() =>
+		{
+			if (shop.GetState() == PanelState.NONE) shopButton.OnTouchEndCallBack();
+			return shop.GetState() == PanelState.OPENED;
+		}, 90));
+		Assert.Equal((int)Tutorial_LevelUpFishery.StateList.TapNewBoat, Progress("LevelUpFishery"));
+		ShopItemManager boat = null;
+		Assert.True(GameHost.RunUntil(() =>
+		{
+			boat = shop.GetComponentsInChildren<ShopItemManager>(true).FirstOrDefault(m => m.name == "FISHERYBOAT2");
+			if (boat == null) shop.SetScrollPosition(shop.m_ScrollObj.transform.localPosition.y < 100f ? -2000f : 0f);
+			return boat != null;
+		}, 60));
+		boat.transform.Find("ShopItemIcon").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		Assert.Equal((int)Tutorial_LevelUpFishery.StateList.Speech2, Progress("LevelUpFishery"));
+		ButtonManager close = shop.GetComponentsInChildren<ButtonManager>(true).First(b => b.name == "CloseButton");
+		close.OnTouchEndCallBack();	// the boat's speech
+		GameHost.Step();
+		close.OnTouchEndCallBack();	// the shop
+		Ends("LevelUpFishery", "CAPTAINSPEECH_LEVELUPFISHERY2");
+
+		fishery.m_BoatList[fishery.m_UsingBoat.ToString()].count = 0;
+		SaveDataManager.Save();
+		PlayerPrefs.Save();
+		Boot(dir);
+		Starts("RepairFishery", "CAPTAINSPEECH_REPAIRFISHERY1");
+		ItemListParam.InnerClass param = GameController.GetItemParam(FisheryController.sInstance.m_UsingBoat);
+		PlayerController.AddItemCount(param.Material_0, param.MaterialCount_0);
+		PlayerController.AddItemCount(param.Material_1, param.MaterialCount_1);
+		PlayerController.AddItemCount(ItemList.NYANKO, 1 - PlayerController.GetFreeCatCount());
+		UIController.sInstance.OpenFisheryBoatBrokenDialog();	// as the fishery result opens it for a broken boat
+		DialogFisheryBoatBroken broken = UIController.GetDialog<DialogFisheryBoatBroken>("DialogFisheryBoatBroken");
+		Assert.True(GameHost.RunUntil(() => broken.GetState() == PanelState.OPENED, 60));
+		broken.ButtonReleased(broken.transform.Find("RepairButton").GetComponent<ButtonManager>());
+		Ends("RepairFishery", "CAPTAINSPEECH_REPAIRFISHERY2");
+		Assert.True(FisheryManager.IsUsingBoatRepairing());
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// The first visit to the accessory shop from its building: the tailor points at the ribbon's
+	// mannequin and the tutorial ends when the player tries it on.
+	[Fact]
+	public void AccessoryShopTutorial()
+	{
+		Boot(TestWorld.Begin(), s =>
+		{
+			lock (s)
+			{
+				s.EventParameters["SHOP_ACCESSORY"] = new[] { new System.Collections.Generic.Dictionary<string, object> { { "id", 1480 }, { "isBuyable", true }, { "rem", 1e9 } } };
+				s.EventParameters["ACCESSORY_HEAD_SPACE"] = new[] { new System.Collections.Generic.Dictionary<string, object> { { "items", new[] { 1480 } } } };
+			}
+		});
+		FishingController.sInstance.UnlockFishing();	// the fishing point's tutorial is not wanted here
+		PlayerController.sInstance.m_Level = GameController.GetItemParam(ItemList.ACCESSORYSHOP).UnLockLevel;
+		GameController.sInstance.ItemPurchase(ItemList.ACCESSORYSHOP, false, false, 500);
+		AmuseBuildingManager amuse = GameController.GetAmuseTransform("ACCESSORYSHOP").GetComponent<AmuseBuildingManager>();
+		amuse.SetBuilding();
+		amuse.SkipTime();
+		Assert.True(GameHost.RunUntil(() => amuse.HasBuildingCompletion, 60));
+		amuse.OnTap(Vector3.zero);	// its opening
+		GameHost.RunFrames(240);
+		Assert.True(GameHost.RunUntil(() => CatController.GetAllCat().Any(), 300));
+		Assert.Null(Running("BuyAccessoryShop"));
+
+		amuse.OnTap(Vector3.zero);	// the tap on the building (not through the field: the bought one was never decided)
+		Starts("BuyAccessoryShop", "TAILORSPEECH_ACCESSORY1");
+		GameObject shop = UIController._GetDialog("DialogAccessoryShop");
+		Assert.True(shop.activeSelf);
+		Assert.True(Tutorial_BuyAccessoryShop.m_IsAutoScrollRequest);
+		shop.GetComponentsInChildren<ButtonManager>(true).First(b => b.name == "HEADPART_1480").OnTouchEndCallBack();
+		Ends("BuyAccessoryShop", "TAILORSPEECH_ACCESSORY2");
+		Assert.False(Tutorial_BuyAccessoryShop.m_IsAutoScrollRequest);
+		Assert.False(Tutorial_BuyAccessoryShop.HasTappedAmuse);
+		Assert.Empty(EngineHost.Exceptions);
 	}
 }
