@@ -401,6 +401,8 @@ public class SaveDataManager
 			{
 				FishingController.SetFishingEventModel(data.fishingEvent);
 			}
+			ExtendBuildingObject repair = fishing.m_BrokenFishingPoint != null ? fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>() : null;
+			if (repair != null) repair.SetSaveData(data.fishingExtendStartTime, fishing.HasExtended());
 		}
 
 		FisheryController fishery = FisheryController.sInstance;
@@ -615,6 +617,8 @@ public class SaveDataManager
 		if (FishingController.sInstance != null)
 		{
 			data.fishingLevel = FishingController.sInstance.m_FishingLevel;
+			GameObject broken = FishingController.sInstance.m_BrokenFishingPoint;
+			if (broken != null && broken.GetComponent<ExtendBuildingObject>() != null) data.fishingExtendStartTime = broken.GetComponent<ExtendBuildingObject>().GetExtendStartTime();
 			data.fishingRods = FishingController.sInstance.m_RodList;
 			data.fishRecords = FishingController.sInstance.m_FishRecordList;
 			data.fishingEvent = FishingController.GetFishingEventModel();

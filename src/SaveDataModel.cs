@@ -75,6 +75,7 @@ public class SaveDataModel
 	public Dictionary<string, FisheryModel.BoatInfo> fisheryBoats;
 	public Dictionary<string, FisheryModel.RouteInfo> fisheryRoutes;
 	public int fishingLevel;
+	public long fishingExtendStartTime;	// the repair of the broken fishing point under way (0: none)
 	public Dictionary<string, FishingModel.RodInfo> fishingRods;
 	public Dictionary<string, FishingModel.FishRecord> fishRecords;
 	public FishingModel.Event fishingEvent;

@@ -118,6 +118,42 @@ public class FishingTests
 		Assert.Equal(ROD2, FishingController.GetEquipRod());
 	}
 
+	// C10: at the fishing level, with the first area extended, a tap on the broken fishing point opens its
+	// repair; paid, the repair runs on across a reload and after its time the point opens with the first rod.
+	[Fact]
+	public void BrokenFishingPointIsRepairedForItsPriceAcrossAReload()
+	{
+		string dir = TestWorld.Begin();
+		GameHost.Begin(dir);
+		EngineHost.LoadLevel("Boot");
+		GameHost.RunFrames(3);
+		FishingController fishing = FishingController.sInstance;
+		PlayerController.sInstance.m_Level = fishing.m_TutorialParam.UnlockLevel;
+		for (int i = 0; i < 5; i++) ExtendFieldManager.m_ExtendedFieldIds.Add(i);
+		ExtendBuildingObject repair = fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>();
+		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
+
+		FieldTap(fishing.m_BrokenFishingPoint);
+		Assert.True(Shows("DialogBuildingExtend"));
+		UIController._GetDialog("DialogBuildingExtend").transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		Assert.Equal(0, PlayerController.GetMoney());
+		Assert.True(repair.IsExtending());
+		SaveDataManager.Save();
+		PlayerPrefs.Save();
+
+		GameHost.Begin(dir);
+		EngineHost.LoadLevel("Boot");
+		GameHost.RunFrames(3);
+		fishing = FishingController.sInstance;
+		repair = fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>();
+		Assert.True(repair.IsExtending());
+		Assert.False(fishing.HasExtended());
+		repair.SetSaveData(repair.GetExtendStartTime() - (repair.GetExtendTime() + 1) * 10000000L, false);
+		Assert.True(GameHost.RunUntil(() => fishing.HasExtended(), 30));
+		Assert.True(fishing.m_FishingPoint.gameObject.activeSelf);
+		Assert.Equal(ROD1, FishingController.GetEquipRod());
+	}
+
 	// A broken rod goes to repair; when its time has passed its uses are full again.
 	[Fact]
 	public void ABrokenRodIsRepairedAfterItsTime()
