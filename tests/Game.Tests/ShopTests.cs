@@ -365,6 +365,20 @@ public class ShopTests
 		Assert.Equal(coins, PlayerController.GetMoney());
 	}
 
+	// D1: the cat that level 2 unlocks is the first one bought: it costs the price table's first price (it comes by
+	// balloon).
+	[Fact]
+	public void TheFirstCatBoughtCostsTheFirstPrice()
+	{
+		PlayerController.sInstance.m_Level = 2;
+		PlayerController.AddShopLineItemList(ItemList.NYANKO);
+		int coins = PlayerController.GetMoney();
+		var shop = OpenShop();
+		Tap(ShopIcon(shop, "NYANKO"));
+		Press(shop, "AkindoSpeech/PurchaseButton");
+		Assert.Equal(coins - 100, PlayerController.GetMoney());
+	}
+
 	// D1: tools sell for rubies through the server's ruby check; a second tap while the check is
 	// pending sends nothing.
 	[Fact]
