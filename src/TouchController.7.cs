@@ -440,6 +440,14 @@ public partial class TouchController : MonoBehaviour
 			fishingPoint.OnTap();
 			return;
 		}
+		// The broken fishery harbour (shown once the fishery is open): its repair, or its meter while it runs.
+		ExtendBuildingObject harbor = target.GetComponent<ExtendBuildingObject>();
+		if (harbor != null && harbor.BuildingType == ExtendBuildingObject.ExtendBuildingType.FISHERY)
+		{
+			if (harbor.IsExtending()) UIController.GrowMeterActiveOn(harbor, meterPos);
+			else UIController.OpenFisheryExtendDialog(harbor);
+			return;
+		}
 		ExtendFieldManager extend = target.GetComponent<ExtendFieldManager>();
 		if (extend != null)
 		{

@@ -258,11 +258,20 @@ public class FishingTests
 	{
 		Boot();
 		FisheryController fishery = FisheryController.sInstance;
-		fishery.UnlockFishing(true);
 		fishery.OnFunctionInfoLoaded();
+		// C10: the broken harbour tapped takes its repair; after its time the fishery opens with its first boat
+		Transform harbor = GameController.sInstance.m_Game.transform.Find("HarborLocator");
+		ExtendBuildingObject repair = harbor.Find("BrokenFisheryHarbor").GetComponent<ExtendBuildingObject>();
+		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
+		FieldTap(repair.gameObject);
+		Assert.True(Shows("DialogExtendFishery"));
+		UIController._GetDialog("DialogExtendFishery").transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		Assert.Equal(0, PlayerController.GetMoney());
+		repair.SetSaveData(repair.GetExtendStartTime() - (repair.GetExtendTime() + 1) * 10000000L, false);
+		Assert.True(GameHost.RunUntil(() => harbor.Find("FisheryHarbor").gameObject.activeSelf, 30));
 		FisheryManager manager = FisheryManager.sInstance;
 		int uses = FisheryController.GetUsingBoatCount();
-		UIController.FisheryPopUpOpen();
+		FieldTap(harbor.Find("FisheryHarbor/SelectBoatButton").gameObject);
 		FisheryBoatDialog.sInstance.transform.Find("FISHERYMAP1").GetComponent<ButtonManager>().OnTouchEndCallBack();
 		Assert.Equal(FisheryManager.FisheryState.RIDING, manager.m_FisheryState);
 		long start = manager.m_StartFisheryTime;
