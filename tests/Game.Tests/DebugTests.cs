@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The debug menu (P1) of a debug build and the periodic upload (N1), from the start's boot.
+/// The debug menu (P1, with the debug cat jump of P2) of a debug build and the periodic upload (N1), from the start's boot.
 /// </summary>
 public class DebugTests
 {
@@ -53,6 +53,10 @@ public class DebugTests
 		Assert.True(GameHost.RunUntil(() => counter.text == (money + 1000).ToString(), 90));
 		Command("+1");
 		Assert.Equal(2, PlayerController.GetLevel());
+		// P2: the free cats jump to the middle of the screen (CharacterState_DebugJump) and walk on from there.
+		Command("xAllFreeCat");
+		Assert.Contains(CatController.GetAllCat(), c => c.State == CharacterState.DebugJump);
+		Assert.True(GameHost.RunUntil(() => CatController.GetAllCat().All(c => c.State != CharacterState.DebugJump), 300));
 		long now = GameController.GetNowTime();
 		Command("+1h");
 		Assert.InRange(GameController.GetNowTime() - now, 3600L * 10000000L, 3610L * 10000000L);
