@@ -38,7 +38,17 @@ public class BootController : MonoBehaviour
 	{
 		sInstance = this;
 		startGameBlocked = true;
-		// A boot starts from clean statics: they outlive scene loads (a cache clear boots again).
+		// A boot starts from clean statics (a cache clear boots again).
+		ResetStaticValues();
+		// No touches on the field behind the opening.
+		TouchController.m_TouchableFlag = false;
+	}
+
+	/// <summary>
+	/// The statics of the scene's classes outlive a scene load: cleared before an island is built again.
+	/// </summary>
+	public static void ResetStaticValues()
+	{
 		DebugMenu.ResetStaticValues();
 		DecopartsManager.ResetStaticValues();
 		GameController.ResetStaticValues();
@@ -47,8 +57,6 @@ public class BootController : MonoBehaviour
 		TextMeshHelper.ResetStaticValues();
 		TouchController.ResetStaticValues();
 		UIController.ResetStaticValues();
-		// No touches on the field behind the opening.
-		TouchController.m_TouchableFlag = false;
 	}
 
 	IEnumerator Start()

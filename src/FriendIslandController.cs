@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class FriendIslandController : MonoBehaviour
 {
-	// The scene the island is built in.
-	const string ISLAND_LEVEL = "Boot";
+	// The scene the island is built in again on each move (the field and HUD, without the opening).
+	const string ISLAND_LEVEL = "Island";
 	const string DECO_SHOP_LIST = "MasterData/IslandDecoShopList";
 	const string FIREWORKS_PREFAB_PATH = "Prefabs/";
 
@@ -68,6 +68,7 @@ public class FriendIslandController : MonoBehaviour
 			IsButterfly = true;
 			IsFunassyi = true;
 			GameController.BackToHome = false;
+			BootController.ResetStaticValues();
 			Application.LoadLevel(ISLAND_LEVEL);
 		}, () =>
 		{
@@ -101,6 +102,7 @@ public class FriendIslandController : MonoBehaviour
 		IsFunassyi = false;
 		GameController.BackToHome = true;
 		GameController.DontOpenMoveFriendIslandDialog = isError;
+		BootController.ResetStaticValues();
 		Application.LoadLevel(ISLAND_LEVEL);
 	}
 

@@ -554,8 +554,7 @@ public class FieldTests : System.IDisposable
 			friend.SaveData = SaveDataManager.GetSaveData();
 		}
 		FriendIslandController.MoveIsland(friend.UserId.ToString(), new FriendListDetailModel { userId = friend.UserId, name = "Field Isle" });
-		Assert.True(GameHost.RunUntil(() => FriendIslandController.In() && GameObject.Find("Title/Start") != null, 300));
-		StartFromTitle();
+		Assert.True(GameHost.RunUntil(() => FriendIslandController.In() && CatFood.sInstance != null, 300));
 		CatFood can = CatFood.sInstance;
 		Assert.True(can != null);
 

@@ -242,9 +242,10 @@ public class FriendTests : IDisposable
 		lock (Server) Me.InvitedBy = null;
 		lock (Server) Me.Follows.Add(friend.UserId);
 		Press(OpenIslandMenu("Maple Isle"), "VisitButton");
-		Assert.True(GameHost.RunUntil(() => FriendIslandController.In() && GameObject.Find("Title/Start") != null, 300));
+		// the island scene again, without the opening
+		Assert.True(GameHost.RunUntil(() => FriendIslandController.In() && Application.loadedLevelName == "Island", 300));
 		string mySave = SaveDataManager.GetSaveData();
-		StartGame();
+		GameHost.RunFrames(30);
 
 		UIController ui = UIController.sInstance;
 		Assert.Equal("Maple Isle", Text(ui, "ExperienceGauge/FriendIslandBG/FriendName"));
@@ -267,9 +268,8 @@ public class FriendTests : IDisposable
 
 		Assert.Equal(mySave, SaveDataManager.GetSaveData());
 		Press(ui, "ReturnHome");
-		Assert.True(GameHost.RunUntil(() => !FriendIslandController.In() && GameObject.Find("Title/Start") != null, 300));
 		// Home again, the friend list opens.
-		StartGame(false);
+		Assert.True(GameHost.RunUntil(() => !FriendIslandController.In() && SaveDataManager.GetLoadFinishFlag(), 300));
 		WaitOpened("DialogMoveFriendIsland");
 	}
 

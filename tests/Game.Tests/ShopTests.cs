@@ -488,9 +488,7 @@ public class ShopTests
 		try
 		{
 			FriendIslandController.MoveIsland(friend.UserId.ToString(), new FriendListDetailModel { userId = friend.UserId, name = "Pear Isle" });
-			Assert.True(EngineHost.RunUntil(() => FriendIslandController.In(), 300) && GameHost.RunUntilTitleOpen(600));
-			GameHost.Tap(GameObject.Find("Title/Start"));
-			Assert.True(EngineHost.RunUntil(() => BootController.sInstance.m_opening == null && Singleton<DialogManager>.I.ForefrontPanel == null, 900));
+			Assert.True(EngineHost.RunUntil(() => FriendIslandController.In() && Application.loadedLevelName == "Island", 300));
 			EngineHost.RunFrames(60);
 			var funa = ShopLineManager.sInstance.m_VisitFunas.Single().GetComponent<OrderShopFunassyiManager>();
 			Assert.True(funa.gameObject.activeInHierarchy);
