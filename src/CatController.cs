@@ -39,6 +39,8 @@ public class CatController : MonoBehaviour
 	};
 
 	readonly List<Character> m_Cats = new List<Character>();
+	// The loaded island's cats (names, worn accessories), given out as its cats are made again.
+	static Queue<SaveDataModel.CatRecord> sSavedCats = new Queue<SaveDataModel.CatRecord>();
 	int m_NextCharaId;
 	float m_FarmingCheckTime;
 	bool m_ResumeFarming;
@@ -289,7 +291,26 @@ public class CatController : MonoBehaviour
 		}
 		var cat = obj.GetComponent<Character>();
 		m_Cats.Add(cat);
+		if (sSavedCats.Count > 0)
+		{
+			SaveDataModel.CatRecord saved = sSavedCats.Dequeue();
+			cat.m_NName = saved.name;
+			foreach (int id in saved.wear ?? new List<int>())
+			{
+				cat.m_AccessoryManager.SetWearAccessory((id + AccessoryUtil.BEGIN_ITEM_ID).ToString());
+			}
+		}
 		return cat;
+	}
+
+	public static void SetSavedCats(List<SaveDataModel.CatRecord> cats)
+	{
+		sSavedCats = new Queue<SaveDataModel.CatRecord>(cats ?? new List<SaveDataModel.CatRecord>());
+	}
+
+	public static List<SaveDataModel.CatRecord> GetCatRecords()
+	{
+		return GetAllCat().Select(c => new SaveDataModel.CatRecord { name = c.m_NName, wear = c.m_AccessoryManager.GetWearAccessoryInfoIds().ToList() }).ToList();
 	}
 
 	/// <summary>

@@ -182,6 +182,7 @@ public class SaveDataManager
 		}
 		ShopLevelController.ReadSaveData(data);
 		ExtendFieldManager.m_ExtendedFieldIds = new List<int>(data.extendedFieldIds ?? new List<int>());
+		CatController.SetSavedCats(data.cats);
 
 		if (!isFriend)
 		{
@@ -465,6 +466,7 @@ public class SaveDataManager
 		}
 		ShopLevelController.WriteSaveData(data);
 		data.extendedFieldIds = new List<int>(ExtendFieldManager.m_ExtendedFieldIds);
+		data.cats = CatController.GetCatRecords();
 
 		data.quiz = QuizController.GetSaveData();
 		data.achievements = AchievementController.GetSaveData();

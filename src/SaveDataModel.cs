@@ -88,6 +88,13 @@ public class SaveDataModel
 	public List<OrderShopModel.EventVisitor> mukkus = new List<OrderShopModel.EventVisitor>();
 	#endregion
 
+	#region cats
+	/// <summary>
+	/// The cats' names and worn accessories, handed to the cats in the order they are made again.
+	/// </summary>
+	public List<CatRecord> cats = new List<CatRecord>();
+	#endregion
+
 	#region records
 	public QuizModel quiz;
 	public AchievementSaveData achievements;
@@ -96,6 +103,16 @@ public class SaveDataModel
 	public FlowerPointEventModel flowerPointEvent;
 	public ExplorerPointEventModel explorerPointEvent;
 	#endregion
+
+	[System.Serializable]
+	public class CatRecord
+	{
+		public string name;
+		/// <summary>
+		/// CharacterAccessoryManager.GetWearAccessoryInfoIds: item ids less AccessoryUtil.BEGIN_ITEM_ID.
+		/// </summary>
+		public List<int> wear;
+	}
 
 	/// <summary>
 	/// The state of one placed object, found again by its map cell.

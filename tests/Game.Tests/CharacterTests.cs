@@ -289,6 +289,24 @@ public class CharacterTests
 		EngineHost.RunFrames(10);
 	}
 
+	// A renamed cat wearing an accessory keeps both after the next start.
+	[Fact]
+	public void ACatsNameAndOutfitComeBackAfterSaveAndLoad()
+	{
+		string dir = TestWorld.Begin();
+		Boot(dir);
+		Character cat = CatController.GetAllCat().First();
+		cat.m_NName = "Tama";
+		cat.m_AccessoryManager.SetWearAccessory("1480");
+		SaveDataManager.Save();
+		PlayerPrefs.Save();
+
+		Boot(dir);
+		cat = CatController.GetAllCat().Single(c => c.m_NName == "Tama");
+		Assert.True(cat.m_AccessoryManager.IsWearing("ACC1480"));
+		Assert.DoesNotContain(CatController.GetAllCat(), c => c != cat && c.m_AccessoryManager.IsWearing("ACC1480"));
+	}
+
 	// The same through the save: a planted field's farming cat is back at its field after the next start.
 	[Fact]
 	public void AFarmingCatIsBackAtItsFieldAfterSaveAndLoad()
