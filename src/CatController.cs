@@ -300,6 +300,12 @@ public class CatController : MonoBehaviour
 				cat.m_AccessoryManager.SetWearAccessory((id + AccessoryUtil.BEGIN_ITEM_ID).ToString());
 			}
 		}
+		else
+		{
+			// A new cat: one of the names the rename dialog offers at random (its name plate shows it).
+			RandomNyankoNameList names = (RandomNyankoNameList)Resources.Load("RandomNyankoNameList.param");
+			cat.m_NName = GameString.GetString(names.Param[Random.Range(0, names.Param.Length)].StringKey);
+		}
 		return cat;
 	}
 

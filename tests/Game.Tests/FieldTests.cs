@@ -537,6 +537,8 @@ public class FieldTests : System.IDisposable
 		Up(p);
 		EngineHost.Step();
 		Assert.True(UIController.sInstance.NamePlate.gameObject.activeSelf);
+		Assert.NotEmpty(cat.m_NName);
+		Assert.Equal(cat.m_NName, UIController.sInstance.NamePlate.transform.Find("NamePlate/Name").GetComponent<TextMesh>().text);
 	}
 
 	// C11: on a friend's island the cat food can, tapped, asks the server once for its present and
