@@ -365,18 +365,21 @@ public class ShopTests
 		Assert.Equal(coins, PlayerController.GetMoney());
 	}
 
-	// D1: the cat that level 2 unlocks is the first one bought: it costs the price table's first price (it comes by
-	// balloon).
+	// D1: the cat that level 2 unlocks is the first one bought: it costs the price table's first price and comes by
+	// balloon.
 	[Fact]
 	public void TheFirstCatBoughtCostsTheFirstPrice()
 	{
 		PlayerController.sInstance.m_Level = 2;
 		PlayerController.AddShopLineItemList(ItemList.NYANKO);
 		int coins = PlayerController.GetMoney();
+		int cats = CatController.GetAllCat().Count();
 		var shop = OpenShop();
 		Tap(ShopIcon(shop, "NYANKO"));
 		Press(shop, "AkindoSpeech/PurchaseButton");
 		Assert.Equal(coins - 100, PlayerController.GetMoney());
+		Assert.True(EngineHost.RunUntil(() => CatController.GetAllCat().Count() == cats + 1, 150));
+		Assert.Equal(PlayerController.GetAllCatCount(), CatController.GetAllCat().Count());
 	}
 
 	// D1: tools sell for rubies through the server's ruby check; a second tap while the check is
