@@ -284,9 +284,17 @@ public class ShopTests
 		Assert.Empty(line.m_VisitCats);
 
 		PlayerController.sInstance.m_Level = 5;
-		Assert.True(EngineHost.RunUntil(() => line.m_VisitCats.Count == 3, 900));
+		// the visitors come seconds apart on the game's clock
+		Assert.True(GameHost.RunUntil(() => line.m_VisitCats.Count == 3, 900));
 		EngineHost.RunFrames(300);
 		Assert.Equal(3, line.m_VisitCats.Count);
+		// each with an order of its level, on its way into the line
+		Assert.All(line.m_VisitCats.Select(c => c.GetComponent<OrderShopCatManager>()), c =>
+		{
+			Assert.InRange(GameController.sInstance.m_OrderList.Param[c.m_OrderId].OrderMinLevel, 1, 5);
+			Assert.NotEqual(OrderShopCharaManager.State.NONE, c.m_CharaState);
+		});
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// E5: opening the shop: 7 s of show with touch off, then the shop of level 0 stands.
