@@ -6,7 +6,7 @@ using UnityEngine;
 /// through it to the deck, waits, and comes back out (CharacterState_Decoparts_HydrangeaTemple).
 /// Each entry takes one cat.
 /// </summary>
-public class HydrangeaTemple : DecopartsManager
+public class HydrangeaTemple : EntryDecopartsManager
 {
 	public enum ActionType
 	{
@@ -16,30 +16,6 @@ public class HydrangeaTemple : DecopartsManager
 		END,
 	}
 
-	/// <summary>
-	/// Points relative to the temple; entryIndex is the entry the cat came by.
-	/// </summary>
-	public class RoutineParam
-	{
-		public int entryIndex;
-		public Vector3 entryPoint;
-		public List<Vector3> actionPoint;
-		public Vector3 exitPoint;
-		public float runSpeed;
-	}
-
-	/// <summary>
-	/// An entry: where the cat comes, the points of its way and where it leaves.
-	/// </summary>
-	[System.Serializable]
-	public class Entry
-	{
-		public Vector3 entryPoint;
-		public List<Vector3> actionPoints;
-		public Vector3 exitPoint;
-	}
-
-	[SerializeField] public Entry[] entries;
 	[SerializeField] public float runSpeed = 1f;
 	/// <summary>
 	/// The doors, shown open while a cat passes.
@@ -47,37 +23,13 @@ public class HydrangeaTemple : DecopartsManager
 	[SerializeField] public GameObject door;
 	[SerializeField] public GameObject deckDoor;
 
-	int m_Uses;
+	protected override CharacterState UseState { get { return CharacterState.Decoparts_HydrangeaTemple; } }
 
-	public override Vector3[] GetEntryPoints()
+	protected override RoutineParam CreateRoutineParam(int entryIndex, Vector3 entryPoint, List<Vector3> actionPoint, Vector3 exitPoint)
 	{
-		var list = new List<Vector3>();
-		foreach (var entry in entries)
-		{
-			list.Add(entry.entryPoint);
-		}
-		return RevisionTurn(list.ToArray());
-	}
-
-	public override bool IsBusy()
-	{
-		return m_Uses != 0;
-	}
-
-	public override bool IsAllBusy()
-	{
-		int full = (1 << entries.Length) - 1;
-		return (m_Uses & full) == full;
-	}
-
-	public override bool IsBusyByEntryPoint(int entryPointIndex)
-	{
-		return (m_Uses & (1 << entryPointIndex)) != 0;
-	}
-
-	public override bool IsPlayingAnimation()
-	{
-		return IsAllBusy();
+		RoutineParam param = base.CreateRoutineParam(entryIndex, entryPoint, actionPoint, exitPoint);
+		param.runSpeed = runSpeed;
+		return param;
 	}
 
 	public void OpenDoor()
@@ -114,48 +66,11 @@ public class HydrangeaTemple : DecopartsManager
 	}
 
 	/// <summary>
-	/// Frees an entry.
-	/// </summary>
-	public void Finish(int entryIndex)
-	{
-		m_Uses &= ~(1 << entryIndex);
-	}
-
-	/// <summary>
 	/// Closes the doors (the temple was moved while in use).
 	/// </summary>
 	public void Finish()
 	{
 		CloseDoor();
 		CloseDeckDoor();
-	}
-
-	protected override DecopartsManager.Param IsUsable(Character chara)
-	{
-		Vector3 charaDist = chara.transform.localPosition - transform.localPosition;
-		for (int i = 0; i < entries.Length; i++)
-		{
-			if (IsBusyByEntryPoint(i))
-			{
-				continue;
-			}
-			Entry entry = entries[i];
-			Vector3 entryPoint = RevisionTurn(entry.entryPoint);
-			if ((entryPoint - charaDist).sqrMagnitude > ENTRY_DISTANCE_LIMIT_SQR)
-			{
-				continue;
-			}
-			m_Uses |= 1 << i;
-			// A fresh list: the state turns the points into map positions in place.
-			return CreateParam(CharacterState.Decoparts_HydrangeaTemple, new RoutineParam
-			{
-				entryIndex = i,
-				entryPoint = entryPoint,
-				actionPoint = RevisionTurn(entry.actionPoints),
-				exitPoint = RevisionTurn(entry.exitPoint),
-				runSpeed = runSpeed,
-			});
-		}
-		return null;
 	}
 }
