@@ -402,7 +402,7 @@ public class SaveDataManager
 			{
 				FishingController.SetFishingEventModel(data.fishingEvent);
 			}
-			ExtendBuildingObject repair = fishing.m_BrokenFishingPoint != null ? fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>() : null;
+			ExtendBuildingObject repair = _FishingPointRepair(fishing);
 			if (repair != null) repair.SetSaveData(data.fishingExtendStartTime, fishing.HasExtended());
 		}
 
@@ -609,6 +609,12 @@ public class SaveDataManager
 		return record;
 	}
 
+	// The repair of the broken fishing point (its ExtendBuildingObject), when the scene has one.
+	static ExtendBuildingObject _FishingPointRepair(FishingController fishing)
+	{
+		return fishing.m_BrokenFishingPoint != null ? fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>() : null;
+	}
+
 	static void _CollectExplorerAndFishery(SaveDataModel data)
 	{
 		if (ExplorerController.sInstance != null)
@@ -619,8 +625,8 @@ public class SaveDataManager
 		if (FishingController.sInstance != null)
 		{
 			data.fishingLevel = FishingController.sInstance.m_FishingLevel;
-			GameObject broken = FishingController.sInstance.m_BrokenFishingPoint;
-			if (broken != null && broken.GetComponent<ExtendBuildingObject>() != null) data.fishingExtendStartTime = broken.GetComponent<ExtendBuildingObject>().GetExtendStartTime();
+			ExtendBuildingObject repair = _FishingPointRepair(FishingController.sInstance);
+			if (repair != null) data.fishingExtendStartTime = repair.GetExtendStartTime();
 			data.fishingRods = FishingController.sInstance.m_RodList;
 			data.fishRecords = FishingController.sInstance.m_FishRecordList;
 			data.fishingEvent = FishingController.GetFishingEventModel();
