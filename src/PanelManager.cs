@@ -295,6 +295,7 @@ public class PanelManager : MonoBehaviour {
 	public void PlayOpenAnimation(string animationName, PanelManager panel)
 	{
 		this._LoadTexture();
+		Action closed = null;
 		// With a null animation name or for DialogShopOrder, nothing is pushed. The new panel
 		// simply replaces the current one.
 		if(animationName != null && panel.name != "DialogShopOrder")
@@ -304,8 +305,16 @@ public class PanelManager : MonoBehaviour {
 			{
 				animation.Play(m_NowPlayAnimName);
 			}
+			// A panel that has begun to close is not kept under the new one: its close ends here
+			// (its close animation had already taken it off the screen); its after-close action
+			// runs once the new panel is in front.
+			if(PanelManager.m_CurrentPanel != null && PanelManager.m_CurrentPanel != panel
+				&& (PanelManager.m_CurrentState == PanelState.START_CLOSE || PanelManager.m_CurrentState == PanelState.CLOSE))
+			{
+				closed = PanelManager.m_CurrentPanel.EndClose();
+			}
 			// DialogCaution is never pushed, so it is not restored when the new panel closes.
-			if(PanelManager.m_CurrentPanel != null && PanelManager.m_CurrentPanel.name != "DialogCaution")
+			else if(PanelManager.m_CurrentPanel != null && PanelManager.m_CurrentPanel.name != "DialogCaution")
 			{
 				PanelManager.m_OldPanelList.Push(m_CurrentPanel);
 				PanelManager.m_OldStateList.Push(PanelManager.m_CurrentState);
@@ -313,6 +322,10 @@ public class PanelManager : MonoBehaviour {
 		}
 		PanelManager.m_CurrentPanel = panel;
 		PanelManager.SetState(PanelState.START_OPEN);
+		if(closed != null)
+		{
+			closed();
+		}
 	}
 	public void PlayCloseAnimation(string animationName, Action afterAct = null)
 	{
@@ -340,6 +353,19 @@ public class PanelManager : MonoBehaviour {
 			}
 		}
 		PanelManager.SetState(PanelState.START_CLOSE);
+	}
+	Action EndClose()
+	{
+		this.Visiable = false;
+		if(PanelManager.m_CurrentState == PanelState.START_CLOSE)
+		{
+			this.StartClose();
+		}
+		this.FinishClose();
+		this._UnloadTexture();
+		Action act = m_AfterCloseAction;
+		m_AfterCloseAction = null;
+		return act;
 	}
 	void CloseBehind()
 	{

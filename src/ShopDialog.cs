@@ -698,6 +698,8 @@ public class ShopDialog : DialogBase
 			}
 		}
 		SpriteLoad (true);
+		// Hidden as its close animation did on the phone: its buttons take no tap while closed.
+		gameObject.SetActive (false);
 	}
 
 	// -------------------------------------------

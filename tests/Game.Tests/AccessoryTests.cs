@@ -39,20 +39,30 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 
 	static GameObject Dialog(string name) { return UIController._GetDialog(name); }
 
+	/// The dialog is in front and open: it takes the player's taps.
+	static bool Front(string name)
+	{
+		return PanelManager.m_CurrentPanel != null && PanelManager.m_CurrentPanel.name == name && PanelManager.m_CurrentState == PanelState.OPENED;
+	}
+
 	static bool Shown(string name)
 	{
 		GameObject dialog = Dialog(name);
 		return dialog != null && dialog.activeSelf;
 	}
 
-	/// The player's tap on the named object of a view (a frame apart, as taps come).
+	/// The player's finger on the named object of a view, where the UI camera shows it, and a frame after.
 	static void Press(GameObject root, string path)
 	{
 		Transform found = root.transform.Find(path);
 		ButtonManager button = found != null ? found.GetComponent<ButtonManager>()
 			: root.GetComponentsInChildren<ButtonManager>(true).First(b => b.name == path);
-		GameHost.Step();
-		button.OnTouchEndCallBack();
+		Tap(button.gameObject);
+	}
+
+	static void Tap(GameObject button)
+	{
+		GameHost.Tap(button);
 		GameHost.Step();
 	}
 
@@ -60,8 +70,7 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 	{
 		Character cat = CatController.GetAllCat().First();
 		UIController.OpenDialogAccessoryShop(cat);
-		Assert.True(GameHost.RunUntil(() => PanelManager.m_CurrentPanel != null && PanelManager.m_CurrentPanel.name == "DialogAccessoryShop", 60));
-		GameHost.RunFrames(12); // its opening
+		Assert.True(GameHost.RunUntil(() => Front("DialogAccessoryShop"), 60));
 		return cat;
 	}
 
@@ -71,11 +80,17 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 		GameHost.RunFrames(20); // the fitting room's 0.5 s
 	}
 
+	/// The player closes the dialogs in front one by one with their close buttons.
 	static void CloseAll()
 	{
-		foreach (string name in new[] { "DialogOk", "DialogUpdateNyankoName", "DialogAccessorySpeech", "DialogAccessoryShop", "DialogAccessoryCloset" })
-			if (Shown(name)) UIController.CloseDialog(name);
-		GameHost.RunFrames(15);
+		for (int i = 0; i < 5 && PanelManager.m_CurrentPanel != null; i++)
+		{
+			Assert.True(GameHost.RunUntil(() => PanelManager.m_CurrentState == PanelState.OPENED, 30));
+			GameObject front = PanelManager.m_CurrentPanel.gameObject;
+			Tap(front.GetComponentsInChildren<ButtonManager>().First(b => b.name == "CloseButton" && b.GetComponent<Collider>() != null).gameObject);
+			GameHost.RunFrames(15);
+		}
+		Assert.Null(PanelManager.m_CurrentPanel);
 	}
 
 	static CharacterAccessoryManager FittingRoomCat(GameObject dialog)
@@ -102,7 +117,7 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 		Assert.True(FittingRoomCat(shop).IsWearing("ACC1483"));
 
 		Press(shop, "Header/AnchorButton_Web");
-		Assert.True(GameHost.RunUntil(() => Shown("DialogNews") || Shown("DialogWebView"), 60));
+		Assert.True(GameHost.RunUntil(() => Front("DialogNews") || Front("DialogWebView"), 60));
 		CloseAll();
 	}
 
@@ -115,12 +130,12 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 		TryOn("BODYPART_1486");
 		PlayerController.AddMoney(-PlayerController.GetMoney() + 100);
 		Press(Dialog("DialogAccessoryShop"), "PositiveButton");
-		Assert.True(GameHost.RunUntil(() => Shown("DialogAccessorySpeech"), 30));
+		Assert.True(GameHost.RunUntil(() => Front("DialogAccessorySpeech"), 30));
 		Transform speech = Dialog("DialogAccessorySpeech").transform;
 		Assert.Equal(GameString.GetString("1486"), speech.Find("Item/Name").GetComponent<TextMesh>().text);
 		Assert.Equal("900", speech.Find("Total/CoinPrice").GetComponent<TextMesh>().text);
 		Press(speech.gameObject, "PurchaseButton");
-		Assert.True(GameHost.RunUntil(() => Shown("DialogCaution"), 30));
+		Assert.True(GameHost.RunUntil(() => Front("DialogCaution"), 30));
 		Assert.Equal(0, PlayerController.GetItemCount((ItemList)1486));
 		Assert.Equal(100, PlayerController.GetMoney());
 		Press(Dialog("DialogCaution"), "CloseButton");
@@ -142,13 +157,12 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 		Character cat = OpenShop();
 		TryOn("HEADPART_1483");
 		Press(Dialog("DialogAccessoryShop"), "PositiveButton");
-		Assert.True(GameHost.RunUntil(() => Shown("DialogAccessorySpeech"), 30));
+		Assert.True(GameHost.RunUntil(() => Front("DialogAccessorySpeech"), 30));
 		GameObject speech = Dialog("DialogAccessorySpeech");
-		GameHost.Step();
-		speech.transform.Find("PurchaseButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
-		speech.transform.Find("CancelButton").GetComponent<ButtonManager>().OnTouchEndCallBack(); // locked: the request is pending
+		Press(speech, "PurchaseButton");
+		Press(speech, "CancelButton"); // locked while the request is pending, then under the caution
 		Assert.True(Shown("DialogAccessorySpeech"));
-		Assert.True(GameHost.RunUntil(() => Shown("DialogCaution"), 90));
+		Assert.True(GameHost.RunUntil(() => Front("DialogCaution"), 90));
 		Assert.Equal(0, PlayerController.GetItemCount((ItemList)1483));
 		Assert.False(cat.GetComponent<CharacterAccessoryManager>().IsWearing("ACC1483"));
 		Press(Dialog("DialogCaution"), "CloseButton");
@@ -167,8 +181,7 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 		Character cat = CatController.GetAllCat().First();
 		cat.GetComponent<CharacterAccessoryManager>().SetAccessory("ACC1480");
 		UIController.OpenDialogAccessoryCloset(cat);
-		Assert.True(GameHost.RunUntil(() => PanelManager.m_CurrentPanel != null && PanelManager.m_CurrentPanel.name == "DialogAccessoryCloset", 60));
-		GameHost.RunFrames(12);
+		Assert.True(GameHost.RunUntil(() => Front("DialogAccessoryCloset"), 60));
 		GameObject closet = Dialog("DialogAccessoryCloset");
 		Assert.True(FittingRoomCat(closet).IsWearing("ACC1480"));
 
@@ -188,6 +201,42 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 		Assert.True(GameHost.RunUntil(() => !Shown("DialogAccessoryCloset"), 60));
 	}
 
+	// I3 from the shop: the closet opened from the shop takes the taps (the shop closed under it), so do the copy screen
+	// and the shop opened again from the closet; after a rename there the shop's close leaves no dialog in front, as
+	// the cat in the accessory shop waits for.
+	[Fact]
+	public void ShopToClosetCopyAndBackLeavesNoDialog()
+	{
+		OpenShop();
+		GameObject shop = Dialog("DialogAccessoryShop");
+		Press(shop, "Header/AnchorButton_Closet");
+		Assert.True(GameHost.RunUntil(() => Front("DialogAccessoryCloset"), 60));
+		Assert.False(shop.activeSelf);
+		GameObject closet = Dialog("DialogAccessoryCloset");
+		Press(closet, "Header/CopyButton");
+		GameObject copy = GameObject.Find("UI").transform.Find("UIAccessoryCopy").gameObject;
+		Press(copy, "AllCopyButton");
+		Press(copy, "CloseButton");
+		Assert.False(copy.activeSelf);
+
+		Press(closet, "Header/AnchorButton_Shop");
+		Assert.True(GameHost.RunUntil(() => Front("DialogAccessoryShop"), 60));
+		Assert.False(closet.activeSelf);
+		Press(shop, "Header/ChangeNameButton");
+		Assert.True(GameHost.RunUntil(() => Front("DialogUpdateNyankoName"), 30));
+		GameObject rename = Dialog("DialogUpdateNyankoName");
+		Press(rename, "NameInputButton");
+		TouchScreenKeyboard.Answer("Mike");
+		GameHost.RunFrames(2);
+		Press(rename, "RegisterButton");
+		Assert.True(GameHost.RunUntil(() => Front("DialogAccessoryShop"), 30));
+		Press(shop, "Header/CloseButton");
+		Assert.True(GameHost.RunUntil(() => !Singleton<DialogManager>.I.HasOpenedDialog(shop.GetComponent<DialogBase>())
+			&& !Singleton<DialogManager>.I.IsShowingDialog(), 60));
+		Assert.False(shop.activeSelf);
+		Assert.False(closet.activeSelf);
+	}
+
 	// I4: the name typed on the keyboard is the cat's and the shop's label. Checks: empty, over 10 characters
 	// and a '"' are refused with their message and the name stays.
 	[Fact]
@@ -195,7 +244,7 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 	{
 		Character cat = OpenShop();
 		Press(Dialog("DialogAccessoryShop"), "Header/ChangeNameButton");
-		Assert.True(GameHost.RunUntil(() => Shown("DialogUpdateNyankoName"), 30));
+		Assert.True(GameHost.RunUntil(() => Front("DialogUpdateNyankoName"), 30));
 		GameObject dialog = Dialog("DialogUpdateNyankoName");
 		string before = cat.m_NName;
 		var refused = new Dictionary<string, string>
@@ -209,19 +258,19 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 			TouchScreenKeyboard.Answer(name.Key);
 			GameHost.RunFrames(2);
 			Press(dialog, "RegisterButton");
-			Assert.True(GameHost.RunUntil(() => Shown("DialogOk"), 30));
+			Assert.True(GameHost.RunUntil(() => Front("DialogOk"), 30));
 			Assert.Equal(name.Value, Dialog("DialogOk").transform.Find("Message").GetComponent<TextMesh>().text);
 			Press(Dialog("DialogOk"), "OkButton");
-			GameHost.RunUntil(() => !Shown("DialogOk"), 30);
+			GameHost.RunUntil(() => Front("DialogUpdateNyankoName"), 30);
 			Assert.Equal(before, cat.m_NName);
 		}
 		// The keyboard cuts at 10; a longer name set straight on the field is refused.
 		dialog.GetComponent<UpdateNyankoNameDialog>().transform.Find("NameInputButton").GetComponent<Keyboard>().InputText = "ABCDEFGHIJK";
 		Press(dialog, "RegisterButton");
-		Assert.True(GameHost.RunUntil(() => Shown("DialogOk"), 30));
+		Assert.True(GameHost.RunUntil(() => Front("DialogOk"), 30));
 		Assert.Equal(string.Format(GameString.GetString("ERROR_INPUT_LENGTH_OVER"), 10), Dialog("DialogOk").transform.Find("Message").GetComponent<TextMesh>().text);
 		Press(Dialog("DialogOk"), "OkButton");
-		GameHost.RunUntil(() => !Shown("DialogOk"), 30);
+		GameHost.RunUntil(() => Front("DialogUpdateNyankoName"), 30);
 
 		Press(dialog, "NameInputButton");
 		TouchScreenKeyboard.Answer("  Tama  ");

@@ -52,12 +52,13 @@ public class AccountTests : IDisposable
 		return dialog;
 	}
 
-	/// The player's tap on a button of a dialog: its callback, as PanelManager calls it after the raycast.
+	/// The player's finger on a button of a dialog, where the UI camera shows it, and a frame after.
 	static void Press(Component dialog, string path)
 	{
 		Transform button = dialog.transform.Find(path);
 		Assert.True(button.gameObject.activeInHierarchy, path + " is not shown");
-		button.GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(button.gameObject);
+		GameHost.Step();
 	}
 
 	static void Type(Component dialog, string path, string text)

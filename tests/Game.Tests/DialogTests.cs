@@ -1,21 +1,26 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Dialogs opened by name through UIController (views in Resources/Dialog), run by engine frames.
+/// Dialogs opened by name through UIController (views in Resources/Dialog) on the island from the start's boot,
+/// their buttons tapped by a finger.
 /// </summary>
-public class DialogTests
+public class DialogTests : IDisposable
 {
 	public DialogTests()
 	{
-		TestWorld.Begin();
-		PanelManager.ResetStaticValues();
-		// The roots the dialog code finds: the UI camera (touch checks) and "UI" (dialogs' parent).
-		var camera = new GameObject("UICamera");
-		camera.AddComponent<Camera>();
-		camera.AddComponent<UICamera>();
-		new GameObject("UI");
+		GameHost.Begin(TestWorld.Begin());
+		EngineHost.LoadLevel("Boot");
+		Assert.True(GameHost.RunUntilTitleOpen(300));
+		GameHost.Tap(GameObject.Find("Title/Start"));
+		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && Dialogs.ForefrontPanel == null, 300));
+	}
+
+	public void Dispose()
+	{
+		GameHost.End();
 	}
 
 	static DialogManager Dialogs { get { return Singleton<DialogManager>.I; } }
@@ -24,13 +29,15 @@ public class DialogTests
 	{
 		UIController.OpenDialog(name);
 		T dialog = UIController.GetDialog<T>(name);
-		Assert.True(EngineHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 60));
+		Assert.True(GameHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 60));
 		return dialog;
 	}
 
+	/// The player's finger on a button of a dialog, and a frame after.
 	static void Press(DialogBase dialog, string button)
 	{
-		dialog.transform.Find(button).GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(dialog.transform.Find(button).gameObject);
+		GameHost.Step();
 	}
 
 	[Fact]
@@ -43,7 +50,7 @@ public class DialogTests
 		Assert.Same(dialog, Dialogs.ForefrontPanel);
 
 		Press(dialog, "NoButton");
-		Assert.True(EngineHost.RunUntil(() => !dialog.gameObject.activeSelf, 60));
+		Assert.True(GameHost.RunUntil(() => !dialog.gameObject.activeSelf, 60));
 		Assert.Null(Dialogs.ForefrontPanel);
 		Assert.False(Dialogs.IsShowingDialog());
 		Assert.True(no);
@@ -64,7 +71,7 @@ public class DialogTests
 		Assert.True(Dialogs.HasOpenedDialog(ok));
 		Assert.True(ok.IsShowing());
 		Press(error, "OkButton");
-		Assert.True(EngineHost.RunUntil(() => !error.gameObject.activeSelf, 60));
+		Assert.True(GameHost.RunUntil(() => !error.gameObject.activeSelf, 60));
 		Assert.Same(ok, Dialogs.ForefrontPanel);
 		Assert.Equal(PanelState.OPENED, ok.GetState());
 
@@ -73,7 +80,7 @@ public class DialogTests
 		Dialogs.ClearStack();
 		Assert.False(Dialogs.HasOpenedDialog(ok));
 		Press(error, "OkButton");
-		Assert.True(EngineHost.RunUntil(() => !Dialogs.IsShowingDialog(), 60));
+		Assert.True(GameHost.RunUntil(() => !Dialogs.IsShowingDialog(), 60));
 		Assert.Null(Dialogs.ForefrontPanel);
 	}
 
@@ -83,7 +90,7 @@ public class DialogTests
 		bool called = false;
 		UIController.OpenNetworkErrorDialog(new List<string> { "E101", "Session expired" }, () => called = true);
 		var error = UIController.GetDialog<NetworkErrorDialog>("DialogNetworkError");
-		Assert.True(EngineHost.RunUntil(() => error.GetState() == PanelState.OPENED, 60));
+		Assert.True(GameHost.RunUntil(() => error.GetState() == PanelState.OPENED, 60));
 		Assert.Equal("E101\nSession expired", error.transform.Find("Message").GetComponent<TextMesh>().text);
 
 		// A second error while it shows changes nothing.
@@ -91,6 +98,6 @@ public class DialogTests
 		Assert.Equal("E101\nSession expired", error.transform.Find("Message").GetComponent<TextMesh>().text);
 
 		Press(error, "OkButton");
-		Assert.True(EngineHost.RunUntil(() => called, 60));
+		Assert.True(GameHost.RunUntil(() => called, 60));
 	}
 }
