@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// Cat outfits (jobs I1-I4) from the start's boot: the shop opened for an island cat as its name plate's
-/// "ClosetButton" does, the buttons of the views pressed as PanelManager delivers them. One boot serves
+/// "ClosetButton" does, the buttons of the views tapped by a finger. One boot serves
 /// the class: the server offers head items 1480 (coins) and 1483 (rubies) and body item 1486 (coins); the
 /// player has 5 rubies on the server.
 /// </summary>

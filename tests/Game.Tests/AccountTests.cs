@@ -44,9 +44,10 @@ public class AccountTests : IDisposable
 		lock (GameHost.Server.State) return GameHost.Server.State.UserOfDevice(NetworkNative.getUniqueDeviceId());
 	}
 
+	/// The HUD button that opens the dialog ("Dialog" + its name) tapped by a finger.
 	static T Open<T>(string name) where T : DialogBase
 	{
-		UIController.OpenDialog(name);
+		GameHost.Tap(GameObject.Find("UI/" + name.Substring("Dialog".Length)));
 		T dialog = UIController.GetDialog<T>(name);
 		RunUntil(() => dialog.GetState() == PanelState.OPENED);
 		return dialog;
@@ -183,7 +184,10 @@ public class AccountTests : IDisposable
 			ServerUser().Password = "nyan1";
 		}
 		string save = PlayerPrefs.GetString("savedata");
-		var advanced = Open<AdvancedDialog>("DialogAdvanced");
+		var config = Open<ConfigDialog>("DialogConfig");
+		Press(config, "TopGroupUS/AdvancedButton");
+		var advanced = UIController.GetDialog<AdvancedDialog>("DialogAdvanced");
+		RunUntil(() => advanced.GetState() == PanelState.OPENED);
 		Type(advanced, "Email", "cat@example.com");
 		Type(advanced, "Password", "wrong");
 		Press(advanced, "RestoreButton");
@@ -204,7 +208,10 @@ public class AccountTests : IDisposable
 		}
 		int serverRuby = ServerUser().Ruby;
 		int money = PlayerController.GetMoney();
-		var box = Open<PresentBoxDialog>("DialogPresentBox");
+		var config = Open<ConfigDialog>("DialogConfig");
+		Press(config, "TopGroupUS/PresentBoxButton");
+		var box = UIController.GetDialog<PresentBoxDialog>("DialogPresentBox");
+		RunUntil(() => box.GetState() == PanelState.OPENED);
 		Assert.True(Shown(box, "Present0"));
 		Assert.True(Shown(box, "Present1"));
 		Assert.Equal("Rubies x5", box.transform.Find("Present0/PresentName").GetComponent<TextMesh>().text);

@@ -40,6 +40,48 @@ public class DialogTests : IDisposable
 		GameHost.Step();
 	}
 
+	static bool Front(string name)
+	{
+		DialogBase front = Dialogs.ForefrontPanel;
+		return front != null && front.name == name && front.GetState() == PanelState.OPENED;
+	}
+
+	static void TapAndWait(GameObject button, string front)
+	{
+		GameHost.Tap(button);
+		Assert.True(GameHost.RunUntil(() => Front(front), 90), front + " is not in front");
+	}
+
+	// B2, K1, L1: the shop opened and closed by taps leaves nothing that takes a tap; then Config, its help page and
+	// the present box opened over it, each closed by its own close button, the one under it coming back.
+	[Fact]
+	public void ShopClosedThenConfigHelpAndPresentBoxCloseByTaps()
+	{
+		GameObject hudShop = GameObject.Find("UI/Shop/SHOP");
+		GameHost.Tap(hudShop); // the first press after the boot only unblocks the HUD
+		GameHost.RunFrames(5);
+		TapAndWait(hudShop, "DialogSHOP");
+		GameObject shop = UIController._GetDialog("DialogSHOP");
+		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => !Dialogs.IsShowingDialog(), 60));
+		Assert.False(shop.activeSelf);
+
+		TapAndWait(GameObject.Find("UI/Config"), "DialogConfig");
+		Transform config = UIController._GetDialog("DialogConfig").transform;
+		TapAndWait(config.Find("TopGroupUS/HelpButton").gameObject, "DialogWebView");
+		GameObject web = UIController._GetDialog("DialogWebView");
+		TapAndWait(web.transform.Find("CloseButton").gameObject, "DialogConfig");
+		Assert.False(web.activeSelf);
+
+		TapAndWait(config.Find("TopGroupUS/PresentBoxButton").gameObject, "DialogPresentBox");
+		GameObject box = UIController._GetDialog("DialogPresentBox");
+		TapAndWait(box.transform.Find("CloseButton").gameObject, "DialogConfig");
+		Assert.False(box.activeSelf);
+		GameHost.Tap(config.Find("CloseButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => !Dialogs.IsShowingDialog(), 60));
+		Assert.False(config.gameObject.activeSelf);
+	}
+
 	[Fact]
 	public void DialogOpenedByNameShowsAndClosesByItsButton()
 	{
