@@ -158,6 +158,11 @@ public class BootController : MonoBehaviour
 		HideLoading2();
 		Destroy(m_opening);
 		TouchController.m_TouchableFlag = true;
+		// The first-run tutorials, which the game's code does not have, end with the player's shop open.
+		if (ShopLevelController.GetShopLevel() < 0)
+		{
+			ShopOrderManager.sInstance.OpenShop();
+		}
 		SoundManager sound = EL_Singleton<SoundManager>.GetInstance();
 		sound.StopBGM();
 		sound.PlayBGM(BGMClips.BGM_Game_DL);

@@ -136,6 +136,8 @@ public class FieldTests : System.IDisposable
 	{
 		Boot();
 		FieldManager[] fields = Fields();
+		// (the first run's shop opening left the camera on the shop)
+		Focus(fields[0].gameObject);
 		PlayerController.AddItemCount(ItemList.WHEAT, 10 - PlayerController.GetItemCount(ItemList.WHEAT));
 		Tap(fields[0].gameObject);
 		Transform wheat = PopUpIcon(UIController.sInstance.m_HarvestPopUp, "WHEAT");

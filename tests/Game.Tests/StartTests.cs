@@ -22,6 +22,8 @@ public class StartTests
 		Assert.True(GameHost.RunUntilTitleOpen(300));
 		GameHost.Tap(GameObject.Find("Title/Start"));
 		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && Singleton<DialogManager>.I.ForefrontPanel == null, 300));
+		// the first run ends with the opening of the player's shop (touch off meanwhile)
+		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
 	}
 
 	static string Text(TextMeshHelper label)
@@ -45,7 +47,7 @@ public class StartTests
 
 		GameHost.Tap(start);
 		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null, 300));
-		Assert.True(TouchController.m_TouchableFlag);
+		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
 	}
 
 	// A7: CacheClear on the title empties the download cache in the "CacheClear" scene, keeps the save and boots again.
