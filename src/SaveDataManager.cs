@@ -181,6 +181,11 @@ public class SaveDataManager
 			PlayerController.sInstance.ReadSaveData(data);
 		}
 		ShopLevelController.ReadSaveData(data);
+		// the shop's building of the saved level
+		if (OrderShopPositionManager.sInstance != null)
+		{
+			OrderShopPositionManager.sInstance.SetShop(false);
+		}
 		ExtendFieldManager.m_ExtendedFieldIds = new List<int>(data.extendedFieldIds ?? new List<int>());
 		CatController.SetSavedCats(data.cats);
 

@@ -159,157 +159,281 @@ public class ShopTests
 		Assert.Equal(coins + 10000, PlayerController.GetMoney());
 	}
 
-	// One cat of the line waiting at the open shop with the given order.
-	static OrderShopCatManager CatWaitingWithOrder(int orderId)
+	#region the player's shop and its visitors (E1-E5), by finger
+
+	// Experience as play earns it, up to level; the level-up dialog closed with a tap.
+	static void ReachLevel(int level)
 	{
-		ShopLevelController.Open();
+		while (PlayerController.GetLevel() < level)
+		{
+			PlayerController.AddExperience(PlayerController.GetNextLevelExperience() - PlayerController.GetExperience());
+		}
+		var levelUp = Dialog<DialogBase>("DialogLevelUp");
+		WaitOpened(levelUp);
+		GameHost.Tap(levelUp.transform.Find("ColliderBox").gameObject);
+		Assert.True(EngineHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null && TouchController.m_TouchableFlag, 90));
+	}
+
+	// Level 5, then the visitors on the game's clock until the first one waits at the shop.
+	static OrderShopCharaManager FirstVisitorWaiting(int visitors = 1)
+	{
+		ReachLevel(5);
 		ShopLineManager line = ShopLineManager.sInstance;
-		OrderShopCatManager cat = line.m_AllCats[0];
-		cat.transform.localPosition = new Vector3(0f, 0f, 0f);
-		cat.m_OrderId = orderId;
-		cat.m_CatLooks = new CatLooks(cat);
-		cat.m_CharaState = OrderShopCharaManager.State.WAITSHOP;
-		line.m_WaitCats.Remove(cat.gameObject);
-		line.m_VisitCats.Add(cat.gameObject);
-		return cat;
+		Assert.True(GameHost.RunUntil(() => line.m_VisitCats.Count >= visitors
+			&& line.m_VisitCats[0].GetComponent<OrderShopCharaManager>().m_CharaState == OrderShopCharaManager.State.WAITSHOP, 900));
+		return line.m_VisitCats[0].GetComponent<OrderShopCharaManager>();
 	}
 
-	static ButtonManager CatHouse()
+	// A finger on an island object, through the game camera.
+	static void TapOnIsland(GameObject obj)
 	{
-		return OrderShopPositionManager.sInstance.transform.Find("CATHOUSE").GetComponent<ButtonManager>();
+		Vector3 point = TouchController.sInstance.m_GameCamera.WorldToScreenPoint(obj.GetComponent<BoxCollider>().bounds.center);
+		Input.SetMouse(point, true);
+		GameHost.Step();
+		Input.SetMouse(point, false);
+		GameHost.Step();
+		GameHost.Step();
 	}
 
-	// E3, E4: the cat house opens the first waiting order; items are handed over one by one and
-	// taken only when the order is full; a missing item shows SHORTAGE_ORDER_ITEM, whose ruby
-	// shortcut buys it and completes the order: the coins, the experience, the visitor leaves.
+	static GameObject CatHouse()
+	{
+		return OrderShopPositionManager.sInstance.transform.Find("CATHOUSE").gameObject;
+	}
+
+	static void TapUI(DialogBase dialog, string path)
+	{
+		GameHost.Tap(dialog.transform.Find(path).gameObject);
+		GameHost.Step();
+	}
+
+	// The order's slots: item and count.
+	static List<KeyValuePair<ItemList, int>> Slots(OrderList.InnerClass order)
+	{
+		return new[] { new KeyValuePair<ItemList, int>(order.Order_0, order.OrderCount_0), new KeyValuePair<ItemList, int>(order.Order_1, order.OrderCount_1),
+			new KeyValuePair<ItemList, int>(order.Order_2, order.OrderCount_2), new KeyValuePair<ItemList, int>(order.Order_3, order.OrderCount_3) }
+			.Where(s => s.Key != ItemList.NONE && s.Value > 0).ToList();
+	}
+
+	// E5: the first run ends with the player's shop opening: touch off and the curtain on the shop
+	// for the show, then the shop of level 0 stands, saved; the next boot on the same data folder
+	// finds it open and plays no show.
 	[Fact]
-	public void DeliveringAnOrderWithTheMissingItemBoughtWithRubies()
+	public void TheFirstRunOpensTheShopOnceWithItsShow()
 	{
-		Assert.True(EngineHost.RunUntil(() => PlayerController.GetRuby() == 10, 120));
-		OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[2];
-		Assert.Equal(ItemList.EGG, order.Order_0);
-		PlayerController.AddItemCount(ItemList.EGG, order.OrderCount_0 - 1 - PlayerController.GetItemCount(ItemList.EGG));
-		var cat = CatWaitingWithOrder(2);
-		int coins = PlayerController.GetMoney();
-		int exp = PlayerController.GetExperience();
-
-		ShopOrderManager.sInstance.ButtonReleased(CatHouse());
-		var dialog = Dialog<ShopOrderDialog>("DialogShopOrder");
-		Assert.True(EngineHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 90));
-		Assert.Equal("Cat_0", dialog.m_SelectCatName);
-		Assert.Equal("0/" + order.OrderCount_0, Text(dialog, "Items/Item_0/Count"));
-		Assert.False(dialog.transform.Find("Items/Item_1").gameObject.activeSelf);
-		// a slot the order does not use takes nothing
-		Assert.False(ShopOrderManager.sInstance.AddItem(1, ItemList.EGG));
-
-		var slot = dialog.m_ShopItemSprite[0].GetComponent<OrderUserItem>();
-		for (int i = 0; i < order.OrderCount_0 - 1; i++) slot.AddItemSingle();
-		Assert.Equal((order.OrderCount_0 - 1) + "/" + order.OrderCount_0, Text(dialog, "Items/Item_0/Count"));
-		Assert.Equal(order.OrderCount_0 - 1, PlayerController.GetItemCount(ItemList.EGG));
-
-		slot.AddItemSingle();
-		var caution = Dialog<CautionDialog>("DialogCaution");
-		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 90));
-		Assert.Equal(string.Format(GameString.GetString("CAUTION0"), GameString.GetString("EGG")), Text(caution, "CautionText"));
-		int price = GameController.GetRubyPrice(ItemList.EGG);
-		Assert.Equal(price.ToString(), Text(caution, "RubyButton/RubyCount"));
-
-		Press(caution, "RubyButton");
-		var useRuby = Dialog<UseRubyDialog>("DialogUseRuby");
-
-		Assert.True(EngineHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 90));
-		Assert.Equal(UseRubyType.shortage_orderitem, useRuby.m_UseRubyType);
-		Press(useRuby, "NormalButtons/ButtonOK");
-		Assert.True(EngineHost.RunUntil(() => PlayerController.GetMoney() == coins + order.Money, 120));
-		Assert.Equal(10 - price, PlayerController.GetRuby());
-		Assert.Equal(0, PlayerController.GetItemCount(ItemList.EGG));
-		Assert.Equal(exp + order.ExperiencePoint, PlayerController.GetExperience());
-		Assert.Equal(OrderShopCharaManager.State.CLEARMOTION, cat.m_CharaState);
-		Assert.Empty(ShopLineManager.sInstance.m_VisitCats);
-		Assert.True(EngineHost.RunUntil(() => !dialog.gameObject.activeSelf, 200));
+		string dataPath = TestWorld.Begin();
+		for (int boot = 0; boot < 2; boot++)
+		{
+			GameHost.Begin(dataPath);
+			EngineHost.LoadLevel("Boot");
+			Assert.True(GameHost.RunUntilTitleOpen(300));
+			GameHost.Tap(GameObject.Find("Title/Start"));
+			Assert.True(EngineHost.RunUntil(() => BootController.sInstance.m_opening == null, 600));
+			Transform shop = OrderShopPositionManager.sInstance.transform;
+			if (boot == 0)
+			{
+				Assert.False(TouchController.m_TouchableFlag);
+				Assert.NotNull(shop.Find("OpenEffects(Clone)"));
+				Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
+			}
+			EngineHost.RunFrames(30);
+			Assert.True(TouchController.m_TouchableFlag);
+			Assert.Null(shop.Find("OpenEffects(Clone)"));
+			Assert.Equal(0, ShopLevelController.GetShopLevel());
+			Assert.True(shop.Find("Shop_0").gameObject.activeSelf);
+			Assert.False(shop.Find("Closed").gameObject.activeSelf);
+			Application.Quit();
+			GameHost.Step();
+			Assert.Equal(0, JSONSerializer.Deserialize<SaveDataModel>(PlayerPrefs.GetString("savedata")).shopLevel);
+		}
 	}
 
-	// E4: with nobody waiting at the shop, the cat house opens no order but a field caution.
+	// E4: with nobody waiting at the shop, a tap on the cat house opens no order but a field caution.
 	[Fact]
 	public void CatHouseOpensNoOrderWhileNobodyWaits()
 	{
-		var cat = CatWaitingWithOrder(1);
-		cat.m_CharaState = OrderShopCharaManager.State.MOVESTART;
-		ShopOrderManager.sInstance.ButtonReleased(CatHouse());
+		TapOnIsland(CatHouse());
 		EngineHost.RunFrames(30);
 		Assert.False(Dialog<ShopOrderDialog>("DialogShopOrder").gameObject.activeSelf);
 		Assert.Equal(1, GameController.sInstance.m_GameTextBox.transform.childCount);
 	}
 
-	// E2: the order line shows the waiting visitor's memo (items, coins, experience) and the next
-	// visitor's timer; skipping that wait with rubies brings the visitor's time to now.
+	// E1, E2: from level 5 the visitors come until the line holds the shop level's number (3 at
+	// level 0), each with an order of its level; the HUD's order line shows their memos. A visitor
+	// sent away leaves a wait, which rubies skip.
 	[Fact]
-	public void OrderLineShowsTheMemosAndSkipsAWaitWithRubies()
+	public void VisitorsComeFromLevelFiveAndTheOrderLineShowsTheirOrders()
 	{
 		Assert.True(EngineHost.RunUntil(() => PlayerController.GetRuby() == 10, 120));
-		CatWaitingWithOrder(1);
-		OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[1];
-		var line = ShopLineManager.sInstance;
-		line.m_CatWaitTimeList.Add(GameController.GetAfterTime(600L));
+		ShopLineManager line = ShopLineManager.sInstance;
+		FirstVisitorWaiting(3);
+		EngineHost.RunFrames(300);
+		Assert.Equal(3, line.m_VisitCats.Count);
+		var visitors = line.m_VisitCats.Select(c => c.GetComponent<OrderShopCatManager>()).ToList();
+		Assert.All(visitors, c => Assert.InRange(GameController.sInstance.m_OrderList.Param[c.m_OrderId].OrderMinLevel, 1, 5));
 
-		UIController.OpenDialog("DialogOrderLine");
+		GameHost.Tap(GameObject.Find("UI/OrderLine"));
 		var dialog = Dialog<OrderLineDialog>("DialogOrderLine");
 		WaitOpened(dialog);
-		OrderLineMenuCat memo = dialog.m_NormalOrder[0], waiting = dialog.m_NormalOrder[1];
-		Assert.Equal(order.Money.ToString(), memo.transform.Find("Money/Text").GetComponent<TextMesh>().text);
-		Assert.Equal(order.ExperiencePoint.ToString(), memo.transform.Find("Exp/Text").GetComponent<TextMesh>().text);
-		Assert.Equal(order.OrderCount_0.ToString(), memo.transform.Find("Item_0/Count").GetComponent<TextMesh>().text);
-		Assert.False(memo.transform.Find("Item_1").gameObject.activeSelf);
-		Assert.True(waiting.m_TimeCountFlag);
-		Assert.InRange(waiting.GetDiffTime(), 590, 600);
+		for (int i = 0; i < visitors.Count; i++)
+		{
+			OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[visitors[i].m_OrderId];
+			Transform memo = dialog.m_NormalOrder[i].transform;
+			Assert.Equal(order.Money.ToString(), memo.Find("Money/Text").GetComponent<TextMesh>().text);
+			Assert.Equal(order.ExperiencePoint.ToString(), memo.Find("Exp/Text").GetComponent<TextMesh>().text);
+			Assert.Equal(order.OrderCount_0.ToString(), memo.Find("Item_0/Count").GetComponent<TextMesh>().text);
+		}
 
-		waiting.transform.Find("ShortageButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		// the last visitor sent away: its place waits 5 minutes
+		GameHost.Tap(dialog.m_NormalOrder[2].transform.Find("ButtonByeBye").gameObject);
+		Assert.True(EngineHost.RunUntil(() => !dialog.gameObject.activeSelf, 90));
+		Assert.Equal(2, line.m_VisitCats.Count);
+		GameHost.Tap(GameObject.Find("UI/OrderLine"));
+		WaitOpened(dialog);
+		OrderLineMenuCat waiting = dialog.m_NormalOrder[2];
+		Assert.True(waiting.transform.Find("Timer").gameObject.activeSelf);
+		Assert.InRange(waiting.GetDiffTime(), 290, 300);
+
+		GameHost.Tap(waiting.transform.Find("ShortageButton").gameObject);
 		var useRuby = Dialog<UseRubyDialog>("DialogUseRuby");
 		WaitOpened(useRuby);
 		Assert.Equal(UseRubyType.skiptime_visitor, useRuby.m_UseRubyType);
 		int price = GameController.getShortageRubyCount(waiting.GetDiffTime());
-		Press(useRuby, "NormalButtons/ButtonOK");
-		Assert.True(EngineHost.RunUntil(() => PlayerController.GetRuby() == 10 - price, 120));
-		Assert.True(GameController.GetDiffTime(line.m_CatWaitTimeList[0]) >= 0);
-	}
-
-	// E1: from level 5, with the shop open, visitors come until the line holds the shop level's
-	// number (3 at shop level 0).
-	[Fact]
-	public void VisitorsComeByLevelUpToTheShopLevelsNumber()
-	{
-		ShopLineManager line = ShopLineManager.sInstance;
-		ShopLevelController.Open();
-		EngineHost.RunFrames(300);
-		Assert.Empty(line.m_VisitCats);
-
-		PlayerController.sInstance.m_Level = 5;
-		// the visitors come seconds apart on the game's clock
-		Assert.True(GameHost.RunUntil(() => line.m_VisitCats.Count == 3, 900));
-		EngineHost.RunFrames(300);
-		Assert.Equal(3, line.m_VisitCats.Count);
-		// each with an order of its level, on its way into the line
-		Assert.All(line.m_VisitCats.Select(c => c.GetComponent<OrderShopCatManager>()), c =>
-		{
-			Assert.InRange(GameController.sInstance.m_OrderList.Param[c.m_OrderId].OrderMinLevel, 1, 5);
-			Assert.NotEqual(OrderShopCharaManager.State.NONE, c.m_CharaState);
-		});
+		TapUI(useRuby, "SkipTimeButtons/ButtonOK");
+		Assert.True(GameHost.RunUntil(() => PlayerController.GetRuby() == 10 - price, 120));
+		Assert.True(GameHost.RunUntil(() => line.m_VisitCats.Count == 3, 120));
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// E5: opening the shop: 7 s of show with touch off, then the shop of level 0 stands.
+	// E3, E4: the cat house opens the order of the visitor waiting at the shop; its items, at hand,
+	// are handed over tap by tap and taken when the order is full: the coins and the experience
+	// come, the visitor leaves.
 	[Fact]
-	public void OpeningTheShopShowsItsOpeningAndThenTheShop()
+	public void TheCatHouseTakesTheOrderWithItsItemsAtHand()
 	{
-		ShopOrderManager.sInstance.OpenShop();
-		EngineHost.RunFrames(30);
+		OrderShopCharaManager cat = FirstVisitorWaiting();
+		OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[cat.m_OrderId];
+		var slots = Slots(order);
+		// the items, as play earns them
+		foreach (var slot in slots) PlayerController.AddItemCount(slot.Key, System.Math.Max(0, slot.Value - PlayerController.GetItemCount(slot.Key)));
+		var held = slots.Select(s => PlayerController.GetItemCount(s.Key)).ToList();
+		int coins = PlayerController.GetMoney();
+		int exp = PlayerController.GetExperience();
+
+		TapOnIsland(CatHouse());
+		var dialog = Dialog<ShopOrderDialog>("DialogShopOrder");
+		WaitOpened(dialog);
+		Assert.Equal(cat.name, dialog.m_SelectCatName);
+		Assert.Equal("0/" + order.OrderCount_0, Text(dialog, "Items/Item_0/Count"));
+		Assert.Equal(slots.Count > 1, dialog.transform.Find("Items/Item_1").gameObject.activeSelf);
+
+		for (int i = 0; i < slots.Count; i++)
+		{
+			for (int n = 1; n <= slots[i].Value; n++)
+			{
+				Assert.Equal(held[i], PlayerController.GetItemCount(slots[i].Key));
+				TapUI(dialog, "Items/Item_" + i + "/Icon");
+				if (i < slots.Count - 1 || n < slots[i].Value) Assert.Equal(n + "/" + slots[i].Value, Text(dialog, "Items/Item_" + i + "/Count"));
+			}
+		}
+		Assert.Equal(coins + order.Money, PlayerController.GetMoney());
+		Assert.Equal(exp + order.ExperiencePoint, PlayerController.GetExperience());
+		for (int i = 0; i < slots.Count; i++) Assert.Equal(held[i] - slots[i].Value, PlayerController.GetItemCount(slots[i].Key));
+		Assert.Equal(OrderShopCharaManager.State.CLEARMOTION, cat.m_CharaState);
+		Assert.DoesNotContain(cat.gameObject, ShopLineManager.sInstance.m_VisitCats);
+		Assert.True(EngineHost.RunUntil(() => !dialog.gameObject.activeSelf, 200));
+	}
+
+	// E2, E3: a memo of the order line opens that visitor's order; with an item short, the taps hand
+	// over what is at hand and the next one shows SHORTAGE_ORDER_ITEM, whose ruby shortcut buys the
+	// missing one and completes the order.
+	[Fact]
+	public void AnOrderShortOfAnItemShowsTheShortageAndRubiesBuyIt()
+	{
+		Assert.True(EngineHost.RunUntil(() => PlayerController.GetRuby() == 10, 120));
+		FirstVisitorWaiting(3);
+		var line = ShopLineManager.sInstance;
+		// a visitor whose order wants more of an item than the player has
+		var visitors = line.m_VisitCats.Select(c => c.GetComponent<OrderShopCharaManager>()).ToList();
+		int index = visitors.FindIndex(c => Slots(GameController.sInstance.m_OrderList.Param[c.m_OrderId]).Any(s => PlayerController.GetItemCount(s.Key) < s.Value));
+		OrderShopCharaManager cat = visitors[index];
+		OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[cat.m_OrderId];
+		var slots = Slots(order);
+		int shortSlot = slots.FindIndex(s => PlayerController.GetItemCount(s.Key) < s.Value);
+		ItemList shortItem = slots[shortSlot].Key;
+		// the other items, and all but one of the short one, as play earns them
+		for (int i = 0; i < slots.Count; i++)
+		{
+			int want = i == shortSlot ? slots[i].Value - 1 : slots[i].Value;
+			PlayerController.AddItemCount(slots[i].Key, System.Math.Max(0, want - PlayerController.GetItemCount(slots[i].Key)));
+		}
+		int coins = PlayerController.GetMoney();
+
+		GameHost.Tap(GameObject.Find("UI/OrderLine"));
+		var orderLine = Dialog<OrderLineDialog>("DialogOrderLine");
+		WaitOpened(orderLine);
+		GameHost.Tap(orderLine.m_NormalOrder[index].transform.Find("ButtonOK").gameObject);
+		var dialog = Dialog<ShopOrderDialog>("DialogShopOrder");
+		WaitOpened(dialog);
+		Assert.Equal(cat.name, dialog.m_SelectCatName);
+
+		for (int i = 0; i < slots.Count; i++)
+		{
+			if (i == shortSlot) continue;
+			for (int n = 0; n < slots[i].Value; n++) TapUI(dialog, "Items/Item_" + i + "/Icon");
+		}
+		for (int n = 1; n < slots[shortSlot].Value; n++) TapUI(dialog, "Items/Item_" + shortSlot + "/Icon");
+		Assert.Equal((slots[shortSlot].Value - 1) + "/" + slots[shortSlot].Value, Text(dialog, "Items/Item_" + shortSlot + "/Count"));
+		TapUI(dialog, "Items/Item_" + shortSlot + "/Icon");
+		var caution = Dialog<CautionDialog>("DialogCaution");
+		WaitOpened(caution);
+		Assert.Equal(string.Format(GameString.GetString("CAUTION0"), GameString.GetString(shortItem.ToString())), Text(caution, "CautionText"));
+		int price = GameController.GetRubyPrice(shortItem);
+		Assert.Equal(price.ToString(), Text(caution, "RubyButton/RubyCount"));
+
+		TapUI(caution, "RubyButton");
+		var useRuby = Dialog<UseRubyDialog>("DialogUseRuby");
+		WaitOpened(useRuby);
+		Assert.Equal(UseRubyType.shortage_orderitem, useRuby.m_UseRubyType);
+		TapUI(useRuby, "NormalButtons/ButtonOK");
+		Assert.True(GameHost.RunUntil(() => PlayerController.GetMoney() == coins + order.Money, 120));
+		Assert.Equal(10 - price, PlayerController.GetRuby());
+		Assert.Equal(0, PlayerController.GetItemCount(shortItem));
+		Assert.Equal(OrderShopCharaManager.State.CLEARMOTION, cat.m_CharaState);
+		Assert.True(EngineHost.RunUntil(() => !dialog.gameObject.activeSelf, 200));
+	}
+
+	// E5: from level 5 the shop sells its extension (EXTENDSHOP): bought with coins, the shop plays
+	// its show and stands at level 1.
+	[Fact]
+	public void TheShopsExtensionRaisesItsLevel()
+	{
+		ReachLevel(5);
+		int coins = PlayerController.GetMoney();
+		int price = GameController.ShopPrice();
+		var shop = Dialog<ShopDialog>("DialogSHOP");
+		GameObject shopButton = GameObject.Find("UI/Shop/SHOP");
+		GameHost.Tap(shopButton);
+		GameHost.Step();
+		if (shop.GetState() == PanelState.NONE) GameHost.Tap(shopButton);
+		WaitOpened(shop);
+		ShopItemManager extend = null;
+		Assert.True(EngineHost.RunUntil(() => (extend = shop.GetComponentsInChildren<ShopItemManager>(true).FirstOrDefault(m => m.name == "EXTENDSHOP")) != null, 60));
+		GameHost.Tap(extend.transform.Find("ShopItemIcon").gameObject);
+		GameHost.Step();
+		Assert.True(shop.m_AkindoSpeech.gameObject.activeSelf);
+		Assert.Equal(price.ToString(), Text(shop, "AkindoSpeech/PriceText"));
+		TapUI(shop, "AkindoSpeech/PurchaseButton");
+
+		Assert.Equal(coins - price, PlayerController.GetMoney());
+		Assert.Equal(1, ShopLevelController.GetShopLevel());
 		Assert.False(TouchController.m_TouchableFlag);
 		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
-		Assert.Equal(0, ShopLevelController.GetShopLevel());
-		Transform shop = OrderShopPositionManager.sInstance.transform;
-		Assert.True(shop.Find("Shop_0").gameObject.activeSelf);
-		Assert.False(shop.Find("Closed").gameObject.activeSelf);
+		Transform building = OrderShopPositionManager.sInstance.transform;
+		Assert.True(building.Find("Shop_1").gameObject.activeSelf);
+		Assert.False(building.Find("Shop_0").gameObject.activeSelf);
 	}
+
+	#endregion
 
 	// D1: the HUD's SHOP button opens the shop (the first tap after the boot is swallowed once).
 	static ShopDialog OpenShop()
