@@ -39,6 +39,14 @@ public class DialogBase : PanelManager
 		}
 	}
 
+	/// <summary>
+	/// An open dialog takes the finger on its buttons (each dialog of the game does so in Opened).
+	/// </summary>
+	protected override void Opened()
+	{
+		CheckTouch();
+	}
+
 	protected override void Update()
 	{
 		bool starting = PanelManager.m_CurrentPanel == this && PanelManager.m_CurrentState == PanelState.START_OPEN;

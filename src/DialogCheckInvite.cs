@@ -2,36 +2,38 @@ using UnityEngine;
 
 public class DialogCheckInvite : DialogBase
 {
-    protected virtual void StartOpen()
+    protected override void StartOpen()
     {
     }
 
-    protected virtual void Open()
+    protected override void Open()
     {
     }
 
-    protected virtual void FinishOpen()
+    protected override void FinishOpen()
     {
     }
 
-    protected virtual void Opened()
+    protected override void Opened()
+    {
+        CheckTouch();
+    }
+
+    protected override void StartClose()
     {
     }
 
-    protected virtual void StartClose()
-    {
-    }
-
-    protected virtual void Close()
+    protected override void Close()
     {
     }
 
     /// <summary>
-    /// Logs the dialog name when closing. No space is inserted before "is closed".
+    /// Logs the dialog name when closing and hides it. No space is inserted before "is closed".
     /// </summary>
-    protected virtual void FinishClose()
+    protected override void FinishClose()
     {
         Debug.Log(base.name + "is closed");
+        base.gameObject.SetActive(false);
     }
 
     /// <summary>

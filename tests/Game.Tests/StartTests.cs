@@ -238,8 +238,21 @@ public class StartTests
 		GameHost.Step();
 		Input.SetKey(KeyCode.Escape, false);
 		Assert.False(EngineHost.IsQuit);
-		UIController.CloseDialog("DialogLevelUp");
+
+		// more levels while it shows add no second one; a tap on its close button closes it
+		for (int i = 0; i < 15; i++)
+		{
+			PlayerController.AddExperience(PlayerController.GetNextLevelExperience());
+			GameHost.Step();
+		}
+		Assert.Equal(17, PlayerController.GetLevel());
+		Assert.Equal("DialogLevelUp", Singleton<DialogManager>.I.ForefrontPanel.name);
+		Assert.Empty(PanelManager.m_OldPanelList);
+		GameHost.Tap(UIController._GetDialog("DialogLevelUp").transform.Find("CloseButton").gameObject);
 		Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null, 60));
+		GameHost.RunFrames(5);
+		Assert.Null(Singleton<DialogManager>.I.ForefrontPanel);
+		Assert.False(UIController._GetDialog("DialogLevelUp").activeSelf);
 		Input.SetKey(KeyCode.Escape, true);
 		GameHost.Step();
 		Assert.True(EngineHost.IsQuit);
