@@ -73,12 +73,11 @@ public class FriendTests : IDisposable
 	}
 
 	/// <summary>
-	/// The player's tap on a button of a dialog or of the HUD (HUD buttons that open a dialog: UIController.OpenDialog
-	/// as the button does).
+	/// The player's finger on a button of a dialog or of the HUD.
 	/// </summary>
 	static void Press(Component root, string path)
 	{
-		root.transform.Find(path).GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(root.transform.Find(path).gameObject);
 		GameHost.Step();
 	}
 
@@ -96,7 +95,7 @@ public class FriendTests : IDisposable
 
 	static void OpenInviteCode()
 	{
-		UIController.OpenDialog("DialogCheckInviteMode");
+		Press(UIController.sInstance, "Friend");
 		WaitOpened("DialogCheckInviteMode");
 		Press(Dialog<DialogBase>("DialogCheckInviteMode"), "InviteCode");
 		WaitOpened("DialogInviteCode");
@@ -129,10 +128,12 @@ public class FriendTests : IDisposable
 		var log = new StringWriter();
 		TextWriter stdout = Console.Out;
 		Console.SetOut(log);
+		string twitter;
 		try
 		{
-			Press(output, "SNSUS/MailButton");
 			Press(output, "SNSUS/TwitterButton");
+			twitter = log.ToString();
+			Press(output, "SNSUS/MailButton");
 			Press(output, "SNSUS/FaceBookButton");
 			Press(output, "CopyButton");
 		}
@@ -140,8 +141,10 @@ public class FriendTests : IDisposable
 		{
 			Console.SetOut(stdout);
 		}
+		// each button its own channel: the tap on Twitter posts and opens no mail
+		Assert.Contains("#catisland", twitter);
+		Assert.DoesNotContain("OpenMail", twitter);
 		Assert.Contains("[Native] OpenMail (not sent)", log.ToString());
-		Assert.Contains("#catisland", log.ToString());
 		Assert.Contains("[Native] postFacebook (not sent)", log.ToString());
 		Assert.Contains("[Native] CopyText: " + Me.InviteCode, log.ToString());
 		WaitOpened("DialogCopy");
@@ -153,7 +156,7 @@ public class FriendTests : IDisposable
 		lock (Server) Server.OneTimeCodeLifeTime = 2;
 		Press(output, "CloseButton");
 		Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null, 120));
-		UIController.OpenDialog("DialogCheckInviteMode");
+		Press(UIController.sInstance, "Friend");
 		WaitOpened("DialogCheckInviteMode");
 		Press(Dialog<DialogBase>("DialogCheckInviteMode"), "CheckInviteMethod");
 		WaitOpened("DialogCheckInviteMethod");
@@ -162,6 +165,35 @@ public class FriendTests : IDisposable
 		DialogInviteEasyOutput easy = Dialog<DialogInviteEasyOutput>("DialogOutputEasy");
 		Assert.True(GameHost.RunUntil(() => Me.OneTimeCode != null && Text(easy, "Code") == Me.OneTimeCode, 300));
 		Assert.True(GameHost.RunUntil(() => Opened("DialogTimeoutRetry"), 150));
+	}
+
+	// J1/J2: the invite choices, titled, go by taps: to the one-time code choices and back, then closed; closed, they
+	// catch no tap meant for the next dialog.
+	[Fact]
+	public void InviteChoicesAreUsedAndClosedByTaps()
+	{
+		Press(UIController.sInstance, "Friend");
+		WaitOpened("DialogCheckInviteMode");
+		DialogBase mode = Dialog<DialogBase>("DialogCheckInviteMode");
+		Assert.Equal(GameString.GetString("NEW_FRIEND_INVITE_TITLE"), Text(mode, "Title"));
+		Assert.Equal(GameString.GetString("NEW_FRIEND_CODEINVITE_TITLE"), Text(mode, "InviteCode/Text"));
+		Press(mode, "CheckInviteMethod");
+		WaitOpened("DialogCheckInviteMethod");
+		DialogBase method = Dialog<DialogBase>("DialogCheckInviteMethod");
+		Assert.Equal(GameString.GetString("INVITE_FRIEND_EASY"), Text(method, "OutputEasy/Text"));
+		Press(method, "BackButton");
+		WaitOpened("DialogCheckInviteMode");
+		Assert.False(method.gameObject.activeSelf);
+		Press(mode, "CloseButton");
+		Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null, 120));
+		Assert.False(mode.gameObject.activeSelf);
+
+		OpenInviteCode();
+		Assert.False(mode.gameObject.activeSelf);
+		DialogBase code = Dialog<DialogBase>("DialogInviteCode");
+		Press(code, "CloseButton");
+		Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null, 120));
+		Assert.False(code.gameObject.activeSelf);
 	}
 
 	// J3: a friend's code is entered (the reward arrives in the present box); a wrong or used code is refused.
@@ -223,13 +255,13 @@ public class FriendTests : IDisposable
 	/// </summary>
 	static FriendIslandMenuDialog OpenIslandMenu(string islandName)
 	{
-		UIController.OpenDialog("DialogMoveFriendIsland");
+		Press(UIController.sInstance, "MoveFriendIsland");
 		WaitOpened("DialogMoveFriendIsland");
 		MoveFriendIslandDialog list = Dialog<MoveFriendIslandDialog>("DialogMoveFriendIsland");
 		FriendIslandIcon icon = null;
 		Assert.True(GameHost.RunUntil(() => (icon = list.GetComponentsInChildren<FriendIslandIcon>().FirstOrDefault(i => i.Model != null && i.Model.friendDetail.name == islandName)) != null, 300));
 		Assert.NotNull(MoveFriendIslandDialog.GetMyIsland());
-		icon.transform.Find("IslandButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		Press(icon, "IslandButton");
 		WaitOpened("DialogFriendIslandMenu");
 		return Dialog<FriendIslandMenuDialog>("DialogFriendIslandMenu");
 	}
@@ -263,7 +295,7 @@ public class FriendTests : IDisposable
 		SailorYesNoDialog sailor = null;
 		Assert.True(GameHost.RunUntil(() => (sailor = UnityEngine.Object.FindObjectOfType<SailorYesNoDialog>()) != null, 60));
 		GameHost.RunFrames(20);
-		sailor.transform.GetComponentsInChildren<ButtonManager>().First(b => b.name == "YesButton").OnTouchEndCallBack();
+		GameHost.Tap(sailor.transform.GetComponentsInChildren<ButtonManager>().First(b => b.name == "YesButton").gameObject);
 		Assert.True(GameHost.RunUntil(() => Me.Follows.Contains(friend.UserId), 300));
 
 		Assert.Equal(mySave, SaveDataManager.GetSaveData());
@@ -348,7 +380,7 @@ public class FriendTests : IDisposable
 		DialogBase front = Singleton<DialogManager>.I.ForefrontPanel;
 		if (front != preview)
 		{
-			UIController.CloseDialog(front.name);
+			Press(front, "CloseButton");
 			WaitOpened("DialogPreviewIslandDeco");
 		}
 		PlayerController.AddMoney(1);
