@@ -11,12 +11,15 @@ public class FishingTests
 	const ItemList BAIT1 = ItemList.FISHBAIT1;
 	const ItemList BAIT2 = ItemList.FISHBAIT2;	// needs fishing level 3
 
+	/// The start's boot, the title's Start tapped, until the island takes touches.
 	static FishingController Boot()
 	{
 		GameHost.Begin(TestWorld.Begin());
 		PanelManager.ResetStaticValues();
 		EngineHost.LoadLevel("Boot");
-		GameHost.RunFrames(3);
+		Assert.True(GameHost.RunUntilTitleOpen(600));
+		GameHost.Tap(GameObject.Find("Title/Start"));
+		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && Singleton<DialogManager>.I.ForefrontPanel == null, 900));
 		FishingController fishing = FishingController.sInstance;
 		fishing.UnlockFishing();
 		return fishing;
@@ -67,6 +70,47 @@ public class FishingTests
 		UIController.OpenDialogFishDictionaryDetail(fish);
 		Assert.True(Shows("DialogFishDictionaryDetail"));
 		Assert.False(fishing.m_FishRecordList[fish.ToString()].isNew);
+		TapAndClose("DialogFishDictionaryDetail", "CloseButton");
+	}
+
+	// G3: fishing on until the rod breaks: the fishing level-up and the broken rod show, each closed by a tap, and the
+	// island takes the next tap.
+	[Fact]
+	public void FishingUntilTheRodBreaksShowsItsDialogsClosedByTaps()
+	{
+		FishingController fishing = Boot();
+		int uses = fishing.m_RodList[ROD1.ToString()].count;
+		PlayerController.AddItemCount(BAIT1, uses);
+		fishing.AddExpWithUpdateUI(FishingController.GetFishingLevelParam(1).Exp - 1);	// the first fish makes level 2
+		GameObject popup = UIController._GetDialog("FishingBaitPopUp");
+		var seen = new System.Collections.Generic.List<string>();
+		for (int i = 0; i < uses; i++)
+		{
+			FieldTap(fishing.m_FishingPoint.gameObject);
+			GameHost.Tap(popup.transform.Find(BAIT1.ToString()).gameObject);
+			Assert.True(FishingPoint.IsActive, "cast " + i);
+			FieldTap(fishing.m_FishingPoint.gameObject);
+			Assert.False(FishingPoint.IsActive);
+			GameHost.RunFrames(20);
+			DialogBase front = Singleton<DialogManager>.I.ForefrontPanel;
+			if (front == null) continue;
+			seen.Add(front.name);
+			TapAndClose(front.name, "OkButton");
+		}
+		Assert.Equal("DialogFishingLevelUp", seen[0]);
+		Assert.Equal(2, FishingController.GetLevel());
+		Assert.Equal("DialogFishingBroken", System.Linq.Enumerable.Last(seen));
+		Assert.True(FishingController.IsBrokenRod(ROD1.ToString()));
+		Assert.True(TouchController.m_TouchableFlag);
+	}
+
+	/// The dialog in front, open; a finger on its button closes it and no dialog stays in front.
+	static void TapAndClose(string dialog, string button)
+	{
+		Assert.True(Shows(dialog));
+		DialogBase panel = UIController.GetDialog<DialogBase>(dialog);
+		GameHost.Tap(panel.transform.Find(button).gameObject);
+		Assert.True(GameHost.RunUntil(() => !panel.gameObject.activeSelf && Singleton<DialogManager>.I.ForefrontPanel == null, 60), dialog);
 	}
 
 	// The checks of a cast: no bait, or a broken rod, show the caution and start nothing. (The caution
@@ -102,9 +146,12 @@ public class FishingTests
 		FishingController.EquipRod(ROD2);
 		Assert.Equal(ROD1, FishingController.GetEquipRod());
 		PlayerController.AddItemCount(BAIT2, 1);
-		Assert.False(fishing.Cast(BAIT2));
-		Assert.True(Shows("DialogRodHint"));
+		FieldTap(fishing.m_FishingPoint.gameObject);
+		GameHost.Tap(UIController._GetDialog("FishingBaitPopUp").transform.Find(BAIT2.ToString()).gameObject);
+		TapAndClose("DialogRodHint", "OkButton");
 		Assert.Equal(1, PlayerController.GetItemCount(BAIT2));
+		Assert.False(FishingPoint.IsActive);
+		Assert.True(TouchController.m_TouchableFlag);
 
 		// two levels of experience and 5 more: level 3, the rest kept, the level-up flag once
 		int need = FishingController.GetFishingLevelParam(1).Exp + FishingController.GetFishingLevelParam(2).Exp;
@@ -135,7 +182,7 @@ public class FishingTests
 
 		FieldTap(fishing.m_BrokenFishingPoint);
 		Assert.True(Shows("DialogBuildingExtend"));
-		UIController._GetDialog("DialogBuildingExtend").transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(UIController._GetDialog("DialogBuildingExtend").transform.Find("ConsumeButton").gameObject);
 		Assert.Equal(0, PlayerController.GetMoney());
 		Assert.True(repair.IsExtending());
 		SaveDataManager.Save();
@@ -241,8 +288,7 @@ public class FishingTests
 		CautionDialog caution = UIController.GetDialog<CautionDialog>("DialogCaution");
 		Assert.Contains((CautionDialog.CautionType)typeof(CautionDialog).GetField("m_CautionType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(caution), types);
 		if (!close) return;
-		caution.m_Shutter = ShutterParentManager.sInstance;
-		caution.ButtonReleased(System.Linq.Enumerable.First(caution.GetComponentsInChildren<ButtonManager>(true), b => b.name == "CloseButton"));
+		GameHost.Tap(caution.transform.Find("CloseButton").gameObject);
 		Assert.True(GameHost.RunUntil(() => !caution.gameObject.activeSelf, 60));
 	}
 
@@ -265,14 +311,14 @@ public class FishingTests
 		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
 		FieldTap(repair.gameObject);
 		Assert.True(Shows("DialogExtendFishery"));
-		UIController._GetDialog("DialogExtendFishery").transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(UIController._GetDialog("DialogExtendFishery").transform.Find("ConsumeButton").gameObject);
 		Assert.Equal(0, PlayerController.GetMoney());
 		repair.SetSaveData(repair.GetExtendStartTime() - (repair.GetExtendTime() + 1) * 10000000L, false);
 		Assert.True(GameHost.RunUntil(() => harbor.Find("FisheryHarbor").gameObject.activeSelf, 30));
 		FisheryManager manager = FisheryManager.sInstance;
 		int uses = FisheryController.GetUsingBoatCount();
 		FieldTap(harbor.Find("FisheryHarbor/SelectBoatButton").gameObject);
-		FisheryBoatDialog.sInstance.transform.Find("FISHERYMAP1").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(FisheryBoatDialog.sInstance.transform.Find("FISHERYMAP1").gameObject);
 		Assert.Equal(FisheryManager.FisheryState.RIDING, manager.m_FisheryState);
 		long start = manager.m_StartFisheryTime;
 		manager.StartFishing(ItemList.FISHERYMAP2);	// one trip at a time
@@ -364,7 +410,7 @@ public class FishingTests
 		Assert.True(minerals > 0);
 		FieldTap(explorer.gameObject);
 		Assert.True(GameHost.RunUntil(() => ExplorerController.GetRequestFinished() && explorer.m_DeliverableItems.Count == 0, 300));
-		Assert.True(Shows("DialogExplorerItem"));
+		TapAndClose("DialogExplorerItem", "OkButton");
 		Assert.Equal(minerals, PlayerController.GetItemCount(ItemList.EXPLORERSILVER) + PlayerController.GetItemCount(ItemList.EXPLORERGOLD) + PlayerController.GetItemCount(ItemList.EXPLORERDIAMOND));
 		Assert.Equal(ExplorerManager.ExplorerState.NONE, explorer.m_ExplorerState);
 	}
