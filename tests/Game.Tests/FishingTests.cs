@@ -316,9 +316,11 @@ public class FishingTests
 		repair.SetSaveData(repair.GetExtendStartTime() - (repair.GetExtendTime() + 1) * 10000000L, false);
 		Assert.True(GameHost.RunUntil(() => harbor.Find("FisheryHarbor").gameObject.activeSelf, 30));
 		FisheryManager manager = FisheryManager.sInstance;
-		int uses = FisheryController.GetUsingBoatCount();
-		FieldTap(harbor.Find("FisheryHarbor/SelectBoatButton").gameObject);
+		GameObject select = harbor.Find("FisheryHarbor/SelectBoatButton").gameObject;
+		fishery.m_BoatList[fishery.m_UsingBoat.ToString()].count = 1;	// its last trip before repair
+		FieldTap(select);
 		GameHost.Tap(FisheryBoatDialog.sInstance.transform.Find("FISHERYMAP1").gameObject);
+		Assert.False(FisheryBoatDialog.sInstance.gameObject.activeSelf);
 		Assert.Equal(FisheryManager.FisheryState.RIDING, manager.m_FisheryState);
 		long start = manager.m_StartFisheryTime;
 		manager.StartFishing(ItemList.FISHERYMAP2);	// one trip at a time
@@ -331,22 +333,25 @@ public class FishingTests
 		var before = new System.Collections.Generic.Dictionary<ItemList, int>();
 		foreach (var caught in manager.m_DeliverableItems) before[caught.Key] = PlayerController.GetItemCount(caught.Key);
 		Assert.NotEmpty(before);
-		manager.OnTap();
+		FieldTap(manager.gameObject);
 		Assert.True(GameHost.RunUntil(() => manager.m_FisheryState == FisheryManager.FisheryState.RESULT, 60));
-		Assert.Equal(uses - 1, FisheryController.GetUsingBoatCount());
+		Assert.Equal(0, FisheryController.GetUsingBoatCount());
 		foreach (var caught in manager.m_DeliverableItems) Assert.Equal(before[caught.Key] + caught.Value, PlayerController.GetItemCount(caught.Key));
 		Assert.Contains(fishery.m_RouteList.Keys, k => k == "FISHERYMAP1");
 
-		fishery.m_BoatList[fishery.m_UsingBoat.ToString()].count = 0;
-		FisheryBoatDialog.sInstance.CloseUI();
-		manager.SetState(FisheryManager.FisheryState.NONE);
-		manager.OnTapSelectBoatButton();
-		Assert.False(FisheryBoatDialog.sInstance.gameObject.activeSelf);
-
-		// repair: no free cat, then missing materials, are refused; with both it runs its time
+		// the catch closed by a tap ends the trip; the worn-out boat shows and takes no route
+		Assert.True(FisheryResultDialog.sInstance.gameObject.activeSelf);
+		GameHost.Tap(FisheryResultDialog.sInstance.transform.Find("OkButton").gameObject);
+		Assert.False(FisheryResultDialog.sInstance.gameObject.activeSelf);
+		Assert.Equal(FisheryManager.FisheryState.NONE, manager.m_FisheryState);
+		// repair (its button): no free cat, then missing materials, are refused; with both it runs its time
 		SetCats(0);
-		FisheryManager.StartRepairBoat();
+		Assert.True(Shows("DialogFisheryBoatBroken"));
+		GameHost.Tap(UIController._GetDialog("DialogFisheryBoatBroken").transform.Find("RepairButton").gameObject);
 		Caution(CautionDialog.CautionType.EMPTY_CATS_WAIT, CautionDialog.CautionType.EMPTY_CATS_BUY);
+		Assert.False(UIController._GetDialog("DialogFisheryBoatBroken").activeSelf);
+		FieldTap(select);
+		Assert.False(FisheryBoatDialog.sInstance.gameObject.activeSelf);
 		SetCats(1);
 		FisheryManager.StartRepairBoat();
 		Caution(CautionDialog.CautionType.SHORTAGE_BOAT_FACILITY_ITEM);
@@ -426,31 +431,32 @@ public class FishingTests
 		ExplorerController.sInstance.UnlockExploring();
 		ProcessingFacilityManager factory = GameController.GetFacilityTransform("SCOOPFACTORY").GetComponent<ProcessingFacilityManager>();
 		ItemListParam.InnerClass scoop = GameController.GetItemParam(ItemList.EXPLORERSCOOP);
+		// the experience that reaches the scoop's level; the level-up shows, closed by a tap
+		while (PlayerController.GetLevel() < scoop.UnLockLevel) PlayerController.AddExperience(PlayerController.GetNextLevelExperience());
+		Assert.True(Shows("DialogLevelUp"));
+		TapAndClose("DialogLevelUp", "CloseButton");
 		FieldTap(factory.gameObject);
 		ProcessingFacilityUI2 popup = ProcessingFacilityUI2.sInstance;
 		Assert.True(popup.gameObject.activeSelf);
 		int index = factory.m_ItemMenuList.IndexOf(ItemList.EXPLORERSCOOP);
-		popup.m_MenuItemButton[index].GetComponent<ButtonManager>().OnTouchBeganCallBack();
-		ButtonManager cook = popup.transform.Find("Infos/Explorer/CookButton").GetComponent<ButtonManager>();
-		cook.OnTouchEndCallBack();
+		GameHost.Tap(popup.m_MenuItemButton[index].gameObject);
+		GameObject cook = popup.transform.Find("Infos/Explorer/CookButton").gameObject;
+		GameHost.Tap(cook);
 		Caution(CautionDialog.CautionType.SHORTAGE_FACILITY_ITEM);
 		Assert.Empty(factory.GetWaitItemList());
 
 		PlayerController.AddItemCount(scoop.Material_0, scoop.MaterialCount_0 * 3);
 		SetCats(0);
-		GameHost.Step();
-		cook.OnTouchEndCallBack();
+		GameHost.Tap(cook);
 		Caution(CautionDialog.CautionType.EMPTY_CATS_WAIT, CautionDialog.CautionType.EMPTY_CATS_BUY);
 		SetCats(1);
 		for (int i = 0; i < factory.GetFacilityReservableCount(); i++)
 		{
-			GameHost.Step();
-			cook.OnTouchEndCallBack();
+			GameHost.Tap(cook);
 		}
 		Assert.Equal(scoop.MaterialCount_0, PlayerController.GetItemCount(scoop.Material_0));
 		Assert.Contains(ItemList.EXPLORERSCOOP, factory.GetWaitItemList());
-		GameHost.Step();
-		cook.OnTouchEndCallBack();
+		GameHost.Tap(cook);
 		Caution(CautionDialog.CautionType.FULL_FACILITY);
 		Assert.Equal(factory.GetFacilityReservableCount(), factory.GetWaitItemList().Count);
 
@@ -461,10 +467,10 @@ public class FishingTests
 		FieldTap(factory.gameObject);
 		popup = ProcessingFacilityUI2.sInstance;
 		Assert.True(popup.gameObject.activeSelf);
-		popup.m_ReserveAddSpace.GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(popup.m_ReserveAddSpace);
 		Assert.True(Shows("DialogUseRuby"));
 		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
-		useRuby.transform.Find("NormalButtons/ButtonOK").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(useRuby.transform.Find("NormalButtons/ButtonOK").gameObject);
 		Assert.True(GameHost.RunUntil(() => factory.GetFacilityReservableCount() == slots + 1, 120));
 		Assert.Equal(100 - price, user.Ruby);
 		Assert.Equal(user.Ruby, PlayerController.GetRuby());
@@ -474,10 +480,10 @@ public class FishingTests
 		Assert.Equal(0, factory.GetCompletionItemCount());
 		FieldTap(factory.gameObject);
 		popup = ProcessingFacilityUI2.sInstance;
-		popup.m_ReserveShortTimeBtn.GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(popup.m_ReserveShortTimeBtn);
 		Assert.True(Shows("DialogUseRuby"));
 		price = int.Parse(useRuby.transform.Find("SkipTimeButtons/ButtonOK/Count").GetComponent<TextMesh>().text);
-		useRuby.transform.Find("SkipTimeButtons/ButtonOK").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(useRuby.transform.Find("SkipTimeButtons/ButtonOK").gameObject);
 		Assert.True(GameHost.RunUntil(() => factory.GetCompletionItemCount() > 0, 120));
 		Assert.Equal(100 - ProcessingFacilityUI2.NeedRubyCountAtAddSpace(slots) - price, user.Ruby);
 		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 60));
@@ -487,7 +493,8 @@ public class FishingTests
 
 		// the next item's time passes: it waits in the facility, and a tap puts it in storage
 		scoops = PlayerController.GetItemCount(ItemList.EXPLORERSCOOP);
-		popup.CloseUI();
+		GameHost.Tap(popup.transform.Find("CloseButton").gameObject);
+		Assert.False(popup.gameObject.activeSelf);
 		factory.m_CookingStartTime = GameController.GetNowTime() - (long)(factory.m_WaitTime * 1e7f) - 10000000L;
 		Assert.True(GameHost.RunUntil(() => factory.GetCompletionItemCount() > 0, 60));
 		FieldTap(factory.gameObject);
