@@ -104,6 +104,13 @@ public class FishingTests
 		Assert.True(TouchController.m_TouchableFlag);
 	}
 
+	/// A tap on the fishing point, then on the bait in its popup.
+	static void CastByTap(FishingController fishing, ItemList bait)
+	{
+		FieldTap(fishing.m_FishingPoint.gameObject);
+		GameHost.Tap(UIController._GetDialog("FishingBaitPopUp").transform.Find(bait.ToString()).gameObject);
+	}
+
 	/// The dialog in front, open; a finger on its button closes it and no dialog stays in front.
 	static void TapAndClose(string dialog, string button)
 	{
@@ -119,7 +126,7 @@ public class FishingTests
 	public void CastWithoutBaitShowsTheCautionAndDoesNotFish()
 	{
 		FishingController fishing = Boot();
-		Assert.False(fishing.Cast(BAIT1));
+		CastByTap(fishing, BAIT1);
 		Caution(false, CautionDialog.CautionType.EMPTY_BAIT);
 		Assert.Equal(FishingController.FishingState.NONE, fishing.m_State);
 	}
@@ -131,7 +138,7 @@ public class FishingTests
 		PlayerController.AddItemCount(BAIT1, 1);
 		fishing.m_RodList[ROD1.ToString()].count = 1;
 		FishingController.UseFishingRod(ROD1.ToString());
-		Assert.False(fishing.Cast(BAIT1));
+		CastByTap(fishing, BAIT1);
 		Caution(false, CautionDialog.CautionType.BROKEN_ROD);
 		Assert.Equal(1, PlayerController.GetItemCount(BAIT1));
 		Assert.False(FishingPoint.IsActive);
@@ -146,8 +153,7 @@ public class FishingTests
 		FishingController.EquipRod(ROD2);
 		Assert.Equal(ROD1, FishingController.GetEquipRod());
 		PlayerController.AddItemCount(BAIT2, 1);
-		FieldTap(fishing.m_FishingPoint.gameObject);
-		GameHost.Tap(UIController._GetDialog("FishingBaitPopUp").transform.Find(BAIT2.ToString()).gameObject);
+		CastByTap(fishing, BAIT2);
 		TapAndClose("DialogRodHint", "OkButton");
 		Assert.Equal(1, PlayerController.GetItemCount(BAIT2));
 		Assert.False(FishingPoint.IsActive);
