@@ -82,12 +82,10 @@ public class FishingTests
 		int uses = fishing.m_RodList[ROD1.ToString()].count;
 		PlayerController.AddItemCount(BAIT1, uses);
 		fishing.AddExpWithUpdateUI(FishingController.GetFishingLevelParam(1).Exp - 1);	// the first fish makes level 2
-		GameObject popup = UIController._GetDialog("FishingBaitPopUp");
 		var seen = new System.Collections.Generic.List<string>();
 		for (int i = 0; i < uses; i++)
 		{
-			FieldTap(fishing.m_FishingPoint.gameObject);
-			GameHost.Tap(popup.transform.Find(BAIT1.ToString()).gameObject);
+			CastByTap(fishing, BAIT1);
 			Assert.True(FishingPoint.IsActive, "cast " + i);
 			FieldTap(fishing.m_FishingPoint.gameObject);
 			Assert.False(FishingPoint.IsActive);
