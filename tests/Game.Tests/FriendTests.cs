@@ -189,8 +189,12 @@ public class FriendTests : IDisposable
 		Assert.False(mode.gameObject.activeSelf);
 
 		OpenInviteCode();
-		Assert.False(mode.gameObject.activeSelf);
 		DialogBase code = Dialog<DialogBase>("DialogInviteCode");
+		Press(code, "BackButton");
+		WaitOpened("DialogCheckInviteMode");
+		Press(mode, "InviteCode");
+		WaitOpened("DialogInviteCode");
+		Assert.False(mode.gameObject.activeSelf);
 		Press(code, "CloseButton");
 		Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null, 120));
 		Assert.False(code.gameObject.activeSelf);
