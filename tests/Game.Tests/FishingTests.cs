@@ -11,12 +11,15 @@ public class FishingTests
 	const ItemList BAIT1 = ItemList.FISHBAIT1;
 	const ItemList BAIT2 = ItemList.FISHBAIT2;	// needs fishing level 3
 
+	/// The start's boot, the title's Start tapped, until the island takes touches.
 	static FishingController Boot()
 	{
 		GameHost.Begin(TestWorld.Begin());
 		PanelManager.ResetStaticValues();
 		EngineHost.LoadLevel("Boot");
-		GameHost.RunFrames(3);
+		Assert.True(GameHost.RunUntilTitleOpen(600));
+		GameHost.Tap(GameObject.Find("Title/Start"));
+		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && Singleton<DialogManager>.I.ForefrontPanel == null, 900));
 		FishingController fishing = FishingController.sInstance;
 		fishing.UnlockFishing();
 		return fishing;
@@ -67,6 +70,52 @@ public class FishingTests
 		UIController.OpenDialogFishDictionaryDetail(fish);
 		Assert.True(Shows("DialogFishDictionaryDetail"));
 		Assert.False(fishing.m_FishRecordList[fish.ToString()].isNew);
+		TapAndClose("DialogFishDictionaryDetail", "CloseButton");
+	}
+
+	// G3: fishing on until the rod breaks: the fishing level-up and the broken rod show, each closed by a tap, and the
+	// island takes the next tap.
+	[Fact]
+	public void FishingUntilTheRodBreaksShowsItsDialogsClosedByTaps()
+	{
+		FishingController fishing = Boot();
+		int uses = fishing.m_RodList[ROD1.ToString()].count;
+		PlayerController.AddItemCount(BAIT1, uses);
+		fishing.AddExpWithUpdateUI(FishingController.GetFishingLevelParam(1).Exp - 1);	// the first fish makes level 2
+		var seen = new System.Collections.Generic.List<string>();
+		for (int i = 0; i < uses; i++)
+		{
+			CastByTap(fishing, BAIT1);
+			Assert.True(FishingPoint.IsActive, "cast " + i);
+			FieldTap(fishing.m_FishingPoint.gameObject);
+			Assert.False(FishingPoint.IsActive);
+			GameHost.RunFrames(20);
+			DialogBase front = Singleton<DialogManager>.I.ForefrontPanel;
+			if (front == null) continue;
+			seen.Add(front.name);
+			TapAndClose(front.name, "OkButton");
+		}
+		Assert.Equal("DialogFishingLevelUp", seen[0]);
+		Assert.Equal(2, FishingController.GetLevel());
+		Assert.Equal("DialogFishingBroken", System.Linq.Enumerable.Last(seen));
+		Assert.True(FishingController.IsBrokenRod(ROD1.ToString()));
+		Assert.True(TouchController.m_TouchableFlag);
+	}
+
+	/// A tap on the fishing point, then on the bait in its popup.
+	static void CastByTap(FishingController fishing, ItemList bait)
+	{
+		FieldTap(fishing.m_FishingPoint.gameObject);
+		GameHost.Tap(UIController._GetDialog("FishingBaitPopUp").transform.Find(bait.ToString()).gameObject);
+	}
+
+	/// The dialog in front, open; a finger on its button closes it and no dialog stays in front.
+	static void TapAndClose(string dialog, string button)
+	{
+		Assert.True(Shows(dialog));
+		DialogBase panel = UIController.GetDialog<DialogBase>(dialog);
+		GameHost.Tap(panel.transform.Find(button).gameObject);
+		Assert.True(GameHost.RunUntil(() => !panel.gameObject.activeSelf && Singleton<DialogManager>.I.ForefrontPanel == null, 60), dialog);
 	}
 
 	// The checks of a cast: no bait, or a broken rod, show the caution and start nothing. (The caution
@@ -75,7 +124,7 @@ public class FishingTests
 	public void CastWithoutBaitShowsTheCautionAndDoesNotFish()
 	{
 		FishingController fishing = Boot();
-		Assert.False(fishing.Cast(BAIT1));
+		CastByTap(fishing, BAIT1);
 		Caution(false, CautionDialog.CautionType.EMPTY_BAIT);
 		Assert.Equal(FishingController.FishingState.NONE, fishing.m_State);
 	}
@@ -87,7 +136,7 @@ public class FishingTests
 		PlayerController.AddItemCount(BAIT1, 1);
 		fishing.m_RodList[ROD1.ToString()].count = 1;
 		FishingController.UseFishingRod(ROD1.ToString());
-		Assert.False(fishing.Cast(BAIT1));
+		CastByTap(fishing, BAIT1);
 		Caution(false, CautionDialog.CautionType.BROKEN_ROD);
 		Assert.Equal(1, PlayerController.GetItemCount(BAIT1));
 		Assert.False(FishingPoint.IsActive);
@@ -102,9 +151,11 @@ public class FishingTests
 		FishingController.EquipRod(ROD2);
 		Assert.Equal(ROD1, FishingController.GetEquipRod());
 		PlayerController.AddItemCount(BAIT2, 1);
-		Assert.False(fishing.Cast(BAIT2));
-		Assert.True(Shows("DialogRodHint"));
+		CastByTap(fishing, BAIT2);
+		TapAndClose("DialogRodHint", "OkButton");
 		Assert.Equal(1, PlayerController.GetItemCount(BAIT2));
+		Assert.False(FishingPoint.IsActive);
+		Assert.True(TouchController.m_TouchableFlag);
 
 		// two levels of experience and 5 more: level 3, the rest kept, the level-up flag once
 		int need = FishingController.GetFishingLevelParam(1).Exp + FishingController.GetFishingLevelParam(2).Exp;
@@ -135,7 +186,7 @@ public class FishingTests
 
 		FieldTap(fishing.m_BrokenFishingPoint);
 		Assert.True(Shows("DialogBuildingExtend"));
-		UIController._GetDialog("DialogBuildingExtend").transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(UIController._GetDialog("DialogBuildingExtend").transform.Find("ConsumeButton").gameObject);
 		Assert.Equal(0, PlayerController.GetMoney());
 		Assert.True(repair.IsExtending());
 		SaveDataManager.Save();
@@ -241,8 +292,7 @@ public class FishingTests
 		CautionDialog caution = UIController.GetDialog<CautionDialog>("DialogCaution");
 		Assert.Contains((CautionDialog.CautionType)typeof(CautionDialog).GetField("m_CautionType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(caution), types);
 		if (!close) return;
-		caution.m_Shutter = ShutterParentManager.sInstance;
-		caution.ButtonReleased(System.Linq.Enumerable.First(caution.GetComponentsInChildren<ButtonManager>(true), b => b.name == "CloseButton"));
+		GameHost.Tap(caution.transform.Find("CloseButton").gameObject);
 		Assert.True(GameHost.RunUntil(() => !caution.gameObject.activeSelf, 60));
 	}
 
@@ -265,14 +315,16 @@ public class FishingTests
 		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
 		FieldTap(repair.gameObject);
 		Assert.True(Shows("DialogExtendFishery"));
-		UIController._GetDialog("DialogExtendFishery").transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(UIController._GetDialog("DialogExtendFishery").transform.Find("ConsumeButton").gameObject);
 		Assert.Equal(0, PlayerController.GetMoney());
 		repair.SetSaveData(repair.GetExtendStartTime() - (repair.GetExtendTime() + 1) * 10000000L, false);
 		Assert.True(GameHost.RunUntil(() => harbor.Find("FisheryHarbor").gameObject.activeSelf, 30));
 		FisheryManager manager = FisheryManager.sInstance;
-		int uses = FisheryController.GetUsingBoatCount();
-		FieldTap(harbor.Find("FisheryHarbor/SelectBoatButton").gameObject);
-		FisheryBoatDialog.sInstance.transform.Find("FISHERYMAP1").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameObject select = harbor.Find("FisheryHarbor/SelectBoatButton").gameObject;
+		fishery.m_BoatList[fishery.m_UsingBoat.ToString()].count = 1;	// its last trip before repair
+		FieldTap(select);
+		GameHost.Tap(FisheryBoatDialog.sInstance.transform.Find("FISHERYMAP1").gameObject);
+		Assert.False(FisheryBoatDialog.sInstance.gameObject.activeSelf);
 		Assert.Equal(FisheryManager.FisheryState.RIDING, manager.m_FisheryState);
 		long start = manager.m_StartFisheryTime;
 		manager.StartFishing(ItemList.FISHERYMAP2);	// one trip at a time
@@ -285,22 +337,25 @@ public class FishingTests
 		var before = new System.Collections.Generic.Dictionary<ItemList, int>();
 		foreach (var caught in manager.m_DeliverableItems) before[caught.Key] = PlayerController.GetItemCount(caught.Key);
 		Assert.NotEmpty(before);
-		manager.OnTap();
+		FieldTap(manager.gameObject);
 		Assert.True(GameHost.RunUntil(() => manager.m_FisheryState == FisheryManager.FisheryState.RESULT, 60));
-		Assert.Equal(uses - 1, FisheryController.GetUsingBoatCount());
+		Assert.Equal(0, FisheryController.GetUsingBoatCount());
 		foreach (var caught in manager.m_DeliverableItems) Assert.Equal(before[caught.Key] + caught.Value, PlayerController.GetItemCount(caught.Key));
 		Assert.Contains(fishery.m_RouteList.Keys, k => k == "FISHERYMAP1");
 
-		fishery.m_BoatList[fishery.m_UsingBoat.ToString()].count = 0;
-		FisheryBoatDialog.sInstance.CloseUI();
-		manager.SetState(FisheryManager.FisheryState.NONE);
-		manager.OnTapSelectBoatButton();
-		Assert.False(FisheryBoatDialog.sInstance.gameObject.activeSelf);
-
-		// repair: no free cat, then missing materials, are refused; with both it runs its time
+		// the catch closed by a tap ends the trip; the worn-out boat shows and takes no route
+		Assert.True(FisheryResultDialog.sInstance.gameObject.activeSelf);
+		GameHost.Tap(FisheryResultDialog.sInstance.transform.Find("OkButton").gameObject);
+		Assert.False(FisheryResultDialog.sInstance.gameObject.activeSelf);
+		Assert.Equal(FisheryManager.FisheryState.NONE, manager.m_FisheryState);
+		// repair (its button): no free cat, then missing materials, are refused; with both it runs its time
 		SetCats(0);
-		FisheryManager.StartRepairBoat();
+		Assert.True(Shows("DialogFisheryBoatBroken"));
+		GameHost.Tap(UIController._GetDialog("DialogFisheryBoatBroken").transform.Find("RepairButton").gameObject);
 		Caution(CautionDialog.CautionType.EMPTY_CATS_WAIT, CautionDialog.CautionType.EMPTY_CATS_BUY);
+		Assert.False(UIController._GetDialog("DialogFisheryBoatBroken").activeSelf);
+		FieldTap(select);
+		Assert.False(FisheryBoatDialog.sInstance.gameObject.activeSelf);
 		SetCats(1);
 		FisheryManager.StartRepairBoat();
 		Caution(CautionDialog.CautionType.SHORTAGE_BOAT_FACILITY_ITEM);
@@ -364,7 +419,7 @@ public class FishingTests
 		Assert.True(minerals > 0);
 		FieldTap(explorer.gameObject);
 		Assert.True(GameHost.RunUntil(() => ExplorerController.GetRequestFinished() && explorer.m_DeliverableItems.Count == 0, 300));
-		Assert.True(Shows("DialogExplorerItem"));
+		TapAndClose("DialogExplorerItem", "OkButton");
 		Assert.Equal(minerals, PlayerController.GetItemCount(ItemList.EXPLORERSILVER) + PlayerController.GetItemCount(ItemList.EXPLORERGOLD) + PlayerController.GetItemCount(ItemList.EXPLORERDIAMOND));
 		Assert.Equal(ExplorerManager.ExplorerState.NONE, explorer.m_ExplorerState);
 	}
@@ -380,31 +435,32 @@ public class FishingTests
 		ExplorerController.sInstance.UnlockExploring();
 		ProcessingFacilityManager factory = GameController.GetFacilityTransform("SCOOPFACTORY").GetComponent<ProcessingFacilityManager>();
 		ItemListParam.InnerClass scoop = GameController.GetItemParam(ItemList.EXPLORERSCOOP);
+		// the experience that reaches the scoop's level; the level-up shows, closed by a tap
+		while (PlayerController.GetLevel() < scoop.UnLockLevel) PlayerController.AddExperience(PlayerController.GetNextLevelExperience());
+		Assert.True(Shows("DialogLevelUp"));
+		TapAndClose("DialogLevelUp", "CloseButton");
 		FieldTap(factory.gameObject);
 		ProcessingFacilityUI2 popup = ProcessingFacilityUI2.sInstance;
 		Assert.True(popup.gameObject.activeSelf);
 		int index = factory.m_ItemMenuList.IndexOf(ItemList.EXPLORERSCOOP);
-		popup.m_MenuItemButton[index].GetComponent<ButtonManager>().OnTouchBeganCallBack();
-		ButtonManager cook = popup.transform.Find("Infos/Explorer/CookButton").GetComponent<ButtonManager>();
-		cook.OnTouchEndCallBack();
+		GameHost.Tap(popup.m_MenuItemButton[index].gameObject);
+		GameObject cook = popup.transform.Find("Infos/Explorer/CookButton").gameObject;
+		GameHost.Tap(cook);
 		Caution(CautionDialog.CautionType.SHORTAGE_FACILITY_ITEM);
 		Assert.Empty(factory.GetWaitItemList());
 
 		PlayerController.AddItemCount(scoop.Material_0, scoop.MaterialCount_0 * 3);
 		SetCats(0);
-		GameHost.Step();
-		cook.OnTouchEndCallBack();
+		GameHost.Tap(cook);
 		Caution(CautionDialog.CautionType.EMPTY_CATS_WAIT, CautionDialog.CautionType.EMPTY_CATS_BUY);
 		SetCats(1);
 		for (int i = 0; i < factory.GetFacilityReservableCount(); i++)
 		{
-			GameHost.Step();
-			cook.OnTouchEndCallBack();
+			GameHost.Tap(cook);
 		}
 		Assert.Equal(scoop.MaterialCount_0, PlayerController.GetItemCount(scoop.Material_0));
 		Assert.Contains(ItemList.EXPLORERSCOOP, factory.GetWaitItemList());
-		GameHost.Step();
-		cook.OnTouchEndCallBack();
+		GameHost.Tap(cook);
 		Caution(CautionDialog.CautionType.FULL_FACILITY);
 		Assert.Equal(factory.GetFacilityReservableCount(), factory.GetWaitItemList().Count);
 
@@ -415,10 +471,10 @@ public class FishingTests
 		FieldTap(factory.gameObject);
 		popup = ProcessingFacilityUI2.sInstance;
 		Assert.True(popup.gameObject.activeSelf);
-		popup.m_ReserveAddSpace.GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(popup.m_ReserveAddSpace);
 		Assert.True(Shows("DialogUseRuby"));
 		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
-		useRuby.transform.Find("NormalButtons/ButtonOK").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(useRuby.transform.Find("NormalButtons/ButtonOK").gameObject);
 		Assert.True(GameHost.RunUntil(() => factory.GetFacilityReservableCount() == slots + 1, 120));
 		Assert.Equal(100 - price, user.Ruby);
 		Assert.Equal(user.Ruby, PlayerController.GetRuby());
@@ -428,10 +484,10 @@ public class FishingTests
 		Assert.Equal(0, factory.GetCompletionItemCount());
 		FieldTap(factory.gameObject);
 		popup = ProcessingFacilityUI2.sInstance;
-		popup.m_ReserveShortTimeBtn.GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(popup.m_ReserveShortTimeBtn);
 		Assert.True(Shows("DialogUseRuby"));
 		price = int.Parse(useRuby.transform.Find("SkipTimeButtons/ButtonOK/Count").GetComponent<TextMesh>().text);
-		useRuby.transform.Find("SkipTimeButtons/ButtonOK").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(useRuby.transform.Find("SkipTimeButtons/ButtonOK").gameObject);
 		Assert.True(GameHost.RunUntil(() => factory.GetCompletionItemCount() > 0, 120));
 		Assert.Equal(100 - ProcessingFacilityUI2.NeedRubyCountAtAddSpace(slots) - price, user.Ruby);
 		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 60));
@@ -441,7 +497,8 @@ public class FishingTests
 
 		// the next item's time passes: it waits in the facility, and a tap puts it in storage
 		scoops = PlayerController.GetItemCount(ItemList.EXPLORERSCOOP);
-		popup.CloseUI();
+		GameHost.Tap(popup.transform.Find("CloseButton").gameObject);
+		Assert.False(popup.gameObject.activeSelf);
 		factory.m_CookingStartTime = GameController.GetNowTime() - (long)(factory.m_WaitTime * 1e7f) - 10000000L;
 		Assert.True(GameHost.RunUntil(() => factory.GetCompletionItemCount() > 0, 60));
 		FieldTap(factory.gameObject);
