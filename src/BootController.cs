@@ -151,7 +151,7 @@ public class BootController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The opening goes, touch and the game's music come on.
+	/// The opening goes, touch and the game's music come on, and the day's login bonus is asked for (as on resume).
 	/// </summary>
 	private void _StartGame()
 	{
@@ -162,6 +162,7 @@ public class BootController : MonoBehaviour
 		sound.StopBGM();
 		sound.PlayBGM(BGMClips.BGM_Game_DL);
 		sound.SetBGMVolume(SoundManager.DefaultBGMVolume);
+		GameController.OpenLogInBonus();
 		Debug.Log("Boot: game started");
 	}
 

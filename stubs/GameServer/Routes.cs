@@ -262,7 +262,7 @@ namespace GameServer
 				"nextPresents", r.User.Presents.Select(PresentDetail).ToList()), "my", Obj("gold", r.User.Ruby));
 		}
 
-		/// The first request of a day (or any, with debug=1) gives the day's bonus as a present.
+		/// The first request of a day after the account's first (or any, with debug=1) gives the day's bonus as a present.
 		static Dictionary<string, object> LoginBonus(Request r)
 		{
 			DateTime today = DateTime.UtcNow.Date;
@@ -380,7 +380,8 @@ namespace GameServer
 			UserState owner = r.State.FindById(r.Int("id"));
 			if (owner == null) return Error(ERR_INVALID_USER, "No such user.");
 			if (owner.SaveData == null) return Error(ERR_SAVE_NO_USER_RECORD, "This island has no saved data.");
-			return Ok("saveData", owner.SaveData);
+			return Ok("saveData", owner.SaveData, "follow", r.User.Follows.Contains(owner.UserId),
+				"like", owner.LikesToday.Contains(r.User.UserId + "/" + DateTime.UtcNow.Date.ToString("yyyy-MM-dd")));
 		}
 
 		static Dictionary<string, object> SetIslandName(Request r)

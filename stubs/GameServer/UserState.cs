@@ -64,7 +64,8 @@ namespace GameServer
 		// rewards
 		public HashSet<int> AchievementRewards = new HashSet<int>();
 		public bool FacebookRewarded;
-		public DateTime LastLoginBonus;
+		/// The day the account is made counts as its first login: the first bonus comes on the next day.
+		public DateTime LastLoginBonus = DateTime.UtcNow.Date;
 		public int LoginDays;
 		public int CatfoodCount;
 		public int FunassyiCount;

@@ -231,6 +231,7 @@ public class AccountTests : IDisposable
 	[Fact]
 	public void LoginBonusShowsOnResume()
 	{
+		lock (GameHost.Server.State) ServerUser().LastLoginBonus = DateTime.UtcNow.Date.AddDays(-1);
 		EngineHost.SendApplicationPause(true);
 		EngineHost.SendApplicationPause(false);
 		var bonus = UIController.GetDialog<ValraLix.LoginBonusDialog>("DialogLoginBonus");
