@@ -108,4 +108,21 @@ public class DownloadTests : IDisposable
 		Assert.False(TextureDownloader.HasKey("item/Missing"));
 		Assert.False(File.Exists(CachePath("item/Missing")));
 	}
+	// A2: at boot a listed file that cannot be downloaded shows the error dialog; its Close lets the boot go on to the title.
+	[Fact]
+	public void BootShowsTheDownloadErrorAndGoesOnAfterClose()
+	{
+		lock (m_Server.State) m_Server.State.Assets["item/Missing"] = 2;
+		GameHost.Begin(Application.persistentDataPath, m_Server.Url);
+		EngineHost.LoadLevel("Boot");
+		GameObject error = null;
+		Assert.True(GameHost.RunUntil(() => (error = UIController._GetDialog("DialogTextureDownloadError")) != null && error.activeSelf
+			&& Singleton<DialogManager>.I.ForefrontPanel != null && Singleton<DialogManager>.I.ForefrontPanel.GetState() == PanelState.OPENED, 300));
+		GameHost.RunFrames(30);
+		Assert.False(Title.sInstance.m_StartGame);
+		Assert.False(GameObject.Find("Title/Start").GetComponent<Animation>().IsPlaying("OpenUI"));
+		GameHost.Tap(error.transform.Find("CloseButton").gameObject);
+		Assert.True(GameHost.RunUntilTitleOpen(300));
+		Assert.False(error.GetComponent<DialogBase>().IsShowing());
+	}
 }
