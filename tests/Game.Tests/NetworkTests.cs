@@ -208,4 +208,81 @@ public class NetworkTests : IDisposable
 		Assert.False(skip.IsTutorialSkip("LetsFishing", 1));
 		Assert.True(skip.IsTutorialSkip("LetsFlower", 1));
 	}
+	/// A start of the game on the data folder against this server: the title's Start tapped, until the island is loaded.
+	void StartGame(string dataPath)
+	{
+		GameHost.Begin(dataPath, m_Server.Url);
+		EngineHost.LoadLevel("Boot");
+		Assert.True(GameHost.RunUntilTitleOpen(300));
+		GameHost.Tap(GameObject.Find("Title/Start"));
+		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && SaveDataManager.GetLoadFinishFlag(), 300));
+	}
+
+	static bool Opened(string name)
+	{
+		DialogBase front = Singleton<DialogManager>.I.ForefrontPanel;
+		return front != null && front.name == name && front.GetState() == PanelState.OPENED;
+	}
+
+	// L2: the first start of a new day offers the login bonus, which the server puts in the present box, and a tap
+	// closes it; the next start that day offers none.
+	[Fact]
+	public void TheFirstStartOfANewDayOffersTheLoginBonusOnce()
+	{
+		string dataPath = Application.persistentDataPath;
+		lock (m_Server.State) ServerUser().LastLoginBonus = DateTime.UtcNow.Date.AddDays(-1);
+		StartGame(dataPath);
+		Assert.True(GameHost.RunUntil(() => Opened("DialogLoginBonus"), 90));
+		GameHost.Tap(UIController._GetDialog("DialogLoginBonus").transform.Find("ColliderBox").gameObject);
+		Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null, 60));
+		Assert.True(GameHost.RunUntil(() => UIController.sInstance.m_PresentIcon.activeSelf, 90));
+		Application.Quit();
+		GameHost.Step();
+
+		StartGame(dataPath);
+		GameHost.RunFrames(60);
+		Assert.Null(Singleton<DialogManager>.I.ForefrontPanel);
+		Assert.Single(ServerUser().Presents, p => p.Type == Routes.PRESENT_COIN);
+	}
+	static void Type(Transform dialog, string field, string text)
+	{
+		GameHost.Tap(dialog.Find(field).gameObject);
+		TouchScreenKeyboard.Answer(text);
+		Assert.True(GameHost.RunUntil(() => dialog.Find(field).GetComponent<Keyboard>().GetText() == text, 30));
+	}
+
+	// A5: a restore from the advanced account (made on another phone): the OK on the "restored" message ends the app,
+	// and the next start shows the restored island.
+	[Fact]
+	public void RestoreEndsTheAppOnOkAndTheNextStartShowsTheRestoredIsland()
+	{
+		string dataPath = Application.persistentDataPath;
+		StartGame(dataPath);
+		SaveDataModel island = Nyanko.JSONSerializer.Deserialize<SaveDataModel>(SaveDataManager.GetSaveData());
+		island.money = 4321;
+		lock (m_Server.State)
+		{
+			UserState other = m_Server.State.UserOfDevice("other-phone");
+			other.Email = "cat@example.com";
+			other.Password = "nyan1";
+			other.SaveData = Nyanko.JSONSerializer.Serialize(island);
+		}
+		GameHost.Tap(GameObject.Find("UI/Config"));
+		Assert.True(GameHost.RunUntil(() => Opened("DialogConfig"), 90));
+		GameObject button = UIController._GetDialog("DialogConfig").transform.Find("TopGroupUS/AdvancedButton").gameObject;
+		Assert.True(GameHost.RunUntil(() => button.activeInHierarchy, 90));
+		GameHost.Tap(button);
+		Assert.True(GameHost.RunUntil(() => Opened("DialogAdvanced"), 90));
+		Transform advanced = UIController._GetDialog("DialogAdvanced").transform;
+		Type(advanced, "Email", "cat@example.com");
+		Type(advanced, "Password", "nyan1");
+		GameHost.Tap(advanced.Find("RestoreButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => Opened("DialogOk"), 150));
+		GameHost.Tap(UIController._GetDialog("DialogOk").transform.Find("OkButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => EngineHost.IsQuit, 60));
+
+		StartGame(dataPath);
+		Assert.Equal(4321, PlayerController.GetMoney());
+		Assert.Equal("4321", UIController.sInstance.MoneyCount.GetComponent<TextMesh>().text);
+	}
 }
