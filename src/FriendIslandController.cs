@@ -69,6 +69,8 @@ public class FriendIslandController : MonoBehaviour
 			IsFunassyi = true;
 			GameController.BackToHome = false;
 			BootController.ResetStaticValues();
+			UIController.sInstance.SetAlreadyFriend(result.follow);
+			UIController.sInstance.SetAlreadyLike(result.like);
 			Application.LoadLevel(ISLAND_LEVEL);
 		}, () =>
 		{

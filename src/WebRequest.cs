@@ -420,8 +420,9 @@ public class WebRequest : MonoBehaviour
 
 	public void AddLikeCount(int userId, Action onSuccess)
 	{
-		Send<EmptyModel>("/friend/like", HTTP.MakePostParams2("id", userId.ToString()), delegate(EmptyModel result)
+		Send<FriendLikeModel>("/friend/like", HTTP.MakePostParams2("id", userId.ToString()), delegate(FriendLikeModel result)
 		{
+			FriendIslandController.FriendIslandDetail.likeCount = result.likeCount;
 			onSuccess();
 		}, null, false);
 	}

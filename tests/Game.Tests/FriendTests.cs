@@ -234,7 +234,7 @@ public class FriendTests : IDisposable
 		return Dialog<FriendIslandMenuDialog>("DialogFriendIslandMenu");
 	}
 
-	// J5: visiting a friend's island: its name, a like (once), follow, and home again.
+	// J5: visiting a friend's island: its name, a like (once), and home again.
 	[Fact]
 	public void VisitingAFriendsIslandLikesOnceFollowsAndGoesHome()
 	{
@@ -258,19 +258,48 @@ public class FriendTests : IDisposable
 		GameHost.RunFrames(30);
 		Assert.Equal(4, friend.LikeCount);
 
-		lock (Server) Me.Follows.Remove(friend.UserId);
-		Press(ui, "FavoriteButton");
-		SailorYesNoDialog sailor = null;
-		Assert.True(GameHost.RunUntil(() => (sailor = UnityEngine.Object.FindObjectOfType<SailorYesNoDialog>()) != null, 60));
-		GameHost.RunFrames(20);
-		sailor.transform.GetComponentsInChildren<ButtonManager>().First(b => b.name == "YesButton").OnTouchEndCallBack();
-		Assert.True(GameHost.RunUntil(() => Me.Follows.Contains(friend.UserId), 300));
-
 		Assert.Equal(mySave, SaveDataManager.GetSaveData());
 		Press(ui, "ReturnHome");
 		// Home again, the friend list opens.
 		Assert.True(GameHost.RunUntil(() => !FriendIslandController.In() && SaveDataManager.GetLoadFinishFlag(), 300));
 		WaitOpened("DialogMoveFriendIsland");
+	}
+
+	// J5: a followed friend's island shows it followed on arrival; Like shows the server's new count on the HUD;
+	// Favorite then offers to unfollow, and after that to follow again.
+	[Fact]
+	public void AFollowedFriendsIslandShowsItFollowedAndLikeShowsTheNewCount()
+	{
+		UserState friend = Friend("Cedar Isle");
+		GameHost.Tap(GameObject.Find("UI/MoveFriendIsland"));
+		WaitOpened("DialogMoveFriendIsland");
+		MoveFriendIslandDialog list = Dialog<MoveFriendIslandDialog>("DialogMoveFriendIsland");
+		FriendIslandIcon icon = null;
+		Assert.True(GameHost.RunUntil(() => (icon = list.GetComponentsInChildren<FriendIslandIcon>().FirstOrDefault(i => i.Model != null && i.Model.friendDetail.name == "Cedar Isle")) != null, 300));
+		GameHost.Tap(icon.transform.Find("IslandButton").gameObject);
+		WaitOpened("DialogFriendIslandMenu");
+		GameHost.Tap(Dialog<FriendIslandMenuDialog>("DialogFriendIslandMenu").transform.Find("VisitButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => FriendIslandController.In() && Application.loadedLevelName == "Island", 300));
+		GameHost.RunFrames(30);
+
+		UIController ui = UIController.sInstance;
+		Assert.True(ui.m_FavoriteButton.transform.Find("Friend_After_Icon").gameObject.activeSelf);
+		Assert.Equal("3", Text(ui, "LikeButton/Count"));
+		GameHost.Tap(ui.m_LikeButton);
+		Assert.True(GameHost.RunUntil(() => Text(ui, "LikeButton/Count") == "4", 300));
+		Assert.Equal(4, friend.LikeCount);
+
+		GameHost.Tap(ui.m_FavoriteButton);
+		WaitOpened("DialogYesBack");
+		GameHost.Tap(Dialog<DialogBase>("DialogYesBack").transform.Find("YesButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => !Me.Follows.Contains(friend.UserId) && ui.m_FavoriteButton.transform.Find("Friend_Before_Icon").gameObject.activeSelf, 300));
+		GameHost.RunFrames(30);
+		GameHost.Tap(ui.m_FavoriteButton);
+		SailorYesNoDialog sailor = null;
+		Assert.True(GameHost.RunUntil(() => (sailor = UnityEngine.Object.FindObjectOfType<SailorYesNoDialog>()) != null, 60));
+		GameHost.RunFrames(20);
+		GameHost.Tap(sailor.transform.Find("YesButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => Me.Follows.Contains(friend.UserId), 300));
 	}
 
 	// J6: the friend-island menu removes a friend; the list reloads without it.
