@@ -309,6 +309,30 @@ public class StartTests
 		Assert.False(ShareIcon().activeSelf);
 	}
 
+	// B7: with the server's Snoopy decoration campaign on, the campaign badge shows on the HUD's shop button once the
+	// player has level 10 and the server's parameters come in again (on resume).
+	[Fact]
+	public void DecorationCampaignShowsItsBadgeOnTheShopButton()
+	{
+		GameHost.Begin(TestWorld.Begin());
+		lock (GameHost.Server.State) GameHost.Server.State.EventParameters["IS_ACTIVE_SNOOPY_DECOPARTS"] = true;
+		EngineHost.LoadLevel("Boot");
+		Assert.True(GameHost.RunUntilTitleOpen(300));
+		GameHost.Tap(GameObject.Find("Title/Start"));
+		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null, 300));
+		Transform badge = GameObject.Find("UI/Shop").transform.Find("BadgeSnoopy");
+		Assert.False(badge.gameObject.activeSelf);
+		while (PlayerController.GetLevel() < 10)
+		{
+			PlayerController.AddExperience(PlayerController.GetNextLevelExperience());
+		}
+		EngineHost.SendApplicationPause(true);
+		EngineHost.SendApplicationPause(false);
+		Assert.True(GameHost.RunUntil(() => badge.gameObject.activeSelf, 150));
+		Assert.False(badge.Find("Text").gameObject.activeSelf);
+		Assert.True(PrefsAccessor.HasSnoopyBadgeShown());
+	}
+
 	static GameObject ShareIcon()
 	{
 		return GameObject.Find("UI").transform.Find("ScreenShot").gameObject;
