@@ -3169,6 +3169,7 @@ public class GameController : MonoBehaviour
 
 		PlayerController.AddLevel();
 		PlayerController.AddDummyLevel();
+		UIController.SetLevel();
 	}
 
 	/// <summary>

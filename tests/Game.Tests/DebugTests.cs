@@ -96,4 +96,13 @@ public class DebugTests
 		Command("1000");
 		Assert.Equal(money, PlayerController.GetMoney());
 	}
+	// P1: the menu's level +N raises the level, and the HUD shows the new one.
+	[Fact]
+	public void DebugLevelShowsOnTheHud()
+	{
+		BootToIsland(true);
+		Command("+3");
+		Assert.Equal(4, PlayerController.GetLevel());
+		Assert.Equal("4", UIController.sInstance.Level.GetComponent<TextMesh>().text);
+	}
 }
