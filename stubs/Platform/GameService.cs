@@ -1,9 +1,17 @@
-// Stand-in for the phone's game service (achievements, sign-in): it never signs in; reports are logged and answered false.
+// Stand-in for the phone's game service (achievements, sign-in): it never signs in; it keeps each achievement's
+// progress and answers a report as the phone's service does, to the game's AchievementController (id, status, percent).
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class GameService : MonoBehaviour
 {
+	/// The service's answer status of a report that it took.
+	const int STATUS_OK = 0;
+
+	/// Progress of each achievement id as the service keeps it (it never goes down).
+	readonly Dictionary<string, int> m_Percents = new Dictionary<string, int>();
+
 	public void AutoLogInGameService()
 	{
 		Debug.Log("[GameService] AutoLogInGameService: no game service here");
@@ -21,10 +29,17 @@ public class GameService : MonoBehaviour
 
 	public void ReportAchievement(string achievementId, int percent, Action<bool> callback)
 	{
-		Debug.Log("[GameService] ReportAchievement (not sent): " + achievementId + " " + percent + "%");
+		int kept;
+		m_Percents.TryGetValue(achievementId, out kept);
+		m_Percents[achievementId] = Math.Max(kept, percent);
+		Debug.Log("[GameService] ReportAchievement: " + achievementId + " " + m_Percents[achievementId] + "%");
 		if (callback != null)
 		{
-			callback(false);
+			callback(true);
+		}
+		if (AchievementController.sInstance != null)
+		{
+			AchievementController.sInstance.OnReportAchievement(achievementId, STATUS_OK, m_Percents[achievementId]);
 		}
 	}
 

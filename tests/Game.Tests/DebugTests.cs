@@ -105,4 +105,18 @@ public class DebugTests
 		Assert.Equal(4, PlayerController.GetLevel());
 		Assert.Equal("4", UIController.sInstance.Level.GetComponent<TextMesh>().text);
 	}
+
+	// L3: the extensions done (the menu's All Extend) complete the extension achievements; the game service answers
+	// the reports, and each completed achievement's reward is claimed once: it waits in the present box.
+	[Fact]
+	public void CompletedAchievementPutsItsRewardInThePresentBoxOnce()
+	{
+		BootToIsland(true);
+		Command("100000000");
+		Command("All Extend");
+		Assert.True(GameHost.RunUntil(() => UIController.sInstance.m_PresentIcon.activeSelf, 300));
+		GameHost.RunFrames(60);
+		Assert.Single(ServerUser().Presents, p => p.Text == "Reward of achievement 7");
+		Assert.Single(ServerUser().Presents, p => p.Text == "Reward of achievement 8");
+	}
 }
