@@ -96,6 +96,7 @@ public class DebugTests
 		Command("1000");
 		Assert.Equal(money, PlayerController.GetMoney());
 	}
+
 	// P1: the menu's level +N raises the level, and the HUD shows the new one.
 	[Fact]
 	public void DebugLevelShowsOnTheHud()

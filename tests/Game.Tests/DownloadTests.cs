@@ -108,6 +108,7 @@ public class DownloadTests : IDisposable
 		Assert.False(TextureDownloader.HasKey("item/Missing"));
 		Assert.False(File.Exists(CachePath("item/Missing")));
 	}
+
 	// A2: at boot a listed file that cannot be downloaded shows the error dialog; its Close lets the boot go on to the title.
 	[Fact]
 	public void BootShowsTheDownloadErrorAndGoesOnAfterClose()

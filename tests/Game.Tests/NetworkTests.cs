@@ -208,6 +208,7 @@ public class NetworkTests : IDisposable
 		Assert.False(skip.IsTutorialSkip("LetsFishing", 1));
 		Assert.True(skip.IsTutorialSkip("LetsFlower", 1));
 	}
+
 	/// A start of the game on the data folder against this server: the title's Start tapped, until the island is loaded.
 	void StartGame(string dataPath)
 	{
@@ -244,6 +245,7 @@ public class NetworkTests : IDisposable
 		Assert.Null(Singleton<DialogManager>.I.ForefrontPanel);
 		Assert.Single(ServerUser().Presents, p => p.Type == Routes.PRESENT_COIN);
 	}
+
 	static void Type(Transform dialog, string field, string text)
 	{
 		GameHost.Tap(dialog.Find(field).gameObject);
