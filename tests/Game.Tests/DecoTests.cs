@@ -89,59 +89,80 @@ public class DecoTests
 
 	#region H1 flower beds
 
-	// H1: a seed planted in a bed (as the seed dropped on it does) uses one seed and grows a flower of
-	// that seed's table; blooming gives the flower, records it and, the first time, shows it in the
-	// new-flower dialog.
+	// H1: a flower bed bought and placed by the player; a tap opens the seeds and a seed dragged onto it plants it;
+	// the wait skipped with rubies, it blooms and gives its flower.
 	[Fact]
-	public void APlantedBedBloomsIntoAFlowerShownTheFirstTime()
+	public void ABoughtBedTakesADraggedSeedAndGivesItsFlower()
 	{
 		Boot();
-		var bed = Place(ItemList.FLOWERBED, FreeCell(2), GameController.sInstance.m_FlowerBedBox).GetComponent<FlowerBedManager>();
-		PlayerController.AddItemCount(ItemList.FLORISTSEED1170, 2 - PlayerController.GetItemCount(ItemList.FLORISTSEED1170));
+		PlayerController.AddMoney(10000);
+		PlayerController.AddItemCount(ItemList.FLORISTSEED1168, -PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
+		// the shop opened by its button; the bed (shop level 25) taken as the shop's purchase does it, the shop closed,
+		// the bed moved onto a free cell and decided
+		bool blocked = BootController.startGameBlocked;
+		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		if (blocked) GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
+		ObjectManager placing = GameController.sInstance.ItemPurchase(ItemList.FLOWERBED);
+		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
+		Transform cam = TouchController.sInstance.m_GameCamera.transform;
+		cam.position = new Vector3(placing.transform.position.x + 5f, placing.transform.position.y + 5f, cam.position.z);
+		EngineHost.Step();
+		var empty = new HashSet<int>(MapController.GetEmptyMapId());
+		int cell = empty.Where(id => Enumerable.Range(-2, 5).All(d => empty.Contains(id + d) && empty.Contains(id + d * MapController.m_MaxMapColumn)))
+			.OrderBy(id => Vector3.Distance(MapController.m_MapGrid[id].m_MapPoint, placing.transform.position)).First();
+		Vector3 from = GameScreen(placing.GetComponent<BoxCollider>().bounds.center), to = GameScreen(MapController.m_MapGrid[cell].m_MapPoint);
+		Input.SetMouse(from, true); EngineHost.Step();
+		for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / 4f), true); EngineHost.Step(); }
+		Input.SetMouse(to, false); EngineHost.Step();
+		GameHost.Tap(AssistButtons.sInstance.m_DecideButton);
+		EngineHost.RunFrames(5);
+		Assert.False(TouchController.GetMovingModeFlag());
+		var bed = GameController.sInstance.m_FlowerBedBox.GetComponentsInChildren<FlowerBedManager>().Single();
 
-		bed.PlantFlowerSeed(ItemList.FLORISTSEED1170.ToString());
-		Assert.Equal(1, PlayerController.GetItemCount(ItemList.FLORISTSEED1170));
+		// without seeds the caution names the seed; with seeds the drag plants the bed
+		GameObject popup = UIController.sInstance.m_FlowerBedPopUp;
+		System.Action dragSeed = () =>
+		{
+			Tap(bed.gameObject);
+			Assert.True(popup.activeSelf);
+			Vector3 start = UIController.sInstance.m_UICamera.WorldToScreenPoint(popup.transform.Find("FLORISTSEED1168").position);
+			Vector3 end = GameScreen(bed.GetComponent<BoxCollider>().bounds.center);
+			Input.SetMouse(start, true); EngineHost.Step();
+			for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(start, end, i / 4f), true); EngineHost.Step(); }
+			Input.SetMouse(end, false); EngineHost.Step();
+		};
+		dragSeed();
+		CautionDialog caution = UIController.GetDialog<CautionDialog>("DialogCaution");
+		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 90));
+		Assert.Equal(GameString.GetString("FLORISTSEED1168") + " has run out.", caution.transform.Find("CautionText").GetComponent<TextMesh>().text);
+		GameHost.Tap(caution.transform.Find("CloseButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => !caution.gameObject.activeSelf, 60));
+		PlayerController.AddItemCount(ItemList.FLORISTSEED1168, 3);
+		dragSeed();
 		Assert.Equal(FlowerBedManager.GrowState.GROWING, bed.m_GrowState);
+		Assert.Equal(2, PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
 		ItemList flower = bed.m_GrowItem;
-		Assert.Contains(flower, FlowerBedSettings.FLOWER_POP_RATE[ItemList.FLORISTSEED1170].Keys);
-		Assert.True(bed.GetRemainingTime() > 0);
-		int had = PlayerController.GetItemCount(flower);
+		Assert.Contains(flower, FlowerBedSettings.FLOWER_POP_RATE[ItemList.FLORISTSEED1168].Keys);
 
-		bed.SkipTime();
-		Assert.Equal(FlowerBedManager.GrowState.NONE, bed.m_GrowState);
-		Assert.Equal(had + 1, PlayerController.GetItemCount(flower));
-		Assert.False(FlowerBedController.I.IsFirstGet(flower));
+		EngineHost.RunFrames(10);
+		Tap(bed.gameObject);
+		GrowMeter meter = UIController.sInstance.m_GrowMeter;
+		Assert.True(meter.gameObject.activeSelf);
+		GameHost.Tap(meter.transform.Find("SkipButton").gameObject);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(EngineHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 90));
+		GameHost.Tap(useRuby.transform.Find("SkipTimeButtons/ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => bed.m_GrowState == FlowerBedManager.GrowState.NONE, 150));
+		Assert.Equal(1, PlayerController.GetItemCount(flower));
 		Assert.True(EngineHost.RunUntil(() =>
 		{
 			GameObject dialog = UIController._GetDialog("DialogNewFlower");
 			return dialog != null && dialog.activeSelf;
 		}, 120));
 		Assert.Equal(flower, UIController._GetDialog("DialogNewFlower").GetComponent<NewFlowerDialog>().m_Item);
-	}
-
-	// H1: a tap on an empty bed opens the seeds; a seed dragged onto it plants it.
-	[Fact]
-	public void SeedDroppedOnAnEmptyBedPlantsIt()
-	{
-		Boot();
-		GameObject popup = Object.Instantiate(Resources.Load<GameObject>("Field/FlowerBedPopUp"));
-		popup.name = "FlowerBedPopUp";
-		popup.transform.parent = UIController.sInstance.transform;
-		UIController.sInstance.m_FlowerBedPopUp = popup;
-		var bed = Place(ItemList.FLOWERBED, FreeCell(2), GameController.sInstance.m_FlowerBedBox).GetComponent<FlowerBedManager>();
-		PlayerController.AddItemCount(ItemList.FLORISTSEED1168, 3 - PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
-
-		Tap(bed.gameObject);
-		Assert.True(popup.activeSelf);
-		Transform seed = popup.transform.Find("FLORISTSEED1168");
-		Vector3 from = UIController.sInstance.m_UICamera.WorldToScreenPoint(seed.position);
-		Vector3 to = GameScreen(bed.GetComponent<BoxCollider>().bounds.center);
-		Input.SetMouse(from, true); EngineHost.Step();
-		for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / 4f), true); EngineHost.Step(); }
-		Input.SetMouse(to, false); EngineHost.Step();
-
-		Assert.Equal(FlowerBedManager.GrowState.GROWING, bed.m_GrowState);
-		Assert.Equal(2, PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
 	}
 
 	// H1 rule: the flower lottery draws each flower as often as the rates it is given say.
