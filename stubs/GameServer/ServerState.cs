@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json;
 
 namespace GameServer
 {
@@ -102,12 +103,12 @@ namespace GameServer
 			}
 		}
 
-		/// No campaign and no event running; tuning lists left out, so the game keeps its built-in tables.
+		/// No campaign and no event running; the flower bed and explorer tuning of Tuning.json.
 		public static Dictionary<string, object> DefaultParameters()
 		{
 			var none = new object[0];
 			Func<object> pointEvent = () => new Dictionary<string, object> { { "key", "" }, { "e_remaining", 0 }, { "b_remaining", 0 }, { "point", 0 }, { "count", 0 } };
-			return new Dictionary<string, object>
+			var parameters = new Dictionary<string, object>
 			{
 				{ "IS_CAMPAIGN", false }, { "MIN_RATE", 0 }, { "MAX_RATE", 0 }, { "TIME_REMAINING", 0 }, { "LEVEL_ENABLE_TO_PARTICIPATE_CAMPAIGN", 0 },
 				{ "IS_FISHING_CAMPAIGN", false }, { "FISHING_EVENT_VERSION", 0 }, { "FISHING_EVENT_TIME_REMAINING", 0 }, { "FISHING_EVENT_AIM_VALUE_ARRAY", none },
@@ -127,6 +128,12 @@ namespace GameServer
 				{ "IS_EVENT_BOARD_ENABLE", false }, { "IS_EVENT_BALLOON_ENABLE", false },
 				{ "LotRate_1", 0 }, { "LotRate_2", 0 },
 			};
+			using (Stream tuning = typeof(ServerState).Assembly.GetManifestResourceStream("GameServer.Tuning.json"))
+			using (JsonDocument doc = JsonDocument.Parse(tuning, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip }))
+			{
+				foreach (JsonProperty p in doc.RootElement.EnumerateObject()) parameters[p.Name] = p.Value.Clone();
+			}
+			return parameters;
 		}
 	}
 }

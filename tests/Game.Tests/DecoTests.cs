@@ -89,12 +89,15 @@ public class DecoTests
 
 	#region H1 flower beds
 
-	// H1: a flower bed bought and placed by the player; a tap opens the seeds and a seed dragged onto it plants it;
+	// H1: a flower bed bought and placed by the player (the shop's purchase; the shop sells it from level 25); a tap opens the seeds and a seed dragged onto it plants it;
 	// the wait skipped with rubies, it blooms and gives its flower.
 	[Fact]
 	public void ABoughtBedTakesADraggedSeedAndGivesItsFlower()
 	{
 		Boot();
+		// the server's flower and mineral tuning is taken whole
+		Assert.True(FlowerBedSettingsModel.IsEnable);
+		Assert.True(ExplorerParameterModel.IsEnable);
 		PlayerController.AddMoney(10000);
 		PlayerController.AddItemCount(ItemList.FLORISTSEED1168, -PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
 		// the shop opened by its button; the bed (shop level 25) taken as the shop's purchase does it, the shop closed,
