@@ -552,7 +552,15 @@ public partial class TouchController : MonoBehaviour
 		AmuseBuildingManager amuse = target.GetComponent<AmuseBuildingManager>();
 		if (amuse != null)
 		{
-			amuse.OnTap(inputPosition);
+			// A building under construction shows its meter (and the skip); a built one takes the tap.
+			if (amuse.IsBuilding)
+			{
+				UIController.GrowMeterActiveOn(amuse, meterPos);
+			}
+			else
+			{
+				amuse.OnTap(inputPosition);
+			}
 			return;
 		}
 		Akindo akindo = target.GetComponent<Akindo>();

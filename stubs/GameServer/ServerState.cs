@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 
 namespace GameServer
@@ -103,7 +104,7 @@ namespace GameServer
 			}
 		}
 
-		/// No campaign and no event running; the flower bed and explorer tuning of Tuning.json.
+		/// No campaign and no event running; the accessories on sale; the flower bed and explorer tuning of Tuning.json.
 		public static Dictionary<string, object> DefaultParameters()
 		{
 			var none = new object[0];
@@ -118,7 +119,10 @@ namespace GameServer
 				{ "IS_ACTIVE_CAMPAIGN_DECOPARTS", false }, { "CAMPAIGN_DECOPARTS_NAME", "" }, { "CAMPAIGN_DECOPARTS_TIME_REMAINING", 0 }, { "CAMPAIGN_DECOPARTS_ITEM_LIST", none },
 				{ "SHOP_DECOPARTS", none },
 				{ "IS_ORDER_REWARD_BONUS_EVENT", false }, { "ORDER_REWARD_BONUS_EVENT_REMAINING", 0 }, { "ORDER_REWARD_BONUS_TARGET_ITEMS", none },
-				{ "SHOP_ACCESSORY", none }, { "ACCESSORY_RECOMMEND_SPACE", none }, { "ACCESSORY_HEAD_SPACE", none }, { "ACCESSORY_BODY_SPACE", none },
+				// the accessories of the item table (1480-1495) on sale, on recommend shelves of four
+				{ "SHOP_ACCESSORY", Enumerable.Range(1480, 16).Select(id => new Dictionary<string, object> { { "id", id }, { "isBuyable", true }, { "rem", 1e9 } }).ToList() },
+				{ "ACCESSORY_RECOMMEND_SPACE", Enumerable.Range(0, 4).Select(i => new Dictionary<string, object> { { "items", Enumerable.Range(1480 + i * 4, 4).ToList() } }).ToList() },
+				{ "ACCESSORY_HEAD_SPACE", none }, { "ACCESSORY_BODY_SPACE", none },
 				{ "IS_SHOW_ACCESSORY_NEWS", false },
 				{ "FLOWER_POINT_EVENT", pointEvent() }, { "EXPLORER_POINT_EVENT", pointEvent() },
 				{ "FUNASSYI_ORDER_EVENT", new Dictionary<string, object> { { "e_remaining", 0 } } },

@@ -232,3 +232,85 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 		CloseAll();
 	}
 }
+
+/// <summary>
+/// The accessory shop (I1) on an island the start boots with the server stand-in as it is.
+/// </summary>
+public class AccessoryShopBuiltTests
+{
+	// I1: an accessory shop bought and placed by the player (the shop's purchase; it sells from level 15) is built;
+	// tapped, it opens for a cat with the mannequins of the accessories the server offers (the item table's 1480-1495
+	// that have their views: 1480, 1483, 1486).
+	[Fact]
+	public void TheBuiltShopShowsTheAccessoriesOnSale()
+	{
+		GameHost.Begin(TestWorld.Begin());
+		EngineHost.LoadLevel("Boot");
+		Assert.True(GameHost.RunUntilTitleOpen(300));
+		GameHost.Tap(GameObject.Find("Title/Start"));
+		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && TouchController.m_TouchableFlag && CatController.GetAllCat().Any(), 600));
+		GameHost.RunFrames(10);
+		PlayerController.AddMoney(10000);
+
+		bool blocked = BootController.startGameBlocked;
+		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		if (blocked) GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
+		Assert.True(GameHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
+		ObjectManager placing = GameController.sInstance.ItemPurchase(ItemList.ACCESSORYSHOP);
+		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
+		Camera camera = TouchController.sInstance.m_GameCamera;
+		camera.transform.position = new Vector3(placing.transform.position.x + 5f, placing.transform.position.y + 5f, camera.transform.position.z);
+		GameHost.Step();
+		var empty = new HashSet<int>(MapController.GetEmptyMapId());
+		int column = MapController.m_MaxMapColumn;
+		int cell = empty.Where(id => Enumerable.Range(-2, 3).All(d => Enumerable.Range(0, 3).All(e => empty.Contains(id + d + e * column))))
+			.OrderBy(id => Vector3.Distance(MapController.m_MapGrid[id].m_MapPoint, placing.transform.position)).First();
+		Vector3 from = camera.WorldToScreenPoint(placing.GetComponent<BoxCollider>().bounds.center), to = camera.WorldToScreenPoint(MapController.m_MapGrid[cell].m_MapPoint);
+		Input.SetMouse(from, true); GameHost.Step();
+		for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / 4f), true); GameHost.Step(); }
+		Input.SetMouse(to, false); GameHost.Step();
+		GameHost.Tap(AssistButtons.sInstance.m_DecideButton);
+		GameHost.RunFrames(5);
+		Assert.False(TouchController.GetMovingModeFlag());
+		AmuseBuildingManager building = placing.GetComponent<AmuseBuildingManager>();
+		Assert.True(building.IsBuilding);
+
+		// the build skipped with rubies from its meter; the built shop tapped opens, tapped again it opens the shop
+		// (the finger on a part of the building that the HUD does not cover)
+		System.Action tapBuilding = () =>
+		{
+			Bounds box = placing.GetComponent<BoxCollider>().bounds;
+			Vector3 p = new[] { 0f, -0.3f, 0.3f, -0.6f, 0.6f }.Select(f => camera.WorldToScreenPoint(box.center + new Vector3(box.extents.x * f, box.extents.y * f, 0f)))
+				.First(q => Physics.RaycastAll(UIController.sInstance.m_UICamera.ScreenPointToRay(q)).Length == 0);
+			Input.SetMouse(p, true); GameHost.Step();
+			Input.SetMouse(p, false); GameHost.Step();
+			GameHost.Step();
+		};
+		tapBuilding();
+		GrowMeter meter = UIController.sInstance.m_GrowMeter;
+		Assert.True(meter.gameObject.activeSelf);
+		GameHost.Tap(meter.transform.Find("SkipButton").gameObject);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(GameHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 90));
+		GameHost.Tap(useRuby.transform.Find("NormalButtons/ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => building.HasBuildingCompletion, 150));
+		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 60));
+		tapBuilding();
+		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag && !building.HasBuildingCompletion, 30 * 10));
+		// the opening raised the level: its dialog closed by a tap
+		GameObject levelUp = null;
+		Assert.True(GameHost.RunUntil(() => (levelUp = UIController._GetDialog("DialogLevelUp")) != null && levelUp.activeSelf, 90));
+		GameHost.RunFrames(20);
+		GameHost.Tap(levelUp.transform.Find("ColliderBox").gameObject);
+		Assert.True(GameHost.RunUntil(() => !levelUp.activeSelf && Singleton<DialogManager>.I.ForefrontPanel == null, 90));
+		tapBuilding();
+		GameObject dialog = UIController._GetDialog("DialogAccessoryShop");
+		Assert.True(GameHost.RunUntil(() => dialog.activeSelf, 60));
+		GameHost.RunFrames(15);
+		Assert.Equal(new[] { "RECOMMEND_1480", "RECOMMEND_1483", "RECOMMEND_1486" },
+			dialog.GetComponentsInChildren<AccessoryMannequin>(true).Select(m => m.name).Where(n => n.StartsWith("RECOMMEND_")).OrderBy(n => n));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+}

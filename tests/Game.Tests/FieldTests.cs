@@ -248,26 +248,22 @@ public class FieldTests : System.IDisposable
 		Assert.True(UIController._GetDialog("DialogCaution").activeSelf);
 	}
 
-	// C5, C6: a star rock spawned on an empty cell; the pickaxe breaks it, its present is given and
-	// shown, the cell is free and the respawn clock starts.
+	// C5, C6: the star rock of a new island: the pickaxe dragged onto it breaks it, its present is given and shown,
+	// the cell is free and the respawn clock starts.
 	[Fact]
 	public void PickaxeBreaksStarRock()
 	{
 		Boot();
-		GameController game = GameController.sInstance;
-		int before = game.m_StarRockBox.transform.childCount;
-		int mapId = game.SetUpStarRock(new System.Collections.Generic.List<int>(MapController.GetEmptyMapId()), 1, new RockstarMasterModel())[0];
-		Assert.Equal(before + 1, game.m_StarRockBox.transform.childCount);
-		RockManager rock = game.m_StarRockBox.GetComponentsInChildren<RockManager>().First(r => r.GetComponent<ObjectManager>().m_MapId == mapId);
-		Assert.Equal((int)ItemList.ROCKSTAR, MapController.m_MapGrid[mapId].m_ObjectType);
-		GameController.SetStarRockTime(0);
+		RockManager rock = GameController.sInstance.m_StarRockBox.GetComponentsInChildren<RockManager>().Single();
+		int mapId = rock.GetComponent<ObjectManager>().m_MapId;
+		Assert.Equal(0L, GameController.GetStarRockTime());
 		SetCount(ItemList.PICKAX, 1);
 		int money = PlayerController.GetMoney();
 		int boxCount = PlayerController.GetCountInBox(ItemList.ROCKSTARDECO);
-		ItemList present = rock.m_RockStarItem;
-		int presentCount = PlayerController.GetItemCount(present);
+		var items = System.Enum.GetValues(typeof(ItemList)).Cast<ItemList>().Where(i => i > ItemList.NONE).Distinct().ToDictionary(i => i, PlayerController.GetItemCount);
 
 		Focus(rock.gameObject);
+		System.Console.WriteLine("DBG " + mapId + " ext " + MapController.m_MapGrid[mapId].m_IsExtended + " col " + rock.GetComponent<MeshCollider>().enabled + " box " + (rock.GetComponent<BoxCollider>() != null) + " tag " + rock.tag + " item " + rock.m_RockStarItem);
 		Tap(rock.gameObject);
 		Assert.True(UIController.sInstance.m_PickaxPopUp.activeSelf);
 		DragIcon(PopUpIcon(UIController.sInstance.m_PickaxPopUp, "PICKAX"), ObjScreen(rock.gameObject));
@@ -275,9 +271,12 @@ public class FieldTests : System.IDisposable
 		Assert.True(EngineHost.RunUntil(() => rock == null, 30 * 10));
 
 		Assert.Equal((int)ItemList.FIELD, MapController.m_MapGrid[mapId].m_ObjectType);
-		Assert.True(UIController._GetDialog("DialogRockStarItem").activeSelf);
-		Assert.True(PlayerController.GetMoney() > money || PlayerController.GetCountInBox(ItemList.ROCKSTARDECO) > boxCount
-			|| PlayerController.GetItemCount(present) > presentCount);
+		RockStarItemDialog dialog = UIController.GetDialog<RockStarItemDialog>("DialogRockStarItem");
+		Assert.True(dialog.gameObject.activeSelf);
+		string name = dialog.m_ItemName.GetComponent<TextMesh>().text;
+		Assert.True(PlayerController.GetMoney() > money && name == GameString.GetString("COIN")
+			|| PlayerController.GetCountInBox(ItemList.ROCKSTARDECO) == boxCount + 1 && name == GameString.GetString("ROCKSTARDECO")
+			|| items.Any(i => i.Key != ItemList.PICKAX && PlayerController.GetItemCount(i.Key) == i.Value + 1 && name == GameString.GetString(i.Key.ToString())), name);
 		Assert.NotEqual(0L, GameController.GetStarRockTime());
 	}
 
