@@ -34,7 +34,7 @@ namespace GameServer
 			ERR_FRIEND_ALREADY_FOLLOW = 18014, ERR_FRIEND_CAN_NOT_APPLY_OVER_MY_FOLLOW_MAX_COUNT = 18015,
 			ERR_FRIENDISLAND_ALREADY_REGISTERED = 20004, ERR_FRIENDISLAND_ALREADY_LIKE = 20013;
 
-		public const int PRESENT_RUBY = 1, PRESENT_COIN = 2;
+		public const int PRESENT_RUBY = 1, PRESENT_COIN = 2, PRESENT_ITEM = 1000;
 
 		/// The ways rubies are spent (the game's UseRubyType names and "buy_fishingrod").
 		static readonly HashSet<string> RubyUseTypes = new HashSet<string>
@@ -84,7 +84,7 @@ namespace GameServer
 			{ "/achievement/deposit", DepositAchievement },
 			{ "/sns/facebookreward", FacebookReward },
 			{ "/friendisland/catfood", Catfood },
-			{ "/friendisland/funassyi", r => { r.User.FunassyiCount++; return Ok(); } },
+			{ "/friendisland/funassyi", Funassyi },
 			{ "/rockstar/param", r => Ok("maxStarNum", r.State.RockstarMaxCount, "interval", r.State.RockstarInterval) },
 			{ "/server/parameter", r => Ok(r.State.EventParameters.SelectMany(p => new object[] { p.Key, p.Value }).ToArray()) },
 			{ "/tutorial/skipnote", r => Ok("elements", r.State.TutorialSkips.Select(t => Obj("tutorialName", t.Key, "userIds", t.Value)).ToList()) },
@@ -301,6 +301,14 @@ namespace GameServer
 			r.User.CatfoodCount++;
 			r.User.AddPresent(PRESENT_COIN, r.State.CatfoodCoins, "Cat food", "Found in a cat food can");
 			return Ok("type", PRESENT_COIN, "count", r.State.CatfoodCoins);
+		}
+
+		/// The Funassyi visiting a friend's island gives its pears to the player's present box (the item's ObjectId as its name).
+		static Dictionary<string, object> Funassyi(Request r)
+		{
+			r.User.FunassyiCount++;
+			r.User.AddPresent(PRESENT_ITEM + r.State.FunassyiPearId, r.State.FunassyiPears, r.State.FunassyiPearId.ToString(), "From the Funassyi");
+			return Ok();
 		}
 		#endregion
 

@@ -29,6 +29,9 @@ namespace GameServer
 		public int AchievementRubies = 1;
 		public int FacebookRubies = 1;
 		public int CatfoodCoins = 100;
+		/// The pears (item PEARFUNASSYI, ObjectId 273) the Funassyi on a friend's island gives.
+		public int FunassyiPearId = 273;
+		public int FunassyiPears = 1;
 
 		/// Tutorials to skip: tutorial name -> user ids (-99999: every user).
 		public Dictionary<string, List<int>> TutorialSkips = new Dictionary<string, List<int>>();

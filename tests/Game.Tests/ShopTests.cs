@@ -477,7 +477,8 @@ public class ShopTests
 	}
 
 	// E6: the Funassyi waiting in a friend's saved shop line comes along on a visit; a tap asks the
-	// server for its gift once, with touch off meanwhile, and shows FUNASSYIPEAR_GET_TEXT.
+	// server for its gift once, with touch off meanwhile, and shows FUNASSYIPEAR_GET_TEXT; its pears wait in
+	// the player's present box; a second tap gives nothing more.
 	[Fact]
 	public void TheFunassyiOnAFriendsIslandGivesItsGiftOnce()
 	{
@@ -513,10 +514,18 @@ public class ShopTests
 			var ok = Dialog<OkDialog>("DialogOk");
 			WaitOpened(ok);
 			Assert.Equal(GameString.GetString("FUNASSYIPEAR_GET_TEXT"), Text(ok, "Message"));
-			Press(ok, "OkButton");
-			funa.TapFunassyi();
+			GameHost.Tap(ok.transform.Find("OkButton").gameObject);
+			Assert.True(EngineHost.RunUntil(() => !ok.gameObject.activeSelf && TouchController.m_TouchableFlag, 60));
+			point = TouchController.sInstance.m_GameCamera.WorldToScreenPoint(funa.transform.position);
+			Input.SetMouse(point, true);
+			EngineHost.Step();
+			Input.SetMouse(point, false);
 			EngineHost.RunFrames(60);
-			lock (state) Assert.Equal(1, me.FunassyiCount);
+			lock (state)
+			{
+				Assert.Equal(1, me.FunassyiCount);
+				Assert.Equal(state.FunassyiPears, me.Presents.Single(p => p.Type == 1000 + (int)ItemList.PEARFUNASSYI).Count);
+			}
 			Assert.True(TouchController.m_TouchableFlag);
 		}
 		finally
