@@ -321,7 +321,7 @@ public class MapController : MonoBehaviour
                 }
             }
         }
-        else if (id == (int)ItemList.STARROCK)
+        else if (id == (int)ItemList.ROCKSTAR)
         {
             foreach (Transform number in GameController.sInstance.m_StarRockBox.transform)
             {

@@ -20,10 +20,11 @@ public class FieldTests : System.IDisposable
 	}
 
 	/// The boot as the start runs it, then the player on the island.
-	static void Boot()
+	static void Boot(System.Action<GameServer.ServerState> server = null)
 	{
 		LeaveFriendIsland();
 		GameHost.Begin(TestWorld.Begin());
+		if (server != null) server(GameHost.Server.State);
 		EngineHost.LoadLevel("Boot");
 		StartFromTitle();
 		Assert.NotNull(GameController.sInstance);
@@ -248,22 +249,44 @@ public class FieldTests : System.IDisposable
 		Assert.True(UIController._GetDialog("DialogCaution").activeSelf);
 	}
 
-	// C5, C6: the star rock of a new island: the pickaxe dragged onto it breaks it, its present is given and shown,
-	// the cell is free and the respawn clock starts.
+	// C5, C6: the star rock of a new island stands across the river: with level 20 the broken bridge is repaired (paid
+	// with coins, the wait skipped with rubies), the land beyond opens and the pickaxe dragged onto the rock breaks
+	// it; its present is given and shown, the cell is free and the respawn clock starts.
 	[Fact]
 	public void PickaxeBreaksStarRock()
 	{
-		Boot();
+		Boot(server => server.StartRuby = 100);
 		RockManager rock = GameController.sInstance.m_StarRockBox.GetComponentsInChildren<RockManager>().Single();
 		int mapId = rock.GetComponent<ObjectManager>().m_MapId;
 		Assert.Equal(0L, GameController.GetStarRockTime());
+		while (PlayerController.GetLevel() < 20) PlayerController.AddExperience(PlayerController.GetNextLevelExperience() - PlayerController.GetExperience());
+		GameObject levelUp = null;
+		Assert.True(EngineHost.RunUntil(() => (levelUp = UIController._GetDialog("DialogLevelUp")) != null && levelUp.activeSelf, 90));
+		EngineHost.RunFrames(20);
+		GameHost.Tap(levelUp.transform.Find("ColliderBox").gameObject);
+		Assert.True(EngineHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null && TouchController.m_TouchableFlag, 90));
+		ExtendFieldManager bridge = MapController.sInstance.m_BrokenBridge;
+		PlayerController.AddMoney(bridge.GetPrice());
+
+		Focus(bridge.gameObject);
+		Tap(bridge.gameObject);
+		ExtendFieldDialog extend = UIController.GetDialog<ExtendFieldDialog>("DialogExtendField");
+		Assert.True(EngineHost.RunUntil(() => extend.GetState() == PanelState.OPENED, 60));
+		GameHost.Tap(extend.transform.Find("ConsumeButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => bridge.m_IsExtending && Singleton<DialogManager>.I.ForefrontPanel == null, 90));
+		Tap(bridge.gameObject);
+		GameHost.Tap(UIController.sInstance.m_GrowMeter.transform.Find("SkipButton").gameObject);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(EngineHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 90));
+		GameHost.Tap(useRuby.GetComponentsInChildren<ButtonManager>().First(b => b.name == "ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => !bridge.m_IsExtending && !useRuby.gameObject.activeSelf, 150));
+		Assert.True(MapController.m_MapGrid[mapId].m_IsExtended);
+
 		SetCount(ItemList.PICKAX, 1);
 		int money = PlayerController.GetMoney();
 		int boxCount = PlayerController.GetCountInBox(ItemList.ROCKSTARDECO);
 		var items = System.Enum.GetValues(typeof(ItemList)).Cast<ItemList>().Where(i => i > ItemList.NONE).Distinct().ToDictionary(i => i, PlayerController.GetItemCount);
-
 		Focus(rock.gameObject);
-		System.Console.WriteLine("DBG " + mapId + " ext " + MapController.m_MapGrid[mapId].m_IsExtended + " col " + rock.GetComponent<MeshCollider>().enabled + " box " + (rock.GetComponent<BoxCollider>() != null) + " tag " + rock.tag + " item " + rock.m_RockStarItem);
 		Tap(rock.gameObject);
 		Assert.True(UIController.sInstance.m_PickaxPopUp.activeSelf);
 		DragIcon(PopUpIcon(UIController.sInstance.m_PickaxPopUp, "PICKAX"), ObjScreen(rock.gameObject));
