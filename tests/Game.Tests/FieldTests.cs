@@ -316,6 +316,33 @@ public class FieldTests : System.IDisposable
 		return obj;
 	}
 
+	/// An item bought as the shop's purchase does it: the shop opened by its button, the item taken, the shop closed
+	/// by its button (the main shop's own buying is another issue's). The item waits to be placed.
+	static ObjectManager Buy(ItemList item)
+	{
+		bool blocked = BootController.startGameBlocked;
+		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		if (blocked) GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
+		ObjectManager obj = GameController.sInstance.ItemPurchase(item);
+		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
+		Assert.True(TouchController.GetMovingModeFlag());
+		return obj;
+	}
+
+	/// The bought item moved onto the free cell nearest to it and decided.
+	static void Place(ObjectManager obj)
+	{
+		Focus(obj.gameObject);
+		int free = MapController.GetEmptyMapId().OrderBy(id => Vector3.Distance(MapController.m_MapGrid[id].m_MapPoint, obj.transform.position)).First();
+		DragTo(obj, free);
+		Decide();
+		Assert.False(TouchController.GetMovingModeFlag());
+		Assert.Equal((int)obj.m_Item, MapController.m_MapGrid[free].m_ObjectType);
+	}
+
 	/// Drags the moving object onto the cell mapId.
 	static void DragTo(ObjectManager obj, int mapId)
 	{
@@ -488,20 +515,19 @@ public class FieldTests : System.IDisposable
 		Assert.True(kanban.m_IsExtending);
 	}
 
-	// C4: a placed fruit tree waits for water; watered it grows its fruit, and the basket dragged over
-	// the fruits takes each of them; with none left the tree waits again.
+	// C4: a fruit tree bought and placed waits for water; watered it grows (the wait skipped with rubies from its
+	// meter) and bears fruit, and the basket dragged over the fruits takes each of them; with none left the tree
+	// waits again.
 	[Fact]
 	public void WateredTreeBearsFruitTakenWithBasket()
 	{
 		Boot();
-		// A banana tree as placing a bought one leaves it.
-		GameObject obj = Object.Instantiate(Resources.Load<GameObject>("BANANATREE"));
-		obj.name = "BANANATREE";
-		obj.transform.parent = GameController.sInstance.m_ValuableTreeBox.transform;
-		obj.GetComponent<ObjectManager>().SetOnMap(MapController.GetEmptyMapId().First(), (int)ItemList.BANANATREE);
+		PlayerController.AddMoney(1000);
+		ObjectManager placed = Buy(ItemList.BANANATREE);
+		Place(placed);
+		GameObject obj = placed.gameObject;
 		TreeManager tree = obj.GetComponent<TreeManager>();
-		tree.SetWait();
-		EngineHost.Step();
+		Assert.Equal(TreeManager.TreeState.WAIT, tree.m_State);
 		Focus(obj);
 
 		Tap(obj);
@@ -511,8 +537,12 @@ public class FieldTests : System.IDisposable
 		DragIcon(can, UIScreen(can));
 		Assert.Equal(TreeManager.TreeState.GROW, tree.m_State);
 
-		tree.SkipTime();
-		Assert.Equal(TreeManager.TreeState.FRUIT, tree.m_State);
+		Tap(obj);
+		GameHost.Tap(UIController.sInstance.m_GrowMeter.transform.Find("SkipButton").gameObject);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(EngineHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 90));
+		GameHost.Tap(useRuby.GetComponentsInChildren<ButtonManager>().First(b => b.name == "ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => tree.m_State == TreeManager.TreeState.FRUIT && !useRuby.gameObject.activeSelf, 150));
 		int bananas = PlayerController.GetItemCount(ItemList.BANANA);
 		FruitManager[] fruits = obj.GetComponentsInChildren<FruitManager>();
 		Tap(obj);
