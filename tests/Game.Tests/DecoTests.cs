@@ -25,18 +25,9 @@ public class DecoTests
 			GameHost.Tap(GameObject.Find("Title/Start"));
 			EngineHost.RunUntil(() => BootController.sInstance == null || BootController.sInstance.m_opening == null, 300);
 		}
+		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 600));
 		EngineHost.RunFrames(10);
-		TouchController.m_TouchableFlag = true;
 		Assert.NotNull(GameController.sInstance);
-		foreach (MapGridController grid in MapController.m_MapGrid)
-		{
-			if (grid.m_IsExtended && grid.m_ObjectType == -1)
-			{
-				grid.m_ObjectType = (int)ItemList.FIELD;
-				grid.m_TileType = (int)ItemList.FIELD;
-			}
-		}
-		MapController.SetEmptyMapId();
 	}
 
 	/// A free cell whose neighbourhood (radius cells each way) is free too.
@@ -71,6 +62,37 @@ public class DecoTests
 		return obj;
 	}
 
+	/// An item bought by the player: the shop opened by its button, the item taken as the shop's purchase does it (the
+	/// main shop's own buying is another issue's), the shop closed by its button, the item dragged onto the free cells
+	/// nearest to it (its footprint runs side cells left and down) and decided.
+	static ObjectManager BuyAndPlace(ItemList item, int side = 1)
+	{
+		bool blocked = BootController.startGameBlocked;
+		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		if (blocked) GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
+		ObjectManager placing = GameController.sInstance.ItemPurchase(item);
+		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
+		Transform cam = TouchController.sInstance.m_GameCamera.transform;
+		cam.position = new Vector3(placing.transform.position.x + 5f, placing.transform.position.y + 5f, cam.position.z);
+		EngineHost.Step();
+		var empty = new HashSet<int>(MapController.GetEmptyMapId());
+		int column = MapController.m_MaxMapColumn;
+		int cell = empty.Where(id => Enumerable.Range(-side - 1, side + 3).All(d => Enumerable.Range(-2, side + 3).All(e => empty.Contains(id + d + e * column))))
+			.OrderBy(id => Vector3.Distance(MapController.m_MapGrid[id].m_MapPoint, placing.transform.position)).First();
+		Vector3 from = GameScreen(placing.GetComponent<BoxCollider>().bounds.center), to = GameScreen(MapController.m_MapGrid[cell].m_MapPoint);
+		Input.SetMouse(from, true); EngineHost.Step();
+		for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / 4f), true); EngineHost.Step(); }
+		Input.SetMouse(to, false); EngineHost.Step();
+		GameHost.Tap(AssistButtons.sInstance.m_DecideButton);
+		EngineHost.RunFrames(5);
+		Assert.False(TouchController.GetMovingModeFlag());
+		Assert.Equal((int)item, MapController.m_MapGrid[cell].m_ObjectType);
+		return placing;
+	}
+
 	static Vector3 GameScreen(Vector3 world) { return TouchController.sInstance.m_GameCamera.WorldToScreenPoint(world); }
 
 	/// The finger on the middle of the object's tap box, after scrolling it into view.
@@ -100,29 +122,7 @@ public class DecoTests
 		Assert.True(ExplorerParameterModel.IsEnable);
 		PlayerController.AddMoney(10000);
 		PlayerController.AddItemCount(ItemList.FLORISTSEED1168, -PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
-		// the shop opened by its button; the bed (shop level 25) taken as the shop's purchase does it, the shop closed,
-		// the bed moved onto a free cell and decided
-		bool blocked = BootController.startGameBlocked;
-		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
-		if (blocked) GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
-		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
-		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
-		ObjectManager placing = GameController.sInstance.ItemPurchase(ItemList.FLOWERBED);
-		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
-		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
-		Transform cam = TouchController.sInstance.m_GameCamera.transform;
-		cam.position = new Vector3(placing.transform.position.x + 5f, placing.transform.position.y + 5f, cam.position.z);
-		EngineHost.Step();
-		var empty = new HashSet<int>(MapController.GetEmptyMapId());
-		int cell = empty.Where(id => Enumerable.Range(-2, 5).All(d => empty.Contains(id + d) && empty.Contains(id + d * MapController.m_MaxMapColumn)))
-			.OrderBy(id => Vector3.Distance(MapController.m_MapGrid[id].m_MapPoint, placing.transform.position)).First();
-		Vector3 from = GameScreen(placing.GetComponent<BoxCollider>().bounds.center), to = GameScreen(MapController.m_MapGrid[cell].m_MapPoint);
-		Input.SetMouse(from, true); EngineHost.Step();
-		for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / 4f), true); EngineHost.Step(); }
-		Input.SetMouse(to, false); EngineHost.Step();
-		GameHost.Tap(AssistButtons.sInstance.m_DecideButton);
-		EngineHost.RunFrames(5);
-		Assert.False(TouchController.GetMovingModeFlag());
+		BuyAndPlace(ItemList.FLOWERBED);
 		var bed = GameController.sInstance.m_FlowerBedBox.GetComponentsInChildren<FlowerBedManager>().Single();
 
 		// without seeds the caution names the seed; with seeds the drag plants the bed
@@ -253,31 +253,38 @@ public class DecoTests
 
 	#region C8 decorations
 
-	// C8: a tap on a pond plays its ripple.
+	// C8: a pond bought and placed by the player; a tap on it plays its ripple.
 	[Fact]
 	public void ATappedPondRipples()
 	{
 		Boot();
-		GameObject pond = Place(ItemList.BIGPOND, FreeCell(2), GameController.sInstance.m_Game);
+		PlayerController.AddMoney(1000);
+		GameObject pond = BuyAndPlace(ItemList.BIGPOND, 2).gameObject;
 		Animation ripple = pond.transform.Find("Ripple").GetComponent<Animation>();
 		Assert.False(ripple.IsPlaying(DecoPond.RIPPLE_CLIP));
-		// a cat walking in front of the pond would take the tap
-		foreach (Character cat in CatController.GetAllCat()) cat.gameObject.SetActive(false);
 
-		Tap(pond);
+		// the finger on the pond where no cat walks in front of it
+		Transform cam = TouchController.sInstance.m_GameCamera.transform;
+		cam.position = new Vector3(pond.transform.position.x + 5f, pond.transform.position.y + 5f, cam.position.z);
+		EngineHost.Step();
+		Bounds box = pond.GetComponent<BoxCollider>().bounds;
+		Vector3 p = new[] { 0f, -0.4f, 0.4f, -0.7f, 0.7f }.Select(f => GameScreen(box.center + new Vector3(box.extents.x * f, 0f, 0f)))
+			.First(q => Physics.RaycastAll(TouchController.sInstance.m_GameCamera.ScreenPointToRay(q)).All(h => h.transform.tag != "Chara"));
+		Input.SetMouse(p, true); EngineHost.Step();
+		Input.SetMouse(p, false); EngineHost.Step();
+		EngineHost.Step();
 		Assert.True(ripple.gameObject.activeSelf);
 		Assert.True(ripple.IsPlaying(DecoPond.RIPPLE_CLIP));
 	}
 
-	// C8: a tap on a stage calls a cat to watch; the stage calls performers, the show starts, ends, and its audience
+	// C8: a stage bought and placed by the player; a tap on it calls a cat to watch; the stage calls performers, the show starts, ends, and its audience
 	// cheers.
 	[Fact]
 	public void AStagePerformanceWithItsVisitorsStartsAndEnds()
 	{
 		Boot();
-		PlayerController.AddItemCount(ItemList.NYANKO, 4);
-		CatController.CreateFreeCats(4);
-		Stage stage = Place(ItemList.EASTERSTAGE, FreeCell(-2, 2, -1, 2), GameController.sInstance.m_Game).GetComponent<Stage>();
+		PlayerController.AddMoney(1000);
+		Stage stage = BuyAndPlace(ItemList.EASTERSTAGE, 2).GetComponent<Stage>();
 		EngineHost.RunFrames(5);
 
 		Tap(stage.gameObject);
