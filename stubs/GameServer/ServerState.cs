@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text.Json;
 
 namespace GameServer
 {
@@ -27,6 +29,9 @@ namespace GameServer
 		public int AchievementRubies = 1;
 		public int FacebookRubies = 1;
 		public int CatfoodCoins = 100;
+		/// The pears (item PEARFUNASSYI, ObjectId 273) the Funassyi on a friend's island gives.
+		public int FunassyiPearId = 273;
+		public int FunassyiPears = 1;
 
 		/// Tutorials to skip: tutorial name -> user ids (-99999: every user).
 		public Dictionary<string, List<int>> TutorialSkips = new Dictionary<string, List<int>>();
@@ -102,12 +107,12 @@ namespace GameServer
 			}
 		}
 
-		/// No campaign and no event running; tuning lists left out, so the game keeps its built-in tables.
+		/// No campaign and no event running; the accessories on sale; the flower bed and explorer tuning of Tuning.json.
 		public static Dictionary<string, object> DefaultParameters()
 		{
 			var none = new object[0];
 			Func<object> pointEvent = () => new Dictionary<string, object> { { "key", "" }, { "e_remaining", 0 }, { "b_remaining", 0 }, { "point", 0 }, { "count", 0 } };
-			return new Dictionary<string, object>
+			var parameters = new Dictionary<string, object>
 			{
 				{ "IS_CAMPAIGN", false }, { "MIN_RATE", 0 }, { "MAX_RATE", 0 }, { "TIME_REMAINING", 0 }, { "LEVEL_ENABLE_TO_PARTICIPATE_CAMPAIGN", 0 },
 				{ "IS_FISHING_CAMPAIGN", false }, { "FISHING_EVENT_VERSION", 0 }, { "FISHING_EVENT_TIME_REMAINING", 0 }, { "FISHING_EVENT_AIM_VALUE_ARRAY", none },
@@ -117,7 +122,10 @@ namespace GameServer
 				{ "IS_ACTIVE_CAMPAIGN_DECOPARTS", false }, { "CAMPAIGN_DECOPARTS_NAME", "" }, { "CAMPAIGN_DECOPARTS_TIME_REMAINING", 0 }, { "CAMPAIGN_DECOPARTS_ITEM_LIST", none },
 				{ "SHOP_DECOPARTS", none },
 				{ "IS_ORDER_REWARD_BONUS_EVENT", false }, { "ORDER_REWARD_BONUS_EVENT_REMAINING", 0 }, { "ORDER_REWARD_BONUS_TARGET_ITEMS", none },
-				{ "SHOP_ACCESSORY", none }, { "ACCESSORY_RECOMMEND_SPACE", none }, { "ACCESSORY_HEAD_SPACE", none }, { "ACCESSORY_BODY_SPACE", none },
+				// the accessories of the item table (1480-1495) on sale, on recommend shelves of four
+				{ "SHOP_ACCESSORY", Enumerable.Range(1480, 16).Select(id => new Dictionary<string, object> { { "id", id }, { "isBuyable", true }, { "rem", 1e9 } }).ToList() },
+				{ "ACCESSORY_RECOMMEND_SPACE", Enumerable.Range(0, 4).Select(i => new Dictionary<string, object> { { "items", Enumerable.Range(1480 + i * 4, 4).ToList() } }).ToList() },
+				{ "ACCESSORY_HEAD_SPACE", none }, { "ACCESSORY_BODY_SPACE", none },
 				{ "IS_SHOW_ACCESSORY_NEWS", false },
 				{ "FLOWER_POINT_EVENT", pointEvent() }, { "EXPLORER_POINT_EVENT", pointEvent() },
 				{ "FUNASSYI_ORDER_EVENT", new Dictionary<string, object> { { "e_remaining", 0 } } },
@@ -127,6 +135,12 @@ namespace GameServer
 				{ "IS_EVENT_BOARD_ENABLE", false }, { "IS_EVENT_BALLOON_ENABLE", false },
 				{ "LotRate_1", 0 }, { "LotRate_2", 0 },
 			};
+			using (Stream tuning = typeof(ServerState).Assembly.GetManifestResourceStream("GameServer.Tuning.json"))
+			using (JsonDocument doc = JsonDocument.Parse(tuning, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip }))
+			{
+				foreach (JsonProperty p in doc.RootElement.EnumerateObject()) parameters[p.Name] = p.Value.Clone();
+			}
+			return parameters;
 		}
 	}
 }

@@ -25,18 +25,9 @@ public class DecoTests
 			GameHost.Tap(GameObject.Find("Title/Start"));
 			EngineHost.RunUntil(() => BootController.sInstance == null || BootController.sInstance.m_opening == null, 300);
 		}
+		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 600));
 		EngineHost.RunFrames(10);
-		TouchController.m_TouchableFlag = true;
 		Assert.NotNull(GameController.sInstance);
-		foreach (MapGridController grid in MapController.m_MapGrid)
-		{
-			if (grid.m_IsExtended && grid.m_ObjectType == -1)
-			{
-				grid.m_ObjectType = (int)ItemList.FIELD;
-				grid.m_TileType = (int)ItemList.FIELD;
-			}
-		}
-		MapController.SetEmptyMapId();
 	}
 
 	/// A free cell whose neighbourhood (radius cells each way) is free too.
@@ -71,6 +62,37 @@ public class DecoTests
 		return obj;
 	}
 
+	/// An item bought by the player: the shop opened by its button, the item taken as the shop's purchase does it (the
+	/// main shop's own buying is another issue's), the shop closed by its button, the item dragged onto the free cells
+	/// nearest to it (its footprint runs side cells left and down) and decided.
+	static ObjectManager BuyAndPlace(ItemList item, int side = 1)
+	{
+		bool blocked = BootController.startGameBlocked;
+		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		if (blocked) GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
+		ObjectManager placing = GameController.sInstance.ItemPurchase(item);
+		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
+		Transform cam = TouchController.sInstance.m_GameCamera.transform;
+		cam.position = new Vector3(placing.transform.position.x + 5f, placing.transform.position.y + 5f, cam.position.z);
+		EngineHost.Step();
+		var empty = new HashSet<int>(MapController.GetEmptyMapId());
+		int column = MapController.m_MaxMapColumn;
+		int cell = empty.Where(id => Enumerable.Range(-side - 1, side + 3).All(d => Enumerable.Range(-2, side + 3).All(e => empty.Contains(id + d + e * column))))
+			.OrderBy(id => Vector3.Distance(MapController.m_MapGrid[id].m_MapPoint, placing.transform.position)).First();
+		Vector3 from = GameScreen(placing.GetComponent<BoxCollider>().bounds.center), to = GameScreen(MapController.m_MapGrid[cell].m_MapPoint);
+		Input.SetMouse(from, true); EngineHost.Step();
+		for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / 4f), true); EngineHost.Step(); }
+		Input.SetMouse(to, false); EngineHost.Step();
+		GameHost.Tap(AssistButtons.sInstance.m_DecideButton);
+		EngineHost.RunFrames(5);
+		Assert.False(TouchController.GetMovingModeFlag());
+		Assert.Equal((int)item, MapController.m_MapGrid[cell].m_ObjectType);
+		return placing;
+	}
+
 	static Vector3 GameScreen(Vector3 world) { return TouchController.sInstance.m_GameCamera.WorldToScreenPoint(world); }
 
 	/// The finger on the middle of the object's tap box, after scrolling it into view.
@@ -89,59 +111,61 @@ public class DecoTests
 
 	#region H1 flower beds
 
-	// H1: a seed planted in a bed (as the seed dropped on it does) uses one seed and grows a flower of
-	// that seed's table; blooming gives the flower, records it and, the first time, shows it in the
-	// new-flower dialog.
+	// H1: a flower bed bought and placed by the player (the shop's purchase; the shop sells it from level 25); a tap opens the seeds and a seed dragged onto it plants it;
+	// the wait skipped with rubies, it blooms and gives its flower.
 	[Fact]
-	public void APlantedBedBloomsIntoAFlowerShownTheFirstTime()
+	public void ABoughtBedTakesADraggedSeedAndGivesItsFlower()
 	{
 		Boot();
-		var bed = Place(ItemList.FLOWERBED, FreeCell(2), GameController.sInstance.m_FlowerBedBox).GetComponent<FlowerBedManager>();
-		PlayerController.AddItemCount(ItemList.FLORISTSEED1170, 2 - PlayerController.GetItemCount(ItemList.FLORISTSEED1170));
+		// the server's flower and mineral tuning is taken whole
+		Assert.True(FlowerBedSettingsModel.IsEnable);
+		Assert.True(ExplorerParameterModel.IsEnable);
+		PlayerController.AddMoney(10000);
+		PlayerController.AddItemCount(ItemList.FLORISTSEED1168, -PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
+		BuyAndPlace(ItemList.FLOWERBED);
+		var bed = GameController.sInstance.m_FlowerBedBox.GetComponentsInChildren<FlowerBedManager>().Single();
 
-		bed.PlantFlowerSeed(ItemList.FLORISTSEED1170.ToString());
-		Assert.Equal(1, PlayerController.GetItemCount(ItemList.FLORISTSEED1170));
+		// without seeds the caution names the seed; with seeds the drag plants the bed
+		GameObject popup = UIController.sInstance.m_FlowerBedPopUp;
+		System.Action dragSeed = () =>
+		{
+			Tap(bed.gameObject);
+			Assert.True(popup.activeSelf);
+			Vector3 start = UIController.sInstance.m_UICamera.WorldToScreenPoint(popup.transform.Find("FLORISTSEED1168").position);
+			Vector3 end = GameScreen(bed.GetComponent<BoxCollider>().bounds.center);
+			Input.SetMouse(start, true); EngineHost.Step();
+			for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(start, end, i / 4f), true); EngineHost.Step(); }
+			Input.SetMouse(end, false); EngineHost.Step();
+		};
+		dragSeed();
+		CautionDialog caution = UIController.GetDialog<CautionDialog>("DialogCaution");
+		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 90));
+		Assert.Equal(GameString.GetString("FLORISTSEED1168") + " has run out.", caution.transform.Find("CautionText").GetComponent<TextMesh>().text);
+		GameHost.Tap(caution.transform.Find("CloseButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => !caution.gameObject.activeSelf, 60));
+		PlayerController.AddItemCount(ItemList.FLORISTSEED1168, 3);
+		dragSeed();
 		Assert.Equal(FlowerBedManager.GrowState.GROWING, bed.m_GrowState);
+		Assert.Equal(2, PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
 		ItemList flower = bed.m_GrowItem;
-		Assert.Contains(flower, FlowerBedSettings.FLOWER_POP_RATE[ItemList.FLORISTSEED1170].Keys);
-		Assert.True(bed.GetRemainingTime() > 0);
-		int had = PlayerController.GetItemCount(flower);
+		Assert.Contains(flower, FlowerBedSettings.FLOWER_POP_RATE[ItemList.FLORISTSEED1168].Keys);
 
-		bed.SkipTime();
-		Assert.Equal(FlowerBedManager.GrowState.NONE, bed.m_GrowState);
-		Assert.Equal(had + 1, PlayerController.GetItemCount(flower));
-		Assert.False(FlowerBedController.I.IsFirstGet(flower));
+		EngineHost.RunFrames(10);
+		Tap(bed.gameObject);
+		GrowMeter meter = UIController.sInstance.m_GrowMeter;
+		Assert.True(meter.gameObject.activeSelf);
+		GameHost.Tap(meter.transform.Find("SkipButton").gameObject);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(EngineHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 90));
+		GameHost.Tap(useRuby.transform.Find("SkipTimeButtons/ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => bed.m_GrowState == FlowerBedManager.GrowState.NONE, 150));
+		Assert.Equal(1, PlayerController.GetItemCount(flower));
 		Assert.True(EngineHost.RunUntil(() =>
 		{
 			GameObject dialog = UIController._GetDialog("DialogNewFlower");
 			return dialog != null && dialog.activeSelf;
 		}, 120));
 		Assert.Equal(flower, UIController._GetDialog("DialogNewFlower").GetComponent<NewFlowerDialog>().m_Item);
-	}
-
-	// H1: a tap on an empty bed opens the seeds; a seed dragged onto it plants it.
-	[Fact]
-	public void SeedDroppedOnAnEmptyBedPlantsIt()
-	{
-		Boot();
-		GameObject popup = Object.Instantiate(Resources.Load<GameObject>("Field/FlowerBedPopUp"));
-		popup.name = "FlowerBedPopUp";
-		popup.transform.parent = UIController.sInstance.transform;
-		UIController.sInstance.m_FlowerBedPopUp = popup;
-		var bed = Place(ItemList.FLOWERBED, FreeCell(2), GameController.sInstance.m_FlowerBedBox).GetComponent<FlowerBedManager>();
-		PlayerController.AddItemCount(ItemList.FLORISTSEED1168, 3 - PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
-
-		Tap(bed.gameObject);
-		Assert.True(popup.activeSelf);
-		Transform seed = popup.transform.Find("FLORISTSEED1168");
-		Vector3 from = UIController.sInstance.m_UICamera.WorldToScreenPoint(seed.position);
-		Vector3 to = GameScreen(bed.GetComponent<BoxCollider>().bounds.center);
-		Input.SetMouse(from, true); EngineHost.Step();
-		for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / 4f), true); EngineHost.Step(); }
-		Input.SetMouse(to, false); EngineHost.Step();
-
-		Assert.Equal(FlowerBedManager.GrowState.GROWING, bed.m_GrowState);
-		Assert.Equal(2, PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
 	}
 
 	// H1 rule: the flower lottery draws each flower as often as the rates it is given say.
@@ -229,31 +253,38 @@ public class DecoTests
 
 	#region C8 decorations
 
-	// C8: a tap on a pond plays its ripple.
+	// C8: a pond bought and placed by the player; a tap on it plays its ripple.
 	[Fact]
 	public void ATappedPondRipples()
 	{
 		Boot();
-		GameObject pond = Place(ItemList.BIGPOND, FreeCell(2), GameController.sInstance.m_Game);
+		PlayerController.AddMoney(1000);
+		GameObject pond = BuyAndPlace(ItemList.BIGPOND, 2).gameObject;
 		Animation ripple = pond.transform.Find("Ripple").GetComponent<Animation>();
 		Assert.False(ripple.IsPlaying(DecoPond.RIPPLE_CLIP));
-		// a cat walking in front of the pond would take the tap
-		foreach (Character cat in CatController.GetAllCat()) cat.gameObject.SetActive(false);
 
-		Tap(pond);
+		// the finger on the pond where no cat walks in front of it
+		Transform cam = TouchController.sInstance.m_GameCamera.transform;
+		cam.position = new Vector3(pond.transform.position.x + 5f, pond.transform.position.y + 5f, cam.position.z);
+		EngineHost.Step();
+		Bounds box = pond.GetComponent<BoxCollider>().bounds;
+		Vector3 p = new[] { 0f, -0.4f, 0.4f, -0.7f, 0.7f }.Select(f => GameScreen(box.center + new Vector3(box.extents.x * f, 0f, 0f)))
+			.First(q => Physics.RaycastAll(TouchController.sInstance.m_GameCamera.ScreenPointToRay(q)).All(h => h.transform.tag != "Chara"));
+		Input.SetMouse(p, true); EngineHost.Step();
+		Input.SetMouse(p, false); EngineHost.Step();
+		EngineHost.Step();
 		Assert.True(ripple.gameObject.activeSelf);
 		Assert.True(ripple.IsPlaying(DecoPond.RIPPLE_CLIP));
 	}
 
-	// C8: a tap on a stage calls a cat to watch; the stage calls performers, the show starts, ends, and its audience
+	// C8: a stage bought and placed by the player; a tap on it calls a cat to watch; the stage calls performers, the show starts, ends, and its audience
 	// cheers.
 	[Fact]
 	public void AStagePerformanceWithItsVisitorsStartsAndEnds()
 	{
 		Boot();
-		PlayerController.AddItemCount(ItemList.NYANKO, 4);
-		CatController.CreateFreeCats(4);
-		Stage stage = Place(ItemList.EASTERSTAGE, FreeCell(-2, 2, -1, 2), GameController.sInstance.m_Game).GetComponent<Stage>();
+		PlayerController.AddMoney(1000);
+		Stage stage = BuyAndPlace(ItemList.EASTERSTAGE, 2).GetComponent<Stage>();
 		EngineHost.RunFrames(5);
 
 		Tap(stage.gameObject);

@@ -20,10 +20,11 @@ public class FieldTests : System.IDisposable
 	}
 
 	/// The boot as the start runs it, then the player on the island.
-	static void Boot()
+	static void Boot(System.Action<GameServer.ServerState> server = null)
 	{
 		LeaveFriendIsland();
 		GameHost.Begin(TestWorld.Begin());
+		if (server != null) server(GameHost.Server.State);
 		EngineHost.LoadLevel("Boot");
 		StartFromTitle();
 		Assert.NotNull(GameController.sInstance);
@@ -250,25 +251,43 @@ public class FieldTests : System.IDisposable
 		Assert.True(UIController._GetDialog("DialogCaution").activeSelf);
 	}
 
-	// C5, C6: a star rock spawned on an empty cell; the pickaxe breaks it, its present is given and
-	// shown, the cell is free and the respawn clock starts.
+	// C5, C6: the star rock of a new island stands across the river: with level 20 the broken bridge is repaired (paid
+	// with coins, the wait skipped with rubies), the land beyond opens and the pickaxe dragged onto the rock breaks
+	// it; its present is given and shown, the cell is free and the respawn clock starts.
 	[Fact]
 	public void PickaxeBreaksStarRock()
 	{
-		Boot();
-		GameController game = GameController.sInstance;
-		int before = game.m_StarRockBox.transform.childCount;
-		int mapId = game.SetUpStarRock(new System.Collections.Generic.List<int>(MapController.GetEmptyMapId()), 1, new RockstarMasterModel())[0];
-		Assert.Equal(before + 1, game.m_StarRockBox.transform.childCount);
-		RockManager rock = game.m_StarRockBox.GetComponentsInChildren<RockManager>().First(r => r.GetComponent<ObjectManager>().m_MapId == mapId);
-		Assert.Equal((int)ItemList.ROCKSTAR, MapController.m_MapGrid[mapId].m_ObjectType);
-		GameController.SetStarRockTime(0);
+		Boot(server => server.StartRuby = 100);
+		RockManager rock = GameController.sInstance.m_StarRockBox.GetComponentsInChildren<RockManager>().Single();
+		int mapId = rock.GetComponent<ObjectManager>().m_MapId;
+		Assert.Equal(0L, GameController.GetStarRockTime());
+		while (PlayerController.GetLevel() < 20) PlayerController.AddExperience(PlayerController.GetNextLevelExperience() - PlayerController.GetExperience());
+		GameObject levelUp = null;
+		Assert.True(EngineHost.RunUntil(() => (levelUp = UIController._GetDialog("DialogLevelUp")) != null && levelUp.activeSelf, 90));
+		EngineHost.RunFrames(20);
+		GameHost.Tap(levelUp.transform.Find("ColliderBox").gameObject);
+		Assert.True(EngineHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null && TouchController.m_TouchableFlag, 90));
+		ExtendFieldManager bridge = MapController.sInstance.m_BrokenBridge;
+		PlayerController.AddMoney(bridge.GetPrice());
+
+		Focus(bridge.gameObject);
+		Tap(bridge.gameObject);
+		ExtendFieldDialog extend = UIController.GetDialog<ExtendFieldDialog>("DialogExtendField");
+		Assert.True(EngineHost.RunUntil(() => extend.GetState() == PanelState.OPENED, 60));
+		GameHost.Tap(extend.transform.Find("ConsumeButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => bridge.m_IsExtending && Singleton<DialogManager>.I.ForefrontPanel == null, 90));
+		Tap(bridge.gameObject);
+		GameHost.Tap(UIController.sInstance.m_GrowMeter.transform.Find("SkipButton").gameObject);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(EngineHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 90));
+		GameHost.Tap(useRuby.GetComponentsInChildren<ButtonManager>().First(b => b.name == "ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => !bridge.m_IsExtending && !useRuby.gameObject.activeSelf, 150));
+		Assert.True(MapController.m_MapGrid[mapId].m_IsExtended);
+
 		SetCount(ItemList.PICKAX, 1);
 		int money = PlayerController.GetMoney();
 		int boxCount = PlayerController.GetCountInBox(ItemList.ROCKSTARDECO);
-		ItemList present = rock.m_RockStarItem;
-		int presentCount = PlayerController.GetItemCount(present);
-
+		var items = System.Enum.GetValues(typeof(ItemList)).Cast<ItemList>().Where(i => i > ItemList.NONE).Distinct().ToDictionary(i => i, PlayerController.GetItemCount);
 		Focus(rock.gameObject);
 		Tap(rock.gameObject);
 		Assert.True(UIController.sInstance.m_PickaxPopUp.activeSelf);
@@ -277,9 +296,12 @@ public class FieldTests : System.IDisposable
 		Assert.True(EngineHost.RunUntil(() => rock == null, 30 * 10));
 
 		Assert.Equal((int)ItemList.FIELD, MapController.m_MapGrid[mapId].m_ObjectType);
-		Assert.True(UIController._GetDialog("DialogRockStarItem").activeSelf);
-		Assert.True(PlayerController.GetMoney() > money || PlayerController.GetCountInBox(ItemList.ROCKSTARDECO) > boxCount
-			|| PlayerController.GetItemCount(present) > presentCount);
+		RockStarItemDialog dialog = UIController.GetDialog<RockStarItemDialog>("DialogRockStarItem");
+		Assert.True(dialog.gameObject.activeSelf);
+		string name = dialog.m_ItemName.GetComponent<TextMesh>().text;
+		Assert.True(PlayerController.GetMoney() > money && name == GameString.GetString("COIN")
+			|| PlayerController.GetCountInBox(ItemList.ROCKSTARDECO) == boxCount + 1 && name == GameString.GetString("ROCKSTARDECO")
+			|| items.Any(i => i.Key != ItemList.PICKAX && PlayerController.GetItemCount(i.Key) == i.Value + 1 && name == GameString.GetString(i.Key.ToString())), name);
 		Assert.NotEqual(0L, GameController.GetStarRockTime());
 	}
 
@@ -294,6 +316,33 @@ public class FieldTests : System.IDisposable
 		EngineHost.Step();
 		Assert.True(TouchController.GetMovingModeFlag());
 		return obj;
+	}
+
+	/// An item bought as the shop's purchase does it: the shop opened by its button, the item taken, the shop closed
+	/// by its button (the main shop's own buying is another issue's). The item waits to be placed.
+	static ObjectManager Buy(ItemList item)
+	{
+		bool blocked = BootController.startGameBlocked;
+		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		if (blocked) GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
+		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
+		ObjectManager obj = GameController.sInstance.ItemPurchase(item);
+		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
+		Assert.True(TouchController.GetMovingModeFlag());
+		return obj;
+	}
+
+	/// The bought item moved onto the free cell nearest to it and decided.
+	static void Place(ObjectManager obj)
+	{
+		Focus(obj.gameObject);
+		int free = MapController.GetEmptyMapId().OrderBy(id => Vector3.Distance(MapController.m_MapGrid[id].m_MapPoint, obj.transform.position)).First();
+		DragTo(obj, free);
+		Decide();
+		Assert.False(TouchController.GetMovingModeFlag());
+		Assert.Equal((int)obj.m_Item, MapController.m_MapGrid[free].m_ObjectType);
 	}
 
 	/// Drags the moving object onto the cell mapId.
@@ -468,20 +517,19 @@ public class FieldTests : System.IDisposable
 		Assert.True(kanban.m_IsExtending);
 	}
 
-	// C4: a placed fruit tree waits for water; watered it grows its fruit, and the basket dragged over
-	// the fruits takes each of them; with none left the tree waits again.
+	// C4: a fruit tree bought and placed waits for water; watered it grows (the wait skipped with rubies from its
+	// meter) and bears fruit, and the basket dragged over the fruits takes each of them; with none left the tree
+	// waits again.
 	[Fact]
 	public void WateredTreeBearsFruitTakenWithBasket()
 	{
 		Boot();
-		// A banana tree as placing a bought one leaves it.
-		GameObject obj = Object.Instantiate(Resources.Load<GameObject>("BANANATREE"));
-		obj.name = "BANANATREE";
-		obj.transform.parent = GameController.sInstance.m_ValuableTreeBox.transform;
-		obj.GetComponent<ObjectManager>().SetOnMap(MapController.GetEmptyMapId().First(), (int)ItemList.BANANATREE);
+		PlayerController.AddMoney(1000);
+		ObjectManager placed = Buy(ItemList.BANANATREE);
+		Place(placed);
+		GameObject obj = placed.gameObject;
 		TreeManager tree = obj.GetComponent<TreeManager>();
-		tree.SetWait();
-		EngineHost.Step();
+		Assert.Equal(TreeManager.TreeState.WAIT, tree.m_State);
 		Focus(obj);
 
 		Tap(obj);
@@ -491,8 +539,12 @@ public class FieldTests : System.IDisposable
 		DragIcon(can, UIScreen(can));
 		Assert.Equal(TreeManager.TreeState.GROW, tree.m_State);
 
-		tree.SkipTime();
-		Assert.Equal(TreeManager.TreeState.FRUIT, tree.m_State);
+		Tap(obj);
+		GameHost.Tap(UIController.sInstance.m_GrowMeter.transform.Find("SkipButton").gameObject);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(EngineHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 90));
+		GameHost.Tap(useRuby.GetComponentsInChildren<ButtonManager>().First(b => b.name == "ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => tree.m_State == TreeManager.TreeState.FRUIT && !useRuby.gameObject.activeSelf, 150));
 		int bananas = PlayerController.GetItemCount(ItemList.BANANA);
 		FruitManager[] fruits = obj.GetComponentsInChildren<FruitManager>();
 		Tap(obj);
