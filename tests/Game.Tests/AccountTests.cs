@@ -19,7 +19,7 @@ public class AccountTests : IDisposable
 		EngineHost.LoadLevel("Boot");
 		Assert.True(GameHost.RunUntilTitleOpen(600));
 		GameHost.Tap(GameObject.Find("Title/Start"));
-		RunUntil(() => BootController.sInstance.m_opening == null && SaveDataManager.GetLoadFinishFlag());
+		RunUntil(() => BootController.sInstance.m_opening == null && SaveDataManager.GetLoadFinishFlag() && TouchController.m_TouchableFlag);
 	}
 
 	public void Dispose()

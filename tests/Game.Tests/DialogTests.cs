@@ -15,7 +15,7 @@ public class DialogTests : IDisposable
 		EngineHost.LoadLevel("Boot");
 		Assert.True(GameHost.RunUntilTitleOpen(300));
 		GameHost.Tap(GameObject.Find("Title/Start"));
-		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && Dialogs.ForefrontPanel == null, 300));
+		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && TouchController.m_TouchableFlag && Dialogs.ForefrontPanel == null, 600));
 	}
 
 	public void Dispose()

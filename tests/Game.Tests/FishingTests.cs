@@ -19,7 +19,7 @@ public class FishingTests
 		EngineHost.LoadLevel("Boot");
 		Assert.True(GameHost.RunUntilTitleOpen(600));
 		GameHost.Tap(GameObject.Find("Title/Start"));
-		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && Singleton<DialogManager>.I.ForefrontPanel == null, 900));
+		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && TouchController.m_TouchableFlag && Singleton<DialogManager>.I.ForefrontPanel == null, 900));
 		FishingController fishing = FishingController.sInstance;
 		fishing.UnlockFishing();
 		return fishing;

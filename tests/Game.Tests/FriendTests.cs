@@ -36,7 +36,7 @@ public class FriendTests : IDisposable
 	{
 		Assert.True(GameHost.RunUntilTitleOpen(600));
 		GameHost.Tap(GameObject.Find("Title/Start"));
-		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && (!noDialog || Singleton<DialogManager>.I.ForefrontPanel == null), 900));
+		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && TouchController.m_TouchableFlag && (!noDialog || Singleton<DialogManager>.I.ForefrontPanel == null), 900));
 		Assert.False(EngineHost.IsQuit);
 	}
 
