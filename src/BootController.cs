@@ -97,26 +97,16 @@ public class BootController : MonoBehaviour
 	{
 		ProgressLoading(0f);
 		TextureDownloader downloader = Singleton<TextureDownloader>.I;
-		bool answered = false;
-		bool failed = false;
-		downloader.GetDownLoadList(() => { answered = true; }, () => { answered = true; failed = true; });
-		while (!answered)
+		// The download that GameController starts too: one list request on the one downloader, not two at once.
+		Singleton<ResourceManager>.I.DownloadVersionDicStart();
+		bool failed;
+		while (ResourceManager.CheckDownLoadList(out failed))
 		{
-			yield return null;
-		}
-		if (!failed)
-		{
-			downloader.PrePareDownload();
-			if (!downloader.HasAllTextureDownloaded())
+			if (downloader.m_CompleteDownloadList != null && !downloader.IsDone())
 			{
-				downloader.StartCoroutine(downloader._StartDownload());
-				while (!downloader.IsDone() && !downloader.HasErrorOccured())
-				{
-					ProgressLoading(downloader.Progress());
-					yield return null;
-				}
-				failed = downloader.HasErrorOccured();
+				ProgressLoading(downloader.Progress());
 			}
+			yield return null;
 		}
 		if (failed)
 		{

@@ -125,5 +125,6 @@ public class DownloadTests : IDisposable
 		GameHost.Tap(error.transform.Find("CloseButton").gameObject);
 		Assert.True(GameHost.RunUntilTitleOpen(300));
 		Assert.False(error.GetComponent<DialogBase>().IsShowing());
+		Assert.Empty(EngineHost.Exceptions);
 	}
 }
