@@ -311,7 +311,6 @@ public class AccountTests : IDisposable
 		}
 
 		// the player's finger on the balloon, through the camera of the island
-		TouchController.m_TouchableFlag = true;
 		Vector3 point = TouchController.sInstance.m_GameCamera.WorldToScreenPoint(window.transform.position);
 		Input.SetMouse(point, true);
 		EngineHost.Step();
