@@ -13,8 +13,7 @@ public class BootController : MonoBehaviour
 	public static BootController sInstance;
 
 	/// <summary>
-	/// Set while the start of the game is held back. Set at boot; the first HUD press once the UI
-	/// camera is there clears it (UIController.Open), and that press is not taken by SHOP.
+	/// Set while the start of the game is held back: from the boot until the game starts.
 	/// </summary>
 	public static bool startGameBlocked;
 
@@ -157,6 +156,7 @@ public class BootController : MonoBehaviour
 	{
 		HideLoading2();
 		Destroy(m_opening);
+		startGameBlocked = false;
 		TouchController.m_TouchableFlag = true;
 		SoundManager sound = EL_Singleton<SoundManager>.GetInstance();
 		sound.StopBGM();
