@@ -2,8 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The shutter at the bottom of the screen that opens to show the items held. The list inside
-/// (ShutterNormalManager) and the sort frames may be absent; then only the state changes.
+/// The shutter at the bottom of the screen that opens to show the items held: the list inside
+/// (ShutterNormalManager) shows only while it is open. The list and the sort frames may be absent;
+/// then only the state changes.
 /// </summary>
 public class ShutterParentManager : MonoBehaviour
 {
@@ -33,6 +34,17 @@ public class ShutterParentManager : MonoBehaviour
 		if (m_SortFrames == null) m_SortFrames = new Transform[0];
 	}
 
+	void Start()
+	{
+		ShowList(m_ShutterState == ShutterState.OPEN);
+	}
+
+	void ShowList(bool show)
+	{
+		ShutterNormalManager list = GetComponentInChildren<ShutterNormalManager>(true);
+		if (list != null) list.gameObject.SetActive(show);
+	}
+
 	void OnDestroy()
 	{
 		if (sInstance == this) sInstance = null;
@@ -44,6 +56,7 @@ public class ShutterParentManager : MonoBehaviour
 	public void AutoOpen(bool afterPermit, ShutterType type, Dictionary<ItemList, int> cautionItems = null, Dictionary<ItemList, int> holdItems = null)
 	{
 		m_ShutterState = ShutterState.OPEN;
+		ShowList(true);
 		if (ShutterNormalManager.sInstance != null)
 			ShutterNormalManager.sInstance.SetInnerShutter(cautionItems, holdItems);
 	}
@@ -53,6 +66,7 @@ public class ShutterParentManager : MonoBehaviour
 		m_ShutterState = ShutterState.CLOSE;
 		// a closed shutter sorts nothing to the front any more
 		SetStepSort(false, null, null);
+		ShowList(false);
 		foreach (Transform frame in m_SortFrames)
 		{
 			if (frame != null) frame.gameObject.SetActive(false);
