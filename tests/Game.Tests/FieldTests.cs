@@ -281,28 +281,105 @@ public class FieldTests : System.IDisposable
 		Assert.NotEqual(0L, GameController.GetStarRockTime());
 	}
 
-	/// A cushion bought as the shop's item does it: the shop open, the item taken, the shop closed.
-	static ObjectManager BuyCushion()
+	#region the main shop by a finger
+
+	/// Experience as play earns it, up to the level; the level-up message closed with a tap.
+	static void LevelUpTo(int level)
 	{
-		UIController.OpenDialog("DialogSHOP");
+		while (PlayerController.GetLevel() < level) PlayerController.AddExperience(PlayerController.GetNextLevelExperience() - PlayerController.GetExperience());
+		DialogBase levelUp = UIController.GetDialog<DialogBase>("DialogLevelUp");
+		Assert.True(EngineHost.RunUntil(() => levelUp.GetState() == PanelState.OPENED, 90));
+		GameHost.Tap(levelUp.transform.Find("ColliderBox").gameObject);
+		Assert.True(EngineHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null && TouchController.m_TouchableFlag, 90));
+	}
+
+	/// A finger dragged from one screen point to another, let go there.
+	static void Drag(Vector3 from, Vector3 to)
+	{
+		Down(from);
+		for (int i = 1; i <= 6; i++) Move(Vector3.Lerp(from, to, i / 6f));
+		Up(to);
+	}
+
+	/// The HUD's SHOP tapped once: the shop opens.
+	static ShopDialog OpenShop()
+	{
+		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
 		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
 		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
-		ObjectManager obj = GameController.sInstance.ItemPurchase(ItemList.APPLECUSHION);
-		UIController.CloseDialog("DialogSHOP", null);
-		EngineHost.Step();
-		Assert.True(TouchController.GetMovingModeFlag());
+		return shop;
+	}
+
+	/// The shelves dragged until the item's icon is well on the screen; not seen, they are dragged on one
+	/// way, and back from their end.
+	static GameObject ShelfIcon(ShopDialog shop, string item)
+	{
+		float dir = 1f;
+		for (int i = 0; i < 40; i++)
+		{
+			EngineHost.RunFrames(20);
+			ShopItemManager found = shop.GetComponentsInChildren<ShopItemManager>().FirstOrDefault(m => m.name == item);
+			float y = found != null ? UIScreen(found.transform.Find("ShopItemIcon")).y : -1000f;
+			if (y > 120f && y < 420f) return found.transform.Find("ShopItemIcon").gameObject;
+			// a drag (over 100, so no icon takes it as a tap) moves the shelves about 2.5 times as far, as
+			// they glide on after the finger lets go
+			float way = found == null ? 150f * dir : Mathf.Clamp((270f - y) / 3f, -150f, 150f);
+			way = Mathf.Sign(way) * Mathf.Max(Mathf.Abs(way), 105f);
+			float before = shop.m_ScrollObj.transform.localPosition.y;
+			Drag(new Vector3(568f, 250f - way / 2f, 0f), new Vector3(568f, 250f + way / 2f, 0f));
+			EngineHost.RunFrames(20);
+			if (found == null && Mathf.Abs(shop.m_ScrollObj.transform.localPosition.y - before) < 50f) dir = -dir;
+		}
+		Assert.Fail(item + " not on the shelves");
+		return null;
+	}
+
+	/// An item bought by taps: its icon (the shopkeeper tells its price), then the purchase; it waits on
+	/// the field to be placed.
+	static ObjectManager BuyFromShop(string item) { int price; return BuyFromShop(item, out price); }
+	static ObjectManager BuyFromShop(string item, out int price)
+	{
+		ShopDialog shop = OpenShop();
+		GameHost.Tap(ShelfIcon(shop, item));
+		Assert.True(shop.m_AkindoSpeech.gameObject.activeSelf);
+		price = int.Parse(shop.transform.Find("AkindoSpeech/PriceText").GetComponent<TextMesh>().text);
+		GameHost.Tap(shop.transform.Find("AkindoSpeech/PurchaseButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => TouchController.GetMovingModeFlag() && shop.GetState() == PanelState.NONE, 60));
+		ObjectManager obj = ObjectManager.m_MovingObject;
+		Assert.Equal(item, obj.m_Item.ToString());
 		return obj;
 	}
 
-	/// Drags the moving object onto the cell mapId.
-	static void DragTo(ObjectManager obj, int mapId)
+	/// A free cell for the object in the middle of the screen: while there is none, a finger drags the
+	/// island (beside the object) to bring the nearest one there.
+	static int FreeCellOnScreen(ObjectManager obj)
 	{
-		Vector3 from = ObjScreen(obj.gameObject);
-		Vector3 to = GameScreen(MapController.m_MapGrid[mapId].m_MapPoint);
-		Down(from);
-		for (int i = 1; i <= 4; i++) Move(Vector3.Lerp(from, to, i / 4f));
-		Up(to);
+		int side = (int)System.Math.Round(System.Math.Sqrt(obj.m_SideDiamond));
+		Vector3 middle = new Vector3(568f, 390f, 0f);
+		for (int i = 0; i < 12; i++)
+		{
+			int[] free = MapController.GetEmptyMapId().Where(id => MapController.IsSpaced(id, side, obj)).ToArray();
+			System.Func<int, Vector3> at = id => GameScreen(MapController.m_MapGrid[id].m_MapPoint);
+			int[] seen = free.Where(id => at(id).x > 250f && at(id).x < 850f && at(id).y > 300f && at(id).y < 480f).ToArray();
+			if (seen.Length > 0) return seen[0];
+			Vector3 way = middle - at(free.OrderBy(id => (at(id) - middle).sqrMagnitude).First());
+			way.z = 0f;
+			way = Vector3.ClampMagnitude(way, 250f);
+			Vector3 from = new Vector3(ObjScreen(obj.gameObject).x > 568f ? 250f : 900f, 320f, 0f) - way / 2f;
+			Drag(from, from + way);
+			EngineHost.RunFrames(10);
+		}
+		Assert.Fail("no free cell for " + obj.name);
+		return -1;
+	}
+
+	/// The moving object dragged by a finger onto the cell, then its decide button tapped.
+	static void PlaceAndDecide(ObjectManager obj, int mapId)
+	{
+		Drag(ObjScreen(obj.gameObject), GameScreen(MapController.m_MapGrid[mapId].m_MapPoint));
 		EngineHost.Step();
+		Assert.Equal(mapId, obj.m_MapId);
+		Decide();
 	}
 
 	static void Decide()
@@ -311,52 +388,119 @@ public class FieldTests : System.IDisposable
 		EngineHost.Step();
 	}
 
-	// C7: a bought decoration moved onto a taken cell shows FIELDCAUTION4 and stays in moving mode;
+	// D1, D2, C7: at level 6 an item of each kind is bought by taps, dragged by a finger onto a free cell
+	// and decided: the coins go then, the object stands on its cell; a fence piece offers the next piece,
+	// decided too; all of it is there after the app was put away and started again.
+	[Fact]
+	public void EachKindTheShopSellsIsBoughtPlacedAndSaved()
+	{
+		Boot();
+		LevelUpTo(6);
+		PlayerController.AddMoney(5000, false);
+		var placed = new System.Collections.Generic.List<int>();
+		foreach (string item in new[] { "APPLECUSHION", "APPLETREE", "APIARY", "BAMBOOFENCE" })
+		{
+			int coins = PlayerController.GetMoney();
+			int price;
+			ObjectManager obj = BuyFromShop(item, out price);
+			Assert.Equal(coins, PlayerController.GetMoney());
+			int cell = FreeCellOnScreen(obj);
+			PlaceAndDecide(obj, cell);
+			Assert.Equal(coins - price, PlayerController.GetMoney());
+			Assert.Equal((int)obj.m_Item, MapController.m_MapGrid[cell].m_ObjectType);
+			placed.Add(cell);
+			if (item != "BAMBOOFENCE")
+			{
+				Assert.False(TouchController.GetMovingModeFlag());
+				continue;
+			}
+			// the next fence piece waits beside the first; its decide asks once whether to buy on
+			ObjectManager next = null;
+			Assert.True(EngineHost.RunUntil(() => (next = ObjectManager.m_MovingObject) != obj && TouchController.GetMovingModeFlag(), 30));
+			Assert.Equal(ItemList.BAMBOOFENCE, next.m_Item);
+			EngineHost.RunFrames(30);
+			coins = PlayerController.GetMoney();
+			Decide();
+			DialogBase again = UIController.GetDialog<DialogBase>("DialogSuccessionBuy");
+			Assert.True(EngineHost.RunUntil(() => again.GetState() == PanelState.OPENED, 60));
+			GameHost.Tap(again.transform.Find("PurchaseButton").gameObject);
+			Assert.True(EngineHost.RunUntil(() => PlayerController.GetMoney() == coins - price, 60));
+			Assert.Equal((int)ItemList.BAMBOOFENCE, MapController.m_MapGrid[next.m_MapId].m_ObjectType);
+			placed.Add(next.m_MapId);
+			// a third piece waits: the back button drops it
+			Assert.True(EngineHost.RunUntil(() => ObjectManager.m_MovingObject != next && TouchController.GetMovingModeFlag(), 60));
+			EngineHost.RunFrames(30);
+			GameHost.Tap(AssistButtons.sInstance.m_BackButton);
+			EngineHost.RunFrames(5);
+			Assert.False(TouchController.GetMovingModeFlag());
+		}
+		int money = PlayerController.GetMoney();
+
+		EngineHost.SendApplicationPause(true);
+		EngineHost.LoadLevel("Boot");
+		StartFromTitle();
+		Assert.Equal(money, PlayerController.GetMoney());
+		string[] kinds = { "APPLECUSHION", "APPLETREE", "APIARY", "BAMBOOFENCE", "BAMBOOFENCE" };
+		for (int i = 0; i < kinds.Length; i++)
+		{
+			Assert.Equal(kinds[i], ((ItemList)MapController.m_MapGrid[placed[i]].m_ObjectType).ToString());
+		}
+		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ObjectManager>().Count(o => o.m_Item == ItemList.BAMBOOFENCE) == 2, 60));
+	}
+
+	// C7: a bought decoration dragged onto a taken cell shows FIELDCAUTION4 and stays in moving mode;
 	// on a free cell it is placed and paid for then.
 	[Fact]
 	public void BoughtObjectIsPlacedAndPaidOnDecide()
 	{
 		Boot();
+		LevelUpTo(2);
 		int price = GameController.GetCoinPrice(ItemList.APPLECUSHION);
 		PlayerController.AddMoney(1000);
 		int money = PlayerController.GetMoney();
-		ObjectManager obj = BuyCushion();
-		int taken = Fields()[0].GetComponent<ObjectManager>().m_MapId;
-		Focus(Fields()[0].gameObject);
-		DragTo(obj, taken);
+		ObjectManager obj = BuyFromShop("APPLECUSHION");
+		// a cell that something stands on, in the middle of the screen
+		int taken = Enumerable.Range(0, MapController.m_MapGrid.Length).First(id =>
+		{
+			Vector3 p = GameScreen(MapController.m_MapGrid[id].m_MapPoint);
+			int type = MapController.m_MapGrid[id].m_ObjectType;
+			return type > 0 && type != (int)ItemList.APPLECUSHION && type != (int)ItemList.FIELD && p.x > 200f && p.x < 900f && p.y > 250f && p.y < 480f;
+		});
+		Drag(ObjScreen(obj.gameObject), GameScreen(MapController.m_MapGrid[taken].m_MapPoint));
+		EngineHost.Step();
 		Decide();
 		Assert.True(TouchController.GetMovingModeFlag());
 		Assert.Equal(money, PlayerController.GetMoney());
 		Assert.Contains(GameController.sInstance.m_GameTextBox.GetComponentsInChildren<TextMesh>(),
 			t => t.text == GameString.GetString("FIELDCAUTION4"));
 
-		int free = MapController.GetEmptyMapId().First(id => System.Math.Abs(id - taken) > 60);
-		Focus(obj.gameObject);
-		DragTo(obj, free);
-		Decide();
+		int free = FreeCellOnScreen(obj);
+		PlaceAndDecide(obj, free);
 		Assert.False(TouchController.GetMovingModeFlag());
 		Assert.Equal((int)ItemList.APPLECUSHION, MapController.m_MapGrid[free].m_ObjectType);
 		Assert.Equal(money - price, PlayerController.GetMoney());
 	}
 
-	// C7 check: short of money the decide opens the money caution with the exact shortfall.
+	// D8: short of coins, the purchase opens the money caution with the exact shortfall; nothing is bought.
 	[Fact]
 	public void ShortOfMoneyShowsShortfall()
 	{
 		Boot();
-		int price = GameController.GetCoinPrice(ItemList.APPLECUSHION);
+		LevelUpTo(3);
+		ShopDialog shop = OpenShop();
+		GameHost.Tap(ShelfIcon(shop, "BAKERY"));
+		int price = int.Parse(shop.transform.Find("AkindoSpeech/PriceText").GetComponent<TextMesh>().text);
 		PlayerController.AddMoney(-PlayerController.GetMoney() + price - 7);
-		ObjectManager obj = BuyCushion();
-		int free = MapController.GetEmptyMapId().First();
-		Focus(obj.gameObject);
-		DragTo(obj, free);
-		Decide();
+		GameHost.Tap(shop.transform.Find("AkindoSpeech/PurchaseButton").gameObject);
 
-		GameObject caution = UIController._GetDialog("DialogCaution");
-		Assert.True(caution.activeSelf);
-		Assert.Contains(caution.GetComponentsInChildren<TextMesh>(true), t => t.text.Contains("7"));
+		CautionDialog caution = UIController.GetDialog<CautionDialog>("DialogCaution");
+		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 60));
+		Assert.Equal(string.Format(GameString.GetString("CAUTION5"), 7), caution.transform.Find("CautionText").GetComponent<TextMesh>().text);
 		Assert.Equal(price - 7, PlayerController.GetMoney());
+		Assert.False(TouchController.GetMovingModeFlag());
 	}
+
+	#endregion
 
 	// C3: the feed let go over the coop feeds a hungry chicken, using one wheat.
 	[Fact]
