@@ -283,64 +283,13 @@ public class FieldTests : System.IDisposable
 
 	#region the main shop by a finger
 
-	/// Experience as play earns it, up to the level; the level-up message closed with a tap.
-	static void LevelUpTo(int level)
-	{
-		while (PlayerController.GetLevel() < level) PlayerController.AddExperience(PlayerController.GetNextLevelExperience() - PlayerController.GetExperience());
-		DialogBase levelUp = UIController.GetDialog<DialogBase>("DialogLevelUp");
-		Assert.True(EngineHost.RunUntil(() => levelUp.GetState() == PanelState.OPENED, 90));
-		GameHost.Tap(levelUp.transform.Find("ColliderBox").gameObject);
-		Assert.True(EngineHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null && TouchController.m_TouchableFlag, 90));
-	}
-
-	/// A finger dragged from one screen point to another, let go there.
-	static void Drag(Vector3 from, Vector3 to)
-	{
-		Down(from);
-		for (int i = 1; i <= 6; i++) Move(Vector3.Lerp(from, to, i / 6f));
-		Up(to);
-	}
-
-	/// The HUD's SHOP tapped once: the shop opens.
-	static ShopDialog OpenShop()
-	{
-		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
-		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
-		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
-		return shop;
-	}
-
-	/// The shelves dragged until the item's icon is well on the screen; not seen, they are dragged on one
-	/// way, and back from their end.
-	static GameObject ShelfIcon(ShopDialog shop, string item)
-	{
-		float dir = 1f;
-		for (int i = 0; i < 40; i++)
-		{
-			EngineHost.RunFrames(20);
-			ShopItemManager found = shop.GetComponentsInChildren<ShopItemManager>().FirstOrDefault(m => m.name == item);
-			float y = found != null ? UIScreen(found.transform.Find("ShopItemIcon")).y : -1000f;
-			if (y > 120f && y < 420f) return found.transform.Find("ShopItemIcon").gameObject;
-			// a drag (over 100, so no icon takes it as a tap) moves the shelves about 2.5 times as far, as
-			// they glide on after the finger lets go
-			float way = found == null ? 150f * dir : Mathf.Clamp((270f - y) / 3f, -150f, 150f);
-			way = Mathf.Sign(way) * Mathf.Max(Mathf.Abs(way), 105f);
-			float before = shop.m_ScrollObj.transform.localPosition.y;
-			Drag(new Vector3(568f, 250f - way / 2f, 0f), new Vector3(568f, 250f + way / 2f, 0f));
-			EngineHost.RunFrames(20);
-			if (found == null && Mathf.Abs(shop.m_ScrollObj.transform.localPosition.y - before) < 50f) dir = -dir;
-		}
-		Assert.Fail(item + " not on the shelves");
-		return null;
-	}
-
 	/// An item bought by taps: its icon (the shopkeeper tells its price), then the purchase; it waits on
 	/// the field to be placed.
 	static ObjectManager BuyFromShop(string item) { int price; return BuyFromShop(item, out price); }
 	static ObjectManager BuyFromShop(string item, out int price)
 	{
-		ShopDialog shop = OpenShop();
-		GameHost.Tap(ShelfIcon(shop, item));
+		ShopDialog shop = ShopFinger.OpenShop();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, item));
 		Assert.True(shop.m_AkindoSpeech.gameObject.activeSelf);
 		price = int.Parse(shop.transform.Find("AkindoSpeech/PriceText").GetComponent<TextMesh>().text);
 		GameHost.Tap(shop.transform.Find("AkindoSpeech/PurchaseButton").gameObject);
@@ -366,7 +315,7 @@ public class FieldTests : System.IDisposable
 			way.z = 0f;
 			way = Vector3.ClampMagnitude(way, 250f);
 			Vector3 from = new Vector3(ObjScreen(obj.gameObject).x > 568f ? 250f : 900f, 320f, 0f) - way / 2f;
-			Drag(from, from + way);
+			ShopFinger.Drag(from, from + way);
 			EngineHost.RunFrames(10);
 		}
 		Assert.Fail("no free cell for " + obj.name);
@@ -376,7 +325,7 @@ public class FieldTests : System.IDisposable
 	/// The moving object dragged by a finger onto the cell, then its decide button tapped.
 	static void PlaceAndDecide(ObjectManager obj, int mapId)
 	{
-		Drag(ObjScreen(obj.gameObject), GameScreen(MapController.m_MapGrid[mapId].m_MapPoint));
+		ShopFinger.Drag(ObjScreen(obj.gameObject), GameScreen(MapController.m_MapGrid[mapId].m_MapPoint));
 		EngineHost.Step();
 		Assert.Equal(mapId, obj.m_MapId);
 		Decide();
@@ -395,7 +344,7 @@ public class FieldTests : System.IDisposable
 	public void EachKindTheShopSellsIsBoughtPlacedAndSaved()
 	{
 		Boot();
-		LevelUpTo(6);
+		ShopFinger.LevelUpTo(6);
 		PlayerController.AddMoney(5000, false);
 		var placed = new System.Collections.Generic.List<int>();
 		foreach (string item in new[] { "APPLECUSHION", "APPLETREE", "APIARY", "BAMBOOFENCE" })
@@ -454,7 +403,7 @@ public class FieldTests : System.IDisposable
 	public void BoughtObjectIsPlacedAndPaidOnDecide()
 	{
 		Boot();
-		LevelUpTo(2);
+		ShopFinger.LevelUpTo(2);
 		int price = GameController.GetCoinPrice(ItemList.APPLECUSHION);
 		PlayerController.AddMoney(1000);
 		int money = PlayerController.GetMoney();
@@ -466,7 +415,7 @@ public class FieldTests : System.IDisposable
 			int type = MapController.m_MapGrid[id].m_ObjectType;
 			return type > 0 && type != (int)ItemList.APPLECUSHION && type != (int)ItemList.FIELD && p.x > 200f && p.x < 900f && p.y > 250f && p.y < 480f;
 		});
-		Drag(ObjScreen(obj.gameObject), GameScreen(MapController.m_MapGrid[taken].m_MapPoint));
+		ShopFinger.Drag(ObjScreen(obj.gameObject), GameScreen(MapController.m_MapGrid[taken].m_MapPoint));
 		EngineHost.Step();
 		Decide();
 		Assert.True(TouchController.GetMovingModeFlag());
@@ -486,9 +435,9 @@ public class FieldTests : System.IDisposable
 	public void ShortOfMoneyShowsShortfall()
 	{
 		Boot();
-		LevelUpTo(3);
-		ShopDialog shop = OpenShop();
-		GameHost.Tap(ShelfIcon(shop, "BAKERY"));
+		ShopFinger.LevelUpTo(3);
+		ShopDialog shop = ShopFinger.OpenShop();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, "BAKERY"));
 		int price = int.Parse(shop.transform.Find("AkindoSpeech/PriceText").GetComponent<TextMesh>().text);
 		PlayerController.AddMoney(-PlayerController.GetMoney() + price - 7);
 		GameHost.Tap(shop.transform.Find("AkindoSpeech/PurchaseButton").gameObject);

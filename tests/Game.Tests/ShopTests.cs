@@ -311,46 +311,45 @@ public class ShopTests
 		Assert.False(shop.Find("Closed").gameObject.activeSelf);
 	}
 
-	// D1: the HUD's SHOP button opens the shop (the first tap after the boot is swallowed once).
-	static ShopDialog OpenShop()
-	{
-		ButtonManager shopButton = GameObject.Find("UI/Shop/SHOP").GetComponent<ButtonManager>();
-		var shop = Dialog<ShopDialog>("DialogSHOP");
-		bool first = BootController.startGameBlocked;
-		shopButton.OnTouchEndCallBack();
-		EngineHost.Step();
-		if (first)
-		{
-			Assert.Equal(PanelState.NONE, shop.GetState());
-			shopButton.OnTouchEndCallBack();
-		}
-		WaitOpened(shop);
-		return shop;
-	}
+	#region the main shop by a finger
 
-	// The shelf icon of an item, its shelf scrolled into the shop's view.
-	static ButtonManager ShopIcon(ShopDialog shop, string item)
-	{
-		ShopItemManager found = null;
-		Assert.True(EngineHost.RunUntil(() =>
-		{
-			found = shop.GetComponentsInChildren<ShopItemManager>(true).FirstOrDefault(m => m.name == item);
-			if (found == null) shop.SetScrollPosition(shop.m_ScrollObj.transform.localPosition.y < 100f ? -2000f : 0f);
-			return found != null;
-		}, 60));
-		return found.transform.Find("ShopItemIcon").GetComponent<ButtonManager>();
-	}
-
-	// The shop stays in the scene when closed (its renderers off), no longer the open panel.
+	// The shop is no longer the open panel once closed.
 	static void ShopClosed(ShopDialog shop)
 	{
 		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.NONE && Singleton<DialogManager>.I.ForefrontPanel == null, 60));
 	}
 
-	static void Tap(ButtonManager button)
+	// D1: one tap on the HUD's SHOP opens the shop; a drag on the shelves scrolls them and they glide on
+	// within their ends; a header tab jumps to its shelf.
+	[Fact]
+	public void OneTapOpensTheShopADragScrollsItAndATabJumpsToItsShelf()
 	{
-		button.OnTouchEndCallBack();
-		EngineHost.Step();
+		ShopFinger.LevelUpTo(6);
+		ShopDialog shop = ShopFinger.OpenShop();
+		Transform shelves = shop.m_ScrollObj.transform;
+		Assert.Equal(0f, shelves.localPosition.y);
+		ShopFinger.Drag(new Vector3(568f, 150f, 0f), new Vector3(568f, 300f, 0f));
+		Assert.True(shelves.localPosition.y >= 150f);
+		EngineHost.RunFrames(60);
+		float glided = shelves.localPosition.y;
+		Assert.True(glided > 150f);
+		for (int i = 0; i < 10; i++) ShopFinger.Drag(new Vector3(568f, 100f, 0f), new Vector3(568f, 400f, 0f));
+		EngineHost.RunFrames(90);
+		float end = shelves.localPosition.y;
+		Assert.True(end > glided);
+		ShopFinger.Drag(new Vector3(568f, 100f, 0f), new Vector3(568f, 400f, 0f));
+		EngineHost.RunFrames(90);
+		Assert.InRange(shelves.localPosition.y, end - 1f, end + 1f);
+
+		// the tab of the decorations brings their shelf to the top, the first tab the cats' shelf
+		Transform decoShelf = shop.m_DecoPartShelf.transform;
+		ShopFinger.Tap(shop, "Header/TabDecopart");
+		EngineHost.RunFrames(30);
+		Assert.InRange(decoShelf.position.y, shelves.parent.position.y - 1f, shelves.parent.position.y + 1f);
+		ShopFinger.Tap(shop, "Header/TabTop");
+		EngineHost.RunFrames(30);
+		Assert.InRange(shelves.localPosition.y, -1f, 1f);
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	// D1: a coin item: its icon opens the shopkeeper's speech with name and price; buying puts it on
@@ -358,15 +357,15 @@ public class ShopTests
 	[Fact]
 	public void BuyingWithCoinsPutsTheItemOnTheFieldToPlace()
 	{
-		PlayerController.AddShopLineItemList(ItemList.APPLECUSHION);
-		var shop = OpenShop();
+		ShopFinger.LevelUpTo(2);
+		var shop = ShopFinger.OpenShop();
 		int coins = PlayerController.GetMoney();
-		Tap(ShopIcon(shop, "APPLECUSHION"));
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, "APPLECUSHION"));
 		Assert.True(shop.m_AkindoSpeech.gameObject.activeSelf);
 		Assert.Equal(GameController.GetCoinPrice(ItemList.APPLECUSHION).ToString(), Text(shop, "AkindoSpeech/PriceText"));
 		Assert.Equal(GameString.GetString("APPLECUSHION"), Text(shop, "AkindoSpeech/NameText"));
 
-		Press(shop, "AkindoSpeech/PurchaseButton");
+		ShopFinger.Tap(shop, "AkindoSpeech/PurchaseButton");
 		Assert.True(TouchController.GetMovingModeFlag());
 		Assert.Equal(ItemList.APPLECUSHION, ObjectManager.m_MovingObject.m_Item);
 		ShopClosed(shop);
@@ -378,13 +377,12 @@ public class ShopTests
 	[Fact]
 	public void TheFirstCatBoughtCostsTheFirstPrice()
 	{
-		PlayerController.sInstance.m_Level = 2;
-		PlayerController.AddShopLineItemList(ItemList.NYANKO);
+		ShopFinger.LevelUpTo(2);
 		int coins = PlayerController.GetMoney();
 		int cats = CatController.GetAllCat().Count();
-		var shop = OpenShop();
-		Tap(ShopIcon(shop, "NYANKO"));
-		Press(shop, "AkindoSpeech/PurchaseButton");
+		var shop = ShopFinger.OpenShop();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, "NYANKO"));
+		ShopFinger.Tap(shop, "AkindoSpeech/PurchaseButton");
 		Assert.Equal(coins - 100, PlayerController.GetMoney());
 		Assert.True(EngineHost.RunUntil(() => CatController.GetAllCat().Count() == cats + 1, 150));
 		Assert.Equal(PlayerController.GetAllCatCount(), CatController.GetAllCat().Count());
@@ -396,15 +394,16 @@ public class ShopTests
 	public void ToolsSellForRubiesOnceWhileTheCheckIsPending()
 	{
 		Assert.True(EngineHost.RunUntil(() => PlayerController.GetRuby() == 10, 120));
-		PlayerController.AddShopLineItemList(ItemList.AX);
+		// the tools are on sale from level 6, from the next start of the app
+		ShopFinger.LevelUpTo(6);
+		ShopFinger.Restart();
 		int axes = PlayerController.GetItemCount(ItemList.AX);
 		int price = GameController.GetRubyPrice(ItemList.AX);
 		Assert.True(price > 0);
-		var shop = OpenShop();
-		Tap(ShopIcon(shop, "AX"));
-		var buy = shop.transform.Find("AkindoSpeech/PurchaseButton").GetComponent<ButtonManager>();
-		Tap(buy);
-		Tap(buy);
+		var shop = ShopFinger.OpenShop();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, "AX"));
+		ShopFinger.Tap(shop, "AkindoSpeech/PurchaseButton");
+		ShopFinger.Tap(shop, "AkindoSpeech/PurchaseButton");
 		Assert.True(EngineHost.RunUntil(() => PlayerController.GetItemCount(ItemList.AX) == axes + 1, 120));
 		EngineHost.RunFrames(30);
 		Assert.Equal(axes + 1, PlayerController.GetItemCount(ItemList.AX));
@@ -412,20 +411,20 @@ public class ShopTests
 		Assert.Equal(10 - price, GameHost.Server.State.Users.First().Ruby);
 	}
 
-	// D1: a decoration already in the box is placed from there for free; an animal without a shed
-	// with room shows the empty-house caution and buys nothing.
+	// D1: a decoration already in the box is placed from there for free; an animal whose sheds have no
+	// room is shown sold out, and a tap on it buys nothing.
 	[Fact]
 	public void AnAnimalNeedsRoomInAShedAndADecorationInTheBoxIsFree()
 	{
-		PlayerController.AddShopLineItemList(ItemList.BIGPOND);
+		ShopFinger.LevelUpTo(5);
 		PlayerController.AddBoxItemList(ItemList.BIGPOND);
 		DomesticAnimalManager coop = GameController.sInstance.m_ChickenCoopBox.GetComponentInChildren<DomesticAnimalManager>();
 		int hens = coop.GetActiveAnimalCount();
 		int coins = PlayerController.GetMoney();
 		int price = GameController.GetCoinPrice(ItemList.CHICKEN);
-		var shop = OpenShop();
-		Tap(ShopIcon(shop, "CHICKEN"));
-		Press(shop, "AkindoSpeech/PurchaseButton");
+		var shop = ShopFinger.OpenShop();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, "CHICKEN"));
+		ShopFinger.Tap(shop, "AkindoSpeech/PurchaseButton");
 		Assert.Equal(coins - price, PlayerController.GetMoney());
 		ShopClosed(shop);
 		Assert.True(EngineHost.RunUntil(() => coop.GetActiveAnimalCount() == hens + 1, 150));
@@ -434,18 +433,16 @@ public class ShopTests
 		foreach (Transform hen in coop.m_AnimalsObject.transform) hen.gameObject.SetActive(true);
 		Assert.True(coop.IsActiveAnimalFull());
 		coins = PlayerController.GetMoney();
-		OpenShop();
-		Tap(ShopIcon(shop, "CHICKEN"));
-		Press(shop, "AkindoSpeech/PurchaseButton");
-		var caution = Dialog<CautionDialog>("DialogCaution");
-		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 90));
-		Assert.Equal(string.Format(GameString.GetString("CAUTION1"), GameString.GetString("CHICKENCOOP")), Text(caution, "CautionText"));
+		ShopFinger.OpenShop();
+		GameObject chicken = ShopFinger.ShelfIcon(shop, "CHICKEN");
+		Assert.True(chicken.transform.parent.Find("SoldOut").gameObject.activeSelf);
+		GameHost.Tap(chicken);
+		EngineHost.RunFrames(30);
 		Assert.Equal(coins, PlayerController.GetMoney());
-		Press(caution, "CloseButton");
-		WaitOpened(shop);
+		Assert.Equal(coop.m_AnimalsObject.transform.childCount, coop.GetActiveAnimalCount());
 
-		Tap(ShopIcon(shop, "BIGPOND"));
-		Press(shop, "AkindoSpeech/PurchaseButton");
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, "BIGPOND"));
+		ShopFinger.Tap(shop, "AkindoSpeech/PurchaseButton");
 		Assert.True(TouchController.GetMovingModeFlag());
 		Assert.Equal(ItemList.BIGPOND, ObjectManager.m_MovingObject.m_Item);
 		ShopClosed(shop);
@@ -465,16 +462,18 @@ public class ShopTests
 		FisheryManager.sInstance.StartFishing(ItemList.FISHERYMAP1);
 		Assert.NotEqual(FisheryManager.FisheryState.NONE, FisheryManager.sInstance.m_FisheryState);
 
-		var shop = OpenShop();
-		Tap(ShopIcon(shop, "FISHERYBOAT2"));
+		var shop = ShopFinger.OpenShop();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, "FISHERYBOAT2"));
 		Assert.True(shop.transform.Find("FisheryBoatShopSpeech").gameObject.activeSelf);
 		Assert.Equal(GameController.GetCoinPrice(ItemList.FISHERYBOAT2).ToString(), Text(shop, "FisheryBoatShopSpeech/Purchase/PriceIcon/PriceText"));
-		Press(shop, "FisheryBoatShopSpeech/Purchase/FisheryBoatBuyButton");
+		ShopFinger.Tap(shop, "FisheryBoatShopSpeech/Purchase/FisheryBoatBuyButton");
 		var caution = Dialog<CautionDialog>("DialogCaution");
 		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 90));
 		Assert.Equal(coins, PlayerController.GetMoney());
 		Assert.False(FisheryController.GetBoatBuyStatus("FISHERYBOAT2"));
 	}
+
+	#endregion
 
 	// E6: the Funassyi waiting in a friend's saved shop line comes along on a visit; a tap asks the
 	// server for its gift once, with touch off meanwhile, and shows FUNASSYIPEAR_GET_TEXT.
