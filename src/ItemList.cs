@@ -23,6 +23,7 @@
 ///   -1100 tile lock that GameController writes under those markers.
 /// 0 (the value of an unset field) has no name. 442, 1133 and 1173 (DebugMenu's ground markers), 1619
 /// (CautionDialog's event-currency item) and -1004 appear in the code as numbers only and get no name.
+/// - 443-466: the products of the processing facilities, one each (SetItemMenu lists named items only).
 /// The other names take the free ids from 1 upward in alphabetical order.
 /// </summary>
 public enum ItemList
@@ -474,6 +475,30 @@ public enum ItemList
 	YELLOWFENCE = 438,
 	YELLOWSTOOL = 439,
 	YELLOWTILE = 440,
+	FEED = 443,
+	BREAD = 444,
+	BUTTER = 445,
+	FRENCHFRIES = 446,
+	BACON = 447,
+	GRILLEDCORN = 448,
+	TOMATOJUICE = 449,
+	CARROTSOUP = 450,
+	SUSHI = 451,
+	ICECREAM = 452,
+	OMELET = 453,
+	CAKE = 454,
+	TOFU = 455,
+	STEAMEDBUN = 456,
+	SILVERRING = 457,
+	HAMBURGER = 458,
+	PANCAKE = 459,
+	KAISEKI = 460,
+	BANANASMOOTHIE = 461,
+	ANKOBREAD = 462,
+	BARBECUE = 463,
+	SANDWICHES = 464,
+	ODEN = 465,
+	CHOCOLATE = 466,
 	FLORISTSEED1163 = 1163,
 	FLORISTSEED1164 = 1164,
 	FLORISTSEED1165 = 1165,

@@ -546,7 +546,9 @@ public partial class TouchController : MonoBehaviour
 		ProcessingFacilityManager facility = target.GetComponent<ProcessingFacilityManager>();
 		if (facility != null)
 		{
-			facility.OnTap();
+			// under construction it shows the time left (and its ruby skip)
+			if (facility.IsBuilding) UIController.GrowMeterActiveOn(facility, meterPos);
+			else facility.OnTap();
 			return;
 		}
 		AmuseBuildingManager amuse = target.GetComponent<AmuseBuildingManager>();

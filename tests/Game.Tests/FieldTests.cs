@@ -397,6 +397,52 @@ public class FieldTests : System.IDisposable
 		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ObjectManager>().Count(o => o.m_Item == ItemList.BAMBOOFENCE) == 2, 60));
 	}
 
+	// D1, F1: a bought bakery is placed and built by a cat; a tap shows the time left, whose skip the rubies
+	// pay; the finished bakery opens with a tap, then shows its menu, and cooks its bread from wheat.
+	[Fact]
+	public void ABoughtBakeryIsBuiltOpensAndCooks()
+	{
+		Boot();
+		ShopFinger.LevelUpTo(3);
+		PlayerController.AddMoney(5000, false);
+		Assert.True(EngineHost.RunUntil(() => PlayerController.GetRuby() == 10, 120));
+		ObjectManager obj = BuyFromShop("BAKERY");
+		PlaceAndDecide(obj, FreeCellOnScreen(obj));
+		ProcessingFacilityManager bakery = obj.GetComponent<ProcessingFacilityManager>();
+		Assert.True(bakery.IsBuilding);
+
+		Tap(obj.gameObject);
+		GrowMeter meter = UIController.sInstance.m_GrowMeter;
+		Assert.True(meter.gameObject.activeSelf);
+		GameHost.Tap(meter.transform.Find("SkipButton").gameObject);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(EngineHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 60));
+		Transform ok = useRuby.transform.Find("SkipTimeButtons/ButtonOK");
+		if (!ok.gameObject.activeInHierarchy) ok = useRuby.transform.Find("NormalButtons/ButtonOK");
+		GameHost.Tap(ok.gameObject);
+		Assert.True(GameHost.RunUntil(() => bakery.CheckBuildingCompletionFlag(), 150));
+		Assert.True(PlayerController.GetRuby() < 10);
+
+		int exp = PlayerController.GetExperience();
+		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag && Singleton<DialogManager>.I.ForefrontPanel == null, 120));
+		Tap(obj.gameObject);
+		Assert.False(bakery.CheckBuildingCompletionFlag());
+		Assert.True(PlayerController.GetExperience() > exp || PlayerController.GetLevel() > 3);
+		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
+
+		SetCount(ItemList.WHEAT, 3);
+		Tap(obj.gameObject);
+		ProcessingFacilityUI2 popup = ProcessingFacilityUI2.sInstance;
+		Assert.True(popup.gameObject.activeSelf);
+		int bread = bakery.m_ItemMenuList.IndexOf(ItemList.BREAD);
+		Assert.True(bread >= 0);
+		GameHost.Tap(popup.m_MenuItemButton[bread]);
+		GameHost.Tap(popup.transform.Find("Infos/Goods/CookButton").gameObject);
+		Assert.Contains(ItemList.BREAD, bakery.GetWaitItemList());
+		Assert.Equal(0, PlayerController.GetItemCount(ItemList.WHEAT));
+		Assert.True(EngineHost.RunUntil(() => bakery.IsBaking, 300));
+	}
+
 	// C7: a bought decoration dragged onto a taken cell shows FIELDCAUTION4 and stays in moving mode;
 	// on a free cell it is placed and paid for then.
 	[Fact]
