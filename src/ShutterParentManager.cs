@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The shutter at the bottom of the screen that opens to show the items held: the list inside
-/// (ShutterNormalManager) shows only while it is open. The list and the sort frames may be absent;
-/// then only the state changes.
+/// The shutter at the bottom of the screen that opens to show the items held: closed, it slides below
+/// the screen. The list inside (ShutterNormalManager) and the sort frames may be absent; then only the
+/// state changes.
 /// </summary>
 public class ShutterParentManager : MonoBehaviour
 {
@@ -28,21 +28,24 @@ public class ShutterParentManager : MonoBehaviour
 	private float m_Limit;
 	private bool m_IsSlide = true;
 
+	// where the open shutter stands
+	private Vector3 m_OpenPosition;
+
 	void Awake()
 	{
 		sInstance = this;
+		m_OpenPosition = transform.localPosition;
 		if (m_SortFrames == null) m_SortFrames = new Transform[0];
 	}
 
 	void Start()
 	{
-		ShowList(m_ShutterState == ShutterState.OPEN);
+		SlideOpen(m_ShutterState == ShutterState.OPEN);
 	}
 
-	void ShowList(bool show)
+	void SlideOpen(bool open)
 	{
-		ShutterNormalManager list = GetComponentInChildren<ShutterNormalManager>(true);
-		if (list != null) list.gameObject.SetActive(show);
+		transform.localPosition = open ? m_OpenPosition : m_OpenPosition + Vector3.down * 1000f;
 	}
 
 	void OnDestroy()
@@ -56,7 +59,7 @@ public class ShutterParentManager : MonoBehaviour
 	public void AutoOpen(bool afterPermit, ShutterType type, Dictionary<ItemList, int> cautionItems = null, Dictionary<ItemList, int> holdItems = null)
 	{
 		m_ShutterState = ShutterState.OPEN;
-		ShowList(true);
+		SlideOpen(true);
 		if (ShutterNormalManager.sInstance != null)
 			ShutterNormalManager.sInstance.SetInnerShutter(cautionItems, holdItems);
 	}
@@ -66,7 +69,7 @@ public class ShutterParentManager : MonoBehaviour
 		m_ShutterState = ShutterState.CLOSE;
 		// a closed shutter sorts nothing to the front any more
 		SetStepSort(false, null, null);
-		ShowList(false);
+		SlideOpen(false);
 		foreach (Transform frame in m_SortFrames)
 		{
 			if (frame != null) frame.gameObject.SetActive(false);

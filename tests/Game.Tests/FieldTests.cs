@@ -605,21 +605,18 @@ public class FieldTests : System.IDisposable
 		Assert.True(kanban.m_IsExtending);
 	}
 
-	// C4: a placed fruit tree waits for water; watered it grows its fruit, and the basket dragged over
-	// the fruits takes each of them; with none left the tree waits again.
+	// C4: a fruit tree bought and placed waits for water; watered it grows its fruit, and the basket dragged
+	// over the fruits takes each of them; with none left the tree waits again.
 	[Fact]
 	public void WateredTreeBearsFruitTakenWithBasket()
 	{
 		Boot();
-		// A banana tree as placing a bought one leaves it.
-		GameObject obj = Object.Instantiate(Resources.Load<GameObject>("BANANATREE"));
-		obj.name = "BANANATREE";
-		obj.transform.parent = GameController.sInstance.m_ValuableTreeBox.transform;
-		obj.GetComponent<ObjectManager>().SetOnMap(MapController.GetEmptyMapId().First(), (int)ItemList.BANANATREE);
+		ShopFinger.LevelUpTo(6);
+		ObjectManager bought = BuyFromShop("APPLETREE");
+		PlaceAndDecide(bought, FreeCellOnScreen(bought));
+		GameObject obj = bought.gameObject;
 		TreeManager tree = obj.GetComponent<TreeManager>();
-		tree.SetWait();
-		EngineHost.Step();
-		Focus(obj);
+		Assert.Equal(TreeManager.TreeState.WAIT, tree.m_State);
 
 		Tap(obj);
 		GameObject popup = UIController.sInstance.m_TreePopUp;
@@ -630,14 +627,14 @@ public class FieldTests : System.IDisposable
 
 		tree.SkipTime();
 		Assert.Equal(TreeManager.TreeState.FRUIT, tree.m_State);
-		int bananas = PlayerController.GetItemCount(ItemList.BANANA);
+		int apples = PlayerController.GetItemCount(ItemList.APPLE);
 		FruitManager[] fruits = obj.GetComponentsInChildren<FruitManager>();
 		Tap(obj);
 		Transform basket = PopUpIcon(popup, "FRUITBASKET");
 		Assert.True(basket.gameObject.activeSelf);
 		DragIcon(basket, fruits.Select(f => GameScreen(f.transform.position)).ToArray());
 
-		Assert.Equal(bananas + fruits.Length, PlayerController.GetItemCount(ItemList.BANANA));
+		Assert.Equal(apples + fruits.Length, PlayerController.GetItemCount(ItemList.APPLE));
 		Assert.Equal(TreeManager.TreeState.WAIT, tree.m_State);
 		Assert.Equal(1, tree.m_HarvestCount);
 	}
