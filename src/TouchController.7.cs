@@ -546,7 +546,7 @@ public partial class TouchController : MonoBehaviour
 		ProcessingFacilityManager facility = target.GetComponent<ProcessingFacilityManager>();
 		if (facility != null)
 		{
-			// under construction it shows the time left (and its ruby skip)
+			// under construction a building shows the time left (and its ruby skip)
 			if (facility.IsBuilding) UIController.GrowMeterActiveOn(facility, meterPos);
 			else facility.OnTap();
 			return;
@@ -554,7 +554,8 @@ public partial class TouchController : MonoBehaviour
 		AmuseBuildingManager amuse = target.GetComponent<AmuseBuildingManager>();
 		if (amuse != null)
 		{
-			amuse.OnTap(inputPosition);
+			if (amuse.IsBuilding) UIController.GrowMeterActiveOn(amuse, meterPos);
+			else amuse.OnTap(inputPosition);
 			return;
 		}
 		Akindo akindo = target.GetComponent<Akindo>();
