@@ -546,21 +546,16 @@ public partial class TouchController : MonoBehaviour
 		ProcessingFacilityManager facility = target.GetComponent<ProcessingFacilityManager>();
 		if (facility != null)
 		{
-			facility.OnTap();
+			// under construction a building shows the time left (and its ruby skip)
+			if (facility.IsBuilding) UIController.GrowMeterActiveOn(facility, meterPos);
+			else facility.OnTap();
 			return;
 		}
 		AmuseBuildingManager amuse = target.GetComponent<AmuseBuildingManager>();
 		if (amuse != null)
 		{
-			// A building under construction shows its meter (and the skip); a built one takes the tap.
-			if (amuse.IsBuilding)
-			{
-				UIController.GrowMeterActiveOn(amuse, meterPos);
-			}
-			else
-			{
-				amuse.OnTap(inputPosition);
-			}
+			if (amuse.IsBuilding) UIController.GrowMeterActiveOn(amuse, meterPos);
+			else amuse.OnTap(inputPosition);
 			return;
 		}
 		Akindo akindo = target.GetComponent<Akindo>();

@@ -305,55 +305,54 @@ public class FieldTests : System.IDisposable
 		Assert.NotEqual(0L, GameController.GetStarRockTime());
 	}
 
-	/// A cushion bought as the shop's item does it: the shop open, the item taken, the shop closed.
-	static ObjectManager BuyCushion()
+	#region the main shop by a finger
+
+	/// An item bought by taps: its icon (the shopkeeper tells its price), then the purchase; it waits on
+	/// the field to be placed.
+	static ObjectManager BuyFromShop(string item) { int price; return BuyFromShop(item, out price); }
+	static ObjectManager BuyFromShop(string item, out int price)
 	{
-		UIController.OpenDialog("DialogSHOP");
-		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
-		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
-		ObjectManager obj = GameController.sInstance.ItemPurchase(ItemList.APPLECUSHION);
-		UIController.CloseDialog("DialogSHOP", null);
+		ShopDialog shop = ShopFinger.OpenShop();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, item));
+		Assert.True(shop.m_AkindoSpeech.gameObject.activeSelf);
+		price = int.Parse(shop.transform.Find("AkindoSpeech/PriceText").GetComponent<TextMesh>().text);
+		GameHost.Tap(shop.transform.Find("AkindoSpeech/PurchaseButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => TouchController.GetMovingModeFlag() && shop.GetState() == PanelState.NONE, 60));
+		ObjectManager obj = ObjectManager.m_MovingObject;
+		Assert.Equal(item, obj.m_Item.ToString());
+		return obj;
+	}
+
+	/// A free cell for the object in the middle of the screen: while there is none, a finger drags the
+	/// island (beside the object) to bring the nearest one there.
+	static int FreeCellOnScreen(ObjectManager obj)
+	{
+		int side = (int)System.Math.Round(System.Math.Sqrt(obj.m_SideDiamond));
+		Vector3 middle = new Vector3(568f, 390f, 0f);
+		for (int i = 0; i < 12; i++)
+		{
+			int[] free = MapController.GetEmptyMapId().Where(id => MapController.IsSpaced(id, side, obj)).ToArray();
+			System.Func<int, Vector3> at = id => GameScreen(MapController.m_MapGrid[id].m_MapPoint);
+			int[] seen = free.Where(id => at(id).x > 250f && at(id).x < 850f && at(id).y > 300f && at(id).y < 480f).ToArray();
+			if (seen.Length > 0) return seen[0];
+			Vector3 way = middle - at(free.OrderBy(id => (at(id) - middle).sqrMagnitude).First());
+			way.z = 0f;
+			way = Vector3.ClampMagnitude(way, 250f);
+			Vector3 from = new Vector3(ObjScreen(obj.gameObject).x > 568f ? 250f : 900f, 320f, 0f) - way / 2f;
+			ShopFinger.Drag(from, from + way);
+			EngineHost.RunFrames(10);
+		}
+		Assert.Fail("no free cell for " + obj.name);
+		return -1;
+	}
+
+	/// The moving object dragged by a finger onto the cell, then its decide button tapped.
+	static void PlaceAndDecide(ObjectManager obj, int mapId)
+	{
+		ShopFinger.Drag(ObjScreen(obj.gameObject), GameScreen(MapController.m_MapGrid[mapId].m_MapPoint));
 		EngineHost.Step();
-		Assert.True(TouchController.GetMovingModeFlag());
-		return obj;
-	}
-
-	/// An item bought as the shop's purchase does it: the shop opened by its button, the item taken, the shop closed
-	/// by its button (the main shop's own buying is another issue's). The item waits to be placed.
-	static ObjectManager Buy(ItemList item)
-	{
-		bool blocked = BootController.startGameBlocked;
-		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
-		if (blocked) GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
-		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
-		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
-		ObjectManager obj = GameController.sInstance.ItemPurchase(item);
-		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
-		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
-		Assert.True(TouchController.GetMovingModeFlag());
-		return obj;
-	}
-
-	/// The bought item moved onto the free cell nearest to it and decided.
-	static void Place(ObjectManager obj)
-	{
-		Focus(obj.gameObject);
-		int free = MapController.GetEmptyMapId().OrderBy(id => Vector3.Distance(MapController.m_MapGrid[id].m_MapPoint, obj.transform.position)).First();
-		DragTo(obj, free);
+		Assert.Equal(mapId, obj.m_MapId);
 		Decide();
-		Assert.False(TouchController.GetMovingModeFlag());
-		Assert.Equal((int)obj.m_Item, MapController.m_MapGrid[free].m_ObjectType);
-	}
-
-	/// Drags the moving object onto the cell mapId.
-	static void DragTo(ObjectManager obj, int mapId)
-	{
-		Vector3 from = ObjScreen(obj.gameObject);
-		Vector3 to = GameScreen(MapController.m_MapGrid[mapId].m_MapPoint);
-		Down(from);
-		for (int i = 1; i <= 4; i++) Move(Vector3.Lerp(from, to, i / 4f));
-		Up(to);
-		EngineHost.Step();
 	}
 
 	static void Decide()
@@ -362,52 +361,165 @@ public class FieldTests : System.IDisposable
 		EngineHost.Step();
 	}
 
-	// C7: a bought decoration moved onto a taken cell shows FIELDCAUTION4 and stays in moving mode;
+	// D1, D2, C7: at level 6 an item of each kind is bought by taps, dragged by a finger onto a free cell
+	// and decided: the coins go then, the object stands on its cell; a fence piece offers the next piece,
+	// decided too; all of it is there after the app was put away and started again.
+	[Fact]
+	public void EachKindTheShopSellsIsBoughtPlacedAndSaved()
+	{
+		Boot();
+		ShopFinger.LevelUpTo(6);
+		PlayerController.AddMoney(5000, false);
+		var placed = new System.Collections.Generic.List<int>();
+		foreach (string item in new[] { "APPLECUSHION", "APPLETREE", "APIARY", "BAMBOOFENCE" })
+		{
+			int coins = PlayerController.GetMoney();
+			int price;
+			ObjectManager obj = BuyFromShop(item, out price);
+			Assert.Equal(coins, PlayerController.GetMoney());
+			int cell = FreeCellOnScreen(obj);
+			PlaceAndDecide(obj, cell);
+			Assert.Equal(coins - price, PlayerController.GetMoney());
+			Assert.Equal((int)obj.m_Item, MapController.m_MapGrid[cell].m_ObjectType);
+			placed.Add(cell);
+			if (item != "BAMBOOFENCE")
+			{
+				Assert.False(TouchController.GetMovingModeFlag());
+				continue;
+			}
+			// the next fence piece waits beside the first; its decide asks once whether to buy on
+			ObjectManager next = null;
+			Assert.True(EngineHost.RunUntil(() => (next = ObjectManager.m_MovingObject) != obj && TouchController.GetMovingModeFlag(), 30));
+			Assert.Equal(ItemList.BAMBOOFENCE, next.m_Item);
+			EngineHost.RunFrames(30);
+			coins = PlayerController.GetMoney();
+			Decide();
+			DialogBase again = UIController.GetDialog<DialogBase>("DialogSuccessionBuy");
+			Assert.True(EngineHost.RunUntil(() => again.GetState() == PanelState.OPENED, 60));
+			GameHost.Tap(again.transform.Find("PurchaseButton").gameObject);
+			Assert.True(EngineHost.RunUntil(() => PlayerController.GetMoney() == coins - price, 60));
+			Assert.Equal((int)ItemList.BAMBOOFENCE, MapController.m_MapGrid[next.m_MapId].m_ObjectType);
+			placed.Add(next.m_MapId);
+			// a third piece waits: the back button drops it
+			Assert.True(EngineHost.RunUntil(() => ObjectManager.m_MovingObject != next && TouchController.GetMovingModeFlag(), 60));
+			EngineHost.RunFrames(30);
+			GameHost.Tap(AssistButtons.sInstance.m_BackButton);
+			EngineHost.RunFrames(5);
+			Assert.False(TouchController.GetMovingModeFlag());
+		}
+		int money = PlayerController.GetMoney();
+
+		EngineHost.SendApplicationPause(true);
+		EngineHost.LoadLevel("Boot");
+		StartFromTitle();
+		Assert.Equal(money, PlayerController.GetMoney());
+		string[] kinds = { "APPLECUSHION", "APPLETREE", "APIARY", "BAMBOOFENCE", "BAMBOOFENCE" };
+		for (int i = 0; i < kinds.Length; i++)
+		{
+			Assert.Equal(kinds[i], ((ItemList)MapController.m_MapGrid[placed[i]].m_ObjectType).ToString());
+		}
+		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ObjectManager>().Count(o => o.m_Item == ItemList.BAMBOOFENCE) == 2, 60));
+	}
+
+	// D1, F1: a bought bakery is placed and built by a cat; a tap shows the time left, whose skip the rubies
+	// pay; the finished bakery opens with a tap, then shows its menu, and cooks its bread from wheat.
+	[Fact]
+	public void ABoughtBakeryIsBuiltOpensAndCooks()
+	{
+		Boot();
+		ShopFinger.LevelUpTo(3);
+		PlayerController.AddMoney(5000, false);
+		Assert.True(EngineHost.RunUntil(() => PlayerController.GetRuby() == 10, 120));
+		ObjectManager obj = BuyFromShop("BAKERY");
+		PlaceAndDecide(obj, FreeCellOnScreen(obj));
+		ProcessingFacilityManager bakery = obj.GetComponent<ProcessingFacilityManager>();
+		Assert.True(bakery.IsBuilding);
+
+		Tap(obj.gameObject);
+		GrowMeter meter = UIController.sInstance.m_GrowMeter;
+		Assert.True(meter.gameObject.activeSelf);
+		GameHost.Tap(meter.transform.Find("SkipButton").gameObject);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(EngineHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 60));
+		Transform ok = useRuby.transform.Find("SkipTimeButtons/ButtonOK");
+		if (!ok.gameObject.activeInHierarchy) ok = useRuby.transform.Find("NormalButtons/ButtonOK");
+		GameHost.Tap(ok.gameObject);
+		Assert.True(GameHost.RunUntil(() => bakery.CheckBuildingCompletionFlag(), 150));
+		Assert.True(PlayerController.GetRuby() < 10);
+
+		int exp = PlayerController.GetExperience();
+		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag && Singleton<DialogManager>.I.ForefrontPanel == null, 120));
+		Tap(obj.gameObject);
+		Assert.False(bakery.CheckBuildingCompletionFlag());
+		Assert.True(PlayerController.GetExperience() > exp || PlayerController.GetLevel() > 3);
+		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
+
+		SetCount(ItemList.WHEAT, 3);
+		Tap(obj.gameObject);
+		ProcessingFacilityUI2 popup = ProcessingFacilityUI2.sInstance;
+		Assert.True(popup.gameObject.activeSelf);
+		int bread = bakery.m_ItemMenuList.IndexOf(ItemList.BREAD);
+		Assert.True(bread >= 0);
+		GameHost.Tap(popup.m_MenuItemButton[bread]);
+		GameHost.Tap(popup.transform.Find("Infos/Goods/CookButton").gameObject);
+		Assert.Contains(ItemList.BREAD, bakery.GetWaitItemList());
+		Assert.Equal(0, PlayerController.GetItemCount(ItemList.WHEAT));
+		Assert.True(EngineHost.RunUntil(() => bakery.IsBaking, 300));
+	}
+
+	// C7: a bought decoration dragged onto a taken cell shows FIELDCAUTION4 and stays in moving mode;
 	// on a free cell it is placed and paid for then.
 	[Fact]
 	public void BoughtObjectIsPlacedAndPaidOnDecide()
 	{
 		Boot();
+		ShopFinger.LevelUpTo(2);
 		int price = GameController.GetCoinPrice(ItemList.APPLECUSHION);
 		PlayerController.AddMoney(1000);
 		int money = PlayerController.GetMoney();
-		ObjectManager obj = BuyCushion();
-		int taken = Fields()[0].GetComponent<ObjectManager>().m_MapId;
-		Focus(Fields()[0].gameObject);
-		DragTo(obj, taken);
+		ObjectManager obj = BuyFromShop("APPLECUSHION");
+		// a cell that something stands on, in the middle of the screen
+		int taken = Enumerable.Range(0, MapController.m_MapGrid.Length).First(id =>
+		{
+			Vector3 p = GameScreen(MapController.m_MapGrid[id].m_MapPoint);
+			int type = MapController.m_MapGrid[id].m_ObjectType;
+			return type > 0 && type != (int)ItemList.APPLECUSHION && type != (int)ItemList.FIELD && p.x > 200f && p.x < 900f && p.y > 250f && p.y < 480f;
+		});
+		ShopFinger.Drag(ObjScreen(obj.gameObject), GameScreen(MapController.m_MapGrid[taken].m_MapPoint));
+		EngineHost.Step();
 		Decide();
 		Assert.True(TouchController.GetMovingModeFlag());
 		Assert.Equal(money, PlayerController.GetMoney());
 		Assert.Contains(GameController.sInstance.m_GameTextBox.GetComponentsInChildren<TextMesh>(),
 			t => t.text == GameString.GetString("FIELDCAUTION4"));
 
-		int free = MapController.GetEmptyMapId().First(id => System.Math.Abs(id - taken) > 60);
-		Focus(obj.gameObject);
-		DragTo(obj, free);
-		Decide();
+		int free = FreeCellOnScreen(obj);
+		PlaceAndDecide(obj, free);
 		Assert.False(TouchController.GetMovingModeFlag());
 		Assert.Equal((int)ItemList.APPLECUSHION, MapController.m_MapGrid[free].m_ObjectType);
 		Assert.Equal(money - price, PlayerController.GetMoney());
 	}
 
-	// C7 check: short of money the decide opens the money caution with the exact shortfall.
+	// D8: short of coins, the purchase opens the money caution with the exact shortfall; nothing is bought.
 	[Fact]
 	public void ShortOfMoneyShowsShortfall()
 	{
 		Boot();
-		int price = GameController.GetCoinPrice(ItemList.APPLECUSHION);
+		ShopFinger.LevelUpTo(3);
+		ShopDialog shop = ShopFinger.OpenShop();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, "BAKERY"));
+		int price = int.Parse(shop.transform.Find("AkindoSpeech/PriceText").GetComponent<TextMesh>().text);
 		PlayerController.AddMoney(-PlayerController.GetMoney() + price - 7);
-		ObjectManager obj = BuyCushion();
-		int free = MapController.GetEmptyMapId().First();
-		Focus(obj.gameObject);
-		DragTo(obj, free);
-		Decide();
+		GameHost.Tap(shop.transform.Find("AkindoSpeech/PurchaseButton").gameObject);
 
-		GameObject caution = UIController._GetDialog("DialogCaution");
-		Assert.True(caution.activeSelf);
-		Assert.Contains(caution.GetComponentsInChildren<TextMesh>(true), t => t.text.Contains("7"));
+		CautionDialog caution = UIController.GetDialog<CautionDialog>("DialogCaution");
+		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 60));
+		Assert.Equal(string.Format(GameString.GetString("CAUTION5"), 7), caution.transform.Find("CautionText").GetComponent<TextMesh>().text);
 		Assert.Equal(price - 7, PlayerController.GetMoney());
+		Assert.False(TouchController.GetMovingModeFlag());
 	}
+
+	#endregion
 
 	// C3: the feed let go over the coop feeds a hungry chicken, using one wheat.
 	[Fact]
@@ -524,13 +636,12 @@ public class FieldTests : System.IDisposable
 	public void WateredTreeBearsFruitTakenWithBasket()
 	{
 		Boot();
-		PlayerController.AddMoney(1000);
-		ObjectManager placed = Buy(ItemList.BANANATREE);
-		Place(placed);
-		GameObject obj = placed.gameObject;
+		ShopFinger.LevelUpTo(6);
+		ObjectManager bought = BuyFromShop("APPLETREE");
+		PlaceAndDecide(bought, FreeCellOnScreen(bought));
+		GameObject obj = bought.gameObject;
 		TreeManager tree = obj.GetComponent<TreeManager>();
 		Assert.Equal(TreeManager.TreeState.WAIT, tree.m_State);
-		Focus(obj);
 
 		Tap(obj);
 		GameObject popup = UIController.sInstance.m_TreePopUp;
@@ -545,14 +656,14 @@ public class FieldTests : System.IDisposable
 		Assert.True(EngineHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 90));
 		GameHost.Tap(useRuby.GetComponentsInChildren<ButtonManager>().First(b => b.name == "ButtonOK").gameObject);
 		Assert.True(GameHost.RunUntil(() => tree.m_State == TreeManager.TreeState.FRUIT && !useRuby.gameObject.activeSelf, 150));
-		int bananas = PlayerController.GetItemCount(ItemList.BANANA);
+		int apples = PlayerController.GetItemCount(ItemList.APPLE);
 		FruitManager[] fruits = obj.GetComponentsInChildren<FruitManager>();
 		Tap(obj);
 		Transform basket = PopUpIcon(popup, "FRUITBASKET");
 		Assert.True(basket.gameObject.activeSelf);
 		DragIcon(basket, fruits.Select(f => GameScreen(f.transform.position)).ToArray());
 
-		Assert.Equal(bananas + fruits.Length, PlayerController.GetItemCount(ItemList.BANANA));
+		Assert.Equal(apples + fruits.Length, PlayerController.GetItemCount(ItemList.APPLE));
 		Assert.Equal(TreeManager.TreeState.WAIT, tree.m_State);
 		Assert.Equal(1, tree.m_HarvestCount);
 	}
