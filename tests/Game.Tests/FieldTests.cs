@@ -401,7 +401,8 @@ public class FieldTests : System.IDisposable
 		return GameController.sInstance.m_BushBox.GetComponentsInChildren<ExtendFieldManager>().First(e => e.m_SignboardId == 0);
 	}
 
-	// C9 check: a signboard tapped below its level shows the level caution and opens nothing.
+	// C9 check: a signboard tapped below its level shows the level caution and opens nothing; tapped
+	// again at its level, it opens its extend dialog.
 	[Fact]
 	public void SignboardBelowLevelShowsLevelCaution()
 	{
@@ -415,6 +416,13 @@ public class FieldTests : System.IDisposable
 		Assert.Contains(GameController.sInstance.m_GameTextBox.GetComponentsInChildren<TextMesh>(), t => t.text == text);
 		GameObject dialog = UIController._GetDialog("DialogExtendField");
 		Assert.True(dialog == null || !dialog.activeSelf);
+
+		// at its level the next tap opens the extend dialog
+		RaiseLevel(kanban.GetUnlockLevel());
+		Focus(kanban.gameObject);
+		Tap(kanban.gameObject);
+		ExtendFieldDialog extend = UIController.GetDialog<ExtendFieldDialog>("DialogExtendField");
+		Assert.True(GameHost.RunUntil(() => extend.GetState() == PanelState.OPENED, 60));
 	}
 
 	// C10 checks: the broken explorer cave tapped below its level shows the level caution; at its
@@ -439,31 +447,95 @@ public class FieldTests : System.IDisposable
 		Assert.True(dialog == null || !dialog.activeSelf);
 	}
 
+	/// Experience, as play earns it, up to that level; the level-up dialog is closed with a tap.
+	internal static void RaiseLevel(int level)
+	{
+		int exp = 0;
+		for (int l = PlayerController.GetLevel(); l < level; l++) exp += GameController.sInstance.m_LevelController.Param[l].Experience;
+		PlayerController.AddExperience(exp - PlayerController.GetExperience());
+		SimpleDialog dialog = UIController.GetDialog<SimpleDialog>("DialogLevelUp");
+		Assert.True(EngineHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 300));
+		GameHost.Tap(dialog.transform.Find("ColliderBox").gameObject);
+		Assert.True(GameHost.RunUntil(() => !dialog.gameObject.activeSelf, 120));
+	}
+
+	/// Rubies bought on the server, as the store would credit them.
+	internal static void GiveRubies(int count)
+	{
+		lock (GameHost.Server.State) GameHost.Server.State.UserOfDevice(NetworkNative.getUniqueDeviceId()).Ruby += count;
+	}
+
+	/// The grow meter of the work under way tapped on the island, its skip tapped and the rubies paid.
+	internal static void SkipWithRubies(GameObject obj)
+	{
+		Focus(obj);
+		Tap(obj);
+		GrowMeter meter = UIController.sInstance.m_GrowMeter;
+		Assert.True(meter.gameObject.activeSelf, "grow meter on " + obj.name);
+		GameHost.Tap(meter.transform.Find("SkipButton").gameObject);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(GameHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 60));
+		GameHost.Tap(useRuby.GetComponentsInChildren<ButtonManager>().First(b => b.name == "ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 300));
+	}
+
+	/// The next area of a signboard extended by play: tapped, paid in its dialog, skipped with rubies.
+	internal static void ExtendArea(ExtendFieldManager kanban)
+	{
+		int next = kanban.GetNextExtendId();
+		PlayerController.AddMoney(kanban.GetPrice());
+		GiveRubies(GameController.getShortageRubyCount(kanban.GetExtendTime()));
+		Focus(kanban.gameObject);
+		Tap(kanban.gameObject);
+		ExtendFieldDialog dialog = UIController.GetDialog<ExtendFieldDialog>("DialogExtendField");
+		Assert.True(GameHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 60));
+		GameHost.Tap(dialog.transform.Find("ConsumeButton").gameObject);
+		Assert.True(kanban.m_IsExtending);
+		Assert.True(GameHost.RunUntil(() => !dialog.gameObject.activeSelf, 60));
+		SkipWithRubies(kanban.gameObject);
+		Assert.True(GameHost.RunUntil(() => ExtendFieldManager.IsExtendNum(next), 300));
+	}
+
 	// C9: the extend dialog shows the price; short of money it opens the money caution and takes
-	// nothing; with the money it takes the price and the extension starts.
+	// nothing; with the money it takes the price, the extension starts, and skipped with rubies its
+	// land opens.
 	[Fact]
-	public void ExtendDialogTakesPriceOrCautions()
+	public void ExtendDialogTakesPriceOrCautionsAndTheAreaOpens()
 	{
 		Boot();
 		ExtendFieldManager kanban = Signboard();
+		RaiseLevel(kanban.GetUnlockLevel());
 		int price = kanban.GetPrice();
 		PlayerController.AddMoney(price - 1 - PlayerController.GetMoney());
-		UIController.OpenExtendFieldDialog(kanban);
+		Focus(kanban.gameObject);
+		Tap(kanban.gameObject);
 		ExtendFieldDialog dialog = UIController.GetDialog<ExtendFieldDialog>("DialogExtendField");
 		Assert.True(EngineHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 60));
 		Assert.Equal(price.ToString(), dialog.m_PriceFont.GetComponent<TextMesh>().text);
 
-		dialog.transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
-		EngineHost.Step();
-		Assert.True(UIController._GetDialog("DialogCaution").activeSelf);
+		GameHost.Tap(dialog.transform.Find("ConsumeButton").gameObject);
+		CautionDialog caution = UIController.GetDialog<CautionDialog>("DialogCaution");
+		Assert.True(EngineHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 60));
 		Assert.Equal(price - 1, PlayerController.GetMoney());
 		Assert.False(kanban.m_IsExtending);
+		GameHost.Tap(caution.transform.Find("CloseButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => !caution.gameObject.activeSelf && dialog.GetState() == PanelState.OPENED, 60));
 
 		PlayerController.AddMoney(1);
-		dialog.transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
-		EngineHost.Step();
+		Assert.False(MapController.m_MapGrid[8].m_IsExtended);
+		GameHost.Tap(dialog.transform.Find("ConsumeButton").gameObject);
 		Assert.Equal(0, PlayerController.GetMoney());
 		Assert.True(kanban.m_IsExtending);
+		Assert.True(GameHost.RunUntil(() => !dialog.gameObject.activeSelf, 60));
+
+		// skipped with rubies it completes: its columns of the area (8 and 9 of the first rows) are open
+		// land, not the next, and the signboard offers the next area
+		GiveRubies(GameController.getShortageRubyCount(kanban.GetExtendTime()));
+		SkipWithRubies(kanban.gameObject);
+		Assert.True(GameHost.RunUntil(() => !kanban.m_IsExtending, 300));
+		Assert.Equal(1, kanban.GetNextExtendId());
+		Assert.True(MapController.m_MapGrid[8].m_IsExtended && MapController.m_MapGrid[30 * 11 + 9].m_IsExtended);
+		Assert.False(MapController.m_MapGrid[7].m_IsExtended);
 	}
 
 	// C4: a placed fruit tree waits for water; watered it grows its fruit, and the basket dragged over
