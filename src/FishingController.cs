@@ -433,13 +433,14 @@ public class FishingController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Repairs the fishing point and opens fishing (the first rod comes with it).
+	/// Repairs the fishing point and opens fishing (the first rod comes with it); the harbour behind it shows.
 	/// </summary>
 	public void UnlockFishing()
 	{
 		PlayerPrefs.SetInt(PREFS_EXTENDED, 1);
 		if (m_RodList.Count == 0 && fishRodParam.Params.Count > 0) BuyRod(fishRodParam.Params[0].Name.ToString());
 		if (m_FishingPoint != null) m_FishingPoint.Initialize();
+		if (FisheryController.sInstance != null) FisheryController.sInstance.ShowHarborOrFishingPointBack();
 	}
 	#endregion
 }

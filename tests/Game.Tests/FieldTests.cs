@@ -19,14 +19,29 @@ public class FieldTests : System.IDisposable
 		SaveDataManager.FriendSaveData = null;
 	}
 
-	/// The boot as the start runs it, then the player on the island.
-	static void Boot()
+	/// The boot as the start runs it, then the player on the island; the data folder.
+	internal static string Boot()
+	{
+		string dir = TestWorld.Begin();
+		Start(dir);
+		return dir;
+	}
+
+	static void Start(string dir)
 	{
 		LeaveFriendIsland();
-		GameHost.Begin(TestWorld.Begin());
+		GameHost.Begin(dir);
 		EngineHost.LoadLevel("Boot");
 		StartFromTitle();
 		Assert.NotNull(GameController.sInstance);
+	}
+
+	/// The app quit (it saves) and started again on the same data folder.
+	internal static void Restart(string dir)
+	{
+		Application.Quit();
+		GameHost.Step();
+		Start(dir);
 	}
 
 	/// The title's Start, then the island until it takes touches.
@@ -56,7 +71,7 @@ public class FieldTests : System.IDisposable
 	}
 
 	/// The camera scrolled so that obj is in the lower left of the screen (clear of the HUD).
-	static void Focus(GameObject obj)
+	internal static void Focus(GameObject obj)
 	{
 		Transform cam = TouchController.sInstance.m_GameCamera.transform;
 		cam.position = new Vector3(obj.transform.position.x + 5f, obj.transform.position.y + 5f, cam.position.z);
@@ -66,7 +81,7 @@ public class FieldTests : System.IDisposable
 	static void Down(Vector3 screen) { Input.SetMouse(screen, true); EngineHost.Step(); }
 	static void Move(Vector3 screen) { Input.SetMouse(screen, true); EngineHost.Step(); }
 	static void Up(Vector3 screen) { Input.SetMouse(screen, false); EngineHost.Step(); }
-	static void Tap(GameObject obj) { Vector3 p = ObjScreen(obj); Down(p); Up(p); EngineHost.Step(); }
+	internal static void Tap(GameObject obj) { Vector3 p = ObjScreen(obj); Down(p); Up(p); EngineHost.Step(); }
 
 	/// Drags a popup icon along the given screen points and lets it go at the last.
 	static void DragIcon(Transform icon, params Vector3[] path)
@@ -457,6 +472,17 @@ public class FieldTests : System.IDisposable
 		Assert.True(EngineHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 300));
 		GameHost.Tap(dialog.transform.Find("ColliderBox").gameObject);
 		Assert.True(GameHost.RunUntil(() => !dialog.gameObject.activeSelf, 120));
+		TapSpeech();	// of a tutorial the level starts
+	}
+
+	/// A tutorial's speech, when one shows, read and tapped away.
+	internal static void TapSpeech()
+	{
+		if (GameHost.RunUntil(() => TutorialController.sInstance.GetSpeech() != null, 60))
+		{
+			GameHost.Tap(TutorialController.sInstance.GetSpeech());
+			Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
+		}
 	}
 
 	/// Rubies bought on the server, as the store would credit them.
@@ -488,6 +514,7 @@ public class FieldTests : System.IDisposable
 		Focus(kanban.gameObject);
 		Tap(kanban.gameObject);
 		ExtendFieldDialog dialog = UIController.GetDialog<ExtendFieldDialog>("DialogExtendField");
+		GameHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 60);
 		Assert.True(GameHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 60));
 		GameHost.Tap(dialog.transform.Find("ConsumeButton").gameObject);
 		Assert.True(kanban.m_IsExtending);

@@ -118,40 +118,69 @@ public class FishingTests
 		Assert.Equal(ROD2, FishingController.GetEquipRod());
 	}
 
-	// C10: at the fishing level, with the first area extended, a tap on the broken fishing point opens its
-	// repair; paid, the repair runs on across a reload and after its time the point opens with the first rod.
-	[Fact]
-	public void BrokenFishingPointIsRepairedForItsPriceAcrossAReload()
+	/// The first area extended by play, all its parts, at its signboard's level (past the fishing level).
+	static void ExtendFirstArea()
 	{
-		string dir = TestWorld.Begin();
-		GameHost.Begin(dir);
-		EngineHost.LoadLevel("Boot");
-		GameHost.RunFrames(3);
+		ExtendFieldManager kanban = MapController.sInstance.m_KanbanList[0];
+		FieldTests.RaiseLevel(kanban.GetUnlockLevel());
+		Assert.True(PlayerController.GetLevel() >= FishingController.sInstance.m_TutorialParam.UnlockLevel);
+		while (!kanban.HasAllExtended()) FieldTests.ExtendArea(kanban);
+	}
+
+	/// The broken fishing point tapped, its repair paid in its dialog, tapped again and skipped with rubies.
+	static void RepairFishingPoint()
+	{
 		FishingController fishing = FishingController.sInstance;
-		PlayerController.sInstance.m_Level = fishing.m_TutorialParam.UnlockLevel;
-		for (int i = 0; i < 5; i++) ExtendFieldManager.m_ExtendedFieldIds.Add(i);
+		ExtendBuildingObject repair = fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>();
+		PlayerController.AddMoney(repair.Price);
+		FieldTests.Focus(repair.gameObject);
+		FieldTests.Tap(repair.gameObject);
+		Assert.True(Shows("DialogBuildingExtend"));
+		GameHost.Tap(UIController._GetDialog("DialogBuildingExtend").transform.Find("ConsumeButton").gameObject);
+		Assert.True(repair.IsExtending());
+		Assert.True(GameHost.RunUntil(() => !UIController._GetDialog("DialogBuildingExtend").activeSelf, 60));
+		FieldTests.TapSpeech();	// the fishing tutorial's last
+		FieldTests.GiveRubies(GameController.getShortageRubyCount(repair.GetExtendTime()));
+		FieldTests.SkipWithRubies(repair.gameObject);
+		Assert.True(GameHost.RunUntil(() => fishing.HasExtended(), 60));
+	}
+
+	// C10, G2: with the first area extended by play, a tap on the broken fishing point opens its repair; paid,
+	// the repair runs on across a restart, and skipped with rubies the point opens with the first rod and
+	// the harbour behind it shows; the next start keeps both.
+	[Fact]
+	public void BrokenFishingPointIsRepairedForItsPriceAcrossARestart()
+	{
+		string dir = FieldTests.Boot();
+		ExtendFirstArea();
+		FishingController fishing = FishingController.sInstance;
 		ExtendBuildingObject repair = fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>();
 		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
-
-		FieldTap(fishing.m_BrokenFishingPoint);
+		FieldTests.Focus(repair.gameObject);
+		FieldTests.Tap(repair.gameObject);
 		Assert.True(Shows("DialogBuildingExtend"));
-		UIController._GetDialog("DialogBuildingExtend").transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(UIController._GetDialog("DialogBuildingExtend").transform.Find("ConsumeButton").gameObject);
 		Assert.Equal(0, PlayerController.GetMoney());
 		Assert.True(repair.IsExtending());
-		SaveDataManager.Save();
-		PlayerPrefs.Save();
 
-		GameHost.Begin(dir);
-		EngineHost.LoadLevel("Boot");
-		GameHost.RunFrames(3);
+		FieldTests.Restart(dir);
 		fishing = FishingController.sInstance;
 		repair = fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>();
 		Assert.True(repair.IsExtending());
 		Assert.False(fishing.HasExtended());
-		repair.SetSaveData(repair.GetExtendStartTime() - (repair.GetExtendTime() + 1) * 10000000L, false);
-		Assert.True(GameHost.RunUntil(() => fishing.HasExtended(), 30));
+		Transform harbor = GameController.sInstance.m_Game.transform.Find("HarborLocator");
+		Assert.False(harbor.gameObject.activeSelf);
+		FieldTests.GiveRubies(GameController.getShortageRubyCount(repair.GetExtendTime()));
+		FieldTests.SkipWithRubies(repair.gameObject);
+		Assert.True(GameHost.RunUntil(() => fishing.HasExtended(), 60));
 		Assert.True(fishing.m_FishingPoint.gameObject.activeSelf);
 		Assert.Equal(ROD1, FishingController.GetEquipRod());
+		Assert.True(harbor.gameObject.activeSelf);
+
+		FieldTests.Restart(dir);
+		Assert.True(FishingController.sInstance.HasExtended());
+		Assert.True(FishingController.sInstance.m_FishingPoint.gameObject.activeSelf);
+		Assert.True(GameController.sInstance.m_Game.transform.Find("HarborLocator").gameObject.activeSelf);
 	}
 
 	// A broken rod goes to repair; when its time has passed its uses are full again.
@@ -256,19 +285,25 @@ public class FishingTests
 	[Fact]
 	public void FisheryTripBringsFishAndWearsTheBoat()
 	{
-		Boot();
+		FieldTests.Boot();
+		ExtendFirstArea();
+		RepairFishingPoint();
 		FisheryController fishery = FisheryController.sInstance;
-		fishery.OnFunctionInfoLoaded();
-		// C10: the broken harbour tapped takes its repair; after its time the fishery opens with its first boat
+		// C10: the harbour shows behind the repaired point; tapped, it takes its repair, and skipped with rubies
+		// the fishery opens with its first boat
 		Transform harbor = GameController.sInstance.m_Game.transform.Find("HarborLocator");
+		Assert.True(harbor.gameObject.activeSelf);
 		ExtendBuildingObject repair = harbor.Find("BrokenFisheryHarbor").GetComponent<ExtendBuildingObject>();
 		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
-		FieldTap(repair.gameObject);
+		FieldTests.Focus(repair.gameObject);
+		FieldTests.Tap(repair.gameObject);
 		Assert.True(Shows("DialogExtendFishery"));
-		UIController._GetDialog("DialogExtendFishery").transform.Find("ConsumeButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(UIController._GetDialog("DialogExtendFishery").transform.Find("ConsumeButton").gameObject);
 		Assert.Equal(0, PlayerController.GetMoney());
-		repair.SetSaveData(repair.GetExtendStartTime() - (repair.GetExtendTime() + 1) * 10000000L, false);
-		Assert.True(GameHost.RunUntil(() => harbor.Find("FisheryHarbor").gameObject.activeSelf, 30));
+		Assert.True(GameHost.RunUntil(() => !UIController._GetDialog("DialogExtendFishery").activeSelf, 60));
+		FieldTests.GiveRubies(GameController.getShortageRubyCount(repair.GetExtendTime()));
+		FieldTests.SkipWithRubies(repair.gameObject);
+		Assert.True(GameHost.RunUntil(() => harbor.Find("FisheryHarbor").gameObject.activeSelf, 60));
 		FisheryManager manager = FisheryManager.sInstance;
 		int uses = FisheryController.GetUsingBoatCount();
 		FieldTap(harbor.Find("FisheryHarbor/SelectBoatButton").gameObject);
