@@ -643,8 +643,9 @@ public partial class TouchController : MonoBehaviour
 						{
 							em.OnTap();
 						}
-						else if( em.m_ExplorerState == ExplorerManager.ExplorerState.NONE )
+						else
 						{
+							// (also a run the drag over the spot has started: CheckTouchObj)
 							m_HitUI.transform.localPosition = m_MoveUIBeganPos;
 							m_HitUI.GetComponent<Animation>().Play("ReleaseObjectAnimation");
 							UIController.ExplorerPopUpClose();

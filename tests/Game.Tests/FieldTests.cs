@@ -475,10 +475,10 @@ public class FieldTests : System.IDisposable
 		TapSpeech();	// of a tutorial the level starts
 	}
 
-	/// A tutorial's speech, when one shows, read and tapped away.
+	/// The tutorials' speeches that show, read and tapped away.
 	internal static void TapSpeech()
 	{
-		if (GameHost.RunUntil(() => TutorialController.sInstance.GetSpeech() != null, 60))
+		while (GameHost.RunUntil(() => TutorialController.sInstance.GetSpeech() != null, 60))
 		{
 			GameHost.Tap(TutorialController.sInstance.GetSpeech());
 			Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
@@ -514,7 +514,6 @@ public class FieldTests : System.IDisposable
 		Focus(kanban.gameObject);
 		Tap(kanban.gameObject);
 		ExtendFieldDialog dialog = UIController.GetDialog<ExtendFieldDialog>("DialogExtendField");
-		GameHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 60);
 		Assert.True(GameHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 60));
 		GameHost.Tap(dialog.transform.Find("ConsumeButton").gameObject);
 		Assert.True(kanban.m_IsExtending);

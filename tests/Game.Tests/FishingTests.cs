@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -358,18 +359,39 @@ public class FishingTests
 		Assert.Equal(ItemList.FISHERYBOAT2, fishery.m_UsingBoat);
 	}
 
-	// G1: a scoop dropped on the cave sends a cat in; after its time the minerals are collected and
-	// the ruby lottery is asked of the server. Without a scoop, or a free cat, nothing starts.
+	/// At the cave's level (35, the first scoop's too) the bridge is extended by play, then the broken cave
+	/// tapped, its repair paid in its dialog and skipped with rubies.
+	static void OpenExplorerCave()
+	{
+		FieldTests.RaiseLevel(GameController.GetItemParam(ItemList.EXPLORERCAVE).UnLockLevel);
+		FieldTests.ExtendArea(MapController.sInstance.m_BrokenBridge);
+		Assert.True(MapController.sInstance.m_BrokenBridge.HasOpenedBridge());
+		ExtendBuildingObject repair = ExplorerController.sInstance.m_BrokenExplorerCave;
+		PlayerController.AddMoney(repair.Price);
+		FieldTests.Focus(repair.gameObject);
+		FieldTests.Tap(repair.gameObject);
+		Assert.True(Shows("DialogExtendCave"));
+		GameHost.Tap(UIController._GetDialog("DialogExtendCave").transform.Find("ConsumeButton").gameObject);
+		Assert.True(repair.IsExtending());
+		Assert.True(GameHost.RunUntil(() => !UIController._GetDialog("DialogExtendCave").activeSelf, 60));
+		FieldTests.TapSpeech();
+		FieldTests.GiveRubies(GameController.getShortageRubyCount(repair.GetExtendTime()));
+		FieldTests.SkipWithRubies(repair.gameObject);
+		Assert.True(GameHost.RunUntil(() => ExplorerController.sInstance.m_ExplorerCave.activeInHierarchy, 60));
+	}
+
+	// G1: a scoop dropped on the cave sends a cat in; a tap on the cave shows its meter, whose skip is paid
+	// with rubies; then a tap collects the minerals. The first run is the explorer tutorial's (no ruby
+	// lottery); the next asks the lottery of the server. Without a scoop, or a free cat, nothing starts.
 	[Fact]
 	public void ExplorerRunGivesMineralsAndAsksTheRubyLottery()
 	{
-		Boot();
-		ExplorerController.sInstance.OnFunctionInfoLoaded();
-		ExplorerController.sInstance.UnlockExploring();
-		TutorialSaveManager.SetTutorialEnd("LetsExplorer");
-		PlayerController.sInstance.m_Level = 35;	// the cave and the first scoop open at 35
+		FieldTests.Boot();
+		OpenExplorerCave();
 		ExplorerManager explorer = ExplorerController.sInstance.m_ExplorerManager;
 		Transform scoop = UIController.sInstance.m_ExplorerPopUp.transform.Find("EXPLORERSCOOP");
+		// the tutorial sends the player to the scoop workshop first
+		OpenAndCloseFacility("SCOOPFACTORY");
 
 		FieldTap(explorer.gameObject);
 		Assert.True(UIController.sInstance.m_ExplorerPopUp.activeSelf);
@@ -386,22 +408,67 @@ public class FishingTests
 		Assert.Equal(ExplorerManager.ExplorerState.NONE, explorer.m_ExplorerState);
 
 		SetCats(1);
-		FieldTap(explorer.gameObject);
-		Drag(scoop, explorer.gameObject);
-		Assert.Equal(ExplorerManager.ExplorerState.EXPLORING, explorer.m_ExplorerState);
+		Explore(explorer, scoop);
 		Assert.Equal(1, PlayerController.GetItemCount(ItemList.EXPLORERSCOOP));
 		explorer.StartExploring("EXPLORERSCOOP");	// one run at a time
 		Assert.Equal(1, PlayerController.GetItemCount(ItemList.EXPLORERSCOOP));
+		int minerals = CollectMinerals(explorer);
+		Assert.False(ExplorerController.GetRequestFinished());
+		Assert.Equal(minerals, PlayerController.GetItemCount(ItemList.EXPLORERSILVER) + PlayerController.GetItemCount(ItemList.EXPLORERGOLD) + PlayerController.GetItemCount(ItemList.EXPLORERDIAMOND));
+		// the tutorial's end: a workshop closed with the jewels in stock
+		FieldTests.TapSpeech();
+		OpenAndCloseFacility("SCOOPFACTORY");
+		FieldTests.TapSpeech();
+		Assert.True(TutorialController.IsTutorialEnd("LetsExplorer"));
 
-		explorer.SkipTime();
+		Explore(explorer, scoop);
+		minerals += CollectMinerals(explorer);
+		Assert.True(ExplorerController.GetRequestFinished());
+		Assert.Equal(minerals, PlayerController.GetItemCount(ItemList.EXPLORERSILVER) + PlayerController.GetItemCount(ItemList.EXPLORERGOLD) + PlayerController.GetItemCount(ItemList.EXPLORERDIAMOND));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	/// A facility tapped on the island, its popup closed with its close button.
+	static void OpenAndCloseFacility(string name)
+	{
+		GameObject facility = GameController.GetFacilityTransform(name).gameObject;
+		FieldTests.Focus(facility);
+		FieldTests.Tap(facility);
+		Assert.True(ProcessingFacilityUI2.sInstance.gameObject.activeSelf);
+		GameHost.Tap(ProcessingFacilityUI2.sInstance.GetComponentsInChildren<ButtonManager>().First(b => b.name == "CloseButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => !ProcessingFacilityUI2.sInstance.gameObject.activeSelf, 60));
+	}
+
+	/// A scoop dropped on the cave sends a cat in (once the last one is back); the meter on a tap, its skip
+	/// paid with rubies.
+	static void Explore(ExplorerManager explorer, Transform scoop)
+	{
+		Assert.True(GameHost.RunUntil(() => !explorer.IsWorkingCat, 1800));
+		FieldTests.Focus(explorer.gameObject);
+		FieldTests.Tap(explorer.gameObject);
+		Assert.True(UIController.sInstance.m_ExplorerPopUp.activeSelf);
+		Drag(scoop, explorer.gameObject);
+		Assert.Equal(ExplorerManager.ExplorerState.EXPLORING, explorer.m_ExplorerState);
+		FieldTests.GiveRubies(GameController.getShortageRubyCount((long)explorer.m_ExplorerTime));
+		FieldTests.SkipWithRubies(explorer.gameObject);
 		Assert.True(GameHost.RunUntil(() => explorer.m_ExplorerState == ExplorerManager.ExplorerState.FINISH, 120));
+	}
+
+	/// A tap collects what the cat found (it may still be on its way back): shown in the dialog, closed with
+	/// its button.
+	static int CollectMinerals(ExplorerManager explorer)
+	{
 		int minerals = explorer.m_DeliverableItems.Count;
 		Assert.True(minerals > 0);
-		FieldTap(explorer.gameObject);
-		Assert.True(GameHost.RunUntil(() => ExplorerController.GetRequestFinished() && explorer.m_DeliverableItems.Count == 0, 300));
+		FieldTests.TapSpeech();
+		FieldTests.Focus(explorer.gameObject);
+		FieldTests.Tap(explorer.gameObject);
 		Assert.True(Shows("DialogExplorerItem"));
-		Assert.Equal(minerals, PlayerController.GetItemCount(ItemList.EXPLORERSILVER) + PlayerController.GetItemCount(ItemList.EXPLORERGOLD) + PlayerController.GetItemCount(ItemList.EXPLORERDIAMOND));
-		Assert.Equal(ExplorerManager.ExplorerState.NONE, explorer.m_ExplorerState);
+		Assert.True(GameHost.RunUntil(() => explorer.m_ExplorerState == ExplorerManager.ExplorerState.NONE, 300));
+		// its button's callback for now: the dialog takes no tap yet (issue 20: it never calls CheckTouch)
+		UIController._GetDialog("DialogExplorerItem").transform.Find("OkButton").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		Assert.True(GameHost.RunUntil(() => !UIController._GetDialog("DialogExplorerItem").activeSelf, 60));
+		return minerals;
 	}
 
 	// F1: the scoop factory's popup takes a recipe; cooking uses the materials and queues the item;
