@@ -63,10 +63,12 @@ public class FishingTests
 		Assert.False(FishingPoint.IsActive);
 		Assert.False(Gauge().activeSelf);
 
-		// the dictionary shows the fish caught, and seeing it clears its new mark
+		// the dictionary shows the fish caught by its name, and seeing it clears its new mark
 		Assert.True(fishing.m_FishRecordList[fish.ToString()].isNew);
 		UIController.OpenDialogFishDictionaryDetail(fish);
 		Assert.True(Shows("DialogFishDictionaryDetail"));
+		Assert.Equal(GameString.GetString(fish.ToString()), UIController.GetDialog<FishDictionaryDetailDialog>("DialogFishDictionaryDetail").m_NameText.text);
+		Assert.NotEqual(fish.ToString(), UIController.GetDialog<FishDictionaryDetailDialog>("DialogFishDictionaryDetail").m_NameText.text);	// a name, not its number
 		Assert.False(fishing.m_FishRecordList[fish.ToString()].isNew);
 	}
 
@@ -382,7 +384,8 @@ public class FishingTests
 
 	// G1: a scoop dropped on the cave sends a cat in; a tap on the cave shows its meter, whose skip is paid
 	// with rubies; then a tap collects the minerals. The first run is the explorer tutorial's (no ruby
-	// lottery); the next asks the lottery of the server. Without a scoop, or a free cat, nothing starts.
+	// lottery); the next asks the lottery of the server. Without a scoop (the caution names it), or a
+	// free cat, nothing starts.
 	[Fact]
 	public void ExplorerRunGivesMineralsAndAsksTheRubyLottery()
 	{
@@ -396,6 +399,8 @@ public class FishingTests
 		FieldTap(explorer.gameObject);
 		Assert.True(UIController.sInstance.m_ExplorerPopUp.activeSelf);
 		Drag(scoop, explorer.gameObject);
+		Assert.True(Shows("DialogCaution"));
+		Assert.Equal(string.Format(GameString.GetString("CAUTION14"), GameString.GetString("EXPLORERSCOOP")), UIController._GetDialog("DialogCaution").transform.Find("CautionText").GetComponent<TextMesh>().text);
 		Caution(CautionDialog.CautionType.EMPTY_EXPLORER_SCOOP);
 		Assert.Equal(ExplorerManager.ExplorerState.NONE, explorer.m_ExplorerState);
 
