@@ -426,7 +426,7 @@ public class FishingTests
 		FieldTests.TapSpeech();
 		Assert.True(TutorialController.IsTutorialEnd("LetsExplorer"));
 
-		Explore(explorer, scoop);
+		Explore(explorer, scoop, true);
 		minerals += CollectMinerals(explorer);
 		Assert.True(ExplorerController.GetRequestFinished());
 		Assert.Equal(minerals, PlayerController.GetItemCount(ItemList.EXPLORERSILVER) + PlayerController.GetItemCount(ItemList.EXPLORERGOLD) + PlayerController.GetItemCount(ItemList.EXPLORERDIAMOND));
@@ -445,8 +445,8 @@ public class FishingTests
 	}
 
 	/// A scoop dropped on the cave sends a cat in (once the last one is back); the meter on a tap, its skip
-	/// paid with rubies.
-	static void Explore(ExplorerManager explorer, Transform scoop)
+	/// paid with rubies (once the cat has come out of the cave with sandbags, when asked).
+	static void Explore(ExplorerManager explorer, Transform scoop, bool firstRound = false)
 	{
 		Assert.True(GameHost.RunUntil(() => !explorer.IsWorkingCat, 1800));
 		FieldTests.Focus(explorer.gameObject);
@@ -454,6 +454,7 @@ public class FishingTests
 		Assert.True(UIController.sInstance.m_ExplorerPopUp.activeSelf);
 		Drag(scoop, explorer.gameObject);
 		Assert.Equal(ExplorerManager.ExplorerState.EXPLORING, explorer.m_ExplorerState);
+		if (firstRound) Assert.True(GameHost.RunUntil(() => explorer.m_SandbagParent.activeSelf, 1800));
 		FieldTests.GiveRubies(GameController.getShortageRubyCount((long)explorer.m_ExplorerTime));
 		FieldTests.SkipWithRubies(explorer.gameObject);
 		Assert.True(GameHost.RunUntil(() => explorer.m_ExplorerState == ExplorerManager.ExplorerState.FINISH, 120));
@@ -482,9 +483,8 @@ public class FishingTests
 	[Fact]
 	public void FacilityCooksARecipeWithItsMaterials()
 	{
-		Boot();
-		ExplorerController.sInstance.OnFunctionInfoLoaded();
-		ExplorerController.sInstance.UnlockExploring();
+		FieldTests.Boot();
+		OpenExplorerCave();
 		ProcessingFacilityManager factory = GameController.GetFacilityTransform("SCOOPFACTORY").GetComponent<ProcessingFacilityManager>();
 		ItemListParam.InnerClass scoop = GameController.GetItemParam(ItemList.EXPLORERSCOOP);
 		FieldTap(factory.gameObject);
@@ -536,6 +536,7 @@ public class FishingTests
 		FieldTap(factory.gameObject);
 		popup = ProcessingFacilityUI2.sInstance;
 		popup.m_ReserveShortTimeBtn.GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Step();
 		Assert.True(Shows("DialogUseRuby"));
 		price = int.Parse(useRuby.transform.Find("SkipTimeButtons/ButtonOK/Count").GetComponent<TextMesh>().text);
 		useRuby.transform.Find("SkipTimeButtons/ButtonOK").GetComponent<ButtonManager>().OnTouchEndCallBack();
