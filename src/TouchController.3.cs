@@ -645,7 +645,8 @@ public partial class TouchController : MonoBehaviour
 						}
 						else
 						{
-							// (also a run the drag over the spot has started: CheckTouchObj)
+							// Any other state, also a run the drag over the cave has just started (CheckTouchObj):
+							// the icon goes back and the popup closes.
 							m_HitUI.transform.localPosition = m_MoveUIBeganPos;
 							m_HitUI.GetComponent<Animation>().Play("ReleaseObjectAnimation");
 							UIController.ExplorerPopUpClose();
