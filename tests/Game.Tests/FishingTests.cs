@@ -396,7 +396,8 @@ public class FishingTests
 		// the tutorial sends the player to the scoop workshop first
 		OpenAndCloseFacility("SCOOPFACTORY");
 
-		FieldTap(explorer.gameObject);
+		FieldTests.Focus(explorer.gameObject);
+		FieldTests.Tap(explorer.gameObject);
 		Assert.True(UIController.sInstance.m_ExplorerPopUp.activeSelf);
 		Drag(scoop, explorer.gameObject);
 		Assert.True(Shows("DialogCaution"));
@@ -406,7 +407,8 @@ public class FishingTests
 
 		PlayerController.AddItemCount(ItemList.EXPLORERSCOOP, 2);
 		SetCats(0);
-		FieldTap(explorer.gameObject);
+		FieldTests.Focus(explorer.gameObject);
+		FieldTests.Tap(explorer.gameObject);
 		Assert.True(UIController.sInstance.m_ExplorerPopUp.activeSelf);
 		Drag(scoop, explorer.gameObject);
 		Caution(CautionDialog.CautionType.EMPTY_CATS_WAIT, CautionDialog.CautionType.EMPTY_CATS_BUY);
