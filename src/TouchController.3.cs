@@ -643,8 +643,10 @@ public partial class TouchController : MonoBehaviour
 						{
 							em.OnTap();
 						}
-						else if( em.m_ExplorerState == ExplorerManager.ExplorerState.NONE )
+						else
 						{
+							// Any other state, also a run the drag over the cave has just started (CheckTouchObj):
+							// the icon goes back and the popup closes.
 							m_HitUI.transform.localPosition = m_MoveUIBeganPos;
 							m_HitUI.GetComponent<Animation>().Play("ReleaseObjectAnimation");
 							UIController.ExplorerPopUpClose();

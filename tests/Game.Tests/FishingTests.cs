@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -65,10 +66,12 @@ public class FishingTests
 		Assert.False(FishingPoint.IsActive);
 		Assert.False(Gauge().activeSelf);
 
-		// the dictionary shows the fish caught, and seeing it clears its new mark
+		// the dictionary shows the fish caught by its name, and seeing it clears its new mark
 		Assert.True(fishing.m_FishRecordList[fish.ToString()].isNew);
 		UIController.OpenDialogFishDictionaryDetail(fish);
 		Assert.True(Shows("DialogFishDictionaryDetail"));
+		Assert.Equal(GameString.GetString(fish.ToString()), UIController.GetDialog<FishDictionaryDetailDialog>("DialogFishDictionaryDetail").m_NameText.text);
+		Assert.NotEqual(fish.ToString(), UIController.GetDialog<FishDictionaryDetailDialog>("DialogFishDictionaryDetail").m_NameText.text);	// a name, not its number
 		Assert.False(fishing.m_FishRecordList[fish.ToString()].isNew);
 		TapAndClose("DialogFishDictionaryDetail", "CloseButton");
 	}
@@ -169,40 +172,69 @@ public class FishingTests
 		Assert.Equal(ROD2, FishingController.GetEquipRod());
 	}
 
-	// C10: at the fishing level, with the first area extended, a tap on the broken fishing point opens its
-	// repair; paid, the repair runs on across a reload and after its time the point opens with the first rod.
-	[Fact]
-	public void BrokenFishingPointIsRepairedForItsPriceAcrossAReload()
+	/// The first area extended by play, all its parts, at its signboard's level (past the fishing level).
+	static void ExtendFirstArea()
 	{
-		string dir = TestWorld.Begin();
-		GameHost.Begin(dir);
-		EngineHost.LoadLevel("Boot");
-		GameHost.RunFrames(3);
+		ExtendFieldManager kanban = MapController.sInstance.m_KanbanList[0];
+		FieldTests.RaiseLevel(kanban.GetUnlockLevel());
+		Assert.True(PlayerController.GetLevel() >= FishingController.sInstance.m_TutorialParam.UnlockLevel);
+		while (!kanban.HasAllExtended()) FieldTests.ExtendArea(kanban);
+	}
+
+	/// The broken fishing point tapped, its repair paid in its dialog, tapped again and skipped with rubies.
+	static void RepairFishingPoint()
+	{
 		FishingController fishing = FishingController.sInstance;
-		PlayerController.sInstance.m_Level = fishing.m_TutorialParam.UnlockLevel;
-		for (int i = 0; i < 5; i++) ExtendFieldManager.m_ExtendedFieldIds.Add(i);
+		ExtendBuildingObject repair = fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>();
+		PlayerController.AddMoney(repair.Price);
+		FieldTests.Focus(repair.gameObject);
+		FieldTests.Tap(repair.gameObject);
+		Assert.True(Shows("DialogBuildingExtend"));
+		GameHost.Tap(UIController._GetDialog("DialogBuildingExtend").transform.Find("ConsumeButton").gameObject);
+		Assert.True(repair.IsExtending());
+		Assert.True(GameHost.RunUntil(() => !UIController._GetDialog("DialogBuildingExtend").activeSelf, 60));
+		FieldTests.TapSpeech();	// the fishing tutorial's last
+		FieldTests.GiveRubies(GameController.getShortageRubyCount(repair.GetExtendTime()));
+		FieldTests.SkipWithRubies(repair.gameObject);
+		Assert.True(GameHost.RunUntil(() => fishing.HasExtended(), 60));
+	}
+
+	// C10, G2: with the first area extended by play, a tap on the broken fishing point opens its repair; paid,
+	// the repair runs on across a restart, and skipped with rubies the point opens with the first rod and
+	// the harbour behind it shows; the next start keeps both.
+	[Fact]
+	public void BrokenFishingPointIsRepairedForItsPriceAcrossARestart()
+	{
+		string dir = FieldTests.Boot();
+		ExtendFirstArea();
+		FishingController fishing = FishingController.sInstance;
 		ExtendBuildingObject repair = fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>();
 		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
-
-		FieldTap(fishing.m_BrokenFishingPoint);
+		FieldTests.Focus(repair.gameObject);
+		FieldTests.Tap(repair.gameObject);
 		Assert.True(Shows("DialogBuildingExtend"));
 		GameHost.Tap(UIController._GetDialog("DialogBuildingExtend").transform.Find("ConsumeButton").gameObject);
 		Assert.Equal(0, PlayerController.GetMoney());
 		Assert.True(repair.IsExtending());
-		SaveDataManager.Save();
-		PlayerPrefs.Save();
 
-		GameHost.Begin(dir);
-		EngineHost.LoadLevel("Boot");
-		GameHost.RunFrames(3);
+		FieldTests.Restart(dir);
 		fishing = FishingController.sInstance;
 		repair = fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>();
 		Assert.True(repair.IsExtending());
 		Assert.False(fishing.HasExtended());
-		repair.SetSaveData(repair.GetExtendStartTime() - (repair.GetExtendTime() + 1) * 10000000L, false);
-		Assert.True(GameHost.RunUntil(() => fishing.HasExtended(), 30));
+		Transform harbor = GameController.sInstance.m_Game.transform.Find("HarborLocator");
+		Assert.False(harbor.gameObject.activeSelf);
+		FieldTests.GiveRubies(GameController.getShortageRubyCount(repair.GetExtendTime()));
+		FieldTests.SkipWithRubies(repair.gameObject);
+		Assert.True(GameHost.RunUntil(() => fishing.HasExtended(), 60));
 		Assert.True(fishing.m_FishingPoint.gameObject.activeSelf);
 		Assert.Equal(ROD1, FishingController.GetEquipRod());
+		Assert.True(harbor.gameObject.activeSelf);
+
+		FieldTests.Restart(dir);
+		Assert.True(FishingController.sInstance.HasExtended());
+		Assert.True(FishingController.sInstance.m_FishingPoint.gameObject.activeSelf);
+		Assert.True(GameController.sInstance.m_Game.transform.Find("HarborLocator").gameObject.activeSelf);
 	}
 
 	// A broken rod goes to repair; when its time has passed its uses are full again.
@@ -306,19 +338,25 @@ public class FishingTests
 	[Fact]
 	public void FisheryTripBringsFishAndWearsTheBoat()
 	{
-		Boot();
+		FieldTests.Boot();
+		ExtendFirstArea();
+		RepairFishingPoint();
 		FisheryController fishery = FisheryController.sInstance;
-		fishery.OnFunctionInfoLoaded();
-		// C10: the broken harbour tapped takes its repair; after its time the fishery opens with its first boat
+		// C10: the harbour shows behind the repaired point; tapped, it takes its repair, and skipped with rubies
+		// the fishery opens with its first boat
 		Transform harbor = GameController.sInstance.m_Game.transform.Find("HarborLocator");
+		Assert.True(harbor.gameObject.activeSelf);
 		ExtendBuildingObject repair = harbor.Find("BrokenFisheryHarbor").GetComponent<ExtendBuildingObject>();
 		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
-		FieldTap(repair.gameObject);
+		FieldTests.Focus(repair.gameObject);
+		FieldTests.Tap(repair.gameObject);
 		Assert.True(Shows("DialogExtendFishery"));
 		GameHost.Tap(UIController._GetDialog("DialogExtendFishery").transform.Find("ConsumeButton").gameObject);
 		Assert.Equal(0, PlayerController.GetMoney());
-		repair.SetSaveData(repair.GetExtendStartTime() - (repair.GetExtendTime() + 1) * 10000000L, false);
-		Assert.True(GameHost.RunUntil(() => harbor.Find("FisheryHarbor").gameObject.activeSelf, 30));
+		Assert.True(GameHost.RunUntil(() => !UIController._GetDialog("DialogExtendFishery").activeSelf, 60));
+		FieldTests.GiveRubies(GameController.getShortageRubyCount(repair.GetExtendTime()));
+		FieldTests.SkipWithRubies(repair.gameObject);
+		Assert.True(GameHost.RunUntil(() => harbor.Find("FisheryHarbor").gameObject.activeSelf, 60));
 		FisheryManager manager = FisheryManager.sInstance;
 		GameObject select = harbor.Find("FisheryHarbor/SelectBoatButton").gameObject;
 		fishery.m_BoatList[fishery.m_UsingBoat.ToString()].count = 1;	// its last trip before repair
@@ -378,50 +416,119 @@ public class FishingTests
 		Assert.Equal(ItemList.FISHERYBOAT2, fishery.m_UsingBoat);
 	}
 
-	// G1: a scoop dropped on the cave sends a cat in; after its time the minerals are collected and
-	// the ruby lottery is asked of the server. Without a scoop, or a free cat, nothing starts.
+	/// At the cave's level (35, the first scoop's too) the bridge is extended by play, then the broken cave
+	/// tapped, its repair paid in its dialog and skipped with rubies.
+	static void OpenExplorerCave()
+	{
+		FieldTests.RaiseLevel(GameController.GetItemParam(ItemList.EXPLORERCAVE).UnLockLevel);
+		FieldTests.ExtendArea(MapController.sInstance.m_BrokenBridge);
+		Assert.True(MapController.sInstance.m_BrokenBridge.HasOpenedBridge());
+		ExtendBuildingObject repair = ExplorerController.sInstance.m_BrokenExplorerCave;
+		PlayerController.AddMoney(repair.Price);
+		FieldTests.Focus(repair.gameObject);
+		FieldTests.Tap(repair.gameObject);
+		Assert.True(Shows("DialogExtendCave"));
+		GameHost.Tap(UIController._GetDialog("DialogExtendCave").transform.Find("ConsumeButton").gameObject);
+		Assert.True(repair.IsExtending());
+		Assert.True(GameHost.RunUntil(() => !UIController._GetDialog("DialogExtendCave").activeSelf, 60));
+		FieldTests.TapSpeech();
+		FieldTests.GiveRubies(GameController.getShortageRubyCount(repair.GetExtendTime()));
+		FieldTests.SkipWithRubies(repair.gameObject);
+		Assert.True(GameHost.RunUntil(() => ExplorerController.sInstance.m_ExplorerCave.activeInHierarchy, 60));
+	}
+
+	// G1: a scoop dropped on the cave sends a cat in; a tap on the cave shows its meter, whose skip is paid
+	// with rubies; then a tap collects the minerals. The first run is the explorer tutorial's (no ruby
+	// lottery); the next asks the lottery of the server. Without a scoop (the caution names it), or a
+	// free cat, nothing starts.
 	[Fact]
 	public void ExplorerRunGivesMineralsAndAsksTheRubyLottery()
 	{
-		Boot();
-		ExplorerController.sInstance.OnFunctionInfoLoaded();
-		ExplorerController.sInstance.UnlockExploring();
-		TutorialSaveManager.SetTutorialEnd("LetsExplorer");
-		PlayerController.sInstance.m_Level = 35;	// the cave and the first scoop open at 35
+		FieldTests.Boot();
+		OpenExplorerCave();
 		ExplorerManager explorer = ExplorerController.sInstance.m_ExplorerManager;
 		Transform scoop = UIController.sInstance.m_ExplorerPopUp.transform.Find("EXPLORERSCOOP");
+		// the tutorial sends the player to the scoop workshop first
+		OpenAndCloseFacility("SCOOPFACTORY");
 
-		FieldTap(explorer.gameObject);
+		FieldTests.Focus(explorer.gameObject);
+		FieldTests.Tap(explorer.gameObject);
 		Assert.True(UIController.sInstance.m_ExplorerPopUp.activeSelf);
 		Drag(scoop, explorer.gameObject);
+		Assert.True(Shows("DialogCaution"));
+		Assert.Equal(string.Format(GameString.GetString("CAUTION14"), GameString.GetString("EXPLORERSCOOP")), UIController._GetDialog("DialogCaution").transform.Find("CautionText").GetComponent<TextMesh>().text);
 		Caution(CautionDialog.CautionType.EMPTY_EXPLORER_SCOOP);
 		Assert.Equal(ExplorerManager.ExplorerState.NONE, explorer.m_ExplorerState);
 
 		PlayerController.AddItemCount(ItemList.EXPLORERSCOOP, 2);
 		SetCats(0);
-		FieldTap(explorer.gameObject);
+		FieldTests.Focus(explorer.gameObject);
+		FieldTests.Tap(explorer.gameObject);
 		Assert.True(UIController.sInstance.m_ExplorerPopUp.activeSelf);
 		Drag(scoop, explorer.gameObject);
 		Caution(CautionDialog.CautionType.EMPTY_CATS_WAIT, CautionDialog.CautionType.EMPTY_CATS_BUY);
 		Assert.Equal(ExplorerManager.ExplorerState.NONE, explorer.m_ExplorerState);
 
 		SetCats(1);
-		FieldTap(explorer.gameObject);
-		Drag(scoop, explorer.gameObject);
-		Assert.Equal(ExplorerManager.ExplorerState.EXPLORING, explorer.m_ExplorerState);
+		Explore(explorer, scoop);
 		Assert.Equal(1, PlayerController.GetItemCount(ItemList.EXPLORERSCOOP));
 		explorer.StartExploring("EXPLORERSCOOP");	// one run at a time
 		Assert.Equal(1, PlayerController.GetItemCount(ItemList.EXPLORERSCOOP));
+		int minerals = CollectMinerals(explorer);
+		Assert.False(ExplorerController.GetRequestFinished());
+		Assert.Equal(minerals, PlayerController.GetItemCount(ItemList.EXPLORERSILVER) + PlayerController.GetItemCount(ItemList.EXPLORERGOLD) + PlayerController.GetItemCount(ItemList.EXPLORERDIAMOND));
+		// the tutorial's end: a workshop closed with the jewels in stock
+		FieldTests.TapSpeech();
+		OpenAndCloseFacility("SCOOPFACTORY");
+		FieldTests.TapSpeech();
+		Assert.True(TutorialController.IsTutorialEnd("LetsExplorer"));
 
-		explorer.SkipTime();
+		Explore(explorer, scoop, true);
+		minerals += CollectMinerals(explorer);
+		Assert.True(ExplorerController.GetRequestFinished());
+		Assert.Equal(minerals, PlayerController.GetItemCount(ItemList.EXPLORERSILVER) + PlayerController.GetItemCount(ItemList.EXPLORERGOLD) + PlayerController.GetItemCount(ItemList.EXPLORERDIAMOND));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	/// A facility tapped on the island, its popup closed with its close button.
+	static void OpenAndCloseFacility(string name)
+	{
+		GameObject facility = GameController.GetFacilityTransform(name).gameObject;
+		FieldTests.Focus(facility);
+		FieldTests.Tap(facility);
+		Assert.True(ProcessingFacilityUI2.sInstance.gameObject.activeSelf);
+		GameHost.Tap(ProcessingFacilityUI2.sInstance.GetComponentsInChildren<ButtonManager>().First(b => b.name == "CloseButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => !ProcessingFacilityUI2.sInstance.gameObject.activeSelf, 60));
+	}
+
+	/// A scoop dropped on the cave sends a cat in (once the last one is back); the meter on a tap, its skip
+	/// paid with rubies (once the cat has come out of the cave with sandbags, when asked).
+	static void Explore(ExplorerManager explorer, Transform scoop, bool firstRound = false)
+	{
+		Assert.True(GameHost.RunUntil(() => !explorer.IsWorkingCat, 1800));
+		FieldTests.Focus(explorer.gameObject);
+		FieldTests.Tap(explorer.gameObject);
+		Assert.True(UIController.sInstance.m_ExplorerPopUp.activeSelf);
+		Drag(scoop, explorer.gameObject);
+		Assert.Equal(ExplorerManager.ExplorerState.EXPLORING, explorer.m_ExplorerState);
+		if (firstRound) Assert.True(GameHost.RunUntil(() => explorer.m_SandbagParent.activeSelf, 1800));
+		FieldTests.GiveRubies(GameController.getShortageRubyCount((long)explorer.m_ExplorerTime));
+		FieldTests.SkipWithRubies(explorer.gameObject);
 		Assert.True(GameHost.RunUntil(() => explorer.m_ExplorerState == ExplorerManager.ExplorerState.FINISH, 120));
+	}
+
+	/// A tap collects what the cat found (it may still be on its way back): shown in the dialog, closed with
+	/// its button.
+	static int CollectMinerals(ExplorerManager explorer)
+	{
 		int minerals = explorer.m_DeliverableItems.Count;
 		Assert.True(minerals > 0);
-		FieldTap(explorer.gameObject);
-		Assert.True(GameHost.RunUntil(() => ExplorerController.GetRequestFinished() && explorer.m_DeliverableItems.Count == 0, 300));
+		FieldTests.TapSpeech();
+		FieldTests.Focus(explorer.gameObject);
+		FieldTests.Tap(explorer.gameObject);
+		Assert.True(GameHost.RunUntil(() => explorer.m_ExplorerState == ExplorerManager.ExplorerState.NONE, 300));
 		TapAndClose("DialogExplorerItem", "OkButton");
-		Assert.Equal(minerals, PlayerController.GetItemCount(ItemList.EXPLORERSILVER) + PlayerController.GetItemCount(ItemList.EXPLORERGOLD) + PlayerController.GetItemCount(ItemList.EXPLORERDIAMOND));
-		Assert.Equal(ExplorerManager.ExplorerState.NONE, explorer.m_ExplorerState);
+		return minerals;
 	}
 
 	// F1: the scoop factory's popup takes a recipe; cooking uses the materials and queues the item;
@@ -430,9 +537,8 @@ public class FishingTests
 	[Fact]
 	public void FacilityCooksARecipeWithItsMaterials()
 	{
-		Boot();
-		ExplorerController.sInstance.OnFunctionInfoLoaded();
-		ExplorerController.sInstance.UnlockExploring();
+		FieldTests.Boot();
+		OpenExplorerCave();
 		ProcessingFacilityManager factory = GameController.GetFacilityTransform("SCOOPFACTORY").GetComponent<ProcessingFacilityManager>();
 		ItemListParam.InnerClass scoop = GameController.GetItemParam(ItemList.EXPLORERSCOOP);
 		// the experience that reaches the scoop's level; the level-up shows, closed by a tap
