@@ -174,11 +174,6 @@ public class ShopOrderDialog : DialogBase
 		return m_OrderCat != null && m_OrderCat.GetComponent<OrderShopMukkuManager>() != null;
 	}
 
-	protected override void Opened()
-	{
-		CheckTouch();
-	}
-
 	public override void ButtonReleased(ButtonManager iButton)
 	{
 		if (iButton.name == "CloseButton")
