@@ -541,10 +541,8 @@ public class FishingTests
 		OpenExplorerCave();
 		ProcessingFacilityManager factory = GameController.GetFacilityTransform("SCOOPFACTORY").GetComponent<ProcessingFacilityManager>();
 		ItemListParam.InnerClass scoop = GameController.GetItemParam(ItemList.EXPLORERSCOOP);
-		// the experience that reaches the scoop's level; the level-up shows, closed by a tap
-		while (PlayerController.GetLevel() < scoop.UnLockLevel) PlayerController.AddExperience(PlayerController.GetNextLevelExperience());
-		Assert.True(Shows("DialogLevelUp"));
-		TapAndClose("DialogLevelUp", "CloseButton");
+		// the cave's level (reached above, its level-up closed by a tap) is the scoop's
+		Assert.True(PlayerController.GetLevel() >= scoop.UnLockLevel);
 		FieldTap(factory.gameObject);
 		ProcessingFacilityUI2 popup = ProcessingFacilityUI2.sInstance;
 		Assert.True(popup.gameObject.activeSelf);
