@@ -282,11 +282,11 @@ public class FishingTests
 		Assert.Equal(ShutterParentManager.ShutterState.CLOSE, ShutterParentManager.sInstance.m_ShutterState);
 	}
 
-	/// The finger on the middle of a field object's tap box, the camera scrolled to it (touch on, as
-	/// once the island shows).
+	/// The finger on the middle of a field object's tap box, the camera scrolled to it, once the island
+	/// takes touches.
 	static void FieldTap(GameObject obj)
 	{
-		TouchController.m_TouchableFlag = true;
+		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
 		Transform cam = TouchController.sInstance.m_GameCamera.transform;
 		cam.position = new Vector3(obj.transform.position.x + 5f, obj.transform.position.y + 5f, cam.position.z);
 		GameHost.Step();
@@ -304,7 +304,7 @@ public class FishingTests
 	/// A drag from a UI object onto a field object, as a scoop is dropped on the cave.
 	static void Drag(Transform ui, GameObject target)
 	{
-		TouchController.m_TouchableFlag = true;
+		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
 		Vector3 from = UIController.sInstance.m_UICamera.WorldToScreenPoint(ui.position);
 		Vector3 to = FieldScreen(target);
 		Input.SetMouse(from, true); GameHost.Step();
@@ -375,6 +375,7 @@ public class FishingTests
 		var before = new System.Collections.Generic.Dictionary<ItemList, int>();
 		foreach (var caught in manager.m_DeliverableItems) before[caught.Key] = PlayerController.GetItemCount(caught.Key);
 		Assert.NotEmpty(before);
+		FieldTests.TapSpeech();	// the fishery tutorial's, once the harbour is open
 		FieldTap(manager.gameObject);
 		Assert.True(GameHost.RunUntil(() => manager.m_FisheryState == FisheryManager.FisheryState.RESULT, 60));
 		Assert.Equal(0, FisheryController.GetUsingBoatCount());
