@@ -216,7 +216,7 @@ public class NetworkTests : IDisposable
 		EngineHost.LoadLevel("Boot");
 		Assert.True(GameHost.RunUntilTitleOpen(300));
 		GameHost.Tap(GameObject.Find("Title/Start"));
-		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && SaveDataManager.GetLoadFinishFlag(), 300));
+		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && SaveDataManager.GetLoadFinishFlag() && TouchController.m_TouchableFlag, 300));
 	}
 
 	static bool Opened(string name)
