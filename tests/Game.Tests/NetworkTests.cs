@@ -173,16 +173,14 @@ public class NetworkTests : IDisposable
 		Assert.Equal(6, PlayerController.GetRuby());
 	}
 
-	// N4: the server's parameters reach the tuning classes.
+	// N4: the server's parameters reach the tuning classes at the start of the game.
 	[Fact]
 	public void ServerStatusAppliesTheServerParameters()
 	{
-		lock (m_Server.State) m_Server.State.EventParameters["LotRate_1"] = 0.5;
-		ServerParameterLoadState.m_IsServerRequestSuccess = false;
-		new GameObject("ServerStatusController").AddComponent<ServerStatusController>();
-		ServerStatusController.sInstance.SetServerStatus();
-		RunUntil(() => ServerParameterLoadState.m_IsServerRequestSuccess);
-		Assert.Equal(0.5f, OrderShopCatManager.LOT_1_WHEIGHT);
+		lock (m_Server.State) m_Server.State.EventParameters["LotRate_1"] = 0.25;
+		StartGame(Application.persistentDataPath);
+		Assert.True(ServerParameterLoadState.m_IsServerRequestSuccess);
+		Assert.Equal(0.25f, OrderShopCatManager.LOT_1_WHEIGHT);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
