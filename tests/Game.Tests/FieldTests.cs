@@ -727,6 +727,24 @@ public class FieldTests : System.IDisposable
 		Assert.False(MapController.m_MapGrid[7].m_IsExtended);
 	}
 
+	// C9: past the repaired bridge, at its level the broken staircase is tapped and paid; skipped with rubies
+	// it stands repaired and the cliff top beyond it (row 32 on) is open land.
+	[Fact]
+	public void BrokenStaircaseIsRepairedAfterTheBridge()
+	{
+		Boot();
+		ExtendFieldManager bridge = MapController.sInstance.m_BrokenBridge, staircase = MapController.sInstance.m_BrokenStaircase;
+		RaiseLevel(bridge.GetUnlockLevel());
+		ExtendArea(bridge);
+		RaiseLevel(staircase.GetUnlockLevel());
+		int money = PlayerController.GetMoney();
+		Assert.False(MapController.m_MapGrid[30 * 32 + 15].m_IsExtended);
+		ExtendArea(staircase);
+		Assert.Equal(money, PlayerController.GetMoney());
+		Assert.True(MapController.sInstance.m_CompleteStaircase.activeSelf && !staircase.gameObject.activeSelf);
+		Assert.True(MapController.m_MapGrid[30 * 32 + 15].m_IsExtended);
+	}
+
 	// C4: a fruit tree bought and placed waits for water; watered it grows (the wait skipped with rubies from its
 	// meter) and bears fruit, and the basket dragged over the fruits takes each of them; with none left the tree
 	// waits again.
