@@ -96,7 +96,7 @@ public class QuizController : MonoBehaviour
 
 	/// <summary>
 	/// Rebuilds the enabled difficulties for the current level, then makes waitDefs hold exactly
-	/// one pending entry per enabled difficulty.
+	/// one pending entry per enabled difficulty that is not being asked.
 	/// </summary>
 	private void _UpdateQuizDefine()
 	{
@@ -124,7 +124,7 @@ public class QuizController : MonoBehaviour
 
 		{
 			//既に存在するdifficultyを集める.
-			HashSet<string> existing = new HashSet<string>();
+			HashSet<string> existing = new HashSet<string>(questioningDefs.Keys);
 			// Index only advances when nothing is removed, so removal does not skip the next
 			// element.
 			for (int i = 0; i < waitDefs.Count();)

@@ -54,12 +54,14 @@ public class QuizPanel : DialogBase
 	}
 
 	/// <summary>
-	/// Only hides the balloon; an answered window has already been released in _Select.
+	/// Hides the balloon and the panel (its full-screen Bg would take the island's taps); an answered window has already
+	/// been released in _Select.
 	/// </summary>
 	protected override void FinishClose()
 	{
 		window.CloseBalloon();
 		window = null;
+		gameObject.SetActive(false);
 	}
 
 	/// <summary>

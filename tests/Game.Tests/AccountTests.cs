@@ -287,37 +287,23 @@ public class AccountTests : IDisposable
 	}
 
 	// M1: the balloon over a cat gets a question and a tap on it opens it; a wrong answer shows the incorrect page and the
-	// next question waits Freq minutes.
+	// next question waits Freq minutes. A level gained while it is asked asks its difficulty no second time, and the
+	// closed panel leaves the island to the finger: the next balloon opens its quiz.
 	[Fact]
 	public void QuizWrongAnswerShowsIncorrectAndWaits()
 	{
-		PlayerController.AddItemCount(ItemList.NYANKO, 1);
-		CatController.CreateFreeCats(1);
-		QuizWindow window = null;
-		Transform balloon = null;
-		// With a balloon there, the controller schedules the first question 5 to 20 s (of the clock) ahead; the debug
-		// menu's clock skips that wait.
+		PlayerController.AddItemCount(ItemList.NYANKO, 2);
+		CatController.CreateFreeCats(2);
+		// With a balloon there, the controller schedules the first question 5 to 20 s (of the clock) ahead.
 		RunUntil(() => QuizController.GetSaveData().DefList.Count > 0);
-		Property.debugMenu = true;
-		try
-		{
-			GameController.sInstance.m_DeltaTime += 20L * 10000000L;
-			RunUntil(() => (window = UnityEngine.Object.FindObjectsOfType<QuizWindow>().FirstOrDefault(w => w.transform.Find("Balloon").gameObject.activeSelf)) != null);
-			balloon = window.transform.Find("Balloon");
-		}
-		finally
-		{
-			Property.debugMenu = false;
-		}
+		QuizWindow window = SkipToBalloon(20L);
+		Transform balloon = window.transform.Find("Balloon");
+		ShopFinger.LevelUpTo(PlayerController.GetLevel() + 1);
+		SkipToBalloon(20L);
+		Assert.Empty(EngineHost.Exceptions);
 
-		// the player's finger on the balloon, through the camera of the island
-		Vector3 point = TouchController.sInstance.m_GameCamera.WorldToScreenPoint(window.transform.position);
-		Input.SetMouse(point, true);
-		EngineHost.Step();
-		Input.SetMouse(point, false);
-		EngineHost.Step();
 		var panel = UIController.GetDialog<QuizPanel>("QuizPanel");
-		RunUntil(() => panel.GetState() == PanelState.OPENED);
+		TapBalloon(window, panel);
 		Assert.Contains("?", panel.transform.Find("Question/QuestionText").GetComponent<TextMesh>().text);
 		QuizSelectButton wrong = panel.GetComponentsInChildren<QuizSelectButton>().First(b => b.Answer == QuizController.Answer.Incorrect);
 		long earliest = GameController.GetAfterTime(3 * 60L);
@@ -328,7 +314,36 @@ public class AccountTests : IDisposable
 		Assert.InRange(next.NextQuestionTime, earliest, GameController.GetAfterTime(3 * 60L));
 
 		Press(panel, "Bg");
-		RunUntil(() => !balloon.gameObject.activeSelf);
+		RunUntil(() => !balloon.gameObject.activeSelf && Closed(panel));
+		TapBalloon(SkipToBalloon(200L), panel);
+		Assert.True(Shown(panel, "Question"));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	/// The debug menu's clock put forward by seconds for a second and a half (the quiz looks for due questions each
+	/// second of play); the balloon that then shows a question.
+	static QuizWindow SkipToBalloon(long seconds)
+	{
+		Property.debugMenu = true;
+		try
+		{
+			GameController.sInstance.m_DeltaTime += seconds * 10000000L;
+			EngineHost.RunFrames(45);
+		}
+		finally
+		{
+			Property.debugMenu = false;
+		}
+		return UnityEngine.Object.FindObjectsOfType<QuizWindow>().FirstOrDefault(w => w.transform.Find("Balloon").gameObject.activeSelf);
+	}
+
+	/// The player's finger on the balloon, scrolled into view, and the quiz open.
+	static void TapBalloon(QuizWindow window, QuizPanel panel)
+	{
+		Assert.NotNull(window);
+		FieldTests.Focus(window.gameObject);
+		FieldTests.Tap(window.gameObject);
+		RunUntil(() => panel.GetState() == PanelState.OPENED);
 	}
 
 	// B8: the share icon takes a screenshot and shows it to share.
