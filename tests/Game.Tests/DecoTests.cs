@@ -75,6 +75,13 @@ public class DecoTests
 		ObjectManager placing = GameController.sInstance.ItemPurchase(item);
 		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
 		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
+		return Place(placing, side);
+	}
+
+	/// The moving item dragged onto the free cells nearest to it (its footprint runs side cells left and down) and decided.
+	static ObjectManager Place(ObjectManager placing, int side)
+	{
+		ItemList item = placing.m_Item;
 		Transform cam = TouchController.sInstance.m_GameCamera.transform;
 		cam.position = new Vector3(placing.transform.position.x + 5f, placing.transform.position.y + 5f, cam.position.z);
 		EngineHost.Step();
@@ -91,6 +98,29 @@ public class DecoTests
 		Assert.False(TouchController.GetMovingModeFlag());
 		Assert.Equal((int)item, MapController.m_MapGrid[cell].m_ObjectType);
 		return placing;
+	}
+
+	/// The item a present on the server, taken by taps in the present box (Config's): it waits in the box.
+	static void PresentToBox(ItemList item)
+	{
+		lock (GameHost.Server.State) GameHost.Server.State.UserOfDevice(NetworkNative.getUniqueDeviceId())
+			.AddPresent(GameServer.Routes.PRESENT_ITEM + GameController.sInstance.m_ItemList.Param[(int)item].ObjectId, 1, item.ToString(), "A gift");
+		GameHost.Tap(GameObject.Find("UI/Config"));
+		DialogBase config = UIController.GetDialog<DialogBase>("DialogConfig");
+		Assert.True(EngineHost.RunUntil(() => config.GetState() == PanelState.OPENED, 90));
+		GameHost.Tap(config.transform.Find("TopGroupUS/PresentBoxButton").gameObject);
+		DialogBase box = UIController.GetDialog<DialogBase>("DialogPresentBox");
+		Assert.True(GameHost.RunUntil(() => box.GetState() == PanelState.OPENED && box.transform.Find("Present0").gameObject.activeInHierarchy, 150));
+		GameHost.Tap(box.transform.Find("Present0").gameObject);
+		DialogBase got = UIController.GetDialog<DialogBase>("DialogPresentGet");
+		Assert.True(GameHost.RunUntil(() => got.GetState() == PanelState.OPENED, 150));
+		foreach (DialogBase dialog in new[] { got, box, config })
+		{
+			GameHost.Tap(dialog.transform.Find("CloseButton").gameObject);
+			Assert.True(EngineHost.RunUntil(() => !dialog.gameObject.activeSelf, 90));
+		}
+		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 90));
+		Assert.Equal(1, PlayerController.GetCountInBox(item));
 	}
 
 	static Vector3 GameScreen(Vector3 world) { return TouchController.sInstance.m_GameCamera.WorldToScreenPoint(world); }
@@ -277,14 +307,18 @@ public class DecoTests
 		Assert.True(ripple.IsPlaying(DecoPond.RIPPLE_CLIP));
 	}
 
-	// C8: a stage bought and placed by the player; a tap on it calls a cat to watch; the stage calls performers, the show starts, ends, and its audience
-	// cheers.
+	// C8: an out-of-season stage (unlocked at level 10), a present taken into the box, is found on the shop's shelves and placed from there at no
+	// cost; a tap on it calls a cat to watch; the stage calls performers, the show starts, ends, and its audience cheers.
 	[Fact]
 	public void AStagePerformanceWithItsVisitorsStartsAndEnds()
 	{
 		Boot();
-		PlayerController.AddMoney(1000);
-		Stage stage = BuyAndPlace(ItemList.EASTERSTAGE, 2).GetComponent<Stage>();
+		FieldTests.RaiseLevel(10);
+		PresentToBox(ItemList.EASTERSTAGE);
+		int money = PlayerController.GetMoney();
+		Stage stage = Place(FieldTests.BuyFromShop("EASTERSTAGE"), 2).GetComponent<Stage>();
+		Assert.False(PlayerController.InBox(ItemList.EASTERSTAGE));
+		Assert.Equal(money, PlayerController.GetMoney());
 		EngineHost.RunFrames(5);
 
 		Tap(stage.gameObject);

@@ -324,7 +324,7 @@ public class FieldTests : System.IDisposable
 
 	/// An item bought by taps: its icon (the shopkeeper tells its price), then the purchase; it waits on
 	/// the field to be placed.
-	static ObjectManager BuyFromShop(string item) { int price; return BuyFromShop(item, out price); }
+	internal static ObjectManager BuyFromShop(string item) { int price; return BuyFromShop(item, out price); }
 	static ObjectManager BuyFromShop(string item, out int price)
 	{
 		ShopDialog shop = ShopFinger.OpenShop();
