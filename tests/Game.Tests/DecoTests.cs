@@ -62,19 +62,11 @@ public class DecoTests
 		return obj;
 	}
 
-	/// An item bought by the player: the shop opened by its button, the item taken as the shop's purchase does it (the
-	/// main shop's own buying is another issue's), the shop closed by its button, the item dragged onto the free cells
-	/// nearest to it (its footprint runs side cells left and down) and decided.
+	/// An item bought by the player's taps in the shop (FieldTests.BuyFromShop), the speech of a tutorial it starts tapped away, then placed.
 	static ObjectManager BuyAndPlace(ItemList item, int side = 1)
 	{
-		bool blocked = BootController.startGameBlocked;
-		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
-		if (blocked) GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
-		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
-		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
-		ObjectManager placing = GameController.sInstance.ItemPurchase(item);
-		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
-		Assert.True(EngineHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
+		ObjectManager placing = FieldTests.BuyFromShop(item.ToString());
+		FieldTests.TapSpeech();
 		return Place(placing, side);
 	}
 
@@ -141,7 +133,7 @@ public class DecoTests
 
 	#region H1 flower beds
 
-	// H1: a flower bed bought and placed by the player (the shop's purchase; the shop sells it from level 25); a tap opens the seeds and a seed dragged onto it plants it;
+	// H1: a flower bed bought by taps in the shop (which sells it from level 25) and placed by the player; a tap opens the seeds and a seed dragged onto it plants it;
 	// the wait skipped with rubies, it blooms and gives its flower.
 	[Fact]
 	public void ABoughtBedTakesADraggedSeedAndGivesItsFlower()
@@ -150,6 +142,7 @@ public class DecoTests
 		// the server's flower and mineral tuning is taken whole
 		Assert.True(FlowerBedSettingsModel.IsEnable);
 		Assert.True(ExplorerParameterModel.IsEnable);
+		FieldTests.RaiseLevel(25);
 		PlayerController.AddMoney(10000);
 		PlayerController.AddItemCount(ItemList.FLORISTSEED1168, -PlayerController.GetItemCount(ItemList.FLORISTSEED1168));
 		BuyAndPlace(ItemList.FLOWERBED);
@@ -160,6 +153,7 @@ public class DecoTests
 		System.Action dragSeed = () =>
 		{
 			Tap(bed.gameObject);
+			FieldTests.TapSpeech();	// of the flower bed tutorial, which waits for the bed opened
 			Assert.True(popup.activeSelf);
 			Vector3 start = UIController.sInstance.m_UICamera.WorldToScreenPoint(popup.transform.Find("FLORISTSEED1168").position);
 			Vector3 end = GameScreen(bed.GetComponent<BoxCollider>().bounds.center);
@@ -288,6 +282,7 @@ public class DecoTests
 	public void ATappedPondRipples()
 	{
 		Boot();
+		FieldTests.RaiseLevel(5);
 		PlayerController.AddMoney(1000);
 		GameObject pond = BuyAndPlace(ItemList.BIGPOND, 2).gameObject;
 		Animation ripple = pond.transform.Find("Ripple").GetComponent<Animation>();
@@ -316,7 +311,7 @@ public class DecoTests
 		FieldTests.RaiseLevel(10);
 		PresentToBox(ItemList.EASTERSTAGE);
 		int money = PlayerController.GetMoney();
-		Stage stage = Place(FieldTests.BuyFromShop("EASTERSTAGE"), 2).GetComponent<Stage>();
+		Stage stage = BuyAndPlace(ItemList.EASTERSTAGE, 2).GetComponent<Stage>();
 		Assert.False(PlayerController.InBox(ItemList.EASTERSTAGE));
 		Assert.Equal(money, PlayerController.GetMoney());
 		EngineHost.RunFrames(5);
