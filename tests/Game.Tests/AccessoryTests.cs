@@ -283,17 +283,23 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 }
 
 /// <summary>
-/// The accessory shop (I1) on an island the start boots with the server stand-in as it is.
+/// The accessory shop (I1) on an island the start boots with the server stand-in as it is, but for its head shelf
+/// (1480, 1483) and body shelf (1486).
 /// </summary>
 public class AccessoryShopBuiltTests
 {
 	// I1: an accessory shop bought and placed by the player (the shop's purchase; it sells from level 15) is built;
 	// tapped, it opens for a cat with the mannequins of the accessories the server offers (the item table's 1480-1495
-	// that have their views: 1480, 1483, 1486).
+	// that have their views: 1480, 1483, 1486); the head and body shelves below are dragged into view and tried on.
 	[Fact]
 	public void TheBuiltShopShowsTheAccessoriesOnSale()
 	{
 		GameHost.Begin(TestWorld.Begin());
+		lock (GameHost.Server.State)
+		{
+			GameHost.Server.State.EventParameters["ACCESSORY_HEAD_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1480, 1483 } } } };
+			GameHost.Server.State.EventParameters["ACCESSORY_BODY_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1486 } } } };
+		}
 		EngineHost.LoadLevel("Boot");
 		Assert.True(GameHost.RunUntilTitleOpen(300));
 		GameHost.Tap(GameObject.Find("Title/Start"));
@@ -360,6 +366,25 @@ public class AccessoryShopBuiltTests
 		GameHost.RunFrames(15);
 		Assert.Equal(new[] { "RECOMMEND_1480", "RECOMMEND_1483", "RECOMMEND_1486" },
 			dialog.GetComponentsInChildren<AccessoryMannequin>(true).Select(m => m.name).Where(n => n.StartsWith("RECOMMEND_")).OrderBy(n => n));
+
+		// a finger drags the shelves up (beside the mannequins) until the head shelf's ribbon, then the body shelf's
+		// apron, is on the screen, and tries each on; the tailor's speeches close as the finger lets go, and the
+		// tutorial, which waits for the ribbon, ends
+		foreach (string item in new[] { "HEADPART_1480", "BODYPART_1486" })
+		{
+			GameObject mannequin = dialog.GetComponentsInChildren<ButtonManager>().First(b => b.name == item).gameObject;
+			System.Func<float> y = () => UIController.sInstance.m_UICamera.WorldToScreenPoint(mannequin.transform.position).y;
+			for (int i = 0; i < 6 && y() < 100f; i++)
+			{
+				ShopFinger.Drag(new Vector3(1000f, 150f, 0f), new Vector3(1000f, 350f, 0f));
+				GameHost.RunFrames(30);
+			}
+			Assert.InRange(y(), 100f, 540f);
+			GameHost.Tap(mannequin);
+			GameHost.RunFrames(20);
+			Assert.True(dialog.transform.Find("FittingRoom/Character").GetComponent<CharacterAccessoryManager>().IsWearing("ACC" + item.Substring(9)));
+		}
+		Assert.True(TutorialController.IsTutorialEnd("BuyAccessoryShop"));
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }
