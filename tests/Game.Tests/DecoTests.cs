@@ -30,38 +30,6 @@ public class DecoTests
 		Assert.NotNull(GameController.sInstance);
 	}
 
-	/// A free cell whose neighbourhood (radius cells each way) is free too.
-	static int FreeCell(int radius)
-	{
-		return FreeCell(-radius, radius, -radius, radius);
-	}
-
-	/// A free cell with the cells from dx0 to dx1 columns and dy0 to dy1 rows around it free too.
-	static int FreeCell(int dx0, int dx1, int dy0, int dy1)
-	{
-		var empty = new HashSet<int>(MapController.GetEmptyMapId());
-		int column = MapController.m_MaxMapColumn;
-		return empty.First(id =>
-		{
-			for (int dy = dy0; dy <= dy1; dy++)
-				for (int dx = dx0; dx <= dx1; dx++)
-					if (id % column + dx < 0 || id % column + dx >= column || !empty.Contains(id + dx + dy * column))
-						return false;
-			return true;
-		});
-	}
-
-	/// An item put on the map from its view, as placing a bought one leaves it.
-	static GameObject Place(ItemList item, int mapId, GameObject box)
-	{
-		GameObject obj = Object.Instantiate(Resources.Load<GameObject>(item.ToString()));
-		obj.name = item.ToString();
-		obj.transform.parent = box.transform;
-		obj.GetComponent<ObjectManager>().SetOnMap(mapId, (int)item);
-		EngineHost.Step();
-		return obj;
-	}
-
 	/// An item bought by the player's taps in the shop (FieldTests.BuyFromShop), the speech of a tutorial it starts tapped away, then placed.
 	static ObjectManager BuyAndPlace(ItemList item, int side = 1)
 	{
@@ -230,24 +198,32 @@ public class DecoTests
 		return new[] { "FenceRU", "FenceLU", "FenceRD", "FenceLD" }.Select(n => bed.transform.Find(n).gameObject.activeSelf).ToArray();
 	}
 
-	// H1 rule: beds side by side take down the fences between them; lifting one puts them back up.
+	// H1 rule: beds bought and placed side by side take down the fences between them; one held, lifted and moved away puts them back up.
 	[Fact]
 	public void NeighbouringBedsJoinAndPart()
 	{
 		Boot();
-		int cell = FreeCell(-1, 2, -1, 1);
-		GameObject first = Place(ItemList.FLOWERBED, cell, GameController.sInstance.m_FlowerBedBox);
-		EngineHost.Step();
+		FieldTests.RaiseLevel(25);
+		PlayerController.AddMoney(10000);
+		GameObject first = BuyAndPlace(ItemList.FLOWERBED).gameObject;
 		Assert.All(Fences(first), Assert.True);
 
-		GameObject second = Place(ItemList.FLOWERBED, cell + 1, GameController.sInstance.m_FlowerBedBox);
+		ObjectManager second = FieldTests.BuyFromShop("FLOWERBED");
+		FieldTests.PlaceAndDecide(second, first.GetComponent<ObjectManager>().m_MapId + 1);
 		EngineHost.Step();
 		Assert.Equal(3, Fences(first).Count(up => up));
-		Assert.Equal(3, Fences(second).Count(up => up));
+		Assert.Equal(3, Fences(second.gameObject).Count(up => up));
 
-		second.GetComponent<ObjectManager>().Destroy();
+		// no sale or box takes a bed away: held, it is lifted and moved off by the finger
+		Vector3 p = GameScreen(second.GetComponent<BoxCollider>().bounds.center);
+		Input.SetMouse(p, true); EngineHost.RunFrames(20);
+		Input.SetMouse(p, false); EngineHost.Step();
+		Assert.Same(second, ObjectManager.m_MovingObject);
+		FieldTests.PlaceAndDecide(second, first.GetComponent<ObjectManager>().m_MapId - 2);
 		EngineHost.Step();
+		Assert.False(TouchController.GetMovingModeFlag());
 		Assert.All(Fences(first), Assert.True);
+		Assert.All(Fences(second.gameObject), Assert.True);
 	}
 
 	#endregion

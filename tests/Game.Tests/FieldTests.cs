@@ -362,7 +362,7 @@ public class FieldTests : System.IDisposable
 	}
 
 	/// The moving object dragged by a finger onto the cell, then its decide button tapped.
-	static void PlaceAndDecide(ObjectManager obj, int mapId)
+	internal static void PlaceAndDecide(ObjectManager obj, int mapId)
 	{
 		ShopFinger.Drag(ObjScreen(obj.gameObject), GameScreen(MapController.m_MapGrid[mapId].m_MapPoint));
 		EngineHost.Step();
