@@ -340,7 +340,7 @@ public class FieldTests : System.IDisposable
 
 	/// A free cell for the object in the middle of the screen: while there is none, a finger drags the
 	/// island (beside the object) to bring the nearest one there.
-	static int FreeCellOnScreen(ObjectManager obj)
+	internal static int FreeCellOnScreen(ObjectManager obj)
 	{
 		int side = (int)System.Math.Round(System.Math.Sqrt(obj.m_SideDiamond));
 		Vector3 middle = new Vector3(568f, 390f, 0f);

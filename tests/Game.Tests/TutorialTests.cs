@@ -332,24 +332,29 @@ public class TutorialTests
 				s.EventParameters["ACCESSORY_HEAD_SPACE"] = new[] { new System.Collections.Generic.Dictionary<string, object> { { "items", new[] { 1480 } } } };
 			}
 		});
-		FishingController.sInstance.UnlockFishing();	// the fishing point's tutorial is not wanted here
-		PlayerController.sInstance.m_Level = GameController.GetItemParam(ItemList.ACCESSORYSHOP).UnLockLevel;
-		GameController.sInstance.ItemPurchase(ItemList.ACCESSORYSHOP, false, false, 500);
-		AmuseBuildingManager amuse = GameController.GetAmuseTransform("ACCESSORYSHOP").GetComponent<AmuseBuildingManager>();
-		amuse.SetBuilding();
-		amuse.SkipTime();
-		Assert.True(GameHost.RunUntil(() => amuse.HasBuildingCompletion, 60));
-		amuse.OnTap(Vector3.zero);	// its opening
-		GameHost.RunFrames(240);
+		FieldTests.RaiseLevel(GameController.GetItemParam(ItemList.ACCESSORYSHOP).UnLockLevel);
+		PlayerController.AddMoney(5000, false);
+		FieldTests.GiveRubies(10);
+		ObjectManager obj = FieldTests.BuyFromShop("ACCESSORYSHOP");
+		FieldTests.PlaceAndDecide(obj, FieldTests.FreeCellOnScreen(obj));
+		AmuseBuildingManager amuse = obj.GetComponent<AmuseBuildingManager>();
+		Assert.True(amuse.IsBuilding);
+		FieldTests.SkipWithRubies(obj.gameObject);
+		Assert.True(GameHost.RunUntil(() => amuse.HasBuildingCompletion && TouchController.m_TouchableFlag, 150));
+		FieldTests.Focus(obj.gameObject);
+		FieldTests.Tap(obj.gameObject);	// its opening
+		Assert.False(amuse.HasBuildingCompletion);
+		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
 		Assert.True(GameHost.RunUntil(() => CatController.GetAllCat().Any(), 300));
 		Assert.Null(Running("BuyAccessoryShop"));
 
-		amuse.OnTap(Vector3.zero);	// the tap on the building (not through the field: the bought one was never decided)
+		FieldTests.Focus(obj.gameObject);
+		FieldTests.Tap(obj.gameObject);
 		Starts("BuyAccessoryShop", "TAILORSPEECH_ACCESSORY1");
 		GameObject shop = UIController._GetDialog("DialogAccessoryShop");
 		Assert.True(shop.activeSelf);
 		Assert.True(Tutorial_BuyAccessoryShop.m_IsAutoScrollRequest);
-		shop.GetComponentsInChildren<ButtonManager>(true).First(b => b.name == "HEADPART_1480").OnTouchEndCallBack();
+		GameHost.Tap(shop.GetComponentsInChildren<ButtonManager>(true).First(b => b.name == "HEADPART_1480").gameObject);
 		Ends("BuyAccessoryShop", "TAILORSPEECH_ACCESSORY2");
 		Assert.False(Tutorial_BuyAccessoryShop.m_IsAutoScrollRequest);
 		Assert.False(Tutorial_BuyAccessoryShop.HasTappedAmuse);
