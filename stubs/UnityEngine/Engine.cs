@@ -389,7 +389,8 @@ namespace UnityEngine
 				catch (Exception e) { Report(e); Finish(co); return; }
 				if (co.m_Done) return;   // stopped from inside
 				if (!moved) { co.m_Stack.Pop(); continue; }
-				if (Wait(co, top.Current)) return;
+				// Unity resumes waiting coroutines in the order they yielded
+				if (Wait(co, top.Current)) { sCoroutines.Remove(co); sCoroutines.Add(co); return; }
 			}
 		}
 

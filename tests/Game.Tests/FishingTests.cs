@@ -518,16 +518,19 @@ public class FishingTests
 		Assert.True(GameHost.RunUntil(() => explorer.m_ExplorerState == ExplorerManager.ExplorerState.FINISH, 120));
 	}
 
-	/// A tap collects what the cat found (it may still be on its way back): shown in the dialog, closed with
-	/// its button.
+	/// A tap collects what the cat found (it may still be on its way back): shown in the dialog, each find with
+	/// its count, closed with its button.
 	static int CollectMinerals(ExplorerManager explorer)
 	{
 		int minerals = explorer.m_DeliverableItems.Count;
 		Assert.True(minerals > 0);
+		string finds = string.Join("\n", explorer.m_DeliverableItems.GroupBy(i => i).Select(g => string.Format(GameString.GetString("EXPLORER_GET_ITEM"), GameString.GetString(g.Key.ToString()), g.Count())));
 		FieldTests.TapSpeech();
 		FieldTests.Focus(explorer.gameObject);
 		FieldTests.Tap(explorer.gameObject);
 		Assert.True(GameHost.RunUntil(() => explorer.m_ExplorerState == ExplorerManager.ExplorerState.NONE, 300));
+		Assert.True(Shows("DialogExplorerItem"));
+		Assert.Equal(finds, UIController.GetDialog<ExplorerItemDialog>("DialogExplorerItem").m_MainText.text);
 		TapAndClose("DialogExplorerItem", "OkButton");
 		return minerals;
 	}
