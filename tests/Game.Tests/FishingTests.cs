@@ -610,6 +610,57 @@ public class FishingTests
 		Assert.True(GameHost.RunUntil(() => PlayerController.GetItemCount(ItemList.EXPLORERSCOOP) > scoops, 120));
 	}
 
+	// F1: while the bait factory's tutorial pulses the factory, a tap on the fishing point reaches the point;
+	// a bait cooked in the factory, and a scoop in the scoop factory, keep their cat at work until done.
+	[Fact]
+	public void FactoriesKeepTheirCatAtWorkUntilTheCookIsDone()
+	{
+		FieldTests.Boot();
+		ExtendFirstArea();
+		RepairFishingPoint();
+		ProcessingFacilityManager bait = GameController.GetFacilityTransform("FISHBAITFACTORY").GetComponent<ProcessingFacilityManager>();
+		FieldTests.TapSpeech();
+		Assert.True(GameHost.RunUntil(() => bait.transform.localScale.x > 1.05f, 90));
+		FieldTap(FishingController.sInstance.m_FishingPoint.gameObject);
+		Assert.True(UIController._GetDialog("FishingBaitPopUp").activeSelf);
+		CookKeepsItsCat(bait, ItemList.FISHBAIT1);
+
+		OpenExplorerCave();
+		CookKeepsItsCat(GameController.GetFacilityTransform("SCOOPFACTORY").GetComponent<ProcessingFacilityManager>(), ItemList.EXPLORERSCOOP);
+		Assert.DoesNotContain(EngineHost.Exceptions, e => e.StackTrace.Contains("CharacterState_Facility"));
+	}
+
+	/// The item cooked by taps: a cat runs to the facility and works there while it cooks; the cook
+	/// skipped with rubies, the cat is free again.
+	static void CookKeepsItsCat(ProcessingFacilityManager factory, ItemList item)
+	{
+		ItemListParam.InnerClass param = GameController.GetItemParam(item);
+		PlayerController.AddItemCount(param.Material_0, param.MaterialCount_0);
+		int free = PlayerController.GetFreeCatCount();
+		FieldTap(factory.gameObject);
+		ProcessingFacilityUI2 popup = ProcessingFacilityUI2.sInstance;
+		Assert.True(popup.gameObject.activeSelf);
+		GameHost.Tap(popup.m_MenuItemButton[factory.m_ItemMenuList.IndexOf(item)].gameObject);
+		GameHost.Tap(popup.GetComponentsInChildren<ButtonManager>().First(b => b.name == "CookButton").gameObject);
+		Assert.True(factory.IsBaking);
+		Assert.True(GameHost.RunUntil(() => Object.FindObjectsOfType<CharacterAnimeManager>().Any(a => a.CurrentAnime == CharaAnime.Food), 600));
+		GameHost.RunFrames(60);
+		Assert.True(factory.IsBaking);
+		Assert.Equal(free - 1, PlayerController.GetFreeCatCount());
+		Assert.True(Object.FindObjectsOfType<CharacterAnimeManager>().Any(a => a.CurrentAnime == CharaAnime.Food));
+
+		FieldTests.TapSpeech();
+		FieldTests.GiveRubies(100);
+		GameHost.Tap(popup.m_ReserveShortTimeBtn);
+		Assert.True(Shows("DialogUseRuby"));
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		GameHost.Tap(useRuby.transform.Find("SkipTimeButtons/ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => factory.GetCompletionItemCount() > 0, 120));
+		Assert.True(GameHost.RunUntil(() => PlayerController.GetFreeCatCount() == free, 300));
+		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 60));
+		FieldTests.TapSpeech();
+	}
+
 	// F3: an amusement building is built over its time (rubies skip it); the tap on the finished
 	// building opens it and gives its experience; the accessory shop then takes a free cat in.
 	[Fact]
