@@ -85,6 +85,17 @@ public class FishingTests
 		int uses = fishing.m_RodList[ROD1.ToString()].count;
 		PlayerController.AddItemCount(BAIT1, uses);
 		fishing.AddExpWithUpdateUI(FishingController.GetFishingLevelParam(1).Exp - 1);	// the first fish makes level 2
+		var seen = Fish(fishing, uses);
+		Assert.Equal("DialogFishingLevelUp", seen[0]);
+		Assert.Equal(2, FishingController.GetLevel());
+		Assert.Equal("DialogFishingBroken", System.Linq.Enumerable.Last(seen));
+		Assert.True(FishingController.IsBrokenRod(ROD1.ToString()));
+		Assert.True(TouchController.m_TouchableFlag);
+	}
+
+	/// The first bait cast and caught so many times; the dialogs that show closed by taps, their names.
+	internal static System.Collections.Generic.List<string> Fish(FishingController fishing, int uses)
+	{
 		var seen = new System.Collections.Generic.List<string>();
 		for (int i = 0; i < uses; i++)
 		{
@@ -98,18 +109,16 @@ public class FishingTests
 			seen.Add(front.name);
 			TapAndClose(front.name, "OkButton");
 		}
-		Assert.Equal("DialogFishingLevelUp", seen[0]);
-		Assert.Equal(2, FishingController.GetLevel());
-		Assert.Equal("DialogFishingBroken", System.Linq.Enumerable.Last(seen));
-		Assert.True(FishingController.IsBrokenRod(ROD1.ToString()));
-		Assert.True(TouchController.m_TouchableFlag);
+		return seen;
 	}
 
-	/// A tap on the fishing point, then on the bait in its popup.
-	static void CastByTap(FishingController fishing, ItemList bait)
+	/// A tap on the fishing point (again while a cat walking over it takes the tap), then on the bait in its popup.
+	internal static void CastByTap(FishingController fishing, ItemList bait)
 	{
+		GameObject popup = UIController._GetDialog("FishingBaitPopUp");
 		FieldTap(fishing.m_FishingPoint.gameObject);
-		GameHost.Tap(UIController._GetDialog("FishingBaitPopUp").transform.Find(bait.ToString()).gameObject);
+		for (int i = 0; i < 5 && !popup.activeSelf && TouchController.m_TouchableFlag; i++) FieldTap(fishing.m_FishingPoint.gameObject);
+		GameHost.Tap(popup.transform.Find(bait.ToString()).gameObject);
 	}
 
 	/// The dialog in front, open; a finger on its button closes it and no dialog stays in front.
@@ -173,7 +182,7 @@ public class FishingTests
 	}
 
 	/// The first area extended by play, all its parts, at its signboard's level (past the fishing level).
-	static void ExtendFirstArea()
+	internal static void ExtendFirstArea()
 	{
 		ExtendFieldManager kanban = MapController.sInstance.m_KanbanList[0];
 		FieldTests.RaiseLevel(kanban.GetUnlockLevel());
@@ -182,7 +191,7 @@ public class FishingTests
 	}
 
 	/// The broken fishing point tapped, its repair paid in its dialog, tapped again and skipped with rubies.
-	static void RepairFishingPoint()
+	internal static void RepairFishingPoint()
 	{
 		FishingController fishing = FishingController.sInstance;
 		ExtendBuildingObject repair = fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>();
@@ -492,7 +501,7 @@ public class FishingTests
 	}
 
 	/// A facility tapped on the island, its popup closed with its close button.
-	static void OpenAndCloseFacility(string name)
+	internal static void OpenAndCloseFacility(string name)
 	{
 		GameObject facility = GameController.GetFacilityTransform(name).gameObject;
 		FieldTests.Focus(facility);

@@ -33,17 +33,55 @@ public class TutorialTests
 		return TutorialController.sRunning.FirstOrDefault(t => t != null && t.Name == name);
 	}
 
-	// The caution of type opens as the game opens it and the player closes it.
+	// The fishing point repaired by play; a cast tapped on it with no bait left (or with the rod fished
+	// until it broke) shows the caution, which the player's finger closes.
 	static void CloseCaution(bool emptyBait)
 	{
-		if (emptyBait) UIController.OpenCautionDialogOfEmptyBait(ItemList.FISHBAIT1);
-		else UIController.OpenCautionDialogOfEmptyRod((ItemList)1320);
-		GameObject caution = UIController._GetDialog("DialogCaution");
-		Assert.True(GameHost.RunUntil(() => caution != null && caution.activeSelf, 60), "caution");
-		// The scene's shutter, which the caution shows again on close (a scene link its view cannot hold).
-		caution.GetComponent<CautionDialog>().m_Shutter = UIController.sInstance.GetComponentInChildren<ShutterParentManager>(true);
-		ButtonManager close = caution.GetComponentsInChildren<ButtonManager>(true).First(b => b.name == "CloseButton");
-		caution.GetComponent<CautionDialog>().ButtonReleased(close);
+		FishingController fishing = FishingController.sInstance;
+		if (!fishing.HasExtended())
+		{
+			FishingTests.ExtendFirstArea();
+			FishingTests.RepairFishingPoint();
+			CookBait();
+		}
+		if (!emptyBait)
+		{
+			int uses = fishing.m_RodList[FishingController.GetEquipRod().ToString()].count;
+			PlayerController.AddItemCount(ItemList.FISHBAIT1, uses);
+			FishingTests.Fish(fishing, uses);
+		}
+		FishingTests.CastByTap(fishing, ItemList.FISHBAIT1);
+		CautionDialog caution = UIController.GetDialog<CautionDialog>("DialogCaution");
+		Assert.True(GameHost.RunUntil(() => caution.GetState() == PanelState.OPENED, 60), "caution");
+		GameHost.Tap(caution.transform.Find("CloseButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => !caution.gameObject.activeSelf, 60));
+	}
+
+	// The bait factory's tutorial, which follows the repair, played: the factory tapped, a bait cooked
+	// from materials given and its time skipped with rubies, its last speech tapped away; the bait
+	// taken from the factory and fished with until none is left.
+	static void CookBait()
+	{
+		ItemListParam.InnerClass bait = GameController.GetItemParam(ItemList.FISHBAIT1);
+		PlayerController.AddItemCount(bait.Material_0, bait.MaterialCount_0);
+		PlayerController.AddItemCount(ItemList.NYANKO, 1 - PlayerController.GetFreeCatCount());
+		FieldTests.GiveRubies(100);
+		ProcessingFacilityManager factory = GameController.GetFacilityTransform("FISHBAITFACTORY").GetComponent<ProcessingFacilityManager>();
+		FieldTap(factory.gameObject);
+		ProcessingFacilityUI2 popup = ProcessingFacilityUI2.sInstance;
+		GameHost.Tap(popup.m_MenuItemButton[factory.m_ItemMenuList.IndexOf(ItemList.FISHBAIT1)]);
+		GameHost.Tap(popup.transform.Find("Infos/Goods/CookButton").gameObject);
+		GameHost.Tap(popup.m_ReserveShortTimeBtn);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(GameHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 60));
+		GameHost.Tap(useRuby.transform.Find("SkipTimeButtons/ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => factory.GetCompletionItemCount() > 0 && !useRuby.gameObject.activeSelf, 300));
+		if (popup.gameObject.activeSelf) GameHost.Tap(popup.GetComponentsInChildren<ButtonManager>().First(b => b.name == "CloseButton").gameObject);
+		FieldTests.TapSpeech();
+		Assert.True(TutorialController.IsTutorialEnd("FishingCreateBait"));
+		FieldTap(factory.gameObject);
+		Assert.True(GameHost.RunUntil(() => PlayerController.GetItemCount(ItemList.FISHBAIT1) > 0, 120));
+		FishingTests.Fish(FishingController.sInstance, PlayerController.GetItemCount(ItemList.FISHBAIT1));
 	}
 
 	// The speech of the step shows; a tap closes it.
@@ -64,37 +102,13 @@ public class TutorialTests
 		return (int)t.GetType().GetProperty("Progress").GetValue(t);
 	}
 
-	// The finger on the middle of a field object's tap box, the camera scrolled to it.
+	// Once the game takes touches, the finger on the middle of a field object's tap box, the camera
+	// scrolled to it.
 	static void FieldTap(GameObject obj)
 	{
-		TouchController.m_TouchableFlag = true;
-		Transform cam = TouchController.sInstance.m_GameCamera.transform;
-		cam.position = new Vector3(obj.transform.position.x + 5f, obj.transform.position.y + 5f, cam.position.z);
-		GameHost.Step();
-		Vector3 p = TouchController.sInstance.m_GameCamera.WorldToScreenPoint(obj.GetComponent<BoxCollider>().bounds.center);
-		Input.SetMouse(p, true); GameHost.Step();
-		Input.SetMouse(p, false); GameHost.Step();
-		GameHost.Step();
-	}
-
-	// An item put on a free part of the open ground from its view, as placing a bought one leaves it.
-	static GameObject Place(ItemList item, GameObject box)
-	{
-		foreach (MapGridController grid in MapController.m_MapGrid)
-		{
-			if (grid.m_IsExtended && grid.m_ObjectType == -1) grid.m_ObjectType = grid.m_TileType = (int)ItemList.FIELD;
-		}
-		MapController.SetEmptyMapId();
-		var empty = new System.Collections.Generic.HashSet<int>(MapController.GetEmptyMapId());
-		int column = MapController.m_MaxMapColumn;
-		int cell = empty.First(id => Enumerable.Range(-1, 3).All(dy => Enumerable.Range(-1, 3).All(dx =>
-			id % column + dx >= 0 && id % column + dx < column && empty.Contains(id + dx + dy * column))));
-		GameObject obj = Object.Instantiate(Resources.Load<GameObject>(item.ToString()));
-		obj.name = item.ToString();
-		obj.transform.parent = box.transform;
-		obj.GetComponent<ObjectManager>().SetOnMap(cell, (int)item);
-		GameHost.Step();
-		return obj;
+		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
+		FieldTests.Focus(obj);
+		FieldTests.Tap(obj);
 	}
 
 	// The tutorial starts (its trigger fired) and shows its first speech, which the player closes.
@@ -127,7 +141,7 @@ public class TutorialTests
 		Assert.True(GameHost.RunUntil(() => Running("FishingLostBait") != null, 30));
 		Assert.Equal(GameString.GetString("SPEECH_LOSTBAIT1"), TapSpeech());
 		Assert.Equal(1, Progress("FishingLostBait"));
-		Tutorial_FishingLostBait.OnTapBaitFactory();
+		FishingTests.OpenAndCloseFacility("FISHBAITFACTORY");
 		Assert.Equal(GameString.GetString("SPEECH_LOSTBAIT2"), TapSpeech());
 		Assert.Null(Running("FishingLostBait"));
 		Assert.True(TutorialController.IsTutorialEnd("FishingLostBait"));
@@ -192,7 +206,7 @@ public class TutorialTests
 		Boot(dir);
 		Assert.True(GameHost.RunUntil(() => Running("FishingLostBait") != null, 30));
 		Assert.Equal(1, Progress("FishingLostBait"));
-		Tutorial_FishingLostBait.OnTapBaitFactory();
+		FishingTests.OpenAndCloseFacility("FISHBAITFACTORY");
 		TapSpeech();
 		Assert.True(TutorialController.IsTutorialEnd("FishingLostBait"));
 	}
@@ -239,26 +253,38 @@ public class TutorialTests
 	}
 
 	// With a flower bed on the island from its level on, the flower tutorial waits for the bed to be
-	// opened; with a florist, the florist's waits for its menu.
+	// opened; with a florist, the florist's waits for its menu. Both are bought in the shop and placed
+	// by the finger; the florist's building is skipped with rubies.
 	[Fact]
 	public void FlowerBedAndFloristTutorials()
 	{
 		Boot(TestWorld.Begin());
-		FishingController.sInstance.UnlockFishing();	// the fishing point's tutorial is not wanted here
-		PlayerController.sInstance.m_Level = GameController.GetItemParam(ItemList.FLORIST).UnLockLevel;
-		GameObject bed = Place(ItemList.FLOWERBED, GameController.sInstance.m_FlowerBedBox);
+		FieldTests.RaiseLevel(GameController.GetItemParam(ItemList.FLORIST).UnLockLevel);	// the fishing point's speech tapped away
+		PlayerController.AddMoney(100000, false);
+		FieldTests.GiveRubies(100);
+		ObjectManager bed = FieldTests.BuyFromShop("FLOWERBED");
 		Starts("LetsFlower", "SPEECH_LETSFLOWER1");
-		FieldTap(bed);
+		FieldTests.PlaceAndDecide(bed, FieldTests.FreeCellOnScreen(bed));
+		FieldTap(bed.gameObject);
 		Assert.True(UIController.sInstance.m_FlowerBedPopUp.activeSelf);
-		UIController.AllPopUpClose();	// the last speech waits for the popup to close
+		// a finger down on the island closes the popup; the last speech, which waits for that, shows
+		// under it and the finger, moved onto it, lifts
+		Input.SetMouse(new Vector3(900f, 320f, 0f), true);
 		Ends("LetsFlower", "SPEECH_LETSFLOWER2");
 		Assert.False(Tutorial_LetsFlower.HasTappedFlowerBed);
 
-		GameObject florist = Place(ItemList.FLORIST, GameController.sInstance.m_FacilityBox);
+		ObjectManager florist = FieldTests.BuyFromShop("FLORIST");
 		Starts("Florist", "SPEECH_FLORIST1");
-		FieldTap(florist);
+		FieldTests.PlaceAndDecide(florist, FieldTests.FreeCellOnScreen(florist));
+		ProcessingFacilityManager facility = florist.GetComponent<ProcessingFacilityManager>();
+		Assert.True(facility.IsBuilding);
+		FieldTests.SkipWithRubies(florist.gameObject);
+		Assert.True(GameHost.RunUntil(() => facility.CheckBuildingCompletionFlag() && TouchController.m_TouchableFlag, 150));
+		FieldTap(florist.gameObject);	// its opening
+		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
+		FieldTap(florist.gameObject);
 		Assert.True(ProcessingFacilityUI2.sInstance.gameObject.activeSelf);
-		ProcessingFacilityUI2.sInstance.CloseUI();
+		GameHost.Tap(ProcessingFacilityUI2.sInstance.GetComponentsInChildren<ButtonManager>().First(b => b.name == "CloseButton").gameObject);
 		Ends("Florist", "SPEECH_FLORIST2");
 		Assert.False(Tutorial_Florist.HasOpenFloristMenu);
 		Assert.Empty(EngineHost.Exceptions);
