@@ -540,7 +540,10 @@ public partial class TouchController : MonoBehaviour
 		FisheryManager fishery = target.GetComponent<FisheryManager>();
 		if (fishery != null)
 		{
-			fishery.OnTap();
+			// at sea or under repair the meter (time left, ruby skip); a broken boat its repair dialog
+			if (fishery.IsDisplayTime() || FisheryManager.IsUsingBoatRepairing()) UIController.GrowMeterActiveOn(fishery, meterPos);
+			else if (FisheryManager.IsBrokenUsingBoat()) UIController.sInstance.OpenFisheryBoatBrokenDialog();
+			else fishery.OnTap();
 			return;
 		}
 		ProcessingFacilityManager facility = target.GetComponent<ProcessingFacilityManager>();

@@ -333,12 +333,13 @@ public class FishingTests
 		PlayerController.AddItemCount(ItemList.NYANKO, free - PlayerController.GetFreeCatCount());
 	}
 
-	// G2: a boat goes out on a route, comes back with fish; the catch goes into stock and the boat
-	// wears once; a worn-out boat takes no route. Repair needs a free cat and its materials.
+	// G2: a boat goes out on a route (a tap shows its time left, skipped with rubies), comes back with fish;
+	// the catch goes into stock and the boat wears once; a worn-out boat takes no route, and a tap on it, also
+	// after a restart, opens its repair. Repair needs a free cat and its materials; its time is skipped alike.
 	[Fact]
 	public void FisheryTripBringsFishAndWearsTheBoat()
 	{
-		FieldTests.Boot();
+		string dir = FieldTests.Boot();
 		ExtendFirstArea();
 		RepairFishingPoint();
 		FisheryController fishery = FisheryController.sInstance;
@@ -359,7 +360,7 @@ public class FishingTests
 		Assert.True(GameHost.RunUntil(() => harbor.Find("FisheryHarbor").gameObject.activeSelf, 60));
 		FisheryManager manager = FisheryManager.sInstance;
 		GameObject select = harbor.Find("FisheryHarbor/SelectBoatButton").gameObject;
-		fishery.m_BoatList[fishery.m_UsingBoat.ToString()].count = 1;	// its last trip before repair
+		while (FisheryController.GetUsingBoatCount() > 1) Trip(manager, select);	// up to its last trip before repair
 		FieldTap(select);
 		GameHost.Tap(FisheryBoatDialog.sInstance.transform.Find("FISHERYMAP1").gameObject);
 		Assert.False(FisheryBoatDialog.sInstance.gameObject.activeSelf);
@@ -370,13 +371,13 @@ public class FishingTests
 		FisheryController.BuyBoat("FISHERYBOAT2");
 		fishery.ChangeUsingBoat();	// not while the boat is out
 		Assert.Equal(ItemList.FISHERYBOAT1, fishery.m_UsingBoat);
-		manager.SkipTime();
+		SkipBoat(manager, manager.m_FisheryTime);
 		Assert.True(GameHost.RunUntil(() => manager.m_FisheryState == FisheryManager.FisheryState.FINISH, 600));
 		var before = new System.Collections.Generic.Dictionary<ItemList, int>();
 		foreach (var caught in manager.m_DeliverableItems) before[caught.Key] = PlayerController.GetItemCount(caught.Key);
 		Assert.NotEmpty(before);
 		FieldTests.TapSpeech();	// the fishery tutorial's, once the harbour is open
-		FieldTap(manager.gameObject);
+		TapBoat(manager);
 		Assert.True(GameHost.RunUntil(() => manager.m_FisheryState == FisheryManager.FisheryState.RESULT, 60));
 		Assert.Equal(0, FisheryController.GetUsingBoatCount());
 		foreach (var caught in manager.m_DeliverableItems) Assert.Equal(before[caught.Key] + caught.Value, PlayerController.GetItemCount(caught.Key));
@@ -396,17 +397,23 @@ public class FishingTests
 		FieldTap(select);
 		Assert.False(FisheryBoatDialog.sInstance.gameObject.activeSelf);
 		SetCats(1);
-		FisheryManager.StartRepairBoat();
+		RepairByTap(manager);
 		Caution(CautionDialog.CautionType.SHORTAGE_BOAT_FACILITY_ITEM);
 		Assert.False(FisheryManager.IsUsingBoatRepairing());
+		// after a restart the repair tutorial points at the boat; its repair, paid, ends the tutorial
+		FieldTests.Restart(dir);
+		fishery = FisheryController.sInstance;
+		manager = FisheryManager.sInstance;
 		ItemListParam.InnerClass boat = GameController.GetItemParam(ItemList.FISHERYBOAT1);
 		PlayerController.AddItemCount(boat.Material_0, boat.MaterialCount_0);
 		PlayerController.AddItemCount(boat.Material_1, boat.MaterialCount_1);
 		int material = PlayerController.GetItemCount(boat.Material_0);
-		FisheryManager.StartRepairBoat();
-		Assert.True(FisheryManager.IsUsingBoatRepairing());
+		RepairByTap(manager);
+		Assert.True(GameHost.RunUntil(() => FisheryManager.IsUsingBoatRepairing(), 60));
 		Assert.Equal(material - boat.MaterialCount_0, PlayerController.GetItemCount(boat.Material_0));
-		manager.SkipTime();
+		FieldTests.TapSpeech();
+		Assert.True(TutorialController.IsTutorialEnd("RepairFishery"));
+		SkipBoat(manager, manager.m_RepairTime);
 		Assert.True(GameHost.RunUntil(() => !FisheryManager.IsUsingBoatRepairing(), 60));
 		Assert.Equal(fishery.GetUsingBoatParamByName().MaxUseCount, FisheryController.GetUsingBoatCount());
 
@@ -415,6 +422,59 @@ public class FishingTests
 		manager.m_StartFisheryTime = 0;
 		fishery.ChangeUsingBoat(true);
 		Assert.Equal(ItemList.FISHERYBOAT2, fishery.m_UsingBoat);
+	}
+
+	/// A tap on the boat at sea or under repair shows the time left; its skip is paid with rubies on the server.
+	static void SkipBoat(FisheryManager manager, float seconds)
+	{
+		FieldTests.GiveRubies(GameController.getShortageRubyCount((long)seconds));
+		GameServer.UserState user = GameHost.Server.State.UserOfDevice(NetworkNative.getUniqueDeviceId());
+		int rubies = user.Ruby;
+		TapBoat(manager);
+		Assert.Matches(@"^[0-9:]+$", UIController.sInstance.m_GrowMeter.m_Timer.text);
+		Assert.NotEqual(GameController.sInstance.ConvertTimer(0), UIController.sInstance.m_GrowMeter.m_Timer.text);
+		FieldTests.SkipWithRubies(manager.gameObject);
+		Assert.True(user.Ruby < rubies);
+		Assert.Equal(user.Ruby, PlayerController.GetRuby());
+	}
+
+	/// A finger on the boat, on a part of it that no cat's quiz balloon stands in front of (which would take the tap).
+	static void TapBoat(FisheryManager manager)
+	{
+		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
+		Camera cam = TouchController.sInstance.m_GameCamera;
+		cam.transform.position = new Vector3(manager.transform.position.x + 5f, manager.transform.position.y + 5f, cam.transform.position.z);
+		GameHost.Step();
+		Bounds box = manager.GetComponent<BoxCollider>().bounds;
+		Vector3 p = new[] { 0f, 0.5f, -0.5f }.Select(f => cam.WorldToScreenPoint(box.center + new Vector3(box.extents.x * f, box.extents.y * f, 0f)))
+			.First(at => !Physics.RaycastAll(cam.ScreenPointToRay(at)).Any(h => h.transform.GetComponent<QuizWindow>() != null));
+		Input.SetMouse(p, true); GameHost.Step();
+		Input.SetMouse(p, false); GameHost.Step();
+		GameHost.Step();
+	}
+
+	/// A trip played: a route chosen, its time skipped, the catch collected and its dialog closed.
+	static void Trip(FisheryManager manager, GameObject select)
+	{
+		FieldTap(select);
+		GameHost.Tap(FisheryBoatDialog.sInstance.transform.Find("FISHERYMAP1").gameObject);
+		Assert.Equal(FisheryManager.FisheryState.RIDING, manager.m_FisheryState);
+		SkipBoat(manager, manager.m_FisheryTime);
+		Assert.True(GameHost.RunUntil(() => manager.m_FisheryState == FisheryManager.FisheryState.FINISH, 600));
+		FieldTests.TapSpeech();
+		TapBoat(manager);
+		Assert.True(GameHost.RunUntil(() => FisheryResultDialog.sInstance.gameObject.activeSelf, 60));
+		GameHost.Tap(FisheryResultDialog.sInstance.transform.Find("OkButton").gameObject);
+		FieldTests.TapSpeech();	// the fishery tutorial's
+	}
+
+	/// A tap on the broken boat opens its dialog; its repair button tapped.
+	static void RepairByTap(FisheryManager manager)
+	{
+		FieldTests.TapSpeech();
+		TapBoat(manager);
+		Assert.True(Shows("DialogFisheryBoatBroken"));
+		GameHost.Tap(UIController._GetDialog("DialogFisheryBoatBroken").transform.Find("RepairButton").gameObject);
 	}
 
 	/// At the cave's level (35, the first scoop's too) the bridge is extended by play, then the broken cave
