@@ -8,7 +8,7 @@ public class AccessoryClosetDialog : AccessoryDialogBase {
 		m_CharacterName.text = m_GameCharacter.m_NName;
 
 		// ボディを見せたい
-		m_UICharacterAccessory.SetAccessories(m_GameCharacterAccessory.GetAccessoryList(), false);
+		m_UICharacterAccessory.SetAccessories(m_GameCharacterAccessory.GetAccessoryPrefabList(), false);
 
 		// Current wear is cached by name once, so a name already in the cache keeps its earlier
 		// entry.

@@ -280,7 +280,7 @@ public abstract class AccessoryDialogBase : DialogBase
 
 	public System.Collections.Generic.List<Accessory> GetAccessoriesList()
 	{
-		return this.m_UICharacterAccessory.GetAccessoryList();
+		return this.m_UICharacterAccessory.GetAccessoryPrefabList();
 	}
 	
 	public void OnFinishCopy()

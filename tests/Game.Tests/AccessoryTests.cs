@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Cat outfits (jobs I1-I4) from the start's boot: the shop opened for an island cat as its name plate's
-/// "ClosetButton" does, the buttons of the views tapped by a finger. One boot serves
+/// Cat outfits (jobs I1-I4) from the start's boot: the accessory shop bought, built and tapped on the island opens
+/// for a cat near it, the buttons of the views tapped by a finger. One boot serves
 /// the class: the server offers head items 1480 (coins) and 1483 (rubies) and body item 1486 (coins); the
 /// player has 5 rubies on the server.
 /// </summary>
@@ -13,25 +13,36 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 {
 	public class Island : System.IDisposable
 	{
+		internal static GameObject Shop;
+
 		public Island()
 		{
-			string dir = TestWorld.Begin();
-			GameHost.Begin(dir);
-			var state = GameHost.Server.State;
-			lock (state)
+			FieldTests.Boot(state =>
 			{
-				state.StartRuby = 5;
-				state.EventParameters["SHOP_ACCESSORY"] = new[] { 1480, 1483, 1486 }
-					.Select(id => new Dictionary<string, object> { { "id", id }, { "isBuyable", true }, { "rem", 1e9 } }).ToList();
-				state.EventParameters["ACCESSORY_HEAD_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1480, 1483 } } } };
-				state.EventParameters["ACCESSORY_BODY_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1486 } } } };
-				state.EventParameters["IS_SHOW_ACCESSORY_NEWS"] = true;
-			}
-			EngineHost.LoadLevel("Boot");
-			Assert.True(GameHost.RunUntilTitleOpen(300));
-			GameHost.Tap(GameObject.Find("Title/Start"));
-			Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && Singleton<DialogManager>.I.ForefrontPanel == null
-				&& ServerParameterLoadState.m_IsServerRequestSuccess && CatController.GetAllCat().Any(), 300));
+				lock (state)
+				{
+					state.StartRuby = 0;
+					state.EventParameters["SHOP_ACCESSORY"] = new[] { 1480, 1483, 1486 }
+						.Select(id => new Dictionary<string, object> { { "id", id }, { "isBuyable", true }, { "rem", 1e9 } }).ToList();
+					state.EventParameters["ACCESSORY_HEAD_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1480, 1483 } } } };
+					state.EventParameters["ACCESSORY_BODY_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1486 } } } };
+					state.EventParameters["IS_SHOW_ACCESSORY_NEWS"] = true;
+				}
+			});
+			Assert.True(GameHost.RunUntil(() => ServerParameterLoadState.m_IsServerRequestSuccess && CatController.GetAllCat().Any(), 300));
+			Shop = AccessoryShopBuiltTests.BuildShop();
+			// the first visit: the tailor's tutorial played, the ribbon tried on
+			System.Action speech = () =>
+			{
+				Assert.True(GameHost.RunUntil(() => TutorialController.sInstance.GetSpeech() != null, 300));
+				Tap(TutorialController.sInstance.GetSpeech());
+			};
+			OpenShop();
+			speech();
+			TryOn("HEADPART_1480");
+			speech();
+			CloseAll();
+			lock (GameHost.Server.State) FieldTests.GiveRubies(5 - GameHost.Server.State.UserOfDevice(NetworkNative.getUniqueDeviceId()).Ruby);
 		}
 
 		public void Dispose() { GameHost.End(); }
@@ -66,12 +77,14 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 		GameHost.Step();
 	}
 
+	/// The built shop tapped on the island: it opens for a cat near it, whose name it shows.
 	static Character OpenShop()
 	{
-		Character cat = CatController.GetAllCat().First();
-		UIController.OpenDialogAccessoryShop(cat);
+		FieldTests.Focus(Island.Shop);
+		FieldTests.Tap(Island.Shop);
 		Assert.True(GameHost.RunUntil(() => Front("DialogAccessoryShop"), 60));
-		return cat;
+		string name = Dialog("DialogAccessoryShop").transform.Find("Header/Name").GetComponent<TextMesh>().text;
+		return CatController.GetAllCat().First(c => c.m_NName == name);
 	}
 
 	static void TryOn(string mannequin)
@@ -111,10 +124,10 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 
 		TryOn("HEADPART_1480");
 		Assert.True(FittingRoomCat(shop).IsWearing("ACC1480"));
-		Assert.Equal(GameString.GetString("SHOP_BUY"), shop.transform.Find("PositiveButton/Text").GetComponent<TextMesh>().text);
 		TryOn("HEADPART_1483"); // same part: the ribbon comes off
 		Assert.False(FittingRoomCat(shop).IsWearing("ACC1480"));
 		Assert.True(FittingRoomCat(shop).IsWearing("ACC1483"));
+		Assert.Equal(GameString.GetString("SHOP_BUY"), shop.transform.Find("PositiveButton/Text").GetComponent<TextMesh>().text);
 
 		Press(shop, "Header/AnchorButton_Web");
 		Assert.True(GameHost.RunUntil(() => Front("DialogNews") || Front("DialogWebView"), 60));
@@ -173,14 +186,33 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 		CloseAll();
 	}
 
-	// I3: the closet's copy puts the outfit worn in the closet on every cat; back in the closet, Change dresses
-	// the cat and closes.
+	// I3: the ribbon the player holds, worn from the shop, is on the cat in its closet (the shop's way in); the
+	// closet's copy puts that outfit on every cat; back in the closet, Change dresses the cat and closes.
 	[Fact]
 	public void ClosetCopiesTheOutfitToAllCats()
 	{
-		Character cat = CatController.GetAllCat().First();
-		cat.GetComponent<CharacterAccessoryManager>().SetAccessory("ACC1480");
-		UIController.OpenDialogAccessoryCloset(cat);
+		PlayerController.AddItemCount((ItemList)1480, 1);
+		Character cat = OpenShop();
+		TryOn("HEADPART_1480");
+		Press(Dialog("DialogAccessoryShop"), "PositiveButton"); // held: worn, and the shop closes
+		Assert.True(GameHost.RunUntil(() => !Shown("DialogAccessoryShop") && AccessoryUtil.IsAccessoryShopEnableState(cat.State), 300));
+		Assert.True(cat.GetComponent<CharacterAccessoryManager>().IsWearing("ACC1480"));
+		// the cat tapped on the island shows its name plate, whose ClosetButton opens the shop for it
+		// (when no other cat stands in front of it)
+		FieldTests.Focus(cat.gameObject);
+		Camera camera = TouchController.sInstance.m_GameCamera;
+		Vector3 p = Vector3.zero;
+		Assert.True(GameHost.RunUntil(() =>
+		{
+			RaycastHit hit;
+			p = camera.WorldToScreenPoint(cat.GetComponentInChildren<Collider>().bounds.center);
+			return Physics.Raycast(camera.ScreenPointToRay(p), out hit) && hit.collider.GetComponentInParent<Character>() == cat;
+		}, 300));
+		Input.SetMouse(p, true); GameHost.Step();
+		Input.SetMouse(p, false); GameHost.Step();
+		Press(UIController.sInstance.NamePlate.gameObject, "ClosetButton");
+		Assert.True(GameHost.RunUntil(() => Front("DialogAccessoryShop"), 60));
+		Press(Dialog("DialogAccessoryShop"), "Header/AnchorButton_Closet");
 		Assert.True(GameHost.RunUntil(() => Front("DialogAccessoryCloset"), 60));
 		GameObject closet = Dialog("DialogAccessoryCloset");
 		Assert.True(FittingRoomCat(closet).IsWearing("ACC1480"));
@@ -199,6 +231,8 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 		Press(closet, "ChangeButton");
 		Assert.False(cat.GetComponent<CharacterAccessoryManager>().IsWearing("ACC1480"));
 		Assert.True(GameHost.RunUntil(() => !Shown("DialogAccessoryCloset"), 60));
+		OpenShop(); // for a cat near the shop, in the copied outfit
+		CloseAll();
 	}
 
 	// I3 from the shop: the closet opened from the shop takes the taps (the shop closed under it), so do the copy screen
@@ -288,79 +322,43 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 /// </summary>
 public class AccessoryShopBuiltTests
 {
-	// I1: an accessory shop bought and placed by the player (the shop's purchase; it sells from level 15) is built;
+	/// The player's way in: the accessory shop bought in the shop at its level, placed by the finger, its building
+	/// skipped with rubies and its opening tapped; the building, to be tapped.
+	internal static GameObject BuildShop()
+	{
+		FieldTests.RaiseLevel(GameController.GetItemParam(ItemList.ACCESSORYSHOP).UnLockLevel);
+		PlayerController.AddMoney(5000, false);
+		FieldTests.GiveRubies(10);
+		ObjectManager obj = FieldTests.BuyFromShop("ACCESSORYSHOP");
+		FieldTests.PlaceAndDecide(obj, FieldTests.FreeCellOnScreen(obj));
+		AmuseBuildingManager amuse = obj.GetComponent<AmuseBuildingManager>();
+		Assert.True(amuse.IsBuilding);
+		FieldTests.SkipWithRubies(obj.gameObject);
+		Assert.True(GameHost.RunUntil(() => amuse.HasBuildingCompletion && TouchController.m_TouchableFlag, 150));
+		FieldTests.Focus(obj.gameObject);
+		FieldTests.Tap(obj.gameObject);	// its opening
+		Assert.False(amuse.HasBuildingCompletion);
+		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
+		return obj.gameObject;
+	}
+
+	// I1: an accessory shop bought and placed by the player (BuildShop) is built;
 	// tapped, it opens for a cat with the mannequins of the accessories the server offers (the item table's 1480-1495
 	// that have their views: 1480, 1483, 1486); the head and body shelves below are dragged into view and tried on.
 	[Fact]
 	public void TheBuiltShopShowsTheAccessoriesOnSale()
 	{
-		GameHost.Begin(TestWorld.Begin());
-		lock (GameHost.Server.State)
+		FieldTests.Boot(state =>
 		{
-			GameHost.Server.State.EventParameters["ACCESSORY_HEAD_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1480, 1483 } } } };
-			GameHost.Server.State.EventParameters["ACCESSORY_BODY_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1486 } } } };
-		}
-		EngineHost.LoadLevel("Boot");
-		Assert.True(GameHost.RunUntilTitleOpen(300));
-		GameHost.Tap(GameObject.Find("Title/Start"));
-		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && TouchController.m_TouchableFlag && CatController.GetAllCat().Any(), 600));
-		GameHost.RunFrames(10);
-		PlayerController.AddMoney(10000);
-
-		bool blocked = BootController.startGameBlocked;
-		GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
-		if (blocked) GameHost.Tap(GameObject.Find("UI/Shop/SHOP"));
-		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
-		Assert.True(GameHost.RunUntil(() => shop.GetState() == PanelState.OPENED, 90));
-		ObjectManager placing = GameController.sInstance.ItemPurchase(ItemList.ACCESSORYSHOP);
-		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
-		Assert.True(GameHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
-		Camera camera = TouchController.sInstance.m_GameCamera;
-		camera.transform.position = new Vector3(placing.transform.position.x + 5f, placing.transform.position.y + 5f, camera.transform.position.z);
-		GameHost.Step();
-		var empty = new HashSet<int>(MapController.GetEmptyMapId());
-		int column = MapController.m_MaxMapColumn;
-		int cell = empty.Where(id => Enumerable.Range(-2, 3).All(d => Enumerable.Range(0, 3).All(e => empty.Contains(id + d + e * column))))
-			.OrderBy(id => Vector3.Distance(MapController.m_MapGrid[id].m_MapPoint, placing.transform.position)).First();
-		Vector3 from = camera.WorldToScreenPoint(placing.GetComponent<BoxCollider>().bounds.center), to = camera.WorldToScreenPoint(MapController.m_MapGrid[cell].m_MapPoint);
-		Input.SetMouse(from, true); GameHost.Step();
-		for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / 4f), true); GameHost.Step(); }
-		Input.SetMouse(to, false); GameHost.Step();
-		GameHost.Tap(AssistButtons.sInstance.m_DecideButton);
-		GameHost.RunFrames(5);
-		Assert.False(TouchController.GetMovingModeFlag());
-		AmuseBuildingManager building = placing.GetComponent<AmuseBuildingManager>();
-		Assert.True(building.IsBuilding);
-
-		// the build skipped with rubies from its meter; the built shop tapped opens, tapped again it opens the shop
-		// (the finger on a part of the building that the HUD does not cover)
-		System.Action tapBuilding = () =>
-		{
-			Bounds box = placing.GetComponent<BoxCollider>().bounds;
-			Vector3 p = new[] { 0f, -0.3f, 0.3f, -0.6f, 0.6f }.Select(f => camera.WorldToScreenPoint(box.center + new Vector3(box.extents.x * f, box.extents.y * f, 0f)))
-				.First(q => Physics.RaycastAll(UIController.sInstance.m_UICamera.ScreenPointToRay(q)).Length == 0);
-			Input.SetMouse(p, true); GameHost.Step();
-			Input.SetMouse(p, false); GameHost.Step();
-			GameHost.Step();
-		};
-		tapBuilding();
-		GrowMeter meter = UIController.sInstance.m_GrowMeter;
-		Assert.True(meter.gameObject.activeSelf);
-		GameHost.Tap(meter.transform.Find("SkipButton").gameObject);
-		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
-		Assert.True(GameHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 90));
-		GameHost.Tap(useRuby.transform.Find("NormalButtons/ButtonOK").gameObject);
-		Assert.True(GameHost.RunUntil(() => building.HasBuildingCompletion, 150));
-		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 60));
-		tapBuilding();
-		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag && !building.HasBuildingCompletion, 30 * 10));
-		// the opening raised the level: its dialog closed by a tap
-		GameObject levelUp = null;
-		Assert.True(GameHost.RunUntil(() => (levelUp = UIController._GetDialog("DialogLevelUp")) != null && levelUp.activeSelf, 90));
-		GameHost.RunFrames(20);
-		GameHost.Tap(levelUp.transform.Find("ColliderBox").gameObject);
-		Assert.True(GameHost.RunUntil(() => !levelUp.activeSelf && Singleton<DialogManager>.I.ForefrontPanel == null, 90));
-		tapBuilding();
+			lock (state)
+			{
+				state.EventParameters["ACCESSORY_HEAD_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1480, 1483 } } } };
+				state.EventParameters["ACCESSORY_BODY_SPACE"] = new[] { new Dictionary<string, object> { { "items", new[] { 1486 } } } };
+			}
+		});
+		GameObject building = BuildShop();
+		FieldTests.Focus(building);
+		FieldTests.Tap(building);
 		GameObject dialog = UIController._GetDialog("DialogAccessoryShop");
 		Assert.True(GameHost.RunUntil(() => dialog.activeSelf, 60));
 		GameHost.RunFrames(15);

@@ -358,24 +358,12 @@ public class TutorialTests
 				s.EventParameters["ACCESSORY_HEAD_SPACE"] = new[] { new System.Collections.Generic.Dictionary<string, object> { { "items", new[] { 1480 } } } };
 			}
 		});
-		FieldTests.RaiseLevel(GameController.GetItemParam(ItemList.ACCESSORYSHOP).UnLockLevel);
-		PlayerController.AddMoney(5000, false);
-		FieldTests.GiveRubies(10);
-		ObjectManager obj = FieldTests.BuyFromShop("ACCESSORYSHOP");
-		FieldTests.PlaceAndDecide(obj, FieldTests.FreeCellOnScreen(obj));
-		AmuseBuildingManager amuse = obj.GetComponent<AmuseBuildingManager>();
-		Assert.True(amuse.IsBuilding);
-		FieldTests.SkipWithRubies(obj.gameObject);
-		Assert.True(GameHost.RunUntil(() => amuse.HasBuildingCompletion && TouchController.m_TouchableFlag, 150));
-		FieldTests.Focus(obj.gameObject);
-		FieldTests.Tap(obj.gameObject);	// its opening
-		Assert.False(amuse.HasBuildingCompletion);
-		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
+		GameObject obj = AccessoryShopBuiltTests.BuildShop();
 		Assert.True(GameHost.RunUntil(() => CatController.GetAllCat().Any(), 300));
 		Assert.Null(Running("BuyAccessoryShop"));
 
-		FieldTests.Focus(obj.gameObject);
-		FieldTests.Tap(obj.gameObject);
+		FieldTests.Focus(obj);
+		FieldTests.Tap(obj);
 		Starts("BuyAccessoryShop", "TAILORSPEECH_ACCESSORY1");
 		GameObject shop = UIController._GetDialog("DialogAccessoryShop");
 		Assert.True(shop.activeSelf);
