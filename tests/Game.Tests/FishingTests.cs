@@ -349,24 +349,8 @@ public class FishingTests
 	public void FisheryTripBringsFishAndWearsTheBoat()
 	{
 		string dir = FieldTests.Boot();
-		ExtendFirstArea();
-		RepairFishingPoint();
+		Transform harbor = OpenFishery();
 		FisheryController fishery = FisheryController.sInstance;
-		// C10: the harbour shows behind the repaired point; tapped, it takes its repair, and skipped with rubies
-		// the fishery opens with its first boat
-		Transform harbor = GameController.sInstance.m_Game.transform.Find("HarborLocator");
-		Assert.True(harbor.gameObject.activeSelf);
-		ExtendBuildingObject repair = harbor.Find("BrokenFisheryHarbor").GetComponent<ExtendBuildingObject>();
-		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
-		FieldTests.Focus(repair.gameObject);
-		FieldTests.Tap(repair.gameObject);
-		Assert.True(Shows("DialogExtendFishery"));
-		GameHost.Tap(UIController._GetDialog("DialogExtendFishery").transform.Find("ConsumeButton").gameObject);
-		Assert.Equal(0, PlayerController.GetMoney());
-		Assert.True(GameHost.RunUntil(() => !UIController._GetDialog("DialogExtendFishery").activeSelf, 60));
-		FieldTests.GiveRubies(GameController.getShortageRubyCount(repair.GetExtendTime()));
-		FieldTests.SkipWithRubies(repair.gameObject);
-		Assert.True(GameHost.RunUntil(() => harbor.Find("FisheryHarbor").gameObject.activeSelf, 60));
 		FisheryManager manager = FisheryManager.sInstance;
 		GameObject select = harbor.Find("FisheryHarbor/SelectBoatButton").gameObject;
 		while (FisheryController.GetUsingBoatCount() > 1) Trip(manager, select);	// up to its last trip before repair
@@ -433,6 +417,28 @@ public class FishingTests
 		Assert.Equal(ItemList.FISHERYBOAT2, fishery.m_UsingBoat);
 	}
 
+	/// C10: the first area extended and the fishing point repaired by play; the harbour shows behind the point;
+	/// tapped, it takes its repair, and skipped with rubies the fishery opens with its first boat.
+	internal static Transform OpenFishery()
+	{
+		ExtendFirstArea();
+		RepairFishingPoint();
+		Transform harbor = GameController.sInstance.m_Game.transform.Find("HarborLocator");
+		Assert.True(harbor.gameObject.activeSelf);
+		ExtendBuildingObject repair = harbor.Find("BrokenFisheryHarbor").GetComponent<ExtendBuildingObject>();
+		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
+		FieldTests.Focus(repair.gameObject);
+		FieldTests.Tap(repair.gameObject);
+		Assert.True(Shows("DialogExtendFishery"));
+		GameHost.Tap(UIController._GetDialog("DialogExtendFishery").transform.Find("ConsumeButton").gameObject);
+		Assert.Equal(0, PlayerController.GetMoney());
+		Assert.True(GameHost.RunUntil(() => !UIController._GetDialog("DialogExtendFishery").activeSelf, 60));
+		FieldTests.GiveRubies(GameController.getShortageRubyCount(repair.GetExtendTime()));
+		FieldTests.SkipWithRubies(repair.gameObject);
+		Assert.True(GameHost.RunUntil(() => harbor.Find("FisheryHarbor").gameObject.activeSelf, 60));
+		return harbor;
+	}
+
 	/// A tap on the boat at sea or under repair shows the time left; its skip is paid with rubies on the server.
 	static void SkipBoat(FisheryManager manager, float seconds)
 	{
@@ -463,7 +469,7 @@ public class FishingTests
 	}
 
 	/// A trip played: a route chosen, its time skipped, the catch collected and its dialog closed.
-	static void Trip(FisheryManager manager, GameObject select)
+	internal static void Trip(FisheryManager manager, GameObject select)
 	{
 		FieldTap(select);
 		GameHost.Tap(FisheryBoatDialog.sInstance.transform.Find("FISHERYMAP1").gameObject);

@@ -158,18 +158,19 @@ public class TutorialTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// The explorer tutorial starts when the player reaches the cave's level (its broken cave on the
-	// island); the fishery tutorial once the harbour is repaired.
+	// The fishery tutorial starts once the harbour is repaired; the explorer tutorial when the player
+	// reaches the cave's level (its broken cave on the island).
 	[Fact]
 	public void ExplorerAndFisheryTutorialsStartWhereTheirPlacesOpen()
 	{
 		Boot(TestWorld.Begin());
 		Assert.Null(Running("LetsExplorer"));
 		Assert.Null(Running("LetsFishery"));
-		PlayerController.sInstance.m_Level = 35;
-		Assert.True(GameHost.RunUntil(() => Running("LetsExplorer") != null, 30));
-		FisheryController.sInstance.UnlockFishing(true);
+		FishingTests.OpenFishery();
 		Assert.True(GameHost.RunUntil(() => Running("LetsFishery") != null, 30));
+		Assert.Null(Running("LetsExplorer"));
+		FieldTests.RaiseLevel(GameController.GetItemParam(ItemList.EXPLORERCAVE).UnLockLevel);	// its speech tapped away
+		Assert.True(GameHost.RunUntil(() => Running("LetsExplorer") != null, 30));
 	}
 
 	// A button or event outside the current step changes nothing.
@@ -230,8 +231,8 @@ public class TutorialTests
 	public void FishingPointAndBaitFactoryTutorials()
 	{
 		Boot(TestWorld.Begin());
-		PlayerController.sInstance.m_Level = FishingController.sInstance.m_TutorialParam.UnlockLevel;
-		Starts("LetsFishing", "SPEECH_LETSFISHING1");
+		FieldTests.RaiseLevel(FishingController.sInstance.m_TutorialParam.UnlockLevel);	// its first speech tapped away
+		Assert.NotNull(Running("LetsFishing"));
 		FieldTap(FishingController.sInstance.m_BrokenFishingPoint);
 		Ends("LetsFishing", "SPEECH_LETSFISHING2");
 
@@ -244,10 +245,10 @@ public class TutorialTests
 		ItemListParam.InnerClass bait = GameController.GetItemParam(ItemList.FISHBAIT1);
 		PlayerController.AddItemCount(bait.Material_0, bait.MaterialCount_0);
 		PlayerController.AddItemCount(ItemList.NYANKO, 1 - PlayerController.GetFreeCatCount());
-		popup.m_MenuItemButton[factory.m_ItemMenuList.IndexOf(ItemList.FISHBAIT1)].GetComponent<ButtonManager>().OnTouchBeganCallBack();
-		popup.GetComponentsInChildren<ButtonManager>().First(b => b.name == "CookButton").OnTouchEndCallBack();
+		GameHost.Tap(popup.m_MenuItemButton[factory.m_ItemMenuList.IndexOf(ItemList.FISHBAIT1)]);
+		GameHost.Tap(popup.transform.Find("Infos/Goods/CookButton").gameObject);
 		Assert.Contains(ItemList.FISHBAIT1, factory.GetWaitItemList());
-		popup.CloseUI();
+		GameHost.Tap(popup.GetComponentsInChildren<ButtonManager>().First(b => b.name == "CloseButton").gameObject);
 		Ends("FishingCreateBait", "SPEECH_CREATEBAIT2");
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -290,58 +291,32 @@ public class TutorialTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// After the fishery tutorial, the next boat's level sends the player to the shop's boats until
-	// the new boat is tapped; a boat saved broken starts the repair tutorial on the next load, which
-	// waits for the repair button.
+	// After the fishery tutorial (its first trip played), the next boat's fishing level sends the player to the
+	// shop's boats until the new boat is tapped. (The repair tutorial of a broken boat is played in
+	// FishingTests.FisheryTripBringsFishAndWearsTheBoat.)
 	[Fact]
 	public void FisheryBoatTutorials()
 	{
-		string dir = TestWorld.Begin();
-		Boot(dir);
-		FisheryController fishery = FisheryController.sInstance;
-		fishery.UnlockFishing(true);
-		fishery.OnFunctionInfoLoaded();
-		TutorialSaveManager.SetTutorialEnd("LetsFishery");
-		FishingController.sInstance.m_FishingLevel = fishery.GetBoatParamByName(ItemList.FISHERYBOAT2).UnlockFishingLevel;
+		Boot(TestWorld.Begin());
+		FisheryManager manager = FisheryManager.sInstance;
+		FishingTests.Trip(manager, FishingTests.OpenFishery().Find("FisheryHarbor/SelectBoatButton").gameObject);
+		Assert.True(TutorialController.IsTutorialEnd("LetsFishery"));
+		FishingController fishing = FishingController.sInstance;
+		int need = -FishingController.GetExp();
+		for (int level = FishingController.GetLevel(); level < FisheryController.sInstance.GetBoatParamByName(ItemList.FISHERYBOAT2).UnlockFishingLevel; level++) need += FishingController.GetFishingLevelParam(level).Exp;
+		fishing.AddExpWithUpdateUI(need - 1);	// the next fish makes the boat's level
+		PlayerController.AddItemCount(ItemList.FISHBAIT1, 1);
+		Assert.Equal("DialogFishingLevelUp", FishingTests.Fish(fishing, 1).Single());
 		Starts("LevelUpFishery", "CAPTAINSPEECH_LEVELUPFISHERY1");
-		ButtonManager shopButton = GameObject.Find("UI/Shop/SHOP").GetComponent<ButtonManager>();
-		ShopDialog shop = UIController.GetDialog<ShopDialog>("DialogSHOP");
-		Assert.True(GameHost.RunUntil(() =>
-		{
-			if (shop.GetState() == PanelState.NONE) shopButton.OnTouchEndCallBack();
-			return shop.GetState() == PanelState.OPENED;
-		}, 90));
+		ShopDialog shop = ShopFinger.OpenShop();
 		Assert.Equal((int)Tutorial_LevelUpFishery.StateList.TapNewBoat, Progress("LevelUpFishery"));
-		ShopItemManager boat = null;
-		Assert.True(GameHost.RunUntil(() =>
-		{
-			boat = shop.GetComponentsInChildren<ShopItemManager>(true).FirstOrDefault(m => m.name == "FISHERYBOAT2");
-			if (boat == null) shop.SetScrollPosition(shop.m_ScrollObj.transform.localPosition.y < 100f ? -2000f : 0f);
-			return boat != null;
-		}, 60));
-		boat.transform.Find("ShopItemIcon").GetComponent<ButtonManager>().OnTouchEndCallBack();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, "FISHERYBOAT2"));
 		Assert.Equal((int)Tutorial_LevelUpFishery.StateList.Speech2, Progress("LevelUpFishery"));
-		ButtonManager close = shop.GetComponentsInChildren<ButtonManager>(true).First(b => b.name == "CloseButton");
-		close.OnTouchEndCallBack();	// the boat's speech
+		GameObject close = shop.GetComponentsInChildren<ButtonManager>(true).First(b => b.name == "CloseButton").gameObject;
+		GameHost.Tap(close);	// the boat's speech
 		GameHost.Step();
-		close.OnTouchEndCallBack();	// the shop
+		GameHost.Tap(close);	// the shop
 		Ends("LevelUpFishery", "CAPTAINSPEECH_LEVELUPFISHERY2");
-
-		fishery.m_BoatList[fishery.m_UsingBoat.ToString()].count = 0;
-		SaveDataManager.Save();
-		PlayerPrefs.Save();
-		Boot(dir);
-		Starts("RepairFishery", "CAPTAINSPEECH_REPAIRFISHERY1");
-		ItemListParam.InnerClass param = GameController.GetItemParam(FisheryController.sInstance.m_UsingBoat);
-		PlayerController.AddItemCount(param.Material_0, param.MaterialCount_0);
-		PlayerController.AddItemCount(param.Material_1, param.MaterialCount_1);
-		PlayerController.AddItemCount(ItemList.NYANKO, 1 - PlayerController.GetFreeCatCount());
-		UIController.sInstance.OpenFisheryBoatBrokenDialog();	// as the fishery result opens it for a broken boat
-		DialogFisheryBoatBroken broken = UIController.GetDialog<DialogFisheryBoatBroken>("DialogFisheryBoatBroken");
-		Assert.True(GameHost.RunUntil(() => broken.GetState() == PanelState.OPENED, 60));
-		broken.ButtonReleased(broken.transform.Find("RepairButton").GetComponent<ButtonManager>());
-		Ends("RepairFishery", "CAPTAINSPEECH_REPAIRFISHERY2");
-		Assert.True(FisheryManager.IsUsingBoatRepairing());
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
