@@ -12,18 +12,15 @@ public class FishingTests
 	const ItemList BAIT1 = ItemList.FISHBAIT1;
 	const ItemList BAIT2 = ItemList.FISHBAIT2;	// needs fishing level 3
 
-	/// The start's boot, the title's Start tapped, until the island takes touches.
+	/// The start's boot, the title's Start tapped; the fishing point repaired by play, the bait factory
+	/// tutorial's speech tapped away.
 	static FishingController Boot()
 	{
-		GameHost.Begin(TestWorld.Begin());
-		PanelManager.ResetStaticValues();
-		EngineHost.LoadLevel("Boot");
-		Assert.True(GameHost.RunUntilTitleOpen(600));
-		GameHost.Tap(GameObject.Find("Title/Start"));
-		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && TouchController.m_TouchableFlag && Singleton<DialogManager>.I.ForefrontPanel == null, 900));
-		FishingController fishing = FishingController.sInstance;
-		fishing.UnlockFishing();
-		return fishing;
+		FieldTests.Boot();
+		ExtendFirstArea();
+		RepairFishingPoint();
+		FieldTests.TapSpeech();
+		return FishingController.sInstance;
 	}
 
 	static GameObject Gauge()
@@ -268,7 +265,7 @@ public class FishingTests
 	[Fact]
 	public void StorageListShowsEachStoredItemWithItsCount()
 	{
-		Boot();
+		FieldTests.Boot();
 		PlayerController.AddItemCount(ItemList.WHEAT, 3);
 		Transform items = UIController.sInstance.transform.Find("Shutter/ShutterParent/ItemList/Items");
 		Assert.True(EngineHost.RunUntil(() => items.Find("WHEAT") != null && items.Find("CORN") != null, 2000));
@@ -296,9 +293,7 @@ public class FishingTests
 	static void FieldTap(GameObject obj)
 	{
 		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
-		Transform cam = TouchController.sInstance.m_GameCamera.transform;
-		cam.position = new Vector3(obj.transform.position.x + 5f, obj.transform.position.y + 5f, cam.position.z);
-		GameHost.Step();
+		FieldTests.Focus(obj);
 		Vector3 p = FieldScreen(obj);
 		Input.SetMouse(p, true); GameHost.Step();
 		Input.SetMouse(p, false); GameHost.Step();
@@ -345,6 +340,7 @@ public class FishingTests
 	// G2: a boat goes out on a route (a tap shows its time left, skipped with rubies), comes back with fish;
 	// the catch goes into stock and the boat wears once; a worn-out boat takes no route, and a tap on it, also
 	// after a restart, opens its repair. Repair needs a free cat and its materials; its time is skipped alike.
+	// The next boat, bought in the shop, is taken at once.
 	[Fact]
 	public void FisheryTripBringsFishAndWearsTheBoat()
 	{
@@ -361,9 +357,6 @@ public class FishingTests
 		long start = manager.m_StartFisheryTime;
 		manager.StartFishing(ItemList.FISHERYMAP2);	// one trip at a time
 		Assert.Equal(start, manager.m_StartFisheryTime);
-		FisheryController.BuyBoat("FISHERYBOAT2");
-		fishery.ChangeUsingBoat();	// not while the boat is out
-		Assert.Equal(ItemList.FISHERYBOAT1, fishery.m_UsingBoat);
 		SkipBoat(manager, manager.m_FisheryTime);
 		Assert.True(GameHost.RunUntil(() => manager.m_FisheryState == FisheryManager.FisheryState.FINISH, 600));
 		var before = new System.Collections.Generic.Dictionary<ItemList, int>();
@@ -410,10 +403,14 @@ public class FishingTests
 		Assert.True(GameHost.RunUntil(() => !FisheryManager.IsUsingBoatRepairing(), 60));
 		Assert.Equal(fishery.GetUsingBoatParamByName().MaxUseCount, FisheryController.GetUsingBoatCount());
 
-		// the boat bought while out is taken once the boat is home
-		manager.SetState(FisheryManager.FisheryState.NONE);
-		manager.m_StartFisheryTime = 0;
-		fishery.ChangeUsingBoat(true);
+		// at its fishing level the next boat, bought in the shop with the boat home, is taken at once
+		FishingController.sInstance.AddExpWithUpdateUI(ExpTo(fishery.GetBoatParamByName(ItemList.FISHERYBOAT2).UnlockFishingLevel));
+		PlayerController.AddMoney(GameController.GetCoinPrice(ItemList.FISHERYBOAT2), false);
+		FieldTests.TapSpeech();	// the next boat's tutorial
+		ShopDialog shop = ShopFinger.OpenShop();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, "FISHERYBOAT2"));
+		FieldTests.TapSpeech();
+		ShopFinger.Tap(shop, "FisheryBoatShopSpeech/Purchase/FisheryBoatBuyButton");
 		Assert.Equal(ItemList.FISHERYBOAT2, fishery.m_UsingBoat);
 	}
 
@@ -439,6 +436,14 @@ public class FishingTests
 		return harbor;
 	}
 
+	/// The fishing experience that play still has to earn for that fishing level.
+	internal static int ExpTo(int level)
+	{
+		int need = -FishingController.GetExp();
+		for (int l = FishingController.GetLevel(); l < level; l++) need += FishingController.GetFishingLevelParam(l).Exp;
+		return need;
+	}
+
 	/// A tap on the boat at sea or under repair shows the time left; its skip is paid with rubies on the server.
 	static void SkipBoat(FisheryManager manager, float seconds)
 	{
@@ -457,9 +462,8 @@ public class FishingTests
 	static void TapBoat(FisheryManager manager)
 	{
 		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
+		FieldTests.Focus(manager.gameObject);
 		Camera cam = TouchController.sInstance.m_GameCamera;
-		cam.transform.position = new Vector3(manager.transform.position.x + 5f, manager.transform.position.y + 5f, cam.transform.position.z);
-		GameHost.Step();
 		Bounds box = manager.GetComponent<BoxCollider>().bounds;
 		Vector3 p = new[] { 0f, 0.5f, -0.5f }.Select(f => cam.WorldToScreenPoint(box.center + new Vector3(box.extents.x * f, box.extents.y * f, 0f)))
 			.First(at => !Physics.RaycastAll(cam.ScreenPointToRay(at)).Any(h => h.transform.GetComponent<QuizWindow>() != null));
@@ -678,11 +682,16 @@ public class FishingTests
 		FieldTap(factory.gameObject);
 		Assert.True(GameHost.RunUntil(() => PlayerController.GetItemCount(ItemList.EXPLORERSCOOP) > scoops, 120));
 
-		// the next item's time passes: it waits in the facility, and a tap puts it in storage
+		// the next item skipped too: it waits in the facility once its popup is closed, and a tap puts it in storage
 		scoops = PlayerController.GetItemCount(ItemList.EXPLORERSCOOP);
+		FieldTests.GiveRubies(100);
+		FieldTap(factory.gameObject);
+		GameHost.Tap(popup.m_ReserveShortTimeBtn);
+		Assert.True(Shows("DialogUseRuby"));
+		GameHost.Tap(useRuby.transform.Find("SkipTimeButtons/ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 120));
 		GameHost.Tap(popup.transform.Find("CloseButton").gameObject);
 		Assert.False(popup.gameObject.activeSelf);
-		factory.m_CookingStartTime = GameController.GetNowTime() - (long)(factory.m_WaitTime * 1e7f) - 10000000L;
 		Assert.True(GameHost.RunUntil(() => factory.GetCompletionItemCount() > 0, 60));
 		FieldTap(factory.gameObject);
 		Assert.True(GameHost.RunUntil(() => PlayerController.GetItemCount(ItemList.EXPLORERSCOOP) > scoops, 120));
@@ -729,6 +738,7 @@ public class FishingTests
 
 		FieldTests.TapSpeech();
 		FieldTests.GiveRubies(100);
+		FieldTap(factory.gameObject);
 		GameHost.Tap(popup.m_ReserveShortTimeBtn);
 		Assert.True(Shows("DialogUseRuby"));
 		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
@@ -739,27 +749,29 @@ public class FishingTests
 		FieldTests.TapSpeech();
 	}
 
-	// F3: an amusement building is built over its time (rubies skip it); the tap on the finished
-	// building opens it and gives its experience; the accessory shop then takes a free cat in.
+	// F3: an amusement building, bought in the shop and placed by the finger, is built over its time (rubies
+	// skip it); the tap on the finished building opens it and gives its experience; the accessory shop then
+	// takes a free cat in.
 	[Fact]
 	public void AmusementBuildingIsBuiltThenOpenedForExperience()
 	{
-		Boot();
-		PlayerController.sInstance.m_Level = 15;
-		GameController.sInstance.ItemPurchase(ItemList.ACCESSORYSHOP, false, false, 500);
-		GameObject shop = GameController.GetAmuseTransform("ACCESSORYSHOP").gameObject;
-		AmuseBuildingManager amuse = shop.GetComponent<AmuseBuildingManager>();
-		amuse.SetBuilding();
+		FieldTests.Boot();
+		FieldTests.RaiseLevel(GameController.GetItemParam(ItemList.ACCESSORYSHOP).UnLockLevel);
+		PlayerController.AddMoney(5000, false);
+		ObjectManager obj = FieldTests.BuyFromShop("ACCESSORYSHOP");
+		FieldTests.PlaceAndDecide(obj, FieldTests.FreeCellOnScreen(obj));
+		AmuseBuildingManager amuse = obj.GetComponent<AmuseBuildingManager>();
 		Assert.True(amuse.IsBuilding);
-		amuse.SkipTime();
-		Assert.True(GameHost.RunUntil(() => amuse.HasBuildingCompletion, 60));
+		FieldTests.GiveRubies(GameController.getShortageRubyCount((long)amuse.m_BuildingTime));
+		FieldTests.SkipWithRubies(obj.gameObject);
+		Assert.True(GameHost.RunUntil(() => amuse.HasBuildingCompletion && TouchController.m_TouchableFlag, 150));
 		int experience = PlayerController.GetExperience();
-		amuse.OnTap(Vector3.zero);
+		FieldTap(obj.gameObject);
 		Assert.Equal(experience + GameController.GetItemParam(ItemList.ACCESSORYSHOP).ExperiencePoint * 10, PlayerController.GetExperience());
 		Assert.False(amuse.HasBuildingCompletion);
 
-		GameHost.RunFrames(240);	// the opening show
-		amuse.OnTap(Vector3.zero);
+		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 300));	// the opening show
+		FieldTap(obj.gameObject);
 		Assert.True(Shows("DialogAccessoryShop"));
 	}
 }

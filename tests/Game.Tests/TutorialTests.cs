@@ -302,9 +302,7 @@ public class TutorialTests
 		FishingTests.Trip(manager, FishingTests.OpenFishery().Find("FisheryHarbor/SelectBoatButton").gameObject);
 		Assert.True(TutorialController.IsTutorialEnd("LetsFishery"));
 		FishingController fishing = FishingController.sInstance;
-		int need = -FishingController.GetExp();
-		for (int level = FishingController.GetLevel(); level < FisheryController.sInstance.GetBoatParamByName(ItemList.FISHERYBOAT2).UnlockFishingLevel; level++) need += FishingController.GetFishingLevelParam(level).Exp;
-		fishing.AddExpWithUpdateUI(need - 1);	// the next fish makes the boat's level
+		fishing.AddExpWithUpdateUI(FishingTests.ExpTo(FisheryController.sInstance.GetBoatParamByName(ItemList.FISHERYBOAT2).UnlockFishingLevel) - 1);	// the next fish makes the boat's level
 		PlayerController.AddItemCount(ItemList.FISHBAIT1, 1);
 		Assert.Equal("DialogFishingLevelUp", FishingTests.Fish(fishing, 1).Single());
 		Starts("LevelUpFishery", "CAPTAINSPEECH_LEVELUPFISHERY1");
