@@ -25,7 +25,6 @@ public class SaveTests
 		PlayerController.AddBoxItemList(ItemList.WOODFENCE, 2);
 		ShopLevelController.Open();
 		ShopLevelController.AddShopLevel();
-		ExtendFieldManager.m_ExtendedFieldIds.Add(3);
 		SaveDataManager.Save();
 		PlayerPrefs.Save();
 
@@ -34,7 +33,6 @@ public class SaveTests
 		EngineHost.SetDataPath(dir);
 		PlayerController.sInstance = new GameObject("PlayerController").AddComponent<PlayerController>();
 		ShopLevelController.Initialize();
-		ExtendFieldManager.m_ExtendedFieldIds.Clear();
 		SaveDataManager.Load();
 
 		Assert.True(SaveDataManager.GetLoadFinishFlag());
@@ -44,7 +42,22 @@ public class SaveTests
 		Assert.Equal(2, PlayerController.GetCountInBox(ItemList.WOODFENCE));
 		Assert.Equal(3, PlayerController.GetAllCatCount());
 		Assert.Equal(1, ShopLevelController.GetShopLevel());
-		Assert.Equal(new[] { 3 }, ExtendFieldManager.m_ExtendedFieldIds);
+	}
+
+	// An area extended by play (its signboard tapped and paid, skipped with rubies) is still open land after the
+	// app quits (it saves) and starts again on the same data folder.
+	[Fact]
+	public void AnExtendedAreaStaysOpenAcrossARestart()
+	{
+		string dir = FieldTests.Boot();
+		ExtendFieldManager kanban = MapController.sInstance.m_KanbanList[0];
+		FieldTests.RaiseLevel(kanban.GetUnlockLevel());
+		FieldTests.ExtendArea(kanban);
+
+		FieldTests.Restart(dir);
+		Assert.True(ExtendFieldManager.IsExtendNum(0));
+		Assert.True(MapController.m_MapGrid[8].m_IsExtended);
+		Assert.Equal(1, MapController.sInstance.m_KanbanList[0].GetNextExtendId());
 	}
 
 	// A save that does not read fails the load (GameController.Start then reports it and ends the

@@ -103,12 +103,20 @@ public class TutorialTests
 	}
 
 	// Once the game takes touches, the finger on the middle of a field object's tap box, the camera
-	// scrolled to it.
+	// scrolled to it; a quiz balloon on it that took the tap has its quiz answered and closed, and the finger goes again.
 	static void FieldTap(GameObject obj)
 	{
 		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
 		FieldTests.Focus(obj);
 		FieldTests.Tap(obj);
+		QuizPanel quiz = UIController.GetDialog<QuizPanel>("QuizPanel");
+		if (!quiz.gameObject.activeSelf) return;
+		Assert.True(GameHost.RunUntil(() => quiz.GetState() == PanelState.OPENED, 60));
+		GameHost.Tap(quiz.transform.Find("Question/Select0").gameObject);
+		GameHost.RunFrames(30);
+		GameHost.Tap(quiz.transform.Find("Bg").gameObject);
+		Assert.True(GameHost.RunUntil(() => !quiz.gameObject.activeSelf, 120));
+		FieldTap(obj);
 	}
 
 	// The tutorial starts (its trigger fired) and shows its first speech, which the player closes.
@@ -179,13 +187,17 @@ public class TutorialTests
 		Boot(TestWorld.Begin());
 		CloseCaution(true);
 		Assert.True(GameHost.RunUntil(() => Running("FishingLostBait") != null, 30));
-		Tutorial_FishingLostBait.OnTapBaitFactory();	// while the speech shows
+		GameObject factory = GameController.GetFacilityTransform("FISHBAITFACTORY").gameObject;
+		FieldTests.Focus(factory);
+		FieldTests.Tap(factory);	// while the speech shows
 		Assert.Equal(0, Progress("FishingLostBait"));
 		TapSpeech();
-		TutorialController.OnTapButton(Tutorial.ButtonType.FACILITY_COOK);
-		TutorialController.OnShopButtonReleased("ShopItemIcon", "WHEAT", true);
-		TutorialController.OnPopUpClose(Tutorial.PopupType.HARVEST);
-		Tutorial_LetsExplorer.OnTapBrokenExplorerCave();
+		ShopDialog shop = ShopFinger.OpenShop();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, "BAKERY"));
+		ShopFinger.Tap(shop, "CloseButton");	// the shopkeeper's speech, then the shop
+		ShopFinger.Tap(shop, "CloseButton");
+		Assert.True(GameHost.RunUntil(() => !shop.gameObject.activeSelf, 90));
+		FieldTap(ExplorerController.sInstance.m_BrokenExplorerCave.gameObject);
 		GameHost.RunFrames(5);
 		Assert.Equal(1, Progress("FishingLostBait"));
 	}
