@@ -316,8 +316,7 @@ public class AccessoryShopBuiltTests
 		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
 		Assert.True(GameHost.RunUntil(() => shop.GetState() == PanelState.NONE, 60));
 		Camera camera = TouchController.sInstance.m_GameCamera;
-		camera.transform.position = new Vector3(placing.transform.position.x + 5f, placing.transform.position.y + 5f, camera.transform.position.z);
-		GameHost.Step();
+		FieldTests.Focus(placing.gameObject);
 		var empty = new HashSet<int>(MapController.GetEmptyMapId());
 		int column = MapController.m_MaxMapColumn;
 		int cell = empty.Where(id => Enumerable.Range(-2, 3).All(d => Enumerable.Range(0, 3).All(e => empty.Contains(id + d + e * column))))

@@ -42,9 +42,7 @@ public class DecoTests
 	static ObjectManager Place(ObjectManager placing, int side)
 	{
 		ItemList item = placing.m_Item;
-		Transform cam = TouchController.sInstance.m_GameCamera.transform;
-		cam.position = new Vector3(placing.transform.position.x + 5f, placing.transform.position.y + 5f, cam.position.z);
-		EngineHost.Step();
+		FieldTests.Focus(placing.gameObject);
 		var empty = new HashSet<int>(MapController.GetEmptyMapId());
 		int column = MapController.m_MaxMapColumn;
 		int cell = empty.Where(id => Enumerable.Range(-side - 1, side + 3).All(d => Enumerable.Range(-2, side + 3).All(e => empty.Contains(id + d + e * column))))
@@ -88,13 +86,8 @@ public class DecoTests
 	/// The finger on the middle of the object's tap box, after scrolling it into view.
 	static void Tap(GameObject obj)
 	{
-		Transform cam = TouchController.sInstance.m_GameCamera.transform;
-		cam.position = new Vector3(obj.transform.position.x + 5f, obj.transform.position.y + 5f, cam.position.z);
-		EngineHost.Step();
-		Vector3 p = GameScreen(obj.GetComponent<BoxCollider>().bounds.center);
-		Input.SetMouse(p, true); EngineHost.Step();
-		Input.SetMouse(p, false); EngineHost.Step();
-		EngineHost.Step();
+		FieldTests.Focus(obj);
+		FieldTests.Tap(obj);
 	}
 
 	#endregion
@@ -265,9 +258,7 @@ public class DecoTests
 		Assert.False(ripple.IsPlaying(DecoPond.RIPPLE_CLIP));
 
 		// the finger on the pond where no cat walks in front of it
-		Transform cam = TouchController.sInstance.m_GameCamera.transform;
-		cam.position = new Vector3(pond.transform.position.x + 5f, pond.transform.position.y + 5f, cam.position.z);
-		EngineHost.Step();
+		FieldTests.Focus(pond);
 		Bounds box = pond.GetComponent<BoxCollider>().bounds;
 		Vector3 p = new[] { 0f, -0.4f, 0.4f, -0.7f, 0.7f }.Select(f => GameScreen(box.center + new Vector3(box.extents.x * f, 0f, 0f)))
 			.First(q => Physics.RaycastAll(TouchController.sInstance.m_GameCamera.ScreenPointToRay(q)).All(h => h.transform.tag != "Chara"));

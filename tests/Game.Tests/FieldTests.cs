@@ -71,12 +71,42 @@ public class FieldTests : System.IDisposable
 		return GameScreen(box != null ? box.bounds.center : obj.transform.position);
 	}
 
-	/// The camera scrolled so that obj is in the lower left of the screen (clear of the HUD).
+	/// The finger drags the island from open ground until obj's tap box is near the middle of the screen, or as near
+	/// as the camera's bounds let it; steps of over a world unit make it a scroll, and the finger stills before it lifts
+	/// so the island does not glide on.
 	internal static void Focus(GameObject obj)
 	{
+		Vector3 mid = new Vector3(Screen.width / 2f, Screen.height / 2f);
 		Transform cam = TouchController.sInstance.m_GameCamera.transform;
-		cam.position = new Vector3(obj.transform.position.x + 5f, obj.transform.position.y + 5f, cam.position.z);
+		for (int stroke = 0; stroke < 12; stroke++)
+		{
+			Vector3 d = mid - ObjScreen(obj);
+			d = Vector3.ClampMagnitude(new Vector3(d.x, d.y), 360f);
+			if (d.magnitude < 50f) break;
+			Vector3 from = OpenGround(mid - d / 2f), was = cam.position;
+			int steps = Mathf.CeilToInt(d.magnitude / 50f);
+			Down(from);
+			for (int i = 1; i <= steps; i++) Move(from + d * i / steps);
+			Move(from + d);
+			Up(from + d);
+			if (Vector3.Distance(cam.position, was) < 0.01f) break;
+		}
 		EngineHost.Step();
+		Vector3 p = ObjScreen(obj);
+		Assert.True(p.x > 0 && p.x < Screen.width && p.y > 0 && p.y < Screen.height, obj.name + " not dragged on screen");
+	}
+
+	/// A point near p where a press touches neither the HUD nor anything on the island.
+	static Vector3 OpenGround(Vector3 p)
+	{
+		Camera[] cameras = { UIController.sInstance.m_UICamera, TouchController.sInstance.m_GameCamera };
+		for (int r = 0; r <= 120; r += 30)
+			for (int a = 0; a < 8; a++)
+			{
+				Vector3 q = p + Quaternion.Euler(0, 0, a * 45) * new Vector3(r, 0);
+				if (cameras.All(c => Physics.RaycastAll(c.ScreenPointToRay(q)).Length == 0)) return q;
+			}
+		return p;
 	}
 
 	static void Down(Vector3 screen) { Input.SetMouse(screen, true); EngineHost.Step(); }
