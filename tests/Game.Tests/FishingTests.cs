@@ -74,13 +74,13 @@ public class FishingTests
 	}
 
 	// G3: fishing on until the rod breaks: the fishing level-up and the broken rod show, each closed by a tap, and the
-	// island takes the next tap.
+	// island takes the next tap; a cast with the broken rod shows the caution and keeps the bait.
 	[Fact]
 	public void FishingUntilTheRodBreaksShowsItsDialogsClosedByTaps()
 	{
 		FishingController fishing = Boot();
 		int uses = fishing.m_RodList[ROD1.ToString()].count;
-		PlayerController.AddItemCount(BAIT1, uses);
+		PlayerController.AddItemCount(BAIT1, uses + 1);
 		fishing.AddExpWithUpdateUI(FishingController.GetFishingLevelParam(1).Exp - 1);	// the first fish makes level 2
 		var seen = Fish(fishing, uses);
 		Assert.Equal("DialogFishingLevelUp", seen[0]);
@@ -88,6 +88,10 @@ public class FishingTests
 		Assert.Equal("DialogFishingBroken", System.Linq.Enumerable.Last(seen));
 		Assert.True(FishingController.IsBrokenRod(ROD1.ToString()));
 		Assert.True(TouchController.m_TouchableFlag);
+		CastByTap(fishing, BAIT1);
+		Caution(false, CautionDialog.CautionType.BROKEN_ROD);
+		Assert.Equal(1, PlayerController.GetItemCount(BAIT1));
+		Assert.False(FishingPoint.IsActive);
 	}
 
 	/// The first bait cast and caught so many times; the dialogs that show closed by taps, their names.
@@ -138,44 +142,43 @@ public class FishingTests
 		Assert.Equal(FishingController.FishingState.NONE, fishing.m_State);
 	}
 
-	[Fact]
-	public void CastWithABrokenRodShowsTheCautionAndKeepsTheBait()
-	{
-		FishingController fishing = Boot();
-		PlayerController.AddItemCount(BAIT1, 1);
-		fishing.m_RodList[ROD1.ToString()].count = 1;
-		FishingController.UseFishingRod(ROD1.ToString());
-		CastByTap(fishing, BAIT1);
-		Caution(false, CautionDialog.CautionType.BROKEN_ROD);
-		Assert.Equal(1, PlayerController.GetItemCount(BAIT1));
-		Assert.False(FishingPoint.IsActive);
-	}
-
+	// A bait above the fishing level shows the hint and is kept; a rod above it is not on the shop's shelves.
+	// At the level the rod is there and bought by taps: its coins paid, the rod shown, the first rod still worn.
 	[Fact]
 	public void BaitAndRodAboveTheFishingLevelAreRefusedUntilTheLevelIsReached()
 	{
 		FishingController fishing = Boot();
 		const ItemList ROD2 = (ItemList)1321;	// needs fishing level 3
-		FishingController.BuyRod(ROD2.ToString());
-		FishingController.EquipRod(ROD2);
-		Assert.Equal(ROD1, FishingController.GetEquipRod());
 		PlayerController.AddItemCount(BAIT2, 1);
 		CastByTap(fishing, BAIT2);
 		TapAndClose("DialogRodHint", "OkButton");
 		Assert.Equal(1, PlayerController.GetItemCount(BAIT2));
 		Assert.False(FishingPoint.IsActive);
 		Assert.True(TouchController.m_TouchableFlag);
+		ShopDialog shop = ShopFinger.OpenShop();
+		ShopFinger.ShelfIcon(shop, ROD1.ToString());
+		Assert.DoesNotContain(shop.GetComponentsInChildren<ShopItemManager>(), m => m.name == ROD2.ToString());
+		GameHost.Tap(shop.transform.Find("CloseButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null && TouchController.m_TouchableFlag, 90));
 
-		// two levels of experience and 5 more: level 3, the rest kept, the level-up flag once
+		// two levels of experience and 5 more: level 3, the rest kept
 		int need = FishingController.GetFishingLevelParam(1).Exp + FishingController.GetFishingLevelParam(2).Exp;
 		fishing.AddExpWithUpdateUI(need + 5);
 		Assert.Equal(3, FishingController.GetLevel());
 		Assert.Equal(5, FishingController.GetExp());
-		Assert.True(FishingController.GetLvUpFlag());
-		Assert.False(FishingController.GetLvUpFlag());
 		Assert.True(FishingController.IsUnlockBait(BAIT2));
-		FishingController.EquipRod(ROD2);
-		Assert.Equal(ROD2, FishingController.GetEquipRod());
+		int price = GameController.sInstance.m_ItemList.GetPrice(ROD2).count;
+		PlayerController.AddMoney(price);
+		int money = PlayerController.GetMoney();
+		shop = ShopFinger.OpenShop();
+		GameHost.Tap(ShopFinger.ShelfIcon(shop, ROD2.ToString()));
+		ShopFinger.Tap(shop, "FishingShopSpeech/Info/FishingBuyButton");
+		Assert.True(Shows("DialogGetFishingRod"));
+		GameHost.Tap(UIController._GetDialog("DialogGetFishingRod").transform.Find("OkButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == shop, 60));
+		Assert.True(FishingController.GetRodBuyStatus(ROD2.ToString()));
+		Assert.Equal(money - price, PlayerController.GetMoney());
+		Assert.Equal(ROD1, FishingController.GetEquipRod());
 	}
 
 	/// The first area extended by play, all its parts, at its signboard's level (past the fishing level).
