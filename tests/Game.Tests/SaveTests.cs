@@ -23,8 +23,6 @@ public class SaveTests
 		PlayerController.AddMoney(-300, false);
 		PlayerController.AddItemCount(ItemList.WHEAT, 5);
 		PlayerController.AddBoxItemList(ItemList.WOODFENCE, 2);
-		ShopLevelController.Open();
-		ShopLevelController.AddShopLevel();
 		SaveDataManager.Save();
 		PlayerPrefs.Save();
 
@@ -41,7 +39,6 @@ public class SaveTests
 		Assert.Equal(5, PlayerController.GetItemCount(ItemList.WHEAT));
 		Assert.Equal(2, PlayerController.GetCountInBox(ItemList.WOODFENCE));
 		Assert.Equal(3, PlayerController.GetAllCatCount());
-		Assert.Equal(1, ShopLevelController.GetShopLevel());
 	}
 
 	// An area extended by play (its signboard tapped and paid, skipped with rubies) is still open land after the

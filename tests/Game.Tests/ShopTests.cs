@@ -577,17 +577,26 @@ public class ShopTests
 	[Fact]
 	public void NoBoatIsSoldWhileABoatIsOut()
 	{
-		FisheryController fishery = FisheryController.sInstance;
-		fishery.UnlockFishing(true);
-		fishery.OnFunctionInfoLoaded();
-		FishingController.sInstance.m_FishingLevel = 5;
-		PlayerController.AddMoney(10000, false);
+		FisheryManager manager = FisheryManager.sInstance;
+		GameObject select = FishingTests.OpenFishery().Find("FisheryHarbor/SelectBoatButton").gameObject;
+		FishingTests.Trip(manager, select);
+		FishingController fishing = FishingController.sInstance;
+		fishing.AddExpWithUpdateUI(FishingTests.ExpTo(FisheryController.sInstance.GetBoatParamByName(ItemList.FISHERYBOAT2).UnlockFishingLevel) - 1);	// the next fish makes the boat's level
+		PlayerController.AddItemCount(ItemList.FISHBAIT1, 1);
+		Assert.Equal("DialogFishingLevelUp", FishingTests.Fish(fishing, 1).Single());
+		FieldTests.TapSpeech();	// the next boat's tutorial
+		PlayerController.AddMoney(GameController.GetCoinPrice(ItemList.FISHERYBOAT2), false);
 		int coins = PlayerController.GetMoney();
-		FisheryManager.sInstance.StartFishing(ItemList.FISHERYMAP1);
-		Assert.NotEqual(FisheryManager.FisheryState.NONE, FisheryManager.sInstance.m_FisheryState);
+
+		// the boat sent out by taps
+		FieldTests.Focus(select);
+		FieldTests.Tap(select);
+		GameHost.Tap(FisheryBoatDialog.sInstance.transform.Find("FISHERYMAP1").gameObject);
+		Assert.Equal(FisheryManager.FisheryState.RIDING, manager.m_FisheryState);
 
 		var shop = ShopFinger.OpenShop();
 		GameHost.Tap(ShopFinger.ShelfIcon(shop, "FISHERYBOAT2"));
+		FieldTests.TapSpeech();
 		Assert.True(shop.transform.Find("FisheryBoatShopSpeech").gameObject.activeSelf);
 		Assert.Equal(GameController.GetCoinPrice(ItemList.FISHERYBOAT2).ToString(), Text(shop, "FisheryBoatShopSpeech/Purchase/PriceIcon/PriceText"));
 		ShopFinger.Tap(shop, "FisheryBoatShopSpeech/Purchase/FisheryBoatBuyButton");
