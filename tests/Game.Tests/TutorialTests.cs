@@ -134,9 +134,27 @@ public class TutorialTests
 		Assert.True(TutorialController.IsTutorialEnd(name));
 	}
 
+	// Fishing experience, as fishing earns it, up to fishing level 4, from which visitors bring fishing
+	// orders; the first such visitor comes to the line, its memo in the HUD's order line sent away by its button.
+	static void SendAwayAFishingOrder()
+	{
+		FishingController.sInstance.AddExpWithUpdateUI(FishingTests.ExpTo(4));
+		OrderList orders = GameController.sInstance.m_OrderList;
+		System.Func<GameObject, bool> fishing = c => orders.IsFishingOrder(c.GetComponent<OrderShopCharaManager>().m_OrderId)
+			&& c.GetComponent<OrderShopCharaManager>().m_CharaState == OrderShopCharaManager.State.WAITSHOP;
+		Assert.True(GameHost.RunUntil(() => ShopLineManager.sInstance.m_VisitCats.Any(fishing), 1800), "fishing visitor");
+		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag && Singleton<DialogManager>.I.ForefrontPanel == null, 300));
+		OrderLineDialog line = UIController.GetDialog<OrderLineDialog>("DialogOrderLine");
+		GameHost.Tap(GameObject.Find("UI/OrderLine"));	// (the shop button beside it pulses under the tutorial's arrow)
+		Assert.True(GameHost.RunUntil(() => line.GetState() == PanelState.OPENED, 90), "order line");
+		OrderLineMenuCat memo = line.m_NormalOrder.First(m => m.gameObject.activeSelf && m.m_Manager != null && fishing(m.m_Manager.gameObject));
+		GameHost.Tap(memo.transform.Find("ButtonByeBye").gameObject);
+		Assert.True(GameHost.RunUntil(() => !line.gameObject.activeSelf, 90));
+	}
+
 	// Nothing runs on a first run; the empty-bait caution starts FishingLostBait, whose speech sends
 	// the player to the bait factory; there the tutorial ends. The order tutorial starts after the
-	// first fishing order and holds the order items while it runs.
+	// first fishing order (sent away from the order line) and holds the order items while it runs.
 	[Fact]
 	public void TutorialsStartWhereTheirTriggersFireAndGoStepByStep()
 	{
@@ -160,7 +178,7 @@ public class TutorialTests
 		Assert.Equal(1, Progress("FishingRepairRod"));
 		Assert.True(UIController.sInstance.m_ShopIcon.transform.GetComponentsInChildren<Transform>().Any(t => t.name == "TutorialUIArrow"), "arrow on the shop button");
 
-		Tutorial_FishingOrderComplete.OnFinishFishingOrder();
+		SendAwayAFishingOrder();
 		Assert.True(GameHost.RunUntil(() => Running("FishingOrderComplete") != null, 30));
 		Assert.True(TutorialController.PlayingOrderTutorial());
 		Assert.Empty(EngineHost.Exceptions);
