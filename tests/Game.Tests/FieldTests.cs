@@ -65,7 +65,7 @@ public class FieldTests : System.IDisposable
 	static Vector3 UIScreen(Transform ui) { return UIController.sInstance.m_UICamera.WorldToScreenPoint(ui.position); }
 
 	/// Where a finger taps an object on the island: the middle of its tap box.
-	static Vector3 ObjScreen(GameObject obj)
+	internal static Vector3 ObjScreen(GameObject obj)
 	{
 		BoxCollider box = obj.GetComponent<BoxCollider>();
 		return GameScreen(box != null ? box.bounds.center : obj.transform.position);

@@ -207,7 +207,8 @@ public class TutorialTests
 		CloseCaution(true);
 		Assert.True(GameHost.RunUntil(() => Running("FishingLostBait") != null, 30));
 		GameObject factory = GameController.GetFacilityTransform("FISHBAITFACTORY").gameObject;
-		FieldTests.Focus(factory);
+		Vector3 onScreen = FieldTests.ObjScreen(factory);	// beside the fishing point: no drag, which would close the speech
+		Assert.True(onScreen.x > 0 && onScreen.x < Screen.width && onScreen.y > 0 && onScreen.y < Screen.height);
 		FieldTests.Tap(factory);	// while the speech shows
 		Assert.Equal(0, Progress("FishingLostBait"));
 		TapSpeech();
