@@ -689,8 +689,14 @@ public class FieldTests : System.IDisposable
 	{
 		Focus(obj);
 		Tap(obj);
+		PayMeterSkip(obj.name);
+	}
+
+	/// The skip of the grow meter that shows tapped and the rubies paid.
+	internal static void PayMeterSkip(string name)
+	{
 		GrowMeter meter = UIController.sInstance.m_GrowMeter;
-		Assert.True(meter.gameObject.activeSelf, "grow meter on " + obj.name);
+		Assert.True(meter.gameObject.activeSelf, "grow meter on " + name);
 		GameHost.Tap(meter.transform.Find("SkipButton").gameObject);
 		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
 		Assert.True(GameHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 60));

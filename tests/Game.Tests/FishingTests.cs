@@ -456,7 +456,7 @@ public class FishingTests
 		TapBoat(manager);
 		Assert.Matches(@"^[0-9:]+$", UIController.sInstance.m_GrowMeter.m_Timer.text);
 		Assert.NotEqual(GameController.sInstance.ConvertTimer(0), UIController.sInstance.m_GrowMeter.m_Timer.text);
-		FieldTests.SkipWithRubies(manager.gameObject);
+		FieldTests.PayMeterSkip(manager.name);	// the meter the tap on the boat shows
 		Assert.True(user.Ruby < rubies);
 		Assert.Equal(user.Ruby, PlayerController.GetRuby());
 	}
