@@ -114,6 +114,19 @@ public class FieldTests : System.IDisposable
 	static void Up(Vector3 screen) { Input.SetMouse(screen, false); EngineHost.Step(); }
 	internal static void Tap(GameObject obj) { Vector3 p = ObjScreen(obj); Down(p); Up(p); EngineHost.Step(); }
 
+	/// A quiz balloon that took a tap meant for what is under it: its quiz, if open, answered and closed by the finger.
+	internal static bool AnswerQuiz()
+	{
+		QuizPanel quiz = UIController.GetDialog<QuizPanel>("QuizPanel");
+		if (!quiz.gameObject.activeSelf) return false;
+		Assert.True(GameHost.RunUntil(() => quiz.GetState() == PanelState.OPENED, 60));
+		GameHost.Tap(quiz.transform.Find("Question/Select0").gameObject);
+		GameHost.RunFrames(30);
+		GameHost.Tap(quiz.transform.Find("Bg").gameObject);
+		Assert.True(GameHost.RunUntil(() => !quiz.gameObject.activeSelf, 120));
+		return true;
+	}
+
 	/// Drags a popup icon along the given screen points and lets it go at the last.
 	static void DragIcon(Transform icon, params Vector3[] path)
 	{

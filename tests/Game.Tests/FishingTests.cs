@@ -218,12 +218,7 @@ public class FishingTests
 		ExtendFirstArea();
 		FishingController fishing = FishingController.sInstance;
 		ExtendBuildingObject repair = fishing.m_BrokenFishingPoint.GetComponent<ExtendBuildingObject>();
-		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
-		FieldTests.Focus(repair.gameObject);
-		FieldTests.Tap(repair.gameObject);
-		Assert.True(Shows("DialogBuildingExtend"));
-		GameHost.Tap(UIController._GetDialog("DialogBuildingExtend").transform.Find("ConsumeButton").gameObject);
-		Assert.Equal(0, PlayerController.GetMoney());
+		PayRepair(repair, "DialogBuildingExtend");
 		Assert.True(repair.IsExtending());
 
 		FieldTests.Restart(dir);
@@ -291,8 +286,19 @@ public class FishingTests
 		Assert.Equal(ShutterParentManager.ShutterState.CLOSE, ShutterParentManager.sInstance.m_ShutterState);
 	}
 
+	/// A broken object's price given; the finger on it opens its dialog, whose ConsumeButton pays it all.
+	static void PayRepair(ExtendBuildingObject repair, string dialog)
+	{
+		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
+		FieldTests.Focus(repair.gameObject);
+		FieldTests.Tap(repair.gameObject);
+		Assert.True(Shows(dialog));
+		GameHost.Tap(UIController._GetDialog(dialog).transform.Find("ConsumeButton").gameObject);
+		Assert.Equal(0, PlayerController.GetMoney());
+	}
+
 	/// The finger on the middle of a field object's tap box, the camera scrolled to it, once the island
-	/// takes touches.
+	/// takes touches; a quiz balloon that took the tap has its quiz answered, and the finger goes again.
 	static void FieldTap(GameObject obj)
 	{
 		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
@@ -301,6 +307,7 @@ public class FishingTests
 		Input.SetMouse(p, true); GameHost.Step();
 		Input.SetMouse(p, false); GameHost.Step();
 		GameHost.Step();
+		if (FieldTests.AnswerQuiz()) FieldTap(obj);
 	}
 
 	static Vector3 FieldScreen(GameObject obj)
@@ -426,12 +433,7 @@ public class FishingTests
 		Transform harbor = GameController.sInstance.m_Game.transform.Find("HarborLocator");
 		Assert.True(harbor.gameObject.activeSelf);
 		ExtendBuildingObject repair = harbor.Find("BrokenFisheryHarbor").GetComponent<ExtendBuildingObject>();
-		PlayerController.AddMoney(repair.Price - PlayerController.GetMoney());
-		FieldTests.Focus(repair.gameObject);
-		FieldTests.Tap(repair.gameObject);
-		Assert.True(Shows("DialogExtendFishery"));
-		GameHost.Tap(UIController._GetDialog("DialogExtendFishery").transform.Find("ConsumeButton").gameObject);
-		Assert.Equal(0, PlayerController.GetMoney());
+		PayRepair(repair, "DialogExtendFishery");
 		Assert.True(GameHost.RunUntil(() => !UIController._GetDialog("DialogExtendFishery").activeSelf, 60));
 		FieldTests.GiveRubies(GameController.getShortageRubyCount(repair.GetExtendTime()));
 		FieldTests.SkipWithRubies(repair.gameObject);

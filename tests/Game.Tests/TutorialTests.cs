@@ -109,14 +109,7 @@ public class TutorialTests
 		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
 		FieldTests.Focus(obj);
 		FieldTests.Tap(obj);
-		QuizPanel quiz = UIController.GetDialog<QuizPanel>("QuizPanel");
-		if (!quiz.gameObject.activeSelf) return;
-		Assert.True(GameHost.RunUntil(() => quiz.GetState() == PanelState.OPENED, 60));
-		GameHost.Tap(quiz.transform.Find("Question/Select0").gameObject);
-		GameHost.RunFrames(30);
-		GameHost.Tap(quiz.transform.Find("Bg").gameObject);
-		Assert.True(GameHost.RunUntil(() => !quiz.gameObject.activeSelf, 120));
-		FieldTap(obj);
+		if (FieldTests.AnswerQuiz()) FieldTap(obj);
 	}
 
 	// The tutorial starts (its trigger fired) and shows its first speech, which the player closes.
