@@ -299,7 +299,7 @@ public class FishingTests
 
 	/// The finger on the middle of a field object's tap box, the camera scrolled to it, once the island
 	/// takes touches; a quiz balloon that took the tap has its quiz answered, and the finger goes again.
-	static void FieldTap(GameObject obj)
+	internal static void FieldTap(GameObject obj)
 	{
 		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
 		FieldTests.Focus(obj);

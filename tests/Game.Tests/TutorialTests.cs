@@ -67,7 +67,7 @@ public class TutorialTests
 		PlayerController.AddItemCount(ItemList.NYANKO, 1 - PlayerController.GetFreeCatCount());
 		FieldTests.GiveRubies(100);
 		ProcessingFacilityManager factory = GameController.GetFacilityTransform("FISHBAITFACTORY").GetComponent<ProcessingFacilityManager>();
-		FieldTap(factory.gameObject);
+		FishingTests.FieldTap(factory.gameObject);
 		ProcessingFacilityUI2 popup = ProcessingFacilityUI2.sInstance;
 		GameHost.Tap(popup.m_MenuItemButton[factory.m_ItemMenuList.IndexOf(ItemList.FISHBAIT1)]);
 		GameHost.Tap(popup.transform.Find("Infos/Goods/CookButton").gameObject);
@@ -79,7 +79,7 @@ public class TutorialTests
 		if (popup.gameObject.activeSelf) GameHost.Tap(popup.GetComponentsInChildren<ButtonManager>().First(b => b.name == "CloseButton").gameObject);
 		FieldTests.TapSpeech();
 		Assert.True(TutorialController.IsTutorialEnd("FishingCreateBait"));
-		FieldTap(factory.gameObject);
+		FishingTests.FieldTap(factory.gameObject);
 		Assert.True(GameHost.RunUntil(() => PlayerController.GetItemCount(ItemList.FISHBAIT1) > 0, 120));
 		FishingTests.Fish(FishingController.sInstance, PlayerController.GetItemCount(ItemList.FISHBAIT1));
 	}
@@ -100,16 +100,6 @@ public class TutorialTests
 		TutorialBase t = Running(name);
 		Assert.NotNull(t);
 		return (int)t.GetType().GetProperty("Progress").GetValue(t);
-	}
-
-	// Once the game takes touches, the finger on the middle of a field object's tap box, the camera
-	// scrolled to it; a quiz balloon on it that took the tap has its quiz answered and closed, and the finger goes again.
-	static void FieldTap(GameObject obj)
-	{
-		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 120));
-		FieldTests.Focus(obj);
-		FieldTests.Tap(obj);
-		if (FieldTests.AnswerQuiz()) FieldTap(obj);
 	}
 
 	// The tutorial starts (its trigger fired) and shows its first speech, which the player closes.
@@ -210,7 +200,7 @@ public class TutorialTests
 		ShopFinger.Tap(shop, "CloseButton");	// the shopkeeper's speech, then the shop
 		ShopFinger.Tap(shop, "CloseButton");
 		Assert.True(GameHost.RunUntil(() => !shop.gameObject.activeSelf, 90));
-		FieldTap(ExplorerController.sInstance.m_BrokenExplorerCave.gameObject);
+		FishingTests.FieldTap(ExplorerController.sInstance.m_BrokenExplorerCave.gameObject);
 		GameHost.RunFrames(5);
 		Assert.Equal(1, Progress("FishingLostBait"));
 	}
@@ -257,12 +247,12 @@ public class TutorialTests
 		Boot(TestWorld.Begin());
 		FieldTests.RaiseLevel(FishingController.sInstance.m_TutorialParam.UnlockLevel);	// its first speech tapped away
 		Assert.NotNull(Running("LetsFishing"));
-		FieldTap(FishingController.sInstance.m_BrokenFishingPoint);
+		FishingTests.FieldTap(FishingController.sInstance.m_BrokenFishingPoint);
 		Ends("LetsFishing", "SPEECH_LETSFISHING2");
 
 		Starts("FishingCreateBait", "SPEECH_CREATEBAIT1");
 		ProcessingFacilityManager factory = GameController.GetFacilityTransform("FISHBAITFACTORY").GetComponent<ProcessingFacilityManager>();
-		FieldTap(factory.gameObject);
+		FishingTests.FieldTap(factory.gameObject);
 		ProcessingFacilityUI2 popup = ProcessingFacilityUI2.sInstance;
 		Assert.True(popup.gameObject.activeSelf);
 		Assert.Equal((int)Tutorial_FishingCreateBait.StateList.TapCook, Progress("FishingCreateBait"));
@@ -290,7 +280,7 @@ public class TutorialTests
 		ObjectManager bed = FieldTests.BuyFromShop("FLOWERBED");
 		Starts("LetsFlower", "SPEECH_LETSFLOWER1");
 		FieldTests.PlaceAndDecide(bed, FieldTests.FreeCellOnScreen(bed));
-		FieldTap(bed.gameObject);
+		FishingTests.FieldTap(bed.gameObject);
 		Assert.True(UIController.sInstance.m_FlowerBedPopUp.activeSelf);
 		// a finger down on the island closes the popup; the last speech, which waits for that, shows
 		// under it and the finger, moved onto it, lifts
@@ -305,9 +295,9 @@ public class TutorialTests
 		Assert.True(facility.IsBuilding);
 		FieldTests.SkipWithRubies(florist.gameObject);
 		Assert.True(GameHost.RunUntil(() => facility.CheckBuildingCompletionFlag() && TouchController.m_TouchableFlag, 150));
-		FieldTap(florist.gameObject);	// its opening
+		FishingTests.FieldTap(florist.gameObject);	// its opening
 		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
-		FieldTap(florist.gameObject);
+		FishingTests.FieldTap(florist.gameObject);
 		Assert.True(ProcessingFacilityUI2.sInstance.gameObject.activeSelf);
 		GameHost.Tap(ProcessingFacilityUI2.sInstance.GetComponentsInChildren<ButtonManager>().First(b => b.name == "CloseButton").gameObject);
 		Ends("Florist", "SPEECH_FLORIST2");
