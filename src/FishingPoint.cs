@@ -31,6 +31,22 @@ public class FishingPoint : MonoBehaviour
 		else UIController.FishingBaitPopUpOpen(position);
 	}
 
+	/// <summary>
+	/// A tap on the pole box beside the point (its ButtonOnGame): the rod box.
+	/// </summary>
+	void OnTapPoleBox(Vector3 position)
+	{
+		UIController.OpenFishingRodDialog();
+	}
+
+	/// <summary>
+	/// A tap on the book (its ButtonOnGame): the fish dictionary.
+	/// </summary>
+	void OnTapBook(Vector3 position)
+	{
+		UIController.OpenFishDictionaryDialog();
+	}
+
 	void OnDestroy()
 	{
 		IsActive = false;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The rod box ("DialogFishingRod"): the rods owned with their uses left; equip one, or send a broken
 /// one to repair (one at a time; the repair takes the rod's time, rubies skip it).
-/// Buttons: "Rod_<item id>" selects a rod, "EquipButton", "RepairButton", "CloseButton".
+/// Buttons: "Rod_<item id>" selects a rod, "EquipButton", "RepairButton", "SkipButton", "CloseButton".
 /// </summary>
 public class FishingRodDialog : DialogBase
 {
@@ -83,6 +83,12 @@ public class FishingRodDialog : DialogBase
 		else if (button == "RepairButton")
 		{
 			FishingController.StartRepairRod(m_SelectedRod);
+		}
+		else if (button == "SkipButton")
+		{
+			// a rod under repair: its time skipped with rubies (DialogUseRuby over the rod box)
+			long time = GetDiffTime();
+			if (time >= 0) UIController.OpenUseRubyDialog(GameController.getShortageRubyCount(time), gameObject, "skiptime");
 		}
 		else if (button == "CloseButton")
 		{

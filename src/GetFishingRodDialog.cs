@@ -10,8 +10,12 @@ public class GetFishingRodDialog : DialogBase
 
 	private System.Action m_Callback;
 
-	public void SetUp(ItemList item)
+	/// <summary>
+	/// The rod's name and uses; callback runs when the dialog closes (the shop then offers to equip it).
+	/// </summary>
+	public void SetUp(ItemList item, System.Action callback)
 	{
+		m_Callback = callback;
 		m_MainText.SetText(string.Format(GameString.GetString("GET_FISHING_ROD_TEXT"), GameString.GetString(item.ToString())));
 		if (m_RodStatus != null)
 		{

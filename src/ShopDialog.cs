@@ -4306,7 +4306,7 @@ public class ShopDialog : DialogBase
 							m_BuyButtonTouchFlag = false;
 
 							transform.Find("FishingShopSpeech").gameObject.SetActive(false);
-							UIController.OpenGetFishingRodDialog( m_SelectItem );
+							UIController.OpenGetFishingRodDialog( m_SelectItem, OpenEquipSpeechDialog );
 						}
 						else
 						{
@@ -4485,7 +4485,7 @@ public class ShopDialog : DialogBase
 					m_SelectedItemManager.SoldOut();
 					m_SelectedItemManager = null;
 					
-					UIController.OpenGetFishingRodDialog( itemList );
+					UIController.OpenGetFishingRodDialog( itemList, OpenEquipSpeechDialog );
 				}
 
 

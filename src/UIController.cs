@@ -2512,14 +2512,34 @@ public partial class UIController : MonoBehaviour
 		}
 	}
 
-	public static void OpenGetFishingRodDialog(ItemList item)
+	public static void OpenGetFishingRodDialog(ItemList item, System.Action callback = null)
 	{
 		var dialog = _GetDialog("DialogGetFishingRod");
 		if (dialog != null)
 		{
 			dialog.gameObject.SetActive(true);
 			dialog.GetComponent<DialogBase>().PlayOpenAnimation("OpenGetFishingRodDialog", dialog.GetComponent<DialogBase>());
-			dialog.GetComponent<GetFishingRodDialog>().SetUp(item);
+			dialog.GetComponent<GetFishingRodDialog>().SetUp(item, callback);
+		}
+	}
+
+	public static void OpenFishingRodDialog()
+	{
+		var dialog = _GetDialog("DialogFishingRod");
+		if (dialog != null)
+		{
+			dialog.gameObject.SetActive(true);
+			dialog.GetComponent<DialogBase>().PlayOpenAnimation("OpenDialog", dialog.GetComponent<DialogBase>());
+		}
+	}
+
+	public static void OpenFishDictionaryDialog()
+	{
+		var dialog = _GetDialog("DialogFishDictionary");
+		if (dialog != null)
+		{
+			dialog.gameObject.SetActive(true);
+			dialog.GetComponent<DialogBase>().PlayOpenAnimation("OpenDialog", dialog.GetComponent<DialogBase>());
 		}
 	}
 

@@ -63,14 +63,41 @@ public class FishingTests
 		Assert.False(FishingPoint.IsActive);
 		Assert.False(Gauge().activeSelf);
 
-		// the dictionary shows the fish caught by its name, and seeing it clears its new mark
+		// a second fish; the book beside the point opens the dictionary: each fish caught with its count, the
+		// others unknown; a caught fish's button opens its detail, by its name, and seeing it clears its new mark
+		CastByTap(fishing, BAIT1);
+		FieldTap(fishing.m_FishingPoint.gameObject);
+		Assert.Equal(2, fishing.m_FishRecordList.Values.Sum(r => r.count));
 		Assert.True(fishing.m_FishRecordList[fish.ToString()].isNew);
-		UIController.OpenDialogFishDictionaryDetail(fish);
+		FishDictionaryDialog book = OpenByTap<FishDictionaryDialog>(fishing.m_FishingPoint.transform.Find("Book").gameObject, "DialogFishDictionary");
+		FishListParam.InnerClass[] fishes = GameController.sInstance.m_FishList.Param;
+		string[] lines = book.m_MainText.text.Split('\n');
+		Assert.Equal(fishes.Length, lines.Length);
+		for (int i = 0; i < fishes.Length; i++)
+		{
+			FishingModel.FishRecord record;
+			if (fishing.m_FishRecordList.TryGetValue(fishes[i].Name.ToString(), out record))
+				Assert.Equal(GameString.GetString(fishes[i].Name.ToString()) + " " + record.count + " NEW", lines[i]);
+			else
+				Assert.Equal("???", lines[i]);
+		}
+		GameHost.Tap(book.transform.Find("Fish_" + (int)fish).gameObject);
 		Assert.True(Shows("DialogFishDictionaryDetail"));
 		Assert.Equal(GameString.GetString(fish.ToString()), UIController.GetDialog<FishDictionaryDetailDialog>("DialogFishDictionaryDetail").m_NameText.text);
 		Assert.NotEqual(fish.ToString(), UIController.GetDialog<FishDictionaryDetailDialog>("DialogFishDictionaryDetail").m_NameText.text);	// a name, not its number
 		Assert.False(fishing.m_FishRecordList[fish.ToString()].isNew);
-		TapAndClose("DialogFishDictionaryDetail", "CloseButton");
+		GameHost.Tap(UIController._GetDialog("DialogFishDictionaryDetail").transform.Find("CloseButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == book, 60));
+		TapAndClose("DialogFishDictionary", "CloseButton");
+	}
+
+	/// A field object tapped (again while a cat walking over it takes the tap) until its dialog shows.
+	static T OpenByTap<T>(GameObject obj, string dialog) where T : DialogBase
+	{
+		T panel = UIController.GetDialog<T>(dialog);
+		for (int i = 0; i < 5 && !panel.gameObject.activeSelf; i++) FieldTap(obj);
+		Assert.True(Shows(dialog));
+		return panel;
 	}
 
 	// G3: fishing on until the rod breaks: the fishing level-up and the broken rod show, each closed by a tap, and the
@@ -143,9 +170,10 @@ public class FishingTests
 	}
 
 	// A bait above the fishing level shows the hint and is kept; a rod above it is not on the shop's shelves.
-	// At the level the rod is there and bought by taps: its coins paid, the rod shown, the first rod still worn.
+	// At the level the rod is there and bought by taps: its coins paid, the rod shown, then the shop offers to
+	// equip it; equipped, the next catch wears that rod and not the first.
 	[Fact]
-	public void BaitAndRodAboveTheFishingLevelAreRefusedUntilTheLevelIsReached()
+	public void BaitAndRodAboveTheFishingLevelAreRefusedUntilTheLevelIsReachedThenTheRodIsEquipped()
 	{
 		FishingController fishing = Boot();
 		const ItemList ROD2 = (ItemList)1321;	// needs fishing level 3
@@ -179,6 +207,16 @@ public class FishingTests
 		Assert.True(FishingController.GetRodBuyStatus(ROD2.ToString()));
 		Assert.Equal(money - price, PlayerController.GetMoney());
 		Assert.Equal(ROD1, FishingController.GetEquipRod());
+		Assert.True(GameHost.RunUntil(() => shop.transform.Find("FishingEquipSpeech").gameObject.activeSelf, 60));
+		ShopFinger.Tap(shop, "FishingEquipSpeech/FishingEquipButton");
+		Assert.True(GameHost.RunUntil(() => !shop.gameObject.activeSelf && TouchController.m_TouchableFlag, 90));
+		Assert.Equal(ROD2, FishingController.GetEquipRod());
+		int rod1 = fishing.m_RodList[ROD1.ToString()].count;
+		PlayerController.AddItemCount(BAIT1, 1);
+		CastByTap(fishing, BAIT1);
+		FieldTap(fishing.m_FishingPoint.gameObject);
+		Assert.Equal(FishingController.GetRodParam(ROD2).MaxCount - 1, fishing.m_RodList[ROD2.ToString()].count);
+		Assert.Equal(rod1, fishing.m_RodList[ROD1.ToString()].count);
 	}
 
 	/// The first area extended by play, all its parts, at its signboard's level (past the fishing level).
@@ -241,21 +279,38 @@ public class FishingTests
 		Assert.True(GameController.sInstance.m_Game.transform.Find("HarborLocator").gameObject.activeSelf);
 	}
 
-	// A broken rod goes to repair; when its time has passed its uses are full again.
+	// G3: the rod broken by fishing; the pole box beside the point opens the rod box, the broken rod selected
+	// there goes to repair, and its time is skipped with rubies on the server: its uses are full again and the
+	// next cast works.
 	[Fact]
-	public void ABrokenRodIsRepairedAfterItsTime()
+	public void ABrokenRodIsRepairedInTheRodBoxAndItsTimeSkippedWithRubies()
 	{
 		FishingController fishing = Boot();
-		fishing.m_RodList[ROD1.ToString()].count = 0;
-		Assert.True(FishingController.StartRepairRod(ROD1));
+		int uses = fishing.m_RodList[ROD1.ToString()].count;
+		PlayerController.AddItemCount(BAIT1, uses + 1);
+		Assert.Equal("DialogFishingBroken", Fish(fishing, uses).Last());
+		FishingRodDialog box = OpenByTap<FishingRodDialog>(fishing.m_FishingPoint.transform.Find("PoleBox").gameObject, "DialogFishingRod");
+		GameHost.Tap(box.transform.Find("Rod_" + (int)ROD1).gameObject);
+		GameHost.Tap(box.transform.Find("RepairButton").gameObject);
 		Assert.Equal(ROD1, FishingController.GetRepairingRod());
-		GameHost.RunFrames(2);
 		Assert.Equal(0, fishing.m_RodList[ROD1.ToString()].count);
 
-		PlayerPrefs.SetString("FishingRepairRodTime", (GameController.GetNowTime() - (long)(FishingController.GetRepairFullTime(ROD1) * 1e7)).ToString());
-		GameHost.RunFrames(2);
+		FieldTests.GiveRubies(GameController.getShortageRubyCount((long)FishingController.GetRepairFullTime(ROD1)));
+		GameServer.UserState user = GameHost.Server.State.UserOfDevice(NetworkNative.getUniqueDeviceId());
+		int rubies = user.Ruby;
+		GameHost.Tap(box.transform.Find("SkipButton").gameObject);
+		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
+		Assert.True(Shows("DialogUseRuby"));
+		GameHost.Tap(useRuby.GetComponentsInChildren<ButtonManager>().First(b => b.name == "ButtonOK").gameObject);
+		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 300));
+		Assert.Equal(string.Format(GameString.GetString("USE_RUBY_TEXT_9"), rubies - user.Ruby), useRuby.m_DescriptionFont.text);
+		Assert.True(user.Ruby < rubies);
 		Assert.Equal(ItemList.NONE, FishingController.GetRepairingRod());
 		Assert.Equal(FishingController.GetRodParam(ROD1).MaxCount, fishing.m_RodList[ROD1.ToString()].count);
+		Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == box, 60));
+		TapAndClose("DialogFishingRod", "CloseButton");
+		CastByTap(fishing, BAIT1);
+		Assert.True(FishingPoint.IsActive);
 	}
 
 	// F2: the storage list under the shutter gets a box per stored item with its count; items not
@@ -367,7 +422,10 @@ public class FishingTests
 		long start = manager.m_StartFisheryTime;
 		manager.StartFishing(ItemList.FISHERYMAP2);	// one trip at a time
 		Assert.Equal(start, manager.m_StartFisheryTime);
-		SkipBoat(manager, manager.m_FisheryTime);
+		int paid = SkipBoat(manager, manager.m_FisheryTime);
+		string words = UIController.GetDialog<UseRubyDialog>("DialogUseRuby").m_DescriptionFont.text;
+		Assert.Equal(string.Format(GameString.GetString("USE_RUBY_TEXT_12"), paid), words);	// in a trip's words
+		Assert.DoesNotContain("repair", words);
 		Assert.True(GameHost.RunUntil(() => manager.m_FisheryState == FisheryManager.FisheryState.FINISH, 600));
 		var before = new System.Collections.Generic.Dictionary<ItemList, int>();
 		foreach (var caught in manager.m_DeliverableItems) before[caught.Key] = PlayerController.GetItemCount(caught.Key);
@@ -449,8 +507,9 @@ public class FishingTests
 		return need;
 	}
 
-	/// A tap on the boat at sea or under repair shows the time left; its skip is paid with rubies on the server.
-	static void SkipBoat(FisheryManager manager, float seconds)
+	/// A tap on the boat at sea or under repair shows the time left; its skip is paid with rubies on the server
+	/// (how many).
+	static int SkipBoat(FisheryManager manager, float seconds)
 	{
 		FieldTests.GiveRubies(GameController.getShortageRubyCount((long)seconds));
 		GameServer.UserState user = GameHost.Server.State.UserOfDevice(NetworkNative.getUniqueDeviceId());
@@ -461,6 +520,7 @@ public class FishingTests
 		FieldTests.PayMeterSkip(manager.name);	// the meter the tap on the boat shows
 		Assert.True(user.Ruby < rubies);
 		Assert.Equal(user.Ruby, PlayerController.GetRuby());
+		return rubies - user.Ruby;
 	}
 
 	/// A finger on the boat, on a part of it that no cat's quiz balloon stands in front of (which would take the tap).
