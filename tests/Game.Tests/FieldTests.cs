@@ -711,10 +711,17 @@ public class FieldTests : System.IDisposable
 		GrowMeter meter = UIController.sInstance.m_GrowMeter;
 		Assert.True(meter.gameObject.activeSelf, "grow meter on " + name);
 		GameHost.Tap(meter.transform.Find("SkipButton").gameObject);
+		PayUseRuby();
+	}
+
+	/// The ruby dialog that opens, its OK tapped: the rubies paid and the dialog closed.
+	internal static UseRubyDialog PayUseRuby()
+	{
 		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
 		Assert.True(GameHost.RunUntil(() => useRuby.GetState() == PanelState.OPENED, 60));
 		GameHost.Tap(useRuby.GetComponentsInChildren<ButtonManager>().First(b => b.name == "ButtonOK").gameObject);
 		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 300));
+		return useRuby;
 	}
 
 	/// The next area of a signboard extended by play: tapped, paid in its dialog, skipped with rubies.

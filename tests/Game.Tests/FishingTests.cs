@@ -299,10 +299,7 @@ public class FishingTests
 		GameServer.UserState user = GameHost.Server.State.UserOfDevice(NetworkNative.getUniqueDeviceId());
 		int rubies = user.Ruby;
 		GameHost.Tap(box.transform.Find("SkipButton").gameObject);
-		UseRubyDialog useRuby = UIController.GetDialog<UseRubyDialog>("DialogUseRuby");
-		Assert.True(Shows("DialogUseRuby"));
-		GameHost.Tap(useRuby.GetComponentsInChildren<ButtonManager>().First(b => b.name == "ButtonOK").gameObject);
-		Assert.True(GameHost.RunUntil(() => !useRuby.gameObject.activeSelf, 300));
+		UseRubyDialog useRuby = FieldTests.PayUseRuby();
 		Assert.Equal(string.Format(GameString.GetString("USE_RUBY_TEXT_9"), rubies - user.Ruby), useRuby.m_DescriptionFont.text);
 		Assert.True(user.Ruby < rubies);
 		Assert.Equal(ItemList.NONE, FishingController.GetRepairingRod());
