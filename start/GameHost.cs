@@ -110,8 +110,8 @@ public static class GameHost
 		return EngineHost.IsQuit || cond();
 	}
 
-	/// A finger tap on an object, as the phone delivers it: down one frame, up the next, where the object is on the
-	/// screen of the UI camera (the title's camera while there is none).
+	/// A finger tap on an object, as the phone delivers it: down one frame, up the next, inside the screen where the
+	/// UI camera (the title's camera while there is none) shows the object; off the screen, the press takes nothing.
 	public static void Tap(GameObject target)
 	{
 		Camera camera = UICamera.Get() != null ? UICamera.Get() : TitleCamera.Get();

@@ -1,4 +1,5 @@
 // Stand-in for Unity's Input: touches, mouse, keys and buttons as the host part sets them; nothing pressed otherwise.
+// As the phone's screen, it takes no press or move outside the screen (0..Screen.width, 0..Screen.height).
 // Host: SetTouches / TouchBegin / TouchMove / TouchEnd, SetMousePosition / SetMouseButton / Click, SetKey, SetButton.
 // The engine's frame loop calls EndFrame after each frame: Down/Up flags last one frame, touch phases move on
 // (Began and Moved become Stationary, Ended and Canceled touches are gone).
@@ -46,12 +47,15 @@ namespace UnityEngine
 		/// The touches of the coming frame, as given.
 		public static void SetTouches(params Touch[] touches) { sTouches.Clear(); sTouches.AddRange(touches); }
 		/// A finger goes down (phase Began).
-		public static void TouchBegin(int fingerId, Vector2 position) { Put(new Touch(fingerId, position, TouchPhase.Began)); }
+		public static void TouchBegin(int fingerId, Vector2 position) { if (OnScreen(position)) Put(new Touch(fingerId, position, TouchPhase.Began)); }
 		/// A finger that is down moves (phase Moved, deltaPosition from where it was).
-		public static void TouchMove(int fingerId, Vector2 position) { Put(new Touch(fingerId, position, TouchPhase.Moved)); }
+		public static void TouchMove(int fingerId, Vector2 position) { if (OnScreen(position)) Put(new Touch(fingerId, position, TouchPhase.Moved)); }
 		/// A finger lifts (phase Ended, at its last position unless given).
 		public static void TouchEnd(int fingerId) { int i = Find(fingerId); if (i >= 0) Put(new Touch(fingerId, sTouches[i].position, TouchPhase.Ended)); }
 		public static void TouchEnd(int fingerId, Vector2 position) { Put(new Touch(fingerId, position, TouchPhase.Ended)); }
+
+		/// The phone's screen reports no touch outside itself.
+		static bool OnScreen(Vector2 p) { return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height; }
 
 		static int Find(int fingerId) { return sTouches.FindIndex(t => t.fingerId == fingerId); }
 		static void Put(Touch t)
@@ -63,7 +67,7 @@ namespace UnityEngine
 			sTouches[i] = t;
 		}
 
-		public static void SetMousePosition(Vector3 position) { sMouse = position; }
+		public static void SetMousePosition(Vector3 position) { if (OnScreen(position)) sMouse = position; }
 		/// Presses or releases a mouse button (0 left, 1 right, 2 middle); a change sets Down or Up for one frame.
 		public static void SetMouseButton(int button, bool held)
 		{
@@ -71,7 +75,13 @@ namespace UnityEngine
 			sMouseHeld[button] = held;
 			if (held) sMouseDown[button] = true; else sMouseUp[button] = true;
 		}
-		public static void SetMouse(Vector3 position, bool leftHeld) { SetMousePosition(position); SetMouseButton(0, leftHeld); }
+		/// A press outside the screen is not taken; a finger that is down stays where it left the screen.
+		public static void SetMouse(Vector3 position, bool leftHeld)
+		{
+			if (leftHeld && !sMouseHeld[0] && !OnScreen(position)) return;
+			SetMousePosition(position);
+			SetMouseButton(0, leftHeld);
+		}
 
 		public static void SetKey(KeyCode key, bool held)
 		{

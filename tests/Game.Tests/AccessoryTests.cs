@@ -89,7 +89,9 @@ public class AccessoryTests : IClassFixture<AccessoryTests.Island>
 
 	static void TryOn(string mannequin)
 	{
-		Press(Dialog("DialogAccessoryShop"), mannequin);
+		GameObject button = Dialog("DialogAccessoryShop").GetComponentsInChildren<ButtonManager>().First(b => b.name == mannequin).gameObject;
+		AccessoryShopBuiltTests.IntoView(button);
+		Tap(button);
 		GameHost.RunFrames(20); // the fitting room's 0.5 s
 	}
 
@@ -342,6 +344,19 @@ public class AccessoryShopBuiltTests
 		return obj.gameObject;
 	}
 
+	/// A finger drags the shelves (beside the mannequins) up or down until the mannequin is on the screen.
+	internal static void IntoView(GameObject mannequin)
+	{
+		System.Func<float> y = () => UIController.sInstance.m_UICamera.WorldToScreenPoint(mannequin.transform.position).y;
+		for (int i = 0; i < 8 && (y() < 100f || y() > 540f); i++)
+		{
+			float way = y() < 100f ? 100f : -100f;
+			ShopFinger.Drag(new Vector3(1000f, 250f - way, 0f), new Vector3(1000f, 250f + way, 0f));
+			GameHost.RunFrames(30);
+		}
+		Assert.InRange(y(), 100f, 540f);
+	}
+
 	// I1: an accessory shop bought and placed by the player (BuildShop) is built;
 	// tapped, it opens for a cat with the mannequins of the accessories the server offers (the item table's 1480-1495
 	// that have their views: 1480, 1483, 1486); the head and body shelves below are dragged into view and tried on.
@@ -371,13 +386,7 @@ public class AccessoryShopBuiltTests
 		foreach (string item in new[] { "HEADPART_1480", "BODYPART_1486" })
 		{
 			GameObject mannequin = dialog.GetComponentsInChildren<ButtonManager>().First(b => b.name == item).gameObject;
-			System.Func<float> y = () => UIController.sInstance.m_UICamera.WorldToScreenPoint(mannequin.transform.position).y;
-			for (int i = 0; i < 6 && y() < 100f; i++)
-			{
-				ShopFinger.Drag(new Vector3(1000f, 150f, 0f), new Vector3(1000f, 350f, 0f));
-				GameHost.RunFrames(30);
-			}
-			Assert.InRange(y(), 100f, 540f);
+			IntoView(mannequin);
 			GameHost.Tap(mannequin);
 			GameHost.RunFrames(20);
 			Assert.True(dialog.transform.Find("FittingRoom/Character").GetComponent<CharacterAccessoryManager>().IsWearing("ACC" + item.Substring(9)));

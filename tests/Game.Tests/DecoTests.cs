@@ -47,12 +47,8 @@ public class DecoTests
 		int column = MapController.m_MaxMapColumn;
 		int cell = empty.Where(id => Enumerable.Range(-side - 1, side + 3).All(d => Enumerable.Range(-2, side + 3).All(e => empty.Contains(id + d + e * column))))
 			.OrderBy(id => Vector3.Distance(MapController.m_MapGrid[id].m_MapPoint, placing.transform.position)).First();
-		Vector3 from = GameScreen(placing.GetComponent<BoxCollider>().bounds.center), to = GameScreen(MapController.m_MapGrid[cell].m_MapPoint);
-		Input.SetMouse(from, true); EngineHost.Step();
-		for (int i = 1; i <= 4; i++) { Input.SetMouse(Vector3.Lerp(from, to, i / 4f), true); EngineHost.Step(); }
-		Input.SetMouse(to, false); EngineHost.Step();
-		GameHost.Tap(AssistButtons.sInstance.m_DecideButton);
-		EngineHost.RunFrames(5);
+		FieldTests.PlaceAndDecide(placing, cell);
+		EngineHost.RunFrames(4);
 		Assert.False(TouchController.GetMovingModeFlag());
 		Assert.Equal((int)item, MapController.m_MapGrid[cell].m_ObjectType);
 		return placing;
@@ -208,6 +204,7 @@ public class DecoTests
 		Assert.Equal(3, Fences(second.gameObject).Count(up => up));
 
 		// no sale or box takes a bed away: held, it is lifted and moved off by the finger
+		FieldTests.Focus(second.gameObject);
 		Vector3 p = GameScreen(second.GetComponent<BoxCollider>().bounds.center);
 		Input.SetMouse(p, true); EngineHost.RunFrames(20);
 		Input.SetMouse(p, false); EngineHost.Step();
@@ -285,7 +282,14 @@ public class DecoTests
 
 		Tap(stage.gameObject);
 		Assert.Contains(CatController.GetAllCat(), c => c.State == CharacterState.GotoDecoparts);
-		Assert.True(EngineHost.RunUntil(() => stage.GetVisitors() > 0, 300), "a visitor");
+		// a cat called to watch may take a performer's place on its way: then the player calls another
+		bool visited = false;
+		for (int i = 1; i <= 900 && !(visited = stage.GetVisitors() > 0); i++)
+		{
+			if (i % 150 == 0) Tap(stage.gameObject);
+			EngineHost.Step();
+		}
+		Assert.True(visited, "a visitor");
 
 		Assert.True(EngineHost.RunUntil(() => stage.NowPerformance, 600), "the show starts");
 		Assert.Equal(2, stage.GetPerformers().Count);

@@ -74,13 +74,14 @@ public class FieldTests : System.IDisposable
 	/// The finger drags the island from open ground until obj's tap box is near the middle of the screen, or as near
 	/// as the camera's bounds let it; steps of over a world unit make it a scroll, and the finger stills before it lifts
 	/// so the island does not glide on.
-	internal static void Focus(GameObject obj)
+	internal static void Focus(GameObject obj) { Focus(() => ObjScreen(obj), obj.name); }
+	static void Focus(System.Func<Vector3> at, string name)
 	{
 		Vector3 mid = new Vector3(Screen.width / 2f, Screen.height / 2f);
 		Transform cam = TouchController.sInstance.m_GameCamera.transform;
 		for (int stroke = 0; stroke < 12; stroke++)
 		{
-			Vector3 d = mid - ObjScreen(obj);
+			Vector3 d = mid - at();
 			d = Vector3.ClampMagnitude(new Vector3(d.x, d.y), 360f);
 			if (d.magnitude < 50f) break;
 			Vector3 from = OpenGround(mid - d / 2f), was = cam.position;
@@ -92,8 +93,8 @@ public class FieldTests : System.IDisposable
 			if (Vector3.Distance(cam.position, was) < 0.01f) break;
 		}
 		EngineHost.Step();
-		Vector3 p = ObjScreen(obj);
-		Assert.True(p.x > 0 && p.x < Screen.width && p.y > 0 && p.y < Screen.height, obj.name + " not dragged on screen");
+		Vector3 p = at();
+		Assert.True(p.x > 0 && p.x < Screen.width && p.y > 0 && p.y < Screen.height, name + " not dragged on screen");
 	}
 
 	/// A point near p where a press touches neither the HUD nor anything on the island.
@@ -175,6 +176,7 @@ public class FieldTests : System.IDisposable
 	{
 		Boot();
 		FieldManager field = Fields()[0];
+		Focus(field.gameObject);
 		PlayerController.AddItemCount(ItemList.WHEAT, 5 - PlayerController.GetItemCount(ItemList.WHEAT));
 		Tap(field.gameObject);
 		GameObject popup = UIController.sInstance.m_HarvestPopUp;
@@ -212,6 +214,7 @@ public class FieldTests : System.IDisposable
 	{
 		Boot();
 		FieldManager field = Fields()[0];
+		Focus(field.gameObject);
 		PlayerController.AddItemCount(ItemList.WHEAT, -PlayerController.GetItemCount(ItemList.WHEAT));
 		Tap(field.gameObject);
 		Transform wheat = PopUpIcon(UIController.sInstance.m_HarvestPopUp, "WHEAT");
@@ -228,6 +231,7 @@ public class FieldTests : System.IDisposable
 	{
 		Boot();
 		FieldManager field = Fields()[0];
+		Focus(field.gameObject);
 		PlayerController.AddItemCount(ItemList.WHEAT, 5);
 		PlayerController.AddItemCount(ItemList.NYANKO, -PlayerController.GetItemCount(ItemList.NYANKO));
 		Tap(field.gameObject);
@@ -246,6 +250,7 @@ public class FieldTests : System.IDisposable
 	{
 		Boot();
 		FieldManager field = Fields()[0];
+		Focus(field.gameObject);
 		PlayerController.AddItemCount(ItemList.WHEAT, 1);
 		field.CheckType("WHEAT");
 		int wheat = PlayerController.GetItemCount(ItemList.WHEAT);
@@ -404,12 +409,23 @@ public class FieldTests : System.IDisposable
 		return -1;
 	}
 
-	/// The moving object dragged by a finger onto the cell, then its decide button tapped.
+	/// The moving object dragged by a finger onto the cell, then its decide button tapped: the island dragged until
+	/// both are on the screen (for a cell further off, the object dragged on toward it, and again), the cell clear of
+	/// the screen's edges so that the decide button beside the object is on the screen too.
 	internal static void PlaceAndDecide(ObjectManager obj, int mapId)
 	{
-		ShopFinger.Drag(ObjScreen(obj.gameObject), GameScreen(MapController.m_MapGrid[mapId].m_MapPoint));
-		EngineHost.Step();
+		System.Func<Vector3> cell = () => GameScreen(MapController.m_MapGrid[mapId].m_MapPoint);
+		System.Func<Vector3, bool> clear = p => p.x > 100f && p.x < 950f && p.y > 100f && p.y < 540f;
+		for (int i = 0; i < 8 && obj.m_MapId != mapId; i++)
+		{
+			Focus(() => (ObjScreen(obj.gameObject) + cell()) / 2f, obj.name);
+			if (!clear(ObjScreen(obj.gameObject))) Focus(obj.gameObject);
+			Vector3 from = ObjScreen(obj.gameObject), to = cell();
+			ShopFinger.Drag(from, clear(to) ? to : from + Vector3.ClampMagnitude(new Vector3(to.x - from.x, to.y - from.y), 250f));
+			EngineHost.Step();
+		}
 		Assert.Equal(mapId, obj.m_MapId);
+		if (!clear(cell())) Focus(cell, obj.name);
 		Decide();
 	}
 
@@ -661,7 +677,8 @@ public class FieldTests : System.IDisposable
 		string caution = string.Format(GameString.GetString("FIELDCAUTION0"), level);
 		Assert.Contains(GameController.sInstance.m_GameTextBox.GetComponentsInChildren<TextMesh>(), t => t.text == caution);
 
-		PlayerController.sInstance.m_Level = level;
+		RaiseLevel(level);
+		Focus(cave.gameObject);
 		Tap(cave.gameObject);
 		Assert.Contains(GameController.sInstance.m_GameTextBox.GetComponentsInChildren<TextMesh>(), t => t.text == GameString.GetString("HINT17"));
 		GameObject dialog = UIController._GetDialog("DialogExtendCave");
@@ -674,11 +691,23 @@ public class FieldTests : System.IDisposable
 		int exp = 0;
 		for (int l = PlayerController.GetLevel(); l < level; l++) exp += GameController.sInstance.m_LevelController.Param[l].Experience;
 		PlayerController.AddExperience(exp - PlayerController.GetExperience());
+		CloseLevelUp();
+		TapSpeech();	// of a tutorial the level starts
+	}
+
+	/// The level-up dialog, once it is in front (it waits while a tutorial's speech that the level started shows: the
+	/// speech is tapped away), closed with a tap.
+	internal static void CloseLevelUp()
+	{
 		SimpleDialog dialog = UIController.GetDialog<SimpleDialog>("DialogLevelUp");
-		Assert.True(EngineHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 300));
+		for (int i = 0; i < 300 && dialog.GetState() != PanelState.OPENED; i++)
+		{
+			GameObject speech = TutorialController.sInstance.GetSpeech();
+			if (speech != null) GameHost.Tap(speech); else GameHost.Step();
+		}
+		Assert.Equal(PanelState.OPENED, dialog.GetState());
 		GameHost.Tap(dialog.transform.Find("ColliderBox").gameObject);
 		Assert.True(GameHost.RunUntil(() => !dialog.gameObject.activeSelf, 120));
-		TapSpeech();	// of a tutorial the level starts
 	}
 
 	/// The tutorials' speeches that show, read and tapped away.
@@ -846,6 +875,7 @@ public class FieldTests : System.IDisposable
 	{
 		Boot();
 		FieldManager field = Fields()[0];
+		Focus(field.gameObject);
 		ObjectManager obj = field.GetComponent<ObjectManager>();
 		Vector3 p = ObjScreen(field.gameObject);
 		Down(p);
@@ -861,11 +891,7 @@ public class FieldTests : System.IDisposable
 	public void TappedCatShowsNamePlate()
 	{
 		Boot();
-		GameObject shop = Object.Instantiate(Resources.Load<GameObject>("ACCESSORYSHOP"));
-		shop.name = "ACCESSORYSHOP";
-		shop.transform.parent = GameController.sInstance.AmuseBox.transform;
-		shop.GetComponent<ObjectManager>().SetOnMap(MapController.GetEmptyMapId().Last(), (int)ItemList.ACCESSORYSHOP);
-		EngineHost.Step();
+		AccessoryShopBuiltTests.BuildShop();
 		Character cat = CatController.GetAllCat().First();
 		Collider collider = cat.GetComponentInChildren<Collider>();
 		Focus(cat.gameObject);

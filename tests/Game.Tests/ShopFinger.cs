@@ -14,9 +14,7 @@ public static class ShopFinger
 	public static void LevelUpTo(int level)
 	{
 		while (PlayerController.GetLevel() < level) PlayerController.AddExperience(PlayerController.GetNextLevelExperience() - PlayerController.GetExperience());
-		DialogBase levelUp = UIController.GetDialog<DialogBase>("DialogLevelUp");
-		Assert.True(EngineHost.RunUntil(() => levelUp.GetState() == PanelState.OPENED, 90));
-		GameHost.Tap(levelUp.transform.Find("ColliderBox").gameObject);
+		FieldTests.CloseLevelUp();
 		Assert.True(EngineHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null && TouchController.m_TouchableFlag, 90));
 	}
 

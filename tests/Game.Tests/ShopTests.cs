@@ -637,8 +637,9 @@ public class ShopTests
 			var funa = ShopLineManager.sInstance.m_VisitFunas.Single().GetComponent<OrderShopFunassyiManager>();
 			Assert.True(funa.gameObject.activeInHierarchy);
 
-			// the player's finger on the Funassyi, through the camera of the island
-			Vector3 point = TouchController.sInstance.m_GameCamera.WorldToScreenPoint(funa.transform.position);
+			// the player's finger on the Funassyi, dragged into view, through the camera of the island
+			FieldTests.Focus(funa.gameObject);
+			Vector3 point = FieldTests.ObjScreen(funa.gameObject);
 			Input.SetMouse(point, true);
 			EngineHost.Step();
 			Assert.False(TouchController.m_TouchableFlag);
@@ -648,7 +649,7 @@ public class ShopTests
 			Assert.Equal(GameString.GetString("FUNASSYIPEAR_GET_TEXT"), Text(ok, "Message"));
 			GameHost.Tap(ok.transform.Find("OkButton").gameObject);
 			Assert.True(EngineHost.RunUntil(() => !ok.gameObject.activeSelf && TouchController.m_TouchableFlag, 60));
-			point = TouchController.sInstance.m_GameCamera.WorldToScreenPoint(funa.transform.position);
+			point = FieldTests.ObjScreen(funa.gameObject);
 			Input.SetMouse(point, true);
 			EngineHost.Step();
 			Input.SetMouse(point, false);

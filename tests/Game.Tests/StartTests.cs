@@ -31,7 +31,18 @@ public class StartTests
 		return label.GetComponent<TextMesh>().text;
 	}
 
-	// A1: the title's buttons are ignored until its opening animation has ended; then Start starts the game.
+	/// A finger on the screen where the title's camera shows the object.
+	static void TitlePress(GameObject obj)
+	{
+		Vector3 p = TitleCamera.Get().WorldToScreenPoint(obj.transform.position);
+		Input.SetMouse(p, true);
+		GameHost.Step();
+		Input.SetMouse(p, false);
+		GameHost.Step();
+	}
+
+	// A1: the title's buttons are ignored until its opening animation has ended; then, pressed where the title shows
+	// them, Config and Friend open their dialogs (closed by their own buttons) and Start starts the game.
 	[Fact]
 	public void TitleIgnoresButtonsUntilItsOpeningAnimationEnds()
 	{
@@ -45,7 +56,15 @@ public class StartTests
 		Assert.False(Title.sInstance.m_StartGame);
 		Assert.True(BootController.sInstance.m_opening != null);
 
-		GameHost.Tap(start);
+		foreach (string[] button in new[] { new[] { "Config", "DialogConfig" }, new[] { "Friend", "DialogCheckInviteMode" } })
+		{
+			TitlePress(GameObject.Find("Title").GetComponentsInChildren<ButtonManager>().First(b => b.name == button[0]).gameObject);
+			DialogBase dialog = UIController.GetDialog<DialogBase>(button[1]);
+			Assert.True(GameHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 90), button[1]);
+			GameHost.Tap(dialog.transform.Find("CloseButton").gameObject);
+			Assert.True(GameHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null, 120));
+		}
+		TitlePress(start);
 		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null, 300));
 		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
 	}

@@ -131,7 +131,14 @@ public class TutorialTests
 		GameHost.Tap(GameObject.Find("UI/OrderLine"));	// (the shop button beside it pulses under the tutorial's arrow)
 		Assert.True(GameHost.RunUntil(() => line.GetState() == PanelState.OPENED, 90), "order line");
 		OrderLineMenuCat memo = line.m_NormalOrder.First(m => m.gameObject.activeSelf && m.m_Manager != null && fishing(m.m_Manager.gameObject));
-		GameHost.Tap(memo.transform.Find("ButtonByeBye").gameObject);
+		// the memos beyond the third are dragged in from the right
+		Transform bye = memo.transform.Find("ButtonByeBye");
+		for (int i = 0; i < 6 && UIController.sInstance.m_UICamera.WorldToScreenPoint(bye.position).x > 1000f; i++)
+		{
+			ShopFinger.Drag(new Vector3(800f, 400f, 0f), new Vector3(500f, 400f, 0f));
+			GameHost.RunFrames(30);
+		}
+		GameHost.Tap(bye.gameObject);
 		Assert.True(GameHost.RunUntil(() => !line.gameObject.activeSelf, 90));
 	}
 
@@ -355,7 +362,9 @@ public class TutorialTests
 		GameObject shop = UIController._GetDialog("DialogAccessoryShop");
 		Assert.True(shop.activeSelf);
 		Assert.True(Tutorial_BuyAccessoryShop.m_IsAutoScrollRequest);
-		GameHost.Tap(shop.GetComponentsInChildren<ButtonManager>(true).First(b => b.name == "HEADPART_1480").gameObject);
+		GameObject ribbon = shop.GetComponentsInChildren<ButtonManager>().First(b => b.name == "HEADPART_1480").gameObject;
+		AccessoryShopBuiltTests.IntoView(ribbon);
+		GameHost.Tap(ribbon);
 		Ends("BuyAccessoryShop", "TAILORSPEECH_ACCESSORY2");
 		Assert.False(Tutorial_BuyAccessoryShop.m_IsAutoScrollRequest);
 		Assert.False(Tutorial_BuyAccessoryShop.HasTappedAmuse);
