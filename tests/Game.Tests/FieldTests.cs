@@ -324,12 +324,7 @@ public class FieldTests : System.IDisposable
 		RockManager rock = GameController.sInstance.m_StarRockBox.GetComponentsInChildren<RockManager>().Single();
 		int mapId = rock.GetComponent<ObjectManager>().m_MapId;
 		Assert.Equal(0L, GameController.GetStarRockTime());
-		while (PlayerController.GetLevel() < 20) PlayerController.AddExperience(PlayerController.GetNextLevelExperience() - PlayerController.GetExperience());
-		GameObject levelUp = null;
-		Assert.True(EngineHost.RunUntil(() => (levelUp = UIController._GetDialog("DialogLevelUp")) != null && levelUp.activeSelf, 90));
-		EngineHost.RunFrames(20);
-		GameHost.Tap(levelUp.transform.Find("ColliderBox").gameObject);
-		Assert.True(EngineHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null && TouchController.m_TouchableFlag, 90));
+		ShopFinger.LevelUpTo(20);
 		ExtendFieldManager bridge = MapController.sInstance.m_BrokenBridge;
 		PlayerController.AddMoney(bridge.GetPrice());
 

@@ -161,23 +161,10 @@ public class ShopTests
 
 	#region the player's shop and its visitors (E1-E5), by finger
 
-	// Experience as play earns it, up to level; the level-up dialog closed with a tap.
-	static void ReachLevel(int level)
-	{
-		while (PlayerController.GetLevel() < level)
-		{
-			PlayerController.AddExperience(PlayerController.GetNextLevelExperience() - PlayerController.GetExperience());
-		}
-		var levelUp = Dialog<DialogBase>("DialogLevelUp");
-		WaitOpened(levelUp);
-		GameHost.Tap(levelUp.transform.Find("ColliderBox").gameObject);
-		Assert.True(EngineHost.RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == null && TouchController.m_TouchableFlag, 90));
-	}
-
 	// Level 5, then the visitors on the game's clock until the first one waits at the shop.
 	static OrderShopCharaManager FirstVisitorWaiting(int visitors = 1)
 	{
-		ReachLevel(5);
+		ShopFinger.LevelUpTo(5);
 		ShopLineManager line = ShopLineManager.sInstance;
 		Assert.True(GameHost.RunUntil(() => line.m_VisitCats.Count >= visitors
 			&& line.m_VisitCats[0].GetComponent<OrderShopCharaManager>().m_CharaState == OrderShopCharaManager.State.WAITSHOP, 900));
@@ -407,7 +394,7 @@ public class ShopTests
 	[Fact]
 	public void TheShopsExtensionRaisesItsLevel()
 	{
-		ReachLevel(5);
+		ShopFinger.LevelUpTo(5);
 		int coins = PlayerController.GetMoney();
 		int price = GameController.ShopPrice();
 		var shop = Dialog<ShopDialog>("DialogSHOP");
