@@ -48,7 +48,7 @@ public class TextureDownloadErrorDialog : DialogBase
 	
 	protected override void FinishClose ()
 	{
-
+		base.gameObject.SetActive(false);
 	}
 #endregion
 

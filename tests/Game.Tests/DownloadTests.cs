@@ -109,7 +109,8 @@ public class DownloadTests : IDisposable
 		Assert.False(File.Exists(CachePath("item/Missing")));
 	}
 
-	// A2: at boot a listed file that cannot be downloaded shows the error dialog; its Close lets the boot go on to the title.
+	// A2: at boot a listed file that cannot be downloaded shows the error dialog; its Close lets the boot go on to the
+	// title, whose Start, pressed where the title shows it, reaches the island.
 	[Fact]
 	public void BootShowsTheDownloadErrorAndGoesOnAfterClose()
 	{
@@ -125,6 +126,9 @@ public class DownloadTests : IDisposable
 		GameHost.Tap(error.transform.Find("CloseButton").gameObject);
 		Assert.True(GameHost.RunUntilTitleOpen(300));
 		Assert.False(error.GetComponent<DialogBase>().IsShowing());
+		GameHost.Tap(GameObject.Find("Title/Start"));
+		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && Singleton<DialogManager>.I.ForefrontPanel == null, 300));
+		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }
