@@ -126,9 +126,7 @@ public class DownloadTests : IDisposable
 		GameHost.Tap(error.transform.Find("CloseButton").gameObject);
 		Assert.True(GameHost.RunUntilTitleOpen(300));
 		Assert.False(error.GetComponent<DialogBase>().IsShowing());
-		GameHost.Tap(GameObject.Find("Title/Start"));
-		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && Singleton<DialogManager>.I.ForefrontPanel == null, 300));
-		Assert.True(EngineHost.RunUntil(() => TouchController.m_TouchableFlag, 300));
+		StartTests.StartToIsland();
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }

@@ -20,6 +20,12 @@ public class StartTests
 	{
 		Boot(dataPath);
 		Assert.True(GameHost.RunUntilTitleOpen(300));
+		StartToIsland();
+	}
+
+	/// Taps Start on the open title until the opening is gone and the island takes touches.
+	public static void StartToIsland()
+	{
 		GameHost.Tap(GameObject.Find("Title/Start"));
 		Assert.True(GameHost.RunUntil(() => BootController.sInstance.m_opening == null && Singleton<DialogManager>.I.ForefrontPanel == null, 300));
 		// the first run ends with the opening of the player's shop (touch off meanwhile)
