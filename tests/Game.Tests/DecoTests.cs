@@ -282,9 +282,10 @@ public class DecoTests
 
 		Tap(stage.gameObject);
 		Assert.Contains(CatController.GetAllCat(), c => c.State == CharacterState.GotoDecoparts);
-		// a cat called to watch may take a performer's place on its way: then the player calls another
+		// a cat called to watch may take a performer's place on its way: then the player calls another, until the third
+		// cat, which may sleep (5 to 15 s) several times in a row, is awake and comes (up to 4 minutes of game time)
 		bool visited = false;
-		for (int i = 1; i <= 900 && !(visited = stage.GetVisitors() > 0); i++)
+		for (int i = 1; i <= 7200 && !(visited = stage.GetVisitors() > 0); i++)
 		{
 			if (i % 150 == 0) Tap(stage.gameObject);
 			EngineHost.Step();

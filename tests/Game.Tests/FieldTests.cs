@@ -921,9 +921,14 @@ public class FieldTests : System.IDisposable
 		Focus(can.gameObject);
 		Tap(can.gameObject);
 		Assert.True(GameHost.RunUntil(() => UIController._GetDialog("DialogNekocan") != null && UIController._GetDialog("DialogNekocan").activeSelf, 300));
-		Assert.True(TouchController.m_TouchableFlag);
-		can.Tap();
+		DialogBase dialog = UIController._GetDialog("DialogNekocan").GetComponent<DialogBase>();
+		Assert.True(GameHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 300));
+		GameHost.Tap(dialog.transform.Find("OkButton").gameObject);
+		Assert.True(GameHost.RunUntil(() => !dialog.gameObject.activeSelf && Singleton<DialogManager>.I.ForefrontPanel == null && TouchController.m_TouchableFlag, 300));
+		// a second tap on the can asks nothing more
+		Tap(can.gameObject);
 		GameHost.RunFrames(15);
+		Assert.False(dialog.gameObject.activeSelf);
 		lock (server) Assert.Equal(1, me.CatfoodCount);
 	}
 }
