@@ -921,14 +921,12 @@ public class FieldTests : System.IDisposable
 		Focus(can.gameObject);
 		Tap(can.gameObject);
 		Assert.True(GameHost.RunUntil(() => UIController._GetDialog("DialogNekocan") != null && UIController._GetDialog("DialogNekocan").activeSelf, 300));
-		DialogBase dialog = UIController._GetDialog("DialogNekocan").GetComponent<DialogBase>();
-		Assert.True(GameHost.RunUntil(() => dialog.GetState() == PanelState.OPENED, 300));
-		GameHost.Tap(dialog.transform.Find("OkButton").gameObject);
-		Assert.True(GameHost.RunUntil(() => !dialog.gameObject.activeSelf && Singleton<DialogManager>.I.ForefrontPanel == null && TouchController.m_TouchableFlag, 300));
+		FishingTests.TapAndClose("DialogNekocan", "OkButton");
+		Assert.True(GameHost.RunUntil(() => TouchController.m_TouchableFlag, 60));
 		// a second tap on the can asks nothing more
 		Tap(can.gameObject);
 		GameHost.RunFrames(15);
-		Assert.False(dialog.gameObject.activeSelf);
+		Assert.False(UIController._GetDialog("DialogNekocan").activeSelf);
 		lock (server) Assert.Equal(1, me.CatfoodCount);
 	}
 }

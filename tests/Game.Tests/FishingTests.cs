@@ -150,7 +150,7 @@ public class FishingTests
 	}
 
 	/// The dialog in front, open; a finger on its button closes it and no dialog stays in front.
-	static void TapAndClose(string dialog, string button)
+	internal static void TapAndClose(string dialog, string button)
 	{
 		Assert.True(Shows(dialog));
 		DialogBase panel = UIController.GetDialog<DialogBase>(dialog);
