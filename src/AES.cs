@@ -60,7 +60,11 @@ public class AES
 
         var stream = new MemoryStream( destBytes );
         var outputStream = new CryptoStream( stream, encryptor, CryptoStreamMode.Read );
-        outputStream.Read( outbuf, 0, outbuf.Length );
+        int total = 0, read;
+        while ( ( read = outputStream.Read( outbuf, total, outbuf.Length - total ) ) > 0 ) {
+            total += read;
+        }
+        System.Array.Resize( ref outbuf, total );
 
         if ( withGzDecompress ) {
             outbuf = GzDecompress( outbuf );
@@ -132,7 +136,11 @@ public class AES
         {
             using ( var cryptStream = new CryptoStream( stream, encryptor, CryptoStreamMode.Read ) )
             {
-                cryptStream.Read( tempRetBytes, 0, tempRetBytes.Length );
+                int total = 0, read;
+                while ( ( read = cryptStream.Read( tempRetBytes, total, tempRetBytes.Length - total ) ) > 0 ) {
+                    total += read;
+                }
+                System.Array.Resize( ref tempRetBytes, total );
             }
         }
 
