@@ -54,7 +54,7 @@ public class AccessoryTransform : ScriptableObject
 
     private int _GetIndex(FrameKey key)
     {
-        string hashKey = key.atlas.GetHashCode() + key.spriteName + "0";
+        string hashKey = key.atlas.GetHashCode() + key.spriteName + "*";
         if (m_indexCache.ContainsKey(hashKey))
         {
             return m_indexCache[hashKey];
