@@ -30,8 +30,8 @@ public class Bezier2 {
 		float delta = 0.03125f;
 		for(float t=delta; t<=1f; t+=delta) {
 			tmp = (x+y*t)*t;
-			// Each step adds the square root of the chord length, not the chord length itself.
-			length += Mathf.Sqrt((tmp - prevTmp).magnitude);
+			// Each step adds the chord length.
+			length += (tmp - prevTmp).magnitude;
 			prevTmp = tmp;
 		}
 		return length;
