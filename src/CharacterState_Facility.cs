@@ -86,6 +86,10 @@ public class CharacterState_Facility : CharacterStateBase
 		{
 			facilityOffset = obj.transform.parent.parent.localPosition;
 		}
+		else
+		{
+			facilityOffset = Vector3.zero;
+		}
 
 		RegisterMoveTarget( objManager );
 
