@@ -27,6 +27,7 @@ using System.Collections.Generic;
     //--------------------------------------------------------------------------------
     public override System.Collections.IEnumerator Routine( object param, bool resumed ){
       catState = CatState.OnTheWay;
+      finish = catchFish = pull = finishPull = fight = catchFishStart = catchFishComplete = closeResultUI = false;
       var point = (Pier.Position)param;
       GotoRunning( point.EntryGrid, false );
       yield return null;
@@ -106,11 +107,12 @@ using System.Collections.Generic;
         yield return null;
       }
 
-      // Routes are reversed in place on the shared Pier.Position, so they flip direction on every
-      // use.
+      // Routes are reversed in place on the shared Pier.Position for the way back, and restored
+      // afterwards.
       Array.Reverse( point.Routes );
       GotoRunningLiner( point.Routes, false, true );
       yield return null;
+      Array.Reverse( point.Routes );
       // Exits 2 units left of the entry grid before the point is released for another cat.
       GotoRunningLiner( MapController.GetPositionByMapID( point.EntryGrid )+new Vector3(-2,0,0), false, true );
       yield return null;
