@@ -127,6 +127,8 @@ public class DialogInviteEasyInput : DialogBase
 		}, delegate
 		{
 			Debug.Log("failer");
+			m_InputButton.Clear();
+			m_FailureText.gameObject.SetActive(true);
 		});
 	}
 
