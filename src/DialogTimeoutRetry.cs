@@ -149,8 +149,9 @@ public class DialogTimeoutRetry : DialogBase
 	private bool CheckOpenLineMatchingMenu()
 	{
 		bool flag = false;
-		// Throws if no object named "DialogInvite" is active in the scene.
-		InviteDialogManager componentInstance = GameObject.Find("DialogInvite").GetComponent<InviteDialogManager>();
+		// Treated as absent if no object named "DialogInvite" is active in the scene.
+		GameObject dialogInvite = GameObject.Find("DialogInvite");
+		InviteDialogManager componentInstance = ((dialogInvite != null) ? dialogInvite.GetComponent<InviteDialogManager>() : null);
 		if (componentInstance != null)
 		{
 			flag = componentInstance.GetExistUserIsland();
