@@ -58,8 +58,8 @@ public class ExtendBuildingDialog : DialogBase
 
 			case "ConsumeButton":
 				// The dialog is expected to hold an object here; the money check reads Price
-				// before the null test below.
-				if(PlayerController.GetMoney() < m_ExtendBuildingObject.Price)
+				// only when an object is held.
+				if(m_ExtendBuildingObject != null && PlayerController.GetMoney() < m_ExtendBuildingObject.Price)
 				{
 					// The shortfall passed as LostMoney is the price minus current money, e.g. 50
 					// - 30 = 20.
