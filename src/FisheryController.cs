@@ -458,7 +458,10 @@ public class FisheryController : MonoBehaviour
 		if (route != ItemList.NONE.ToString ()) {
 			sInstance.m_UsingRoute = GameController.GetItemNameByName (route);
 			// データをもらったらフィッシュタイムも上書きする
-			m_FisheryManager.m_FisheryTime = sInstance.GetRouteParamByRouteName ( sInstance.m_UsingRoute ).FisheryTime;
+			FisheryRouteParam.Param routeParam = sInstance.GetRouteParamByRouteName ( sInstance.m_UsingRoute );
+			if ( m_FisheryManager != null && routeParam != null ) {
+				m_FisheryManager.m_FisheryTime = routeParam.FisheryTime;
+			}
 		}
 		if( m_FisheryManager != null ) {
 			m_FisheryManager.FisheryFlag = isFishing;
