@@ -391,7 +391,7 @@ public class GameCamera : MonoBehaviour {
             "onupdatetarget", gameObject,
             "onupdate", "_UpdateZoomOutShopExpEffect",
             "oncompletetarget", gameObject,
-            "oncomplete", "_OnCompleteZoomShopExpEffect"
+            "oncomplete", "_OnCompleteZoomOutShopExpEffect"
             ));
     }
 
