@@ -363,6 +363,10 @@ public class GameController : MonoBehaviour
 			() =>
 			{
 				Debug.LogError("SaveBackup. Request Error");
+				if(onFaild != null)
+				{
+					onFaild(null);
+				}
 			},
 			suppressNetworkErrorDialog: true
 		);
