@@ -891,7 +891,7 @@ public class MapController : MonoBehaviour
                     if (MapDefaultTypes.m_FirstGround.ContainsKey(id)) {
                         gridArray[id].m_ObjectType = MapDefaultTypes.m_FirstGround[id];
                     }
-                    if (sInstance.m_BrokenStaircase.HasOpenedBridge() && MapDefaultTypes.m_SecondGround.ContainsKey(id)) {
+                    if (sInstance.m_BrokenBridge.HasOpenedBridge() && MapDefaultTypes.m_SecondGround.ContainsKey(id)) {
                         gridArray[id].m_ObjectType = MapDefaultTypes.m_SecondGround[id];
                     }
                     if (sInstance.m_BrokenStaircase.HasOpenedStaircase() && MapDefaultTypes.m_ThirdGround.ContainsKey(id)) {
