@@ -159,12 +159,16 @@ public class OrderLineDialog : DialogBase
 					this.m_FunaOrder.SetOrderLineMove();
 				}
 			}
-			else
+			else if (lineMng.m_FunaWaitTimeList.Count > 0)
 			{
 				// A waiting Funassyi sits after all visiting cats, e.g. 3 visiting cats put it at
 				// x = 1140.
 				this.m_FunaOrder.transform.localPosition = new Vector3(count * 380f, 0f, 0f);
 				this.m_FunaOrder.SetOrderLineWait(0, lineMng.m_FunaWaitTimeList[0].Key, lineMng.m_FunaWaitTimeList[0].Value, FunassyiSettings.I.GetEnableSkipCount());
+			}
+			else
+			{
+				this.m_FunaOrder.gameObject.SetActive(false);
 			}
 		}
 		else
