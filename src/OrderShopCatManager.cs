@@ -236,7 +236,7 @@ public class OrderShopCatManager : OrderShopCharaManager
                 foreach (ServerParameterModel.LotItem lotItem in lotItemList) {
                     now += lotItem.rate;
 
-                    if (OrderShopCatManager.SPECIAL_ITEM_MAX_COUNT <= m_SpecialItemList.Count) {
+                    if (OrderShopCatManager.SPECIAL_ITEM_MAX_COUNT <= m_SpecialItemList.Count || isItem) {
                         break;
                     }
 
