@@ -39,14 +39,15 @@ public class PKidsServerParameterModel
 	}
 	
 	/// <summary>
-	/// Copies values only when enabled. This does not set PKidsParameterModel.IsEnable or clear the
-	/// lottery cache.
+	/// Copies values only when enabled. This clears PKidsParameterModel.IsEnable only when the table is
+	/// missing, and does not clear the lottery cache.
 	/// </summary>
 	public void SetPKidsParameters() {
 		if (IsEnable) {
 			EventController.PKIDS_COIN_EVENT = PKIDS_COIN_EVENT;			
 			PKidsParameterModel.ORDER_PKIDSCOIN_RATE = ORDER_PKIDSCOIN_RATE;
 			PKidsParameterModel.ORDER_PKIDSCOIN_TYPE_RATE = _SetDropPerItemList(ORDER_PKIDSCOIN_TYPE_RATE);
+			if (PKidsParameterModel.ORDER_PKIDSCOIN_TYPE_RATE == null) PKidsParameterModel.IsEnable = false;
 
 		}
 	}
