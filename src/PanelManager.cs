@@ -397,7 +397,10 @@ public class PanelManager : MonoBehaviour {
 			this.m_AfterCloseAction = afterAct;
 		}
 		PanelManager.SetState(PanelState.START_CLOSE);
-		BackGroundAnimation.sInstance.SetBg(false);
+		if(BackGroundAnimation.sInstance != null)
+		{
+			BackGroundAnimation.sInstance.SetBg(false);
+		}
 	}
 
 	public static void ClosePanelReserve(string panelName)
