@@ -337,6 +337,7 @@ public class PresentBoxDialog : DialogBase
 			// Locally accepted ids are filtered out before paging, so page indexes refer to the
 			// filtered list.
 			list = list.Where((PresentDetailModel c) => !acceptedItems.Contains(c.id)).ToList();
+			m_NowPageNum = Mathf.Min(m_NowPageNum, Mathf.Max(0, (list.Count - 1) / Mathf.Max(1, m_ButtonList.Length)));
 			for (int i = 0; i < m_ButtonList.Length; i++)
 			{
 				// Slot i on page p shows entry p * slotCount + i; with 5 slots, page 2 starts at

@@ -235,6 +235,31 @@ public class AccountTests : IDisposable
 		Assert.False(Shown(box, "Present0"));
 	}
 
+	// L1 check: the only present on the last page taken, the box shows the page before, not an empty page.
+	[Fact]
+	public void PresentTakenAloneFromTheLastPageShowsThePageBefore()
+	{
+		lock (GameHost.Server.State)
+		{
+			for (int i = 0; i < 6; i++) ServerUser().AddPresent(Routes.PRESENT_COIN, 10, "Coins", "A gift");
+		}
+		var config = Open<ConfigDialog>("DialogConfig");
+		Press(config, "TopGroupUS/PresentBoxButton");
+		var box = UIController.GetDialog<PresentBoxDialog>("DialogPresentBox");
+		RunUntil(() => box.GetState() == PanelState.OPENED);
+		Press(box, "PageNext");
+		Assert.False(Shown(box, "Present1"));
+
+		Press(box, "Present0");
+		var got = UIController.GetDialog<PresentGetDialog>("DialogPresentGet");
+		RunUntil(() => got.GetState() == PanelState.OPENED);
+		Press(got, "CloseButton");
+		RunUntil(() => Singleton<DialogManager>.I.ForefrontPanel == box);
+		Assert.True(Shown(box, "Present0"));
+		Assert.True(Shown(box, "Present4"));
+		Assert.False(Shown(box, "Empty"));
+	}
+
 	// L2: back in the game on a new day, the login bonus shows; its coins wait in the present box.
 	[Fact]
 	public void LoginBonusShowsOnResume()
