@@ -208,7 +208,7 @@ public class PreviewIslandDeco : DialogBase
 	{
 		base.Update();
 		// Reacts only on the frame the dialog becomes the front panel again.
-		if (!m_IsFocusing && Singleton<DialogManager>.I.ForefrontPanel.name == "DialogPreviewIslandDeco")
+		if (!m_IsFocusing && Singleton<DialogManager>.I.ForefrontPanel != null && Singleton<DialogManager>.I.ForefrontPanel.name == "DialogPreviewIslandDeco")
 		{
 			m_IsFocusing = true;
 			OnResume();
