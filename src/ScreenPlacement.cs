@@ -90,7 +90,11 @@ public class ScreenPlacement : MonoBehaviour
 		{
 			if (this.m_UICameraFlag)
 			{
-				this.m_Camera = GameObject.Find("UICamera").GetComponent<Camera>();
+				GameObject uiCamera = GameObject.Find("UICamera");
+				if (uiCamera != null)
+				{
+					this.m_Camera = uiCamera.GetComponent<Camera>();
+				}
 				if (this.m_Camera == null)
 				{
 					return;
