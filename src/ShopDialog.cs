@@ -2878,7 +2878,7 @@ public class ShopDialog : DialogBase
 			m_NowDisplayNextTreeShopManager = nextTree;
 			if (m_TreeShelfList.Count < 4) {
 				nextTree.ParentBoard = m_TreeShelf.transform;
-				nextTree.LocalPos = m_ShelfPosition3[m_TreeShelfList.Count];
+				nextTree.LocalPos = m_ShelfPosition4[m_TreeShelfList.Count];
 				m_TreeShelfList.Add(nextTree);
 			}
 			nextTree.LocalScale = Vector3.one;
