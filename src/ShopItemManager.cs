@@ -86,6 +86,8 @@ public class ShopItemManager : ShopIconHelper
 	/// that item's icon.
 	/// </summary>
 	float	_newIconLimitZ = -6.0f;
+	bool	m_LeftUnlockPosSaved = false;
+	Vector3	m_LeftUnlockBasePos;
 
 
 	public STATE			m_State;
@@ -1203,6 +1205,12 @@ public class ShopItemManager : ShopIconHelper
 		ItemListParam.InnerClass	Param =  GameController.GetItemParam(m_ItemList);
 		exSprite	left = NextUnlockLevelTexture[0];
 		exSprite	right = NextUnlockLevelTexture[1];
+		if (!m_LeftUnlockPosSaved)
+		{
+			m_LeftUnlockBasePos = left.gameObject.transform.localPosition;
+			m_LeftUnlockPosSaved = true;
+		}
+		left.gameObject.transform.localPosition = m_LeftUnlockBasePos;
 
 		// Fishing-locked items show both the fishing-level and star icons, with the left icon
 		// moved 150 units to the right. SUSHISHOP and fishery boats show only the fishing-level
@@ -1216,8 +1224,8 @@ public class ShopItemManager : ShopIconHelper
 			right.SetSprite(right.atlas, right.atlas.GetIndexByName("iconStar"));
 
 			Vector3	pos = left.gameObject.transform.localPosition;
-			// This shift is relative and is not undone, so calling NextOpen again moves the icon
-			// further each time.
+			// The shift is applied to the base position restored above, so repeated calls keep
+			// the icon in place.
 			pos = new Vector3( pos.x + 150 , pos.y, pos.z );
 			left.gameObject.transform.localPosition = pos;
 		}
