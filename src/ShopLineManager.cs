@@ -744,9 +744,12 @@ public class ShopLineManager : MonoBehaviour
 			CreateExp(expNum, cat.transform);
 		}
 
-		// The line is re-packed here, but the served customer is not removed from m_VisitCats.
-		// ClearCat is expected to do that later, so UpformLine still counts the served customer at
-		// this point.
+		// The line is re-packed here. A served cat is taken out of m_VisitCats first so the cats
+		// behind it move forward; ClearCat later returns it to the wait list.
+		if (line != null)
+		{
+			m_VisitCats.Remove(line.gameObject);
+		}
 		UpformLine();
 
 		if (line != null)

@@ -293,11 +293,13 @@ public class ShopTests
 
 	// E3, E4: the cat house opens the order of the visitor waiting at the shop; its items, at hand,
 	// are handed over tap by tap and taken when the order is full: the coins and the experience
-	// come, the visitor leaves.
+	// come, the visitor leaves and the one behind it steps up.
 	[Fact]
 	public void TheCatHouseTakesTheOrderWithItsItemsAtHand()
 	{
-		OrderShopCharaManager cat = FirstVisitorWaiting();
+		OrderShopCharaManager cat = FirstVisitorWaiting(2);
+		OrderShopCharaManager next = ShopLineManager.sInstance.m_VisitCats[1].GetComponent<OrderShopCharaManager>();
+		Vector3 head = cat.transform.localPosition;
 		OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[cat.m_OrderId];
 		var slots = Slots(order);
 		// the items, as play earns them
@@ -328,6 +330,8 @@ public class ShopTests
 		Assert.Equal(OrderShopCharaManager.State.CLEARMOTION, cat.m_CharaState);
 		Assert.DoesNotContain(cat.gameObject, ShopLineManager.sInstance.m_VisitCats);
 		Assert.True(EngineHost.RunUntil(() => !dialog.gameObject.activeSelf, 200));
+		// the visitor behind steps up to the head of the line
+		Assert.True(GameHost.RunUntil(() => next.transform.localPosition == head && next.m_CharaState == OrderShopCharaManager.State.WAITSHOP, 150));
 	}
 
 	// E2, E3: a memo of the order line opens that visitor's order; with an item short, the taps hand
