@@ -42,6 +42,8 @@ public class ShopOrderManager : MonoBehaviour
 
 	private static List<OrderList.InnerClass> m_CachedEventOrders;
 
+	private static int m_CachedEventLv;
+
 	private void Awake()
 	{
 		sInstance = this;
@@ -333,14 +335,15 @@ public class ShopOrderManager : MonoBehaviour
 			return 0;
 		}
 		int nowLv = PlayerController.GetLevel();
-		// Rebuilt when the event changes, so switching events never serves a previous event's
-		// orders.
-		if (m_CachedEventOrders == null || m_CachedEventId != eventId)
+		// Rebuilt when the event or the player level changes, so switching events never serves a
+		// previous event's orders.
+		if (m_CachedEventOrders == null || m_CachedEventId != eventId || m_CachedEventLv != nowLv)
 		{
 			m_CachedEventOrders = (from c in m_OrderList.Param
 				where c.EventId == eventId && (c.OrderMinLevel <= nowLv && nowLv <= c.OrderMaxLevel)
 				select c).ToList();
 			m_CachedEventId = eventId;
+			m_CachedEventLv = nowLv;
 		}
 		// An event with no orders at this level falls back to a normal order.
 		if (m_CachedEventOrders.Count == 0)
