@@ -114,8 +114,8 @@ public class SiloStrageDialog : DialogBase
 			case "ItemList":
 				m_isOverScroll = true;
 				// Highest valid y is collider height minus clip height; for example a 600 tall
-				// list in a 400 clip gives 200. A list shorter than the clip gives a negative end.
-				m_ScrollerEnd = m_ItemList.GetComponent<BoxCollider>().size.y - m_Clipping.height;
+				// list in a 400 clip gives 200. A list shorter than the clip gives an end of 0.
+				m_ScrollerEnd = Mathf.Max( 0.0f, m_ItemList.GetComponent<BoxCollider>().size.y - m_Clipping.height );
 				OverScrollCheck();
 				break;
 		}
