@@ -54,4 +54,9 @@ public class SpeechCaptainMeowing : MonoBehaviour
     m_IsPlayingCloseAnim = true;
     animation.Play("CloseDialog");
   }
+
+  private void OnDestroy()
+  {
+    TextureManager.Release(m_ShopOrderAtlasMat);
+  }
 }
