@@ -53,11 +53,11 @@ public class TextMeshHelper : MonoBehaviour
 
         // Letter-by-letter display starts from the text already on the mesh, so it runs after
         // UpdateText has set it.
-        if (m_SpeechFlag) {
-            SpeechStart();
-        }
         if (m_GameString.Length > 0) {
             SetText(GameString.GetString(m_GameString, true, true));
+        }
+        if (m_SpeechFlag) {
+            SpeechStart();
         }
 
         // Without an Animation component, Update never re-applies the text each frame.
@@ -121,10 +121,10 @@ public class TextMeshHelper : MonoBehaviour
 		//読みがない場合は、キーで出力する
 		else {
 			outText = GameString.GetString (keyString, false, true);
-			outText += extraText;
 			if (outText == null) {
 				outText = keyString;
 			}
+			outText += extraText;
 		}
         SetText(outText);
 
@@ -555,7 +555,7 @@ public class TextMeshHelper : MonoBehaviour
         text = text.Replace(tagColor, string.Empty);
         while (text.IndexOf(tagOpen) != -1)
         {
-            text = text.Remove(text.IndexOf(tagOpen), text.IndexOf(tagClose) - text.IndexOf(tagOpen) + 1);
+            text = text.Remove(text.IndexOf(tagOpen), text.IndexOf(tagClose, text.IndexOf(tagOpen)) - text.IndexOf(tagOpen) + 1);
         }
 
         return text;
@@ -615,7 +615,9 @@ public class TextMeshHelper : MonoBehaviour
         while(true) {
             int maxIndex = maxCountWrap * thresholdIndex + (thresholdIndex-1) * outText.Length;
             if(text.Length > maxIndex) {
-                text = text.Insert(maxIndex, outText);
+                if(text[maxIndex] != outText[0]) {
+                    text = text.Insert(maxIndex, outText);
+                }
             }
             else {
                 break;
