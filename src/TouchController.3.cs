@@ -390,11 +390,11 @@ public partial class TouchController : MonoBehaviour
 								}
 							}
 						}
-						else if(m_HitUI.transform.name == "WateringCan") // 成長アイテムを実らせるフラグ
+						else if(tm != null && m_HitUI.transform.name == "WateringCan") // 成長アイテムを実らせるフラグ
 						{
 
-							// tm is used without a null check, so a watering can dropped on an
-							// obstacle-only tree (otm set, tm null) throws here.
+							// This branch runs only when tm is set, so a watering can dropped on an
+							// obstacle-only tree (otm set, tm null) does not reach it.
 							if(PlayerController.GetFreeCatCount() > 0 || CatController.IsAlreadyWorking((ItemList)tm.m_GrowItem) ) // アイテムを実らせる
 							{
 								if( tm.m_State == TreeManager.TreeState.WAIT || tm.m_State == TreeManager.TreeState.NONE )
