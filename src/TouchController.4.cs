@@ -90,6 +90,7 @@ public partial class TouchController : MonoBehaviour {
                         {
                             // This is set before the stock and cat checks, so the rest of this
                             // drag stays in multi-field planting mode.
+                            bool wasSeedsFlag = m_SeedsFlag;
                             m_SeedsFlag = true;
                             if(m_HitUI!=null){
                                 string						seedString			= m_HitUI.transform.name;
@@ -111,7 +112,7 @@ public partial class TouchController : MonoBehaviour {
                                 if( (PlayerController.GetItemCount(seedItem) < 1) || (PlayerController.GetFreeCatCount() < 1 && !m_AlreadyFarmingFlag) )
                                 {
                                     UIController.HarvestPopUpClose();															// 未だ UI ポップアップが表示してある可能性があるので消去しておく
-                                    if( PlayerController.GetItemCount(seedItem) < 1 && !m_SeedsFlag )
+                                    if( PlayerController.GetItemCount(seedItem) < 1 && !wasSeedsFlag )
                                     {
                                         UIController.OpenCautionDialogOfEmptyCrops(seedItem);										// 種が足りないというダイアログを出す
                                         UIController.HarvestPopUpClose();														// 種が足りないという状態でドラッグを行っているのでポップアップを消す
@@ -172,6 +173,7 @@ public partial class TouchController : MonoBehaviour {
 					{
                         if(hit.transform.GetComponent<FlowerBedManager>().m_GrowState == FlowerBedManager.GrowState.NONE)
                         {
+                            bool wasFlowerBedSeed = m_IsFlowerBedSeed;
                             m_IsFlowerBedSeed = true;
                             if(m_HitUI!=null){
                                 string						seedString			= m_HitUI.transform.name;
@@ -188,7 +190,7 @@ public partial class TouchController : MonoBehaviour {
                                 if( (PlayerController.GetItemCount(seedItem) < 1) || (PlayerController.GetFreeCatCount() < 1 && !m_AlreadyFarmingFlag) )
                                 {
                                     UIController.FlowerBedPopUpClose();															// 未だ UI ポップアップが表示してある可能性があるので消去しておく
-                                    if( PlayerController.GetItemCount(seedItem) < 1 && !m_IsFlowerBedSeed )
+                                    if( PlayerController.GetItemCount(seedItem) < 1 && !wasFlowerBedSeed )
                                     {
                                         UIController.OpenCautionDialogOfEmptyFlowerSeed(seedItem);								// 種が足りないというダイアログを出す
                                         UIController.FlowerBedPopUpClose();														// 種が足りないという状態でドラッグを行っているのでポップアップを消す
@@ -483,6 +485,7 @@ public partial class TouchController : MonoBehaviour {
 							{
 								Debug.Log("Free cat is not enough!!");
 							}
+							return;
 						}
 					}
 				}
@@ -583,6 +586,7 @@ public partial class TouchController : MonoBehaviour {
 						{
 							Debug.Log("Free cat is not enough!!");
 						}
+						return;
 					}
 				}
 
