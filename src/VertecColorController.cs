@@ -25,6 +25,6 @@ public class VertecColorController : MonoBehaviour
 	void Update ()
 	{
 		//頂点色の配列を１色で埋めて設定
-		m_Mesh.colors = Enumerable.Repeat(m_Color, m_Mesh.colors.Length).ToArray();
+		m_Mesh.colors = Enumerable.Repeat(m_Color, m_Mesh.vertexCount).ToArray();
 	}
 }

@@ -6,6 +6,7 @@ namespace UnityEngine
 		public Vector3[] vertices = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
+		public int vertexCount { get { return vertices.Length; } }
 
 		/// The box around the vertices, in the mesh's space.
 		public Bounds bounds
