@@ -252,7 +252,7 @@ public class GameController : MonoBehaviour
 						// 問題がなければPrefsに保存して復帰
 						PlayerPrefs.SetString("savedata", result.saveData);
 						PlayerPrefs.SetString("savedata_backup", result.saveData);
-						// This flag makes the next Start take its first-active branch.
+						// Recorded as activated, so the next Start loads the restored save.
 						PrefsAccessor.SetFirstActive(true);
 						PlayerPrefs.Save();
 
