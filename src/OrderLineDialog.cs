@@ -112,47 +112,47 @@ public class OrderLineDialog : DialogBase
 		{
 			return;
 		}
-		bool flag = EventController.IsFunassyiOrderEventEnable();
-		bool flag2 = EventController.IsPKidsOrderEventEnable();
-		int count = lineMng.m_VisitCats.Count;
-		int count2 = lineMng.m_CatWaitTimeList.Count;
+		bool funassyiEvent = EventController.IsFunassyiOrderEventEnable();
+		bool pkidsEvent = EventController.IsPKidsOrderEventEnable();
+		int visitCatCount = lineMng.m_VisitCats.Count;
+		int waitCatCount = lineMng.m_CatWaitTimeList.Count;
 		// Funassyi counts only take part in slot offsets while its event is on; when off they stay
 		// 0 and cats start at the first slot.
-		int num = (!flag) ? 0 : lineMng.m_VisitFunas.Count;
-		int num2 = (!flag) ? 0 : lineMng.m_FunaWaitTimeList.Count;
-		int num3 = 0;
-		int num4 = 0;
-		int num5 = 0;
-		int num6 = 0;
-		if (flag2)
+		int visitFunaCount = (!funassyiEvent) ? 0 : lineMng.m_VisitFunas.Count;
+		int waitFunaCount = (!funassyiEvent) ? 0 : lineMng.m_FunaWaitTimeList.Count;
+		int visitGachapinCount = 0;
+		int waitGachapinCount = 0;
+		int visitMukkuCount = 0;
+		int waitMukkuCount = 0;
+		if (pkidsEvent)
 		{
 			// A visitor already in the shop is still shown after its event character can no longer
 			// appear, so the slot stays counted.
 			if (GachapinSettings.I.CanAppearEventCharacter() || lineMng.m_VisitGachapins.Count == 1)
 			{
-				num3 = lineMng.m_VisitGachapins.Count;
-				num4 = lineMng.m_WaitGachapins.Count;
+				visitGachapinCount = lineMng.m_VisitGachapins.Count;
+				waitGachapinCount = lineMng.m_WaitGachapins.Count;
 			}
 		}
-		if (flag2)
+		if (pkidsEvent)
 		{
 			if (MukkuSettings.I.CanAppearEventCharacter() || lineMng.m_VisitMukkus.Count == 1)
 			{
-				num5 = lineMng.m_VisitMukkus.Count;
-				num6 = lineMng.m_WaitMukkus.Count;
+				visitMukkuCount = lineMng.m_VisitMukkus.Count;
+				waitMukkuCount = lineMng.m_WaitMukkus.Count;
 			}
 		}
-		if (flag)
+		if (funassyiEvent)
 		{
 			this.m_FunaOrder.gameObject.SetActive(true);
 			this.m_FunaOrder.transform.localScale = Vector3.one;
 			if (lineMng.m_VisitFunas.Count == 1)
 			{
 				this.m_FunaOrder.transform.localPosition = Vector3.zero;
-				OrderShopCharaManager component = lineMng.m_VisitFunas[0].GetComponent<OrderShopCharaManager>();
-				if (component.m_CharaState == OrderShopCharaManager.State.WAITSHOP)
+				OrderShopCharaManager funa = lineMng.m_VisitFunas[0].GetComponent<OrderShopCharaManager>();
+				if (funa.m_CharaState == OrderShopCharaManager.State.WAITSHOP)
 				{
-					this.m_FunaOrder.SetOrderLineMenu(component);
+					this.m_FunaOrder.SetOrderLineMenu(funa);
 				}
 				else
 				{
@@ -163,7 +163,7 @@ public class OrderLineDialog : DialogBase
 			{
 				// A waiting Funassyi sits after all visiting cats, e.g. 3 visiting cats put it at
 				// x = 1140.
-				this.m_FunaOrder.transform.localPosition = new Vector3(count * 380f, 0f, 0f);
+				this.m_FunaOrder.transform.localPosition = new Vector3(visitCatCount * 380f, 0f, 0f);
 				this.m_FunaOrder.SetOrderLineWait(0, lineMng.m_FunaWaitTimeList[0].Key, lineMng.m_FunaWaitTimeList[0].Value, FunassyiSettings.I.GetEnableSkipCount());
 			}
 			else
@@ -175,7 +175,7 @@ public class OrderLineDialog : DialogBase
 		{
 			this.m_FunaOrder.gameObject.SetActive(false);
 		}
-		if (flag2)
+		if (pkidsEvent)
 		{
 			if (GachapinSettings.I.CanAppearEventCharacter() || lineMng.m_VisitGachapins.Count == 1)
 			{
@@ -184,10 +184,10 @@ public class OrderLineDialog : DialogBase
 				if (lineMng.m_VisitGachapins.Count == 1)
 				{
 					this.m_GachapinOrder.transform.localPosition = Vector3.zero;
-					OrderShopCharaManager component2 = lineMng.m_VisitGachapins[0].GetComponent<OrderShopCharaManager>();
-					if (component2.m_CharaState == OrderShopCharaManager.State.WAITSHOP)
+					OrderShopCharaManager gachapin = lineMng.m_VisitGachapins[0].GetComponent<OrderShopCharaManager>();
+					if (gachapin.m_CharaState == OrderShopCharaManager.State.WAITSHOP)
 					{
-						this.m_GachapinOrder.SetOrderLineMenu(component2);
+						this.m_GachapinOrder.SetOrderLineMenu(gachapin);
 					}
 					else
 					{
@@ -200,11 +200,11 @@ public class OrderLineDialog : DialogBase
 					// Gachapin moves one slot further right.
 					if (lineMng.m_VisitMukkus.Count == 1)
 					{
-						this.m_GachapinOrder.transform.localPosition = new Vector3((count + 1) * 380f, 0f, 0f);
+						this.m_GachapinOrder.transform.localPosition = new Vector3((visitCatCount + 1) * 380f, 0f, 0f);
 					}
 					else
 					{
-						this.m_GachapinOrder.transform.localPosition = new Vector3(count * 380f, 0f, 0f);
+						this.m_GachapinOrder.transform.localPosition = new Vector3(visitCatCount * 380f, 0f, 0f);
 					}
 					if (lineMng.m_GachapinsWaitTimeList.Count > 0)
 					{
@@ -236,10 +236,10 @@ public class OrderLineDialog : DialogBase
 					{
 						this.m_MukkuOrder.transform.localPosition = Vector3.zero;
 					}
-					OrderShopCharaManager component3 = lineMng.m_VisitMukkus[0].GetComponent<OrderShopCharaManager>();
-					if (component3.m_CharaState == OrderShopCharaManager.State.WAITSHOP)
+					OrderShopCharaManager mukku = lineMng.m_VisitMukkus[0].GetComponent<OrderShopCharaManager>();
+					if (mukku.m_CharaState == OrderShopCharaManager.State.WAITSHOP)
 					{
-						this.m_MukkuOrder.SetOrderLineMenu(component3);
+						this.m_MukkuOrder.SetOrderLineMenu(mukku);
 					}
 					else
 					{
@@ -248,7 +248,7 @@ public class OrderLineDialog : DialogBase
 				}
 				else if (lineMng.m_MukkusWaitTimeList.Count > 0)
 				{
-					this.m_MukkuOrder.transform.localPosition = new Vector3((count + 1) * 380f, 0f, 0f);
+					this.m_MukkuOrder.transform.localPosition = new Vector3((visitCatCount + 1) * 380f, 0f, 0f);
 					this.m_MukkuOrder.SetOrderLineWait(0, lineMng.m_MukkusWaitTimeList[0].Key, lineMng.m_MukkusWaitTimeList[0].Value, MukkuSettings.I.GetEnableSkipCount());
 				}
 				else
@@ -274,19 +274,19 @@ public class OrderLineDialog : DialogBase
 			{
 				this.m_NormalOrder.Add(this.InstantiateOrderLineMenuCat());
 			}
-			if (i < count2 + count)
+			if (i < waitCatCount + visitCatCount)
 			{
 				this.m_NormalOrder[i].gameObject.SetActive(true);
 				this.m_NormalOrder[i].transform.localScale = Vector3.one;
-				if (i < count)
+				if (i < visitCatCount)
 				{
 					// Visiting cats start after every visiting special character, e.g. cat 0 with
 					// Funassyi and Gachapin visiting lands at x = 760.
-					this.m_NormalOrder[i].transform.localPosition = new Vector3((i + num + num3 + num5) * 380f, 0f, 0f);
-					OrderShopCharaManager component4 = lineMng.m_VisitCats[i].GetComponent<OrderShopCharaManager>();
-					if (component4.m_CharaState == OrderShopCharaManager.State.WAITSHOP)
+					this.m_NormalOrder[i].transform.localPosition = new Vector3((i + visitFunaCount + visitGachapinCount + visitMukkuCount) * 380f, 0f, 0f);
+					OrderShopCharaManager cat = lineMng.m_VisitCats[i].GetComponent<OrderShopCharaManager>();
+					if (cat.m_CharaState == OrderShopCharaManager.State.WAITSHOP)
 					{
-						this.m_NormalOrder[i].SetOrderLineMenu(component4);
+						this.m_NormalOrder[i].SetOrderLineMenu(cat);
 					}
 					else
 					{
@@ -297,12 +297,12 @@ public class OrderLineDialog : DialogBase
 				{
 					// Waiting cats are also shifted past the waiting special characters, so they
 					// come after everyone who is visiting.
-					this.m_NormalOrder[i].transform.localPosition = new Vector3((i + num + num2 + num3 + num4 + num5 + num6) * 380f, 0f, 0f);
+					this.m_NormalOrder[i].transform.localPosition = new Vector3((i + visitFunaCount + waitFunaCount + visitGachapinCount + waitGachapinCount + visitMukkuCount + waitMukkuCount) * 380f, 0f, 0f);
 					// Index into the cat wait list, counted from the first waiting cat.
-					int num7 = i - lineMng.m_VisitCats.Count;
-					if (num7 <= lineMng.m_CatWaitTimeList.Count)
+					int waitIndex = i - lineMng.m_VisitCats.Count;
+					if (waitIndex <= lineMng.m_CatWaitTimeList.Count)
 					{
-						this.m_NormalOrder[i].SetOrderLineWait(num7, lineMng.m_CatWaitTimeList[num7], 300L);
+						this.m_NormalOrder[i].SetOrderLineWait(waitIndex, lineMng.m_CatWaitTimeList[waitIndex], 300L);
 					}
 				}
 			}
@@ -313,10 +313,10 @@ public class OrderLineDialog : DialogBase
 		}
 		// Entries past the first 3 scroll; e.g. 5 entries give a limit of -760, and 3 or fewer
 		// lock scrolling at 0.
-		int num8 = count + count2 + num + num2 + num3 + num4 + num5 + num6 - 3;
-		if (0 < num8)
+		int hiddenSlotCount = visitCatCount + waitCatCount + visitFunaCount + waitFunaCount + visitGachapinCount + waitGachapinCount + visitMukkuCount + waitMukkuCount - 3;
+		if (0 < hiddenSlotCount)
 		{
-			this.SetLimit(num8 * 380f * -1f);
+			this.SetLimit(hiddenSlotCount * 380f * -1f);
 		}
 		else
 		{
