@@ -47,25 +47,25 @@ public class DialogTimeoutRetry : DialogBase
 	/// </summary>
 	private string AutoLineFeed(string text)
 	{
-		int num = 12;
-		int num2 = 1;
+		int wrapLength = 12;
+		int lineIndex = 1;
 		string str = "\n";
 		if (Property.LanguageIndex != Property.eLanguageIndex.JAPANESE)
 		{
-			num *= 2;
+			wrapLength *= 2;
 		}
 		while (true)
 		{
 			// Each inserted newline moves later break points by its own length. With width 12 the
 			// breaks fall at 12, 25, 38.
-			int num3 = num * num2 + (num2 - 1) * str.Length;
+			int insertIndex = wrapLength * lineIndex + (lineIndex - 1) * str.Length;
 			// Text of exactly a multiple of the width still gets a trailing newline.
-			if (text.Length < num3)
+			if (text.Length < insertIndex)
 			{
 				break;
 			}
-			text = text.Insert(num3, str);
-			num2++;
+			text = text.Insert(insertIndex, str);
+			lineIndex++;
 		}
 		return text;
 	}
@@ -148,19 +148,19 @@ public class DialogTimeoutRetry : DialogBase
 
 	private bool CheckOpenLineMatchingMenu()
 	{
-		bool flag = false;
+		bool existUserIsland = false;
 		// Treated as absent if no object named "DialogInvite" is active in the scene.
 		GameObject dialogInvite = GameObject.Find("DialogInvite");
-		InviteDialogManager componentInstance = ((dialogInvite != null) ? dialogInvite.GetComponent<InviteDialogManager>() : null);
-		if (componentInstance != null)
+		InviteDialogManager inviteDialog = ((dialogInvite != null) ? dialogInvite.GetComponent<InviteDialogManager>() : null);
+		if (inviteDialog != null)
 		{
-			flag = componentInstance.GetExistUserIsland();
+			existUserIsland = inviteDialog.GetExistUserIsland();
 		}
 		else
 		{
-			flag = false;
+			existUserIsland = false;
 		}
-		if (flag)
+		if (existUserIsland)
 		{
 			// Set before the matching menu opens, so that menu sees the flag when it starts.
 			LineMatchingMenuDialog.forceSetUserId = true;

@@ -263,41 +263,41 @@ public class ShopOrderManager : MonoBehaviour
 		List<OrderList.InnerClass> list3 = new List<OrderList.InnerClass>();
 		foreach (OrderList.InnerClass current in list2)
 		{
-			int num = 0;
-			int num2 = 0;
+			int itemKinds = 0;
+			int itemKindsAtHand = 0;
 			if (current.Order_0 != ItemList.NONE)
 			{
-				num++;
+				itemKinds++;
 				if (current.OrderCount_0 <= PlayerController.GetItemCount(current.Order_0))
 				{
-					num2++;
+					itemKindsAtHand++;
 				}
 			}
 			if (current.Order_1 != ItemList.NONE)
 			{
-				num++;
+				itemKinds++;
 				if (current.OrderCount_1 <= PlayerController.GetItemCount(current.Order_1))
 				{
-					num2++;
+					itemKindsAtHand++;
 				}
 			}
 			if (current.Order_2 != ItemList.NONE)
 			{
-				num++;
+				itemKinds++;
 				if (current.OrderCount_2 <= PlayerController.GetItemCount(current.Order_2))
 				{
-					num2++;
+					itemKindsAtHand++;
 				}
 			}
 			if (current.Order_3 != ItemList.NONE)
 			{
-				num++;
+				itemKinds++;
 				if (current.OrderCount_3 <= PlayerController.GetItemCount(current.Order_3))
 				{
-					num2++;
+					itemKindsAtHand++;
 				}
 			}
-			if (0.5f <= (float)num2 / (float)num)
+			if (0.5f <= (float)itemKindsAtHand / (float)itemKinds)
 			{
 				list3.Add(current);
 			}
@@ -437,46 +437,46 @@ public class ShopOrderManager : MonoBehaviour
 			PlayerController.AddExperience(experiencePoint);
 			// Coin reward priority: coin campaign, then order bonus event, then a special guest,
 			// then the plain order money.
-			int num;
+			int money;
 			if (EventController.IS_COIN_INCREASE_CAMPAIGN)
 			{
-				num = GetCampaignOrderMoney();
+				money = GetCampaignOrderMoney();
 			}
 			else if (EventController.IS_ORDER_REWARD_BONUS_EVENT && EventController.IsOrderRewardBonusEvent(m_SelectOrderId))
 			{
-				num = GetCampaignOrderMoney();
+				money = GetCampaignOrderMoney();
 			}
 			else if (ShopOrderDialog.sInstance.IsOrderCharaFunassyi())
 			{
-				num = GetSpecialGuestOrderMoney();
+				money = GetSpecialGuestOrderMoney();
 				EL_Singleton<SoundManager>.GetInstance().Play(FunassyiSettings.I.GetSEClearOrder());
 			}
 			else if (ShopOrderDialog.sInstance.IsOrderCharaGachapin())
 			{
-				num = GetSpecialGuestOrderMoney();
+				money = GetSpecialGuestOrderMoney();
 				EL_Singleton<SoundManager>.GetInstance().Play(GachapinSettings.I.GetSEClearOrder());
 			}
 			else if (ShopOrderDialog.sInstance.IsOrderCharaMukku())
 			{
-				num = GetSpecialGuestOrderMoney();
+				money = GetSpecialGuestOrderMoney();
 				EL_Singleton<SoundManager>.GetInstance().Play(MukkuSettings.I.GetSEClearOrder());
 			}
 			else
 			{
-				num = GetOrderMoney();
+				money = GetOrderMoney();
 			}
-			Debug.Log("Not dummy " + num);
-			PlayerController.AddMoney(num, false);
+			Debug.Log("Not dummy " + money);
+			PlayerController.AddMoney(money, false);
 			// The money log is sent only for orders that carry a base money value.
 			if (innerClass.Money != 0)
 			{
 				if (ShopOrderDialog.sInstance.IsOrderCharaFunassyi())
 				{
-					WebRequest.sInstance.sendGetMoneyActionLog(num, "OrderId:" + m_SelectOrderId, FunassyiSettings.I.GetEventName());
+					WebRequest.sInstance.sendGetMoneyActionLog(money, "OrderId:" + m_SelectOrderId, FunassyiSettings.I.GetEventName());
 				}
 				else
 				{
-					WebRequest.sInstance.sendGetMoneyActionLog(num, "OrderId:" + m_SelectOrderId, "none");
+					WebRequest.sInstance.sendGetMoneyActionLog(money, "OrderId:" + m_SelectOrderId, "none");
 				}
 			}
 			m_ShopLineManager.ClearCat();
@@ -509,11 +509,11 @@ public class ShopOrderManager : MonoBehaviour
 
 	private float AddPresent()
 	{
-		int num = 0;
+		int giftIndex = 0;
 		float result = 4f;
 		List<Pair<ItemList, int>> list = new List<Pair<ItemList, int>>();
-		OrderShopCharaManager component = ShopLineManager.sInstance.m_SelectCat.GetComponent<OrderShopCharaManager>();
-		foreach (OrderShopModel.SpecialPresent specialItem in component.m_SpecialItemList)
+		OrderShopCharaManager orderCat = ShopLineManager.sInstance.m_SelectCat.GetComponent<OrderShopCharaManager>();
+		foreach (OrderShopModel.SpecialPresent specialItem in orderCat.m_SpecialItemList)
 		{
 			// The guaranteed-gift flag replaces the whole gift list with one white cat and one
 			// black cat, then clears itself. The break stops the other listed gifts from being
@@ -539,11 +539,11 @@ public class ShopOrderManager : MonoBehaviour
 			{
 				ItemList objectName = GameController.sInstance.m_ItemList.Param[specialItem.ItemId].ObjectName;
 				int itemCount = specialItem.ItemCount;
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(GetShopOrderDialog().m_GetSpecialItemObj) as GameObject;
-				gameObject2.transform.parent = GetShopOrderDialog().transform;
-				gameObject2.transform.localPosition = Vector3.zero;
-				gameObject2.GetComponent<UISpecialItemManager>().SetItem(objectName, itemCount, num);
-				GetShopOrderDialog().m_SpecialItems.Add(gameObject2);
+				GameObject giftObj = UnityEngine.Object.Instantiate(GetShopOrderDialog().m_GetSpecialItemObj) as GameObject;
+				giftObj.transform.parent = GetShopOrderDialog().transform;
+				giftObj.transform.localPosition = Vector3.zero;
+				giftObj.GetComponent<UISpecialItemManager>().SetItem(objectName, itemCount, giftIndex);
+				GetShopOrderDialog().m_SpecialItems.Add(giftObj);
 				int eventId = GameController.GetEventId(objectName);
 				// Event ids 2 and 3 are event currencies. They add to both the held count and a
 				// running total, and refresh the on-screen counter when it exists.
@@ -571,7 +571,7 @@ public class ShopOrderManager : MonoBehaviour
 				}
 				list.Add(new Pair<ItemList, int>(objectName, itemCount));
 				result = 8f;
-				num++;
+				giftIndex++;
 			}
 		}
 		return result;
@@ -599,32 +599,32 @@ public class ShopOrderManager : MonoBehaviour
 		OrderList orderList = GameController.sInstance.m_OrderList;
 		OrderShopCharaManager orderCat = ShopOrderDialog.sInstance.GetOrderCat();
 		UnityEngine.Random.seed = orderCat.m_RndSeed;
-		float num = UnityEngine.Random.Range(EventController.COIN_INCREASE_MIN_RATE, EventController.COIN_INCREASE_MAX_RATE);
+		float increaseRate = UnityEngine.Random.Range(EventController.COIN_INCREASE_MIN_RATE, EventController.COIN_INCREASE_MAX_RATE);
 		int orderMoney = GetOrderMoney();
-		return orderMoney + Mathf.CeilToInt((float)orderMoney * num);
+		return orderMoney + Mathf.CeilToInt((float)orderMoney * increaseRate);
 	}
 
 	public int GetSpecialGuestOrderMoney()
 	{
 		int orderMoney = GetOrderMoney();
-		float num = 0f;
+		float bonusRate = 0f;
 		OrderShopCharaManager orderCat = ShopOrderDialog.sInstance.GetOrderCat();
 		UnityEngine.Random.seed = orderCat.m_RndSeed;
 		// Uses the cached dialog field, so GetShopOrderDialog must already have run at least once
 		// before this point.
 		if (m_ShopOrderDialog.IsOrderCharaFunassyi())
 		{
-			num = UnityEngine.Random.Range(1.74f, 1.74f);
+			bonusRate = UnityEngine.Random.Range(1.74f, 1.74f);
 		}
 		else if (m_ShopOrderDialog.IsOrderCharaGachapin())
 		{
-			num = UnityEngine.Random.Range(1f, 1f);
+			bonusRate = UnityEngine.Random.Range(1f, 1f);
 		}
 		else if (m_ShopOrderDialog.IsOrderCharaMukku())
 		{
-			num = UnityEngine.Random.Range(1f, 1f);
+			bonusRate = UnityEngine.Random.Range(1f, 1f);
 		}
-		return orderMoney + Mathf.CeilToInt((float)orderMoney * num);
+		return orderMoney + Mathf.CeilToInt((float)orderMoney * bonusRate);
 	}
 
 	public int GetOrderDifficulty(int orderId)
@@ -646,12 +646,12 @@ public class ShopOrderManager : MonoBehaviour
 			order.Order_3
 		};
 		Array.Sort<ItemList>(array);
-		ulong num = 0uL;
+		ulong hash = 0uL;
 		foreach (ItemList itemList in array)
 		{
-			num = (ulong)(int)itemList + num * 1623;
+			hash = (ulong)(int)itemList + hash * 1623;
 		}
-		return num;
+		return hash;
 	}
 
 	private List<OrderList.InnerClass> GetNotSameOrders(List<OrderList.InnerClass> orders, List<int> visitorOrderIdList)
