@@ -316,7 +316,7 @@ public partial class TouchController : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		bool flag = FriendIslandController.In();
+		bool inFriendIsland = FriendIslandController.In();
 		bool isActive = FishingPoint.IsActive;
 		if (TouchController.m_TouchableFlag)
 		{
@@ -327,7 +327,7 @@ public partial class TouchController : MonoBehaviour
 				{
 					this.CheckMoveGameObjInFishing();
 				}
-				else if (flag)
+				else if (inFriendIsland)
 				{
 					this.CheckMoveGameObjInFriendIsland();
 				}
@@ -348,7 +348,7 @@ public partial class TouchController : MonoBehaviour
 				this.CheckSlide();
 				this.UpdateReverb();
 			}
-			if (!flag && this.m_MoveUIFlag)
+			if (!inFriendIsland && this.m_MoveUIFlag)
 			{
 				this.CheckTouchObj();
 			}
@@ -446,131 +446,131 @@ public partial class TouchController : MonoBehaviour
 			break;
 		case TouchPhase.Moved:
 		{
-			float num2 = Vector2.Distance(zero, zero2);
-			if (num2 < 1f)
+			float fingerDistance = Vector2.Distance(zero, zero2);
+			if (fingerDistance < 1f)
 			{
-				num2 = 1f;
+				fingerDistance = 1f;
 			}
 			// Size changes by the pixel change divided by m_PinchSmooth. With the default 30,
 			// spreading the fingers 30 px lowers the target size by 1 (zoom in), and the lerp
 			// applies half of it this frame.
-			float num3 = (this.backDist - num2) / this.m_PinchSmooth;
-			if (num3 != 0f)
+			float sizeChange = (this.backDist - fingerDistance) / this.m_PinchSmooth;
+			if (sizeChange != 0f)
 			{
-				float num4 = this.m_GameCamera.orthographicSize + num3;
-				this.m_GameCamera.orthographicSize = Mathf.Lerp(this.m_GameCamera.orthographicSize, num4, 0.5f);
-				this.m_TouchAssistCamera.orthographicSize = Mathf.Lerp(this.m_TouchAssistCamera.orthographicSize, num4, 0.5f);
+				float newSize = this.m_GameCamera.orthographicSize + sizeChange;
+				this.m_GameCamera.orthographicSize = Mathf.Lerp(this.m_GameCamera.orthographicSize, newSize, 0.5f);
+				this.m_TouchAssistCamera.orthographicSize = Mathf.Lerp(this.m_TouchAssistCamera.orthographicSize, newSize, 0.5f);
 				// Hard stops sit beyond the soft limits (max + 5, min - 1). PinchOverLimitCheck
 				// pulls the size back inside them afterwards.
-				if (num4 >= this.m_PinchMax + 5f)
+				if (newSize >= this.m_PinchMax + 5f)
 				{
 					this.m_GameCamera.orthographicSize = this.m_PinchMax + 5f;
 					this.m_TouchAssistCamera.orthographicSize = this.m_PinchMax + 5f;
 				}
-				else if (this.m_PinchMin - 1f >= num4)
+				else if (this.m_PinchMin - 1f >= newSize)
 				{
 					this.m_GameCamera.orthographicSize = this.m_PinchMin - 1f;
 					this.m_TouchAssistCamera.orthographicSize = this.m_PinchMin - 1.5f;
 				}
 				// backDist advances only when the size changed, so each step is measured from the
 				// last applied distance.
-				this.backDist = num2;
-				this.m_OldTransZ = num3;
+				this.backDist = fingerDistance;
+				this.m_OldTransZ = sizeChange;
 			}
 			this.moveDistancePos = this.m_TouchAssistCamera.ScreenToWorldPoint(new Vector3((zero.x + zero2.x) / 2f, (zero.y + zero2.y) / 2f, 0f));
 			// The camera moves by how far the stored midpoint drifted, so the map stays pinned
 			// under the fingers as it zooms.
-			Vector3 vector2 = new Vector3(this.beganDistancePos.x - this.moveDistancePos.x, this.beganDistancePos.y - this.moveDistancePos.y, this.beganDistancePos.z - this.moveDistancePos.z);
-			Vector3 vector3 = new Vector3(this.beganCameraPos.x + vector2.x, this.beganCameraPos.y + vector2.y, this.beganCameraPos.z);
-			float x = vector3.x;
-			float y = vector3.y;
-			float num5 = 0f;
-			float num6 = 0f;
+			Vector3 pinchMove = new Vector3(this.beganDistancePos.x - this.moveDistancePos.x, this.beganDistancePos.y - this.moveDistancePos.y, this.beganDistancePos.z - this.moveDistancePos.z);
+			Vector3 cameraTarget = new Vector3(this.beganCameraPos.x + pinchMove.x, this.beganCameraPos.y + pinchMove.y, this.beganCameraPos.z);
+			float x = cameraTarget.x;
+			float y = cameraTarget.y;
+			float limitX = 0f;
+			float limitY = 0f;
 			// The pan bounds shrink as the view widens. At size 5 the half-width is 72 and the
 			// height is 60. At size 14 they are 57.6 and 45.6.
-			num5 = 80f - 1.6f * this.m_GameCamera.orthographicSize;
-			num6 = 68f - 1.6f * this.m_GameCamera.orthographicSize;
+			limitX = 80f - 1.6f * this.m_GameCamera.orthographicSize;
+			limitY = 68f - 1.6f * this.m_GameCamera.orthographicSize;
 			// Lower-right quadrant: the limit is a diagonal edge, so x and y bound each other. If
 			// the clamp pushes y to 0 or above, the camera does not move this frame.
 			if (x > 0f && y < 0f)
 			{
-				num6 = num6 / (num5 + 40f) * x - num6;
-				num5 = (num5 + 40f) / num6 * (y + num6);
-				if (x > num5 + this.m_CameraCenterPos)
+				limitY = limitY / (limitX + 40f) * x - limitY;
+				limitX = (limitX + 40f) / limitY * (y + limitY);
+				if (x > limitX + this.m_CameraCenterPos)
 				{
-					x = num5 + this.m_CameraCenterPos;
+					x = limitX + this.m_CameraCenterPos;
 				}
-				if (y < num6 / 2f)
+				if (y < limitY / 2f)
 				{
-					y = num6 / 2f;
+					y = limitY / 2f;
 				}
 				if (y >= 0f)
 				{
 					return;
 				}
-				vector3 = new Vector3(x, y, vector3.z);
-				this.m_GameCamera.transform.position = Vector3.Lerp(this.m_GameCamera.transform.position, vector3, 0.5f);
+				cameraTarget = new Vector3(x, y, cameraTarget.z);
+				this.m_GameCamera.transform.position = Vector3.Lerp(this.m_GameCamera.transform.position, cameraTarget, 0.5f);
 			}
 			else if (x < 0f && y > 0f)
 			{
-				num6 = (num6 + 30f) * x / num5 + (num6 + 30f);
+				limitY = (limitY + 30f) * x / limitX + (limitY + 30f);
 				// When the denominator below would be zero or negative, the full half-width is
 				// used instead of dividing.
-				if (1f - (y + 30f) / (num6 + 30f) <= 0f)
+				if (1f - (y + 30f) / (limitY + 30f) <= 0f)
 				{
-					num5 = -(80f - 1.6f * this.m_GameCamera.orthographicSize);
+					limitX = -(80f - 1.6f * this.m_GameCamera.orthographicSize);
 				}
 				else
 				{
-					num5 = x / (1f - (y + 30f) / (num6 + 30f));
+					limitX = x / (1f - (y + 30f) / (limitY + 30f));
 				}
-				if (x < num5 + this.m_CameraCenterPos)
+				if (x < limitX + this.m_CameraCenterPos)
 				{
-					x = num5 + this.m_CameraCenterPos;
+					x = limitX + this.m_CameraCenterPos;
 				}
-				if (y > (num6 + 30f) / 2f)
+				if (y > (limitY + 30f) / 2f)
 				{
-					y = (num6 + 30f) / 2f;
+					y = (limitY + 30f) / 2f;
 				}
 				if (y <= 0f)
 				{
 					return;
 				}
-				vector3 = new Vector3(x, y, vector3.z);
-				this.m_GameCamera.transform.position = Vector3.Lerp(this.m_GameCamera.transform.position, vector3, 0.5f);
+				cameraTarget = new Vector3(x, y, cameraTarget.z);
+				this.m_GameCamera.transform.position = Vector3.Lerp(this.m_GameCamera.transform.position, cameraTarget, 0.5f);
 			}
 			else if (x > 0f && y > 0f)
 			{
 				// Upper-right quadrant: a box centred on (CAMERA_X_OFFSET, CAMERA_Y_OFFSET). y is
 				// clamped only above 30.
-				x = Mathf.Clamp(x, -num5 + 40f + this.m_CameraCenterPos, num5 + 40f + this.m_CameraCenterPos);
+				x = Mathf.Clamp(x, -limitX + 40f + this.m_CameraCenterPos, limitX + 40f + this.m_CameraCenterPos);
 				if (y > 30f)
 				{
-					y = Mathf.Clamp(y, -num6 / 2f + 30f, num6 / 2f + 30f);
+					y = Mathf.Clamp(y, -limitY / 2f + 30f, limitY / 2f + 30f);
 				}
-				vector3 = new Vector3(x, y, vector3.z);
-				this.m_GameCamera.transform.position = Vector3.Lerp(this.m_GameCamera.transform.position, vector3, 0.5f);
+				cameraTarget = new Vector3(x, y, cameraTarget.z);
+				this.m_GameCamera.transform.position = Vector3.Lerp(this.m_GameCamera.transform.position, cameraTarget, 0.5f);
 			}
 			else
 			{
-				if (x > num5 + this.m_CameraCenterPos)
+				if (x > limitX + this.m_CameraCenterPos)
 				{
-					x = num5 + this.m_CameraCenterPos;
+					x = limitX + this.m_CameraCenterPos;
 				}
-				else if (x < -num5 + this.m_CameraCenterPos)
+				else if (x < -limitX + this.m_CameraCenterPos)
 				{
-					x = -num5 + this.m_CameraCenterPos;
+					x = -limitX + this.m_CameraCenterPos;
 				}
-				if (y > num6 / 2f)
+				if (y > limitY / 2f)
 				{
-					y = num6 / 2f;
+					y = limitY / 2f;
 				}
-				else if (y < -num6 / 2f)
+				else if (y < -limitY / 2f)
 				{
-					y = -num6 / 2f;
+					y = -limitY / 2f;
 				}
-				vector3 = new Vector3(x, y, vector3.z);
-				this.m_GameCamera.transform.position = Vector3.Lerp(this.m_GameCamera.transform.position, vector3, 0.5f);
+				cameraTarget = new Vector3(x, y, cameraTarget.z);
+				this.m_GameCamera.transform.position = Vector3.Lerp(this.m_GameCamera.transform.position, cameraTarget, 0.5f);
 			}
 			if (this.m_MovingObjInfo != null)
 			{
@@ -685,70 +685,70 @@ public partial class TouchController : MonoBehaviour
 		else if (touchPhase == TouchPhase.Moved)
 		{
 			this.m_SlideTouchNowPos = this.m_TouchAssistCamera.ScreenToWorldPoint(mouse);
-			Vector2 vector = this.m_SlideTouchBeganPos - this.m_SlideTouchNowPos;
-			float num = vector.x + this.m_CameraTouchBeganPos.x;
-			float num2 = vector.y + this.m_CameraTouchBeganPos.y;
-			float num3 = 0f;
-			float num4 = 0f;
-			num3 = 80f - 1.6f * this.m_GameCamera.orthographicSize;
-			num4 = 68f - 1.6f * this.m_GameCamera.orthographicSize;
-			if (num2 < 0f && 0f < num)
+			Vector2 slide = this.m_SlideTouchBeganPos - this.m_SlideTouchNowPos;
+			float cameraX = slide.x + this.m_CameraTouchBeganPos.x;
+			float cameraY = slide.y + this.m_CameraTouchBeganPos.y;
+			float limitX = 0f;
+			float limitY = 0f;
+			limitX = 80f - 1.6f * this.m_GameCamera.orthographicSize;
+			limitY = 68f - 1.6f * this.m_GameCamera.orthographicSize;
+			if (cameraY < 0f && 0f < cameraX)
 			{
-				num4 = num4 / (num3 + 40f) * num - num4;
-				num3 = (num3 + 40f) / num4 * (num2 + num4);
-				if (num > num3 + this.m_CameraCenterPos)
+				limitY = limitY / (limitX + 40f) * cameraX - limitY;
+				limitX = (limitX + 40f) / limitY * (cameraY + limitY);
+				if (cameraX > limitX + this.m_CameraCenterPos)
 				{
-					num = num3 + this.m_CameraCenterPos;
+					cameraX = limitX + this.m_CameraCenterPos;
 				}
-				if (num2 < num4 / 2f)
+				if (cameraY < limitY / 2f)
 				{
-					num2 = num4 / 2f;
+					cameraY = limitY / 2f;
 				}
-				if (num2 >= 0f)
+				if (cameraY >= 0f)
 				{
 					return;
 				}
-				this.m_GameCamera.transform.position = new Vector3(num, num2, this.m_CameraTouchBeganPos.z);
+				this.m_GameCamera.transform.position = new Vector3(cameraX, cameraY, this.m_CameraTouchBeganPos.z);
 			}
-			else if (num < 0f && num2 > 0f)
+			else if (cameraX < 0f && cameraY > 0f)
 			{
-				num4 = (num4 + 30f) * num / num3 + (num4 + 30f);
-				if (1f - (num2 + 30f) / (num4 + 30f) <= 0f)
+				limitY = (limitY + 30f) * cameraX / limitX + (limitY + 30f);
+				if (1f - (cameraY + 30f) / (limitY + 30f) <= 0f)
 				{
-					num3 = -(80f - 1.6f * this.m_GameCamera.orthographicSize);
+					limitX = -(80f - 1.6f * this.m_GameCamera.orthographicSize);
 				}
 				else
 				{
-					num3 = num / (1f - (num2 + 30f) / (num4 + 30f));
+					limitX = cameraX / (1f - (cameraY + 30f) / (limitY + 30f));
 				}
-				if (num < num3 + this.m_CameraCenterPos)
+				if (cameraX < limitX + this.m_CameraCenterPos)
 				{
-					num = num3 + this.m_CameraCenterPos;
+					cameraX = limitX + this.m_CameraCenterPos;
 				}
-				if (num2 > (num4 + 30f) / 2f)
+				if (cameraY > (limitY + 30f) / 2f)
 				{
-					num2 = (num4 + 30f) / 2f;
+					cameraY = (limitY + 30f) / 2f;
 				}
-				if (num2 <= 0f)
+				if (cameraY <= 0f)
 				{
 					return;
 				}
-				this.m_GameCamera.transform.position = new Vector3(num, num2, this.m_CameraTouchBeganPos.z);
+				this.m_GameCamera.transform.position = new Vector3(cameraX, cameraY, this.m_CameraTouchBeganPos.z);
 			}
-			else if (num > 0f && num2 > 0f)
+			else if (cameraX > 0f && cameraY > 0f)
 			{
-				num = Mathf.Clamp(num, -num3 + 40f + this.m_CameraCenterPos, num3 + 40f + this.m_CameraCenterPos);
-				if (num2 > 30f)
+				cameraX = Mathf.Clamp(cameraX, -limitX + 40f + this.m_CameraCenterPos, limitX + 40f + this.m_CameraCenterPos);
+				if (cameraY > 30f)
 				{
-					num2 = Mathf.Clamp(num2, -num4 / 2f + 30f, num4 / 2f + 30f);
+					cameraY = Mathf.Clamp(cameraY, -limitY / 2f + 30f, limitY / 2f + 30f);
 				}
-				this.m_GameCamera.transform.position = new Vector3(num, num2, this.m_CameraTouchBeganPos.z);
+				this.m_GameCamera.transform.position = new Vector3(cameraX, cameraY, this.m_CameraTouchBeganPos.z);
 			}
 			else
 			{
-				num = Mathf.Clamp(num, -num3 + this.m_CameraCenterPos, num3 + this.m_CameraCenterPos);
-				num2 = Mathf.Clamp(num2, -num4 / 2f, num4 / 2f);
-				this.m_GameCamera.transform.position = new Vector3(num, num2, this.m_CameraTouchBeganPos.z);
+				cameraX = Mathf.Clamp(cameraX, -limitX + this.m_CameraCenterPos, limitX + this.m_CameraCenterPos);
+				cameraY = Mathf.Clamp(cameraY, -limitY / 2f, limitY / 2f);
+				this.m_GameCamera.transform.position = new Vector3(cameraX, cameraY, this.m_CameraTouchBeganPos.z);
 			}
 			if (this.m_MovingObjInfo != null)
 			{
@@ -816,74 +816,74 @@ public partial class TouchController : MonoBehaviour
 	/// </summary>
 	public void UpdateReverb()
 	{
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 0f;
-		float num4 = 0f;
+		float cameraX = 0f;
+		float cameraY = 0f;
+		float limitX = 0f;
+		float limitY = 0f;
 		Vector3 localPosition = this.m_GameCamera.transform.localPosition;
-		num = localPosition.x + this.m_Reverb_X;
-		num2 = this.m_GameCamera.transform.localPosition.y + this.m_Reverb_Y;
-		num3 = 80f - 1.6f * this.m_GameCamera.orthographicSize;
-		num4 = 68f - 1.6f * this.m_GameCamera.orthographicSize;
-		if (num2 < 0f && 0f < num)
+		cameraX = localPosition.x + this.m_Reverb_X;
+		cameraY = this.m_GameCamera.transform.localPosition.y + this.m_Reverb_Y;
+		limitX = 80f - 1.6f * this.m_GameCamera.orthographicSize;
+		limitY = 68f - 1.6f * this.m_GameCamera.orthographicSize;
+		if (cameraY < 0f && 0f < cameraX)
 		{
-			num4 = num4 / (num3 + 40f) * num - num4;
-			num3 = (num3 + 40f) / num4 * (num2 + num4);
-			if (num > num3 + this.m_CameraCenterPos)
+			limitY = limitY / (limitX + 40f) * cameraX - limitY;
+			limitX = (limitX + 40f) / limitY * (cameraY + limitY);
+			if (cameraX > limitX + this.m_CameraCenterPos)
 			{
-				num = num3 + this.m_CameraCenterPos;
+				cameraX = limitX + this.m_CameraCenterPos;
 			}
-			if (num2 < num4 / 2f)
+			if (cameraY < limitY / 2f)
 			{
-				num2 = num4 / 2f;
+				cameraY = limitY / 2f;
 			}
-			if (num2 >= 0f)
+			if (cameraY >= 0f)
 			{
 				return;
 			}
-			this.m_GameCamera.transform.position = new Vector3(num, num2, this.m_CameraTouchBeganPos.z);
+			this.m_GameCamera.transform.position = new Vector3(cameraX, cameraY, this.m_CameraTouchBeganPos.z);
 		}
-		else if (num < 0f && num2 > 0f)
+		else if (cameraX < 0f && cameraY > 0f)
 		{
 			// Same lower-left-edge formula as in CheckSlide, with the multiply and divide in the
 			// other order.
-			num4 = (num4 + 30f) / num3 * num + (num4 + 30f);
-			if (1f - (num2 + 30f) / (num4 + 30f) <= 0f)
+			limitY = (limitY + 30f) / limitX * cameraX + (limitY + 30f);
+			if (1f - (cameraY + 30f) / (limitY + 30f) <= 0f)
 			{
-				num3 = -(80f - 1.6f * this.m_GameCamera.orthographicSize);
+				limitX = -(80f - 1.6f * this.m_GameCamera.orthographicSize);
 			}
 			else
 			{
-				num3 = num / (1f - (num2 + 30f) / (num4 + 30f));
+				limitX = cameraX / (1f - (cameraY + 30f) / (limitY + 30f));
 			}
-			if (num < num3 + this.m_CameraCenterPos)
+			if (cameraX < limitX + this.m_CameraCenterPos)
 			{
-				num = num3 + this.m_CameraCenterPos;
+				cameraX = limitX + this.m_CameraCenterPos;
 			}
-			if (num2 > (num4 + 30f) / 2f)
+			if (cameraY > (limitY + 30f) / 2f)
 			{
-				num2 = (num4 + 30f) / 2f;
+				cameraY = (limitY + 30f) / 2f;
 			}
-			if (num2 <= 0f)
+			if (cameraY <= 0f)
 			{
 				return;
 			}
-			this.m_GameCamera.transform.position = new Vector3(num, num2, this.m_CameraTouchBeganPos.z);
+			this.m_GameCamera.transform.position = new Vector3(cameraX, cameraY, this.m_CameraTouchBeganPos.z);
 		}
-		else if (num > 0f && num2 > 0f)
+		else if (cameraX > 0f && cameraY > 0f)
 		{
-			num = Mathf.Clamp(num, -num3 + 40f + this.m_CameraCenterPos, num3 + 40f + this.m_CameraCenterPos);
-			if (num2 > 30f)
+			cameraX = Mathf.Clamp(cameraX, -limitX + 40f + this.m_CameraCenterPos, limitX + 40f + this.m_CameraCenterPos);
+			if (cameraY > 30f)
 			{
-				num2 = Mathf.Clamp(num2, -num4 / 2f + 30f, num4 / 2f + 30f);
+				cameraY = Mathf.Clamp(cameraY, -limitY / 2f + 30f, limitY / 2f + 30f);
 			}
-			this.m_GameCamera.transform.position = new Vector3(num, num2, this.m_CameraTouchBeganPos.z);
+			this.m_GameCamera.transform.position = new Vector3(cameraX, cameraY, this.m_CameraTouchBeganPos.z);
 		}
 		else
 		{
-			num = Mathf.Clamp(num, -num3 + this.m_CameraCenterPos, num3 + this.m_CameraCenterPos);
-			num2 = Mathf.Clamp(num2, -num4 / 2f, num4 / 2f);
-			this.m_GameCamera.transform.position = new Vector3(num, num2, this.m_CameraTouchBeganPos.z);
+			cameraX = Mathf.Clamp(cameraX, -limitX + this.m_CameraCenterPos, limitX + this.m_CameraCenterPos);
+			cameraY = Mathf.Clamp(cameraY, -limitY / 2f, limitY / 2f);
+			this.m_GameCamera.transform.position = new Vector3(cameraX, cameraY, this.m_CameraTouchBeganPos.z);
 		}
 		if (this.m_MovingObjInfo != null)
 		{
