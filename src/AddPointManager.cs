@@ -56,23 +56,23 @@ public class AddPointManager : MonoBehaviour
 
 	private void Update()
 	{
-		bool flag = this._IsMoving();
+		bool moving = this._IsMoving();
 		// Recounts only on the frame when moving stops (true to false), so nothing is recounted
 		// while an object is still being dragged.
-		if (this.beforeMoving != flag && !flag)
+		if (this.beforeMoving != moving && !moving)
 		{
 			this._UpdateAddPointCount();
 		}
-		this.beforeMoving = flag;
+		this.beforeMoving = moving;
 	}
 
 	private void _UpdateAddPointCount()
 	{
-		float num = 0f;
-		float num2 = 0f;
+		float coinPoint = 0f;
+		float expPoint = 0f;
 		// Tracks types already counted, so two copies of the same decoration add its bonus once.
 		// For example, bonuses of 5 and 5 give 5, not 10.
-		HashSet<int> hashSet = new HashSet<int>();
+		HashSet<int> countedTypes = new HashSet<int>();
 		ItemListParam.InnerClass[] param = GameController.sInstance.m_ItemList.Param;
 		MapGridController[] array = MapController.m_MapGrid;
 		for (int i = 0; i < array.Length; i++)
@@ -85,16 +85,16 @@ public class AddPointManager : MonoBehaviour
 				// than indexed.
 				if (m_ObjectType < param.Length && (param[m_ObjectType].AddExpPoint != 0f || param[m_ObjectType].AddCoinPoint != 0f))
 				{
-					if (!hashSet.Contains(m_ObjectType))
+					if (!countedTypes.Contains(m_ObjectType))
 					{
-						hashSet.Add(m_ObjectType);
-						num += param[m_ObjectType].AddCoinPoint;
-						num2 += param[m_ObjectType].AddExpPoint;
+						countedTypes.Add(m_ObjectType);
+						coinPoint += param[m_ObjectType].AddCoinPoint;
+						expPoint += param[m_ObjectType].AddExpPoint;
 					}
 				}
 			}
 		}
-		this.addCoinPoint = num;
-		this.addExpPoint = num2;
+		this.addCoinPoint = coinPoint;
+		this.addExpPoint = expPoint;
 	}
 }

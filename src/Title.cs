@@ -117,8 +117,8 @@ public class Title : DialogBase
 
     public void PlayBGM()
     {
-        float num = 0f;
-        EL_Singleton<SoundManager>.GetInstance().FadeinBGM(num, BGMClips.BGM_MainTitle, null);
+        float fadeTime = 0f;
+        EL_Singleton<SoundManager>.GetInstance().FadeinBGM(fadeTime, BGMClips.BGM_MainTitle, null);
     }
 
     /// <summary>
@@ -127,25 +127,25 @@ public class Title : DialogBase
     /// </summary>
     public void OpenUI()
     {
-        float num = 0f;
+        float longestClip = 0f;
         foreach (Animation animation in this.openUIAnimations)
         {
             if (animation != null)
             {
-                float num2 = 0.8f;
+                float speed = 0.8f;
                 // The speed is set on the default clip, while Play uses openUIAnime. These must
                 // name the same clip for the speed to apply.
-                animation[animation.clip.name].speed = num2;
+                animation[animation.clip.name].speed = speed;
                 animation.Play(this.openUIAnime);
-                num = Mathf.Max(num, animation.clip.length / num2);
-                ButtonManager component = animation.GetComponent<ButtonManager>();
-                if (component != null)
+                longestClip = Mathf.Max(longestClip, animation.clip.length / speed);
+                ButtonManager button = animation.GetComponent<ButtonManager>();
+                if (button != null)
                 {
-                    component.SetDefaultScale(Vector3.one);
+                    button.SetDefaultScale(Vector3.one);
                 }
             }
         }
-        base.StartCoroutine(this._EnableUI(num));
+        base.StartCoroutine(this._EnableUI(longestClip));
     }
 
     private IEnumerator _EnableUI(float time)
@@ -233,8 +233,8 @@ public class Title : DialogBase
         foreach (FallObjectInfo info in this.fallObjectsWhenGameStart)
         {
             time = Mathf.Max(info.clip.length, time);
-            Animation component = info.obj.GetComponent<Animation>();
-            component.Play(info.clip.name);
+            Animation fallAnimation = info.obj.GetComponent<Animation>();
+            fallAnimation.Play(info.clip.name);
         }
         for (float t = 0f; t < this.gameStartButtonFadeoutTime; t += Time.deltaTime)
         {
