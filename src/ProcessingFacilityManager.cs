@@ -509,45 +509,45 @@ public class ProcessingFacilityManager : MonoBehaviour
 	public bool SetItem(int itemIndex)
 	{
 		ItemListParam itemList = GameController.sInstance.m_ItemList;
-		bool flag2 = true;
-		Dictionary<ItemList, int> dictionary = new Dictionary<ItemList, int>();
-		Dictionary<ItemList, int> dictionary2 = new Dictionary<ItemList, int>();
+		bool materialsTaken = true;
+		Dictionary<ItemList, int> usedMaterials = new Dictionary<ItemList, int>();
+		Dictionary<ItemList, int> heldItems = new Dictionary<ItemList, int>();
 		// Materials are deducted one at a time and the deductions stop at the first failure.
 		// Materials already taken are not refunded here.
 		if (itemList.Param[itemIndex].AnyThingShopType == ShopType.NONE)
 		{
 			if (itemList.Param[itemIndex].Material_0 != ItemList.NONE)
 			{
-				flag2 = PlayerController.AddItemCount(itemList.Param[itemIndex].Material_0, -itemList.Param[itemIndex].MaterialCount_0);
+				materialsTaken = PlayerController.AddItemCount(itemList.Param[itemIndex].Material_0, -itemList.Param[itemIndex].MaterialCount_0);
 				// Dictionary.Add throws if a recipe lists the same material twice.
-				dictionary.Add(itemList.Param[itemIndex].Material_0, itemList.Param[itemIndex].MaterialCount_0);
+				usedMaterials.Add(itemList.Param[itemIndex].Material_0, itemList.Param[itemIndex].MaterialCount_0);
 			}
-			if (flag2 && itemList.Param[itemIndex].Material_1 != ItemList.NONE)
+			if (materialsTaken && itemList.Param[itemIndex].Material_1 != ItemList.NONE)
 			{
-				flag2 = PlayerController.AddItemCount(itemList.Param[itemIndex].Material_1, -itemList.Param[itemIndex].MaterialCount_1);
-				dictionary.Add(itemList.Param[itemIndex].Material_1, itemList.Param[itemIndex].MaterialCount_1);
+				materialsTaken = PlayerController.AddItemCount(itemList.Param[itemIndex].Material_1, -itemList.Param[itemIndex].MaterialCount_1);
+				usedMaterials.Add(itemList.Param[itemIndex].Material_1, itemList.Param[itemIndex].MaterialCount_1);
 			}
-			if (flag2 && itemList.Param[itemIndex].Material_2 != ItemList.NONE)
+			if (materialsTaken && itemList.Param[itemIndex].Material_2 != ItemList.NONE)
 			{
-				flag2 = PlayerController.AddItemCount(itemList.Param[itemIndex].Material_2, -itemList.Param[itemIndex].MaterialCount_2);
-				dictionary.Add(itemList.Param[itemIndex].Material_2, itemList.Param[itemIndex].MaterialCount_2);
+				materialsTaken = PlayerController.AddItemCount(itemList.Param[itemIndex].Material_2, -itemList.Param[itemIndex].MaterialCount_2);
+				usedMaterials.Add(itemList.Param[itemIndex].Material_2, itemList.Param[itemIndex].MaterialCount_2);
 			}
-			if (flag2 && itemList.Param[itemIndex].Material_3 != ItemList.NONE)
+			if (materialsTaken && itemList.Param[itemIndex].Material_3 != ItemList.NONE)
 			{
-				flag2 = PlayerController.AddItemCount(itemList.Param[itemIndex].Material_3, -itemList.Param[itemIndex].MaterialCount_3);
-				dictionary.Add(itemList.Param[itemIndex].Material_3, itemList.Param[itemIndex].MaterialCount_3);
+				materialsTaken = PlayerController.AddItemCount(itemList.Param[itemIndex].Material_3, -itemList.Param[itemIndex].MaterialCount_3);
+				usedMaterials.Add(itemList.Param[itemIndex].Material_3, itemList.Param[itemIndex].MaterialCount_3);
 			}
 		}
 		else if (itemList.Param[itemIndex].AnyThingShopType == ShopType.FLOWER)
 		{
 			ItemList item = (ItemList)itemIndex;
-			Dictionary<ItemList, int> dictionary3 = FlowerBedSettingsUtil.I.LoadLotFloristGoods(item);
-			foreach (KeyValuePair<ItemList, int> item2 in dictionary3)
+			Dictionary<ItemList, int> floristGoods = FlowerBedSettingsUtil.I.LoadLotFloristGoods(item);
+			foreach (KeyValuePair<ItemList, int> item2 in floristGoods)
 			{
-				if (flag2 && item2.Key != ItemList.NONE)
+				if (materialsTaken && item2.Key != ItemList.NONE)
 				{
-					flag2 = PlayerController.AddItemCount(item2.Key, -1 * item2.Value);
-					dictionary.Add(item2.Key, item2.Value);
+					materialsTaken = PlayerController.AddItemCount(item2.Key, -1 * item2.Value);
+					usedMaterials.Add(item2.Key, item2.Value);
 				}
 			}
 		}
@@ -561,12 +561,12 @@ public class ProcessingFacilityManager : MonoBehaviour
 		{
 			if (itemList.Param[(int)m_ItemMenuList[i]].IsUnlockedLevel && FishingController.IsUnlockBait(m_ItemMenuList[i]) && EL_Singleton<FunctionController>.GetInstance().IsFunctionUnlocked(itemList.Param[(int)m_ItemMenuList[i]].FunctionType) && itemList.Param[(int)m_ItemMenuList[i]].UnLockFishingLevel <= FishingController.GetLevel())
 			{
-				dictionary2.Add(m_ItemMenuList[i], PlayerController.GetItemCount(m_ItemMenuList[i]));
+				heldItems.Add(m_ItemMenuList[i], PlayerController.GetItemCount(m_ItemMenuList[i]));
 			}
 		}
-		ShutterParentManager.sInstance.SetStepSort(true, dictionary, dictionary2);
-		ShutterNormalManager.sInstance.SetInnerShutter(dictionary, dictionary2);
-		if (flag2)
+		ShutterParentManager.sInstance.SetStepSort(true, usedMaterials, heldItems);
+		ShutterNormalManager.sInstance.SetInnerShutter(usedMaterials, heldItems);
+		if (materialsTaken)
 		{
 			// m_CookingStartTime is set only when the queue was empty. A queued item begins when
 			// the item before it finishes, not when it was added.
@@ -866,9 +866,9 @@ public class ProcessingFacilityManager : MonoBehaviour
 		}
 		else if (isSkipAll)
 		{
-			List<ItemList> list = new List<ItemList>();
-			List<int> list2 = new List<int>();
-			List<int> list3 = new List<int>();
+			List<ItemList> skippedItems = new List<ItemList>();
+			List<int> skipCounts = new List<int>();
+			List<int> skipRubies = new List<int>();
 			for (int i = 0; i < m_WaitItemList.Count; i++)
 			{
 				ItemList itemList = m_WaitItemList[i];
@@ -878,37 +878,37 @@ public class ProcessingFacilityManager : MonoBehaviour
 				}
 				// Relies on m_WaitTimeList matching m_WaitItemList by index. Zero-time entries are
 				// skipped.
-				float num = m_WaitTimeList[i];
-				if ((int)num <= 0)
+				float waitTime = m_WaitTimeList[i];
+				if ((int)waitTime <= 0)
 				{
 					continue;
 				}
-				bool flag = false;
+				bool counted = false;
 				// Groups the log by item, counting repeats and summing the ruby cost for each
 				// item.
-				for (int j = 0; j < list.Count; j++)
+				for (int j = 0; j < skippedItems.Count; j++)
 				{
-					ItemList itemList2 = list[j];
+					ItemList itemList2 = skippedItems[j];
 					if (itemList2 == itemList)
 					{
-						list2[j] = list2[j] + 1;
-						int num2 = GameController.getShortageRubyCount((long)num);
-						list3[j] = list3[j] + num2;
-						flag = true;
+						skipCounts[j] = skipCounts[j] + 1;
+						int rubies = GameController.getShortageRubyCount((long)waitTime);
+						skipRubies[j] = skipRubies[j] + rubies;
+						counted = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!counted)
 				{
-					list.Add(itemList);
-					list2.Add(1);
-					int num2 = GameController.getShortageRubyCount((long)num);
-					list3.Add(num2);
+					skippedItems.Add(itemList);
+					skipCounts.Add(1);
+					int rubies = GameController.getShortageRubyCount((long)waitTime);
+					skipRubies.Add(rubies);
 				}
 			}
-			for (int k = 0; k < list.Count; k++)
+			for (int k = 0; k < skippedItems.Count; k++)
 			{
-				SendLog(list[k], list3[k].ToString(), list2[k], useRubyType);
+				SendLog(skippedItems[k], skipRubies[k].ToString(), skipCounts[k], useRubyType);
 			}
 		}
 		else

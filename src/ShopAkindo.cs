@@ -262,17 +262,17 @@ public class ShopAkindo : ShopIconHelper
 			}
 			// Scales the longer side to 180 units; a 90×60 sprite gets scale 2. A zero-sized
 			// sprite gives an infinite scale.
-			float num = 0f;
+			float longerSide = 0f;
 			float scale = 0f;
 			if (this.m_IconTexture.width - this.m_IconTexture.height < 0f)
 			{
-				num = this.m_IconTexture.height;
+				longerSide = this.m_IconTexture.height;
 			}
 			else
 			{
-				num = this.m_IconTexture.width;
+				longerSide = this.m_IconTexture.width;
 			}
-			scale = 180f / num;
+			scale = 180f / longerSide;
 			this.m_IconTexture.scale = new Vector2(scale, scale);
 			// These items override the fitted scale with fixed values; the negative x for HINADOLL
 			// mirrors the icon.
@@ -413,17 +413,17 @@ public class ShopAkindo : ShopIconHelper
 				}
 				this.m_IconTexture.meshFilter.mesh = this.m_DynamicMesh;
 			}
-			float num2 = 0f;
+			float longerSide2 = 0f;
 			float scale2 = 0f;
 			if (this.m_IconTexture.width - this.m_IconTexture.height < 0f)
 			{
-				num2 = this.m_IconTexture.height;
+				longerSide2 = this.m_IconTexture.height;
 			}
 			else
 			{
-				num2 = this.m_IconTexture.width;
+				longerSide2 = this.m_IconTexture.width;
 			}
-			scale2 = 180f / num2;
+			scale2 = 180f / longerSide2;
 			this.m_IconTexture.scale = new Vector2(scale2, scale2);
 			base.ItemIconOptionCheck(this.m_ItemOptions, this.m_IconTexture, item, this);
 			for (int j = 0; j < this.m_ItemOptions.Length; j++)
@@ -439,32 +439,32 @@ public class ShopAkindo : ShopIconHelper
 		}
 		// Position is picked by the number of characters in the price; a negative price counts its
 		// minus sign.
-		int num3 = this.m_Price.ToString().Length;
-		switch (num3)
+		int priceDigits = this.m_Price.ToString().Length;
+		switch (priceDigits)
 		{
 		case 1:
-			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[num3 - 1];
+			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[priceDigits - 1];
 			break;
 		case 2:
-			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[num3 - 1];
+			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[priceDigits - 1];
 			break;
 		case 3:
-			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[num3 - 1];
+			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[priceDigits - 1];
 			break;
 		case 4:
-			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[num3 - 1];
+			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[priceDigits - 1];
 			break;
 		case 5:
-			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[num3 - 1];
+			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[priceDigits - 1];
 			break;
 		case 6:
-			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[num3 - 1];
+			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[priceDigits - 1];
 			break;
 		case 7:
-			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[num3 - 1];
+			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[priceDigits - 1];
 			break;
 		case 8:
-			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[num3 - 1];
+			this.m_PriceIcon.transform.localPosition = this.m_PricePosition[priceDigits - 1];
 			break;
 		}
 		this.OptionCheck(item);
