@@ -310,15 +310,15 @@ public class FriendDialog : DialogBase
         this.m_InviteButtonText.SetColor(this.m_ActiveTextColor);
         this.m_InputSerialButton.color = this.m_NonActiveBgBorderColor;
         this.m_InputSerialButtonText.SetColor(this.m_NonActiveTextColor);
-        BoxCollider component = this.m_InviteButton.GetComponent<BoxCollider>();
-        if (component != null)
+        BoxCollider inviteCollider = this.m_InviteButton.GetComponent<BoxCollider>();
+        if (inviteCollider != null)
         {
-            component.enabled = false;
+            inviteCollider.enabled = false;
         }
-        BoxCollider component2 = this.m_InputSerialButton.GetComponent<BoxCollider>();
-        if (component2 != null)
+        BoxCollider inputSerialCollider = this.m_InputSerialButton.GetComponent<BoxCollider>();
+        if (inputSerialCollider != null)
         {
-            component2.enabled = true;
+            inputSerialCollider.enabled = true;
         }
         this.SNSCheck();
         // Returning to the invite tab re-arms the OK button.
@@ -358,15 +358,15 @@ public class FriendDialog : DialogBase
         this.m_InviteButtonText.SetColor(this.m_NonActiveTextColor);
         this.m_InputSerialButton.color = this.m_ActiveBgBorderColor;
         this.m_InputSerialButtonText.SetColor(this.m_ActiveTextColor);
-        BoxCollider component = this.m_InviteButton.GetComponent<BoxCollider>();
-        if (component != null)
+        BoxCollider inviteCollider = this.m_InviteButton.GetComponent<BoxCollider>();
+        if (inviteCollider != null)
         {
-            component.enabled = true;
+            inviteCollider.enabled = true;
         }
-        BoxCollider component2 = this.m_InputSerialButton.GetComponent<BoxCollider>();
-        if (component2 != null)
+        BoxCollider inputSerialCollider = this.m_InputSerialButton.GetComponent<BoxCollider>();
+        if (inputSerialCollider != null)
         {
-            component2.enabled = false;
+            inputSerialCollider.enabled = false;
         }
         this.m_FailureText.gameObject.SetActive(false);
         // Each time the input tab is entered, the failure text is hidden and the code text is
@@ -384,15 +384,15 @@ public class FriendDialog : DialogBase
         // The serial tab stays highlighted even though its panel shows the "already input" state.
         this.m_InputSerialButton.color = this.m_ActiveBgBorderColor;
         this.m_InputSerialButtonText.SetColor(this.m_ActiveTextColor);
-        BoxCollider component = this.m_InviteButton.GetComponent<BoxCollider>();
-        if (component != null)
+        BoxCollider inviteCollider = this.m_InviteButton.GetComponent<BoxCollider>();
+        if (inviteCollider != null)
         {
-            component.enabled = true;
+            inviteCollider.enabled = true;
         }
-        BoxCollider component2 = this.m_InputSerialButton.GetComponent<BoxCollider>();
-        if (component2 != null)
+        BoxCollider inputSerialCollider = this.m_InputSerialButton.GetComponent<BoxCollider>();
+        if (inputSerialCollider != null)
         {
-            component2.enabled = false;
+            inputSerialCollider.enabled = false;
         }
     }
 
