@@ -253,14 +253,14 @@ public class DialogInvite : DialogBase
 			}
 			// Remaining invites, for example max 10 with 3 used shows 7. A count above the max
 			// gives a negative number.
-			int num = m_InviteInfo.maxInviteCount - m_InviteInfo.inviteCount;
+			int invitesLeft = m_InviteInfo.maxInviteCount - m_InviteInfo.inviteCount;
 			if (m_FriendCountText != null)
 			{
-				m_FriendCountText.SetText(string.Format(GameString.GetString("NEW_FRIEND_INVITE_COUNT"), num));
+				m_FriendCountText.SetText(string.Format(GameString.GetString("NEW_FRIEND_INVITE_COUNT"), invitesLeft));
 			}
 			if (m_FriendCountSubText != null)
 			{
-				m_FriendCountSubText.SetText(num.ToString());
+				m_FriendCountSubText.SetText(invitesLeft.ToString());
 			}
 			// The server's island flag can enable the invite button after StartOpen.
 			if (!InviteButtonEnabled && result.existUserIsland)

@@ -757,8 +757,8 @@ public class ShopLineManager : MonoBehaviour
 			// Pending timers count as occupied seats, so a replacement is queued only if the line
 			// plus pending timers is below the maximum. A served cat's replacement arrives 3 units
 			// later.
-			int num = sInstance.m_VisitCats.Count + sInstance.m_CatWaitTimeList.Count;
-			if (num < ShopLineManager.MaxVisitorCount())
+			int seats = sInstance.m_VisitCats.Count + sInstance.m_CatWaitTimeList.Count;
+			if (seats < ShopLineManager.MaxVisitorCount())
 			{
 				m_CatWaitTimeList.Add(GameController.GetAfterTime(3L));
 
@@ -767,9 +767,9 @@ public class ShopLineManager : MonoBehaviour
 
 		if ((funa != null))
 		{
-			int num = sInstance.m_VisitFunas.Count + sInstance.m_FunaWaitTimeList.Count;
+			int seats = sInstance.m_VisitFunas.Count + sInstance.m_FunaWaitTimeList.Count;
 
-			if (num < 1)
+			if (seats < 1)
 			{
 				long afterTime = FunassyiSettings.I.GetClearTime();
 				long ByeTime = FunassyiSettings.I.GetClearTime();
@@ -780,9 +780,9 @@ public class ShopLineManager : MonoBehaviour
 		// ガチャピンの処理
 		if ((gachapin != null))
 		{
-			int num = sInstance.m_VisitGachapins.Count + sInstance.m_GachapinsWaitTimeList.Count;
+			int seats = sInstance.m_VisitGachapins.Count + sInstance.m_GachapinsWaitTimeList.Count;
 
-			if (num < 1)
+			if (seats < 1)
 			{
 				long afterTime = GachapinSettings.I.GetClearTime();
 				long ByeTime = GachapinSettings.I.GetClearTime();
@@ -793,9 +793,9 @@ public class ShopLineManager : MonoBehaviour
 		// ムックの処理
 		if ((mukku != null))
 		{
-			int num = sInstance.m_VisitMukkus.Count + sInstance.m_MukkusWaitTimeList.Count;
+			int seats = sInstance.m_VisitMukkus.Count + sInstance.m_MukkusWaitTimeList.Count;
 
-			if (num < 1)
+			if (seats < 1)
 			{
 				long afterTime = MukkuSettings.I.GetClearTime();
 				long ByeTime = MukkuSettings.I.GetClearTime();
@@ -920,8 +920,8 @@ public class ShopLineManager : MonoBehaviour
 			m_WaitCats.Add(lostCharaObj);
 			m_VisitCats.Remove(lostCharaObj);
 
-			int num = sInstance.m_VisitCats.Count + sInstance.m_CatWaitTimeList.Count;
-			if(num < ShopLineManager.MaxVisitorCount())
+			int seats = sInstance.m_VisitCats.Count + sInstance.m_CatWaitTimeList.Count;
+			if(seats < ShopLineManager.MaxVisitorCount())
 			{
 				// A customer sent away is replaced only after a 5*60 delay, much longer than the
 				// 3-unit refill used after serving.
@@ -934,8 +934,8 @@ public class ShopLineManager : MonoBehaviour
 		{
 			m_WaitFunas.Add(lostCharaObj);
 			m_VisitFunas.Remove(lostCharaObj);
-			int num = sInstance.m_VisitFunas.Count + sInstance.m_FunaWaitTimeList.Count;
-			if (num < 1)
+			int seats = sInstance.m_VisitFunas.Count + sInstance.m_FunaWaitTimeList.Count;
+			if (seats < 1)
 			{
 				long afterTime = FunassyiSettings.I.GetByeByeTime();
 				long ByeTime = FunassyiSettings.I.GetByeByeTime();
@@ -947,8 +947,8 @@ public class ShopLineManager : MonoBehaviour
 		{
 			m_WaitGachapins.Add(lostCharaObj);
 			m_VisitGachapins.Remove(lostCharaObj);
-			int num = sInstance.m_VisitGachapins.Count + sInstance.m_GachapinsWaitTimeList.Count;
-			if (num < 1)
+			int seats = sInstance.m_VisitGachapins.Count + sInstance.m_GachapinsWaitTimeList.Count;
+			if (seats < 1)
 			{
 				long afterTime = GachapinSettings.I.GetByeByeTime();
 				long ByeTime = GachapinSettings.I.GetByeByeTime();
@@ -960,8 +960,8 @@ public class ShopLineManager : MonoBehaviour
 		{
 			m_WaitMukkus.Add(lostCharaObj);
 			m_VisitMukkus.Remove(lostCharaObj);
-			int num = sInstance.m_VisitMukkus.Count + sInstance.m_MukkusWaitTimeList.Count;
-			if (num < 1)
+			int seats = sInstance.m_VisitMukkus.Count + sInstance.m_MukkusWaitTimeList.Count;
+			if (seats < 1)
 			{
 				long afterTime = MukkuSettings.I.GetByeByeTime();
 				long ByeTime = MukkuSettings.I.GetByeByeTime();
@@ -1008,7 +1008,7 @@ public class ShopLineManager : MonoBehaviour
 		}
 	}
 
-	public void CreateExp(int num, Transform cat)
+	public void CreateExp(int expPoint, Transform cat)
 	{
 		GameObject expObj = GameObject.Instantiate(m_ExpObj) as GameObject;
 		// The world position is projected through the main camera to the screen, then back out
@@ -1019,7 +1019,7 @@ public class ShopLineManager : MonoBehaviour
 		expObj.transform.position = UIController.sInstance.m_UICamera.ScreenToWorldPoint(new Vector3(setup.x, setup.y, 0.0f));
 		// z is forced to -6 so the star draws in front of the gauge.
 		expObj.transform.localPosition = new Vector3(expObj.transform.localPosition.x, expObj.transform.localPosition.y, -6.0f);
-		expObj.GetComponent<UIExpStarAnimation>().m_AddExpPoint = num;
+		expObj.GetComponent<UIExpStarAnimation>().m_AddExpPoint = expPoint;
 		expObj.GetComponent<UIExpStarAnimation>().m_OrderFlag = true;
 		expObj.GetComponent<UIExpStarAnimation>().m_OrderId = m_ClearOrderId;
 	}
@@ -1037,15 +1037,15 @@ public class ShopLineManager : MonoBehaviour
 		{
 			return false;
 		}
-		int num = 0;
+		int fishingOrders = 0;
 
 		foreach (GameObject visitObj in m_VisitCats)
 		{
 			OrderShopCharaManager manager = visitObj.GetComponent<OrderShopCharaManager>();
 			if (GameController.sInstance.m_OrderList.IsFishingOrder(manager.m_OrderId))
 			{
-				num += 1;
-				if(num >= FishingController.GetFishingOrderLimit())
+				fishingOrders += 1;
+				if(fishingOrders >= FishingController.GetFishingOrderLimit())
 				{
 					return false;
 				}
@@ -1053,7 +1053,7 @@ public class ShopLineManager : MonoBehaviour
 		}
 		// When no visitor holds a fishing order, the next one always gets one. Otherwise the
 		// chance is FISH_ORDER_RATE, which is 50%, until the limit is reached.
-		if(num == 0)
+		if(fishingOrders == 0)
 		{
 			return true;
 		}
@@ -1074,15 +1074,15 @@ public class ShopLineManager : MonoBehaviour
 			return false;
 		}
 
-		int num = 0;
+		int flowerBedOrders = 0;
 
 		foreach (GameObject visitObj in m_VisitCats)
 		{
 			OrderShopCharaManager manager = visitObj.GetComponent<OrderShopCharaManager>();
 			if (GameController.sInstance.m_OrderList.IsFlowerBedOrder(manager.m_OrderId))
 			{
-				num += 1;
-				if(FlowerBedSettings.ORDER_MAX_CAT_COUNT <= num)
+				flowerBedOrders += 1;
+				if(FlowerBedSettings.ORDER_MAX_CAT_COUNT <= flowerBedOrders)
 				{
 					return false;
 				}
@@ -1090,7 +1090,7 @@ public class ShopLineManager : MonoBehaviour
 		}
 		// The first flower-bed customer is guaranteed. Further ones are rolled at ORDER_RATE, up
 		// to ORDER_MAX_CAT_COUNT.
-		if(num == 0)
+		if(flowerBedOrders == 0)
 		{
 			return true;
 		}
