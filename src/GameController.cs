@@ -4399,15 +4399,13 @@ public class GameController : MonoBehaviour
 	public static int GetEventId(ItemList item)
 	{
 		ItemListParam.InnerClass param = sInstance.m_ItemList.Param[(int)item];
-		int num = param.EventId;
-		return num;
+		return param.EventId;
 	}
 
 	public static int GetEventCurrencyPrice(ItemList item)
 	{
 		ItemListParam.InnerClass param = sInstance.m_ItemList.Param[(int)item];
-		int num = param.EventCurrency;
-		return num;
+		return param.EventCurrency;
 	}
 	
 	/// <summary>

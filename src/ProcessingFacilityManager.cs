@@ -341,8 +341,8 @@ public class ProcessingFacilityManager : MonoBehaviour
 			float deltaTime = Time.deltaTime;
 			// The step is clamped to the distance still remaining, so the mover never passes the
 			// target point. m_Remain reaches zero on the final step.
-			float num = Mathf.Min(m_Remain, m_Speed * deltaTime);
-			m_FromPosition += m_MoveNormalized * num;
+			float runStep = Mathf.Min(m_Remain, m_Speed * deltaTime);
+			m_FromPosition += m_MoveNormalized * runStep;
 			// This test runs before m_Remain is reduced, so arrival is handled one frame after the
 			// last step.
 			if (m_Remain <= 0f)
@@ -357,7 +357,7 @@ public class ProcessingFacilityManager : MonoBehaviour
 					m_GoRunFlag = false;
 				}
 			}
-			m_Remain -= num;
+			m_Remain -= runStep;
 		}
 		if (!m_BackRunFlag)
 		{
@@ -372,8 +372,8 @@ public class ProcessingFacilityManager : MonoBehaviour
 			LoopBackWalkAnimation();
 		}
 		float deltaTime2 = Time.deltaTime;
-		float num2 = Mathf.Min(m_Remain, m_Speed * deltaTime2);
-		m_FromPosition += m_MoveNormalized * num2;
+		float backStep = Mathf.Min(m_Remain, m_Speed * deltaTime2);
+		m_FromPosition += m_MoveNormalized * backStep;
 		if (m_Remain <= 0f)
 		{
 			if (!IsBaking)
@@ -386,7 +386,7 @@ public class ProcessingFacilityManager : MonoBehaviour
 				m_BackRunFlag = false;
 			}
 		}
-		m_Remain -= num2;
+		m_Remain -= backStep;
 	}
 
 	/// <summary>
@@ -496,8 +496,8 @@ public class ProcessingFacilityManager : MonoBehaviour
 				{
 					continue;
 				}
-				ProcessingFacilityManager component = facilityTransform.GetComponent<ProcessingFacilityManager>();
-				if (component != null && !component.GetBuildingFlag() && !component.GetBuildingCompletionFlag())
+				ProcessingFacilityManager facility = facilityTransform.GetComponent<ProcessingFacilityManager>();
+				if (facility != null && !facility.GetBuildingFlag() && !facility.GetBuildingCompletionFlag())
 				{
 					m_ItemMenuList.Remove(value);
 				}
@@ -733,13 +733,13 @@ public class ProcessingFacilityManager : MonoBehaviour
 		ItemList itemList = m_CompletionItemList[0];
 		ItemListParam.InnerClass innerClass = GameController.sInstance.m_ItemList.Param[(int)m_CompletionItemList[0]];
 		// A FacilityItemCount of 0 or 1 yields one item; larger values yield that many.
-		int num = ((innerClass.FacilityItemCount <= 1) ? 1 : innerClass.FacilityItemCount);
-		if (PlayerController.AddItemCount(m_CompletionItemList[0], num))
+		int itemCount = ((innerClass.FacilityItemCount <= 1) ? 1 : innerClass.FacilityItemCount);
+		if (PlayerController.AddItemCount(m_CompletionItemList[0], itemCount))
 		{
-			AchievementController.sInstance.CountUpFacility(base.gameObject.name, num);
+			AchievementController.sInstance.CountUpFacility(base.gameObject.name, itemCount);
 			m_CompletionItemList.Remove(m_CompletionItemList[0]);
 			SetCompletionItemIcon();
-			StartCoroutine(CreateGetItem(itemList, num));
+			StartCoroutine(CreateGetItem(itemList, itemCount));
 			if (innerClass.ShopType != ShopType.FISHINGBAIT)
 			{
 				// Fishing bait gives no experience. For other items the first inactive star is
@@ -782,15 +782,15 @@ public class ProcessingFacilityManager : MonoBehaviour
 	/// </summary>
 	public int GetCompletionItemCount()
 	{
-		int num = 0;
+		int activeCount = 0;
 		for (int i = 0; i < m_CompletionItem.Length; i++)
 		{
 			if (m_CompletionItem[i].gameObject.activeSelf)
 			{
-				num++;
+				activeCount++;
 			}
 		}
-		return num;
+		return activeCount;
 	}
 
 	public void SetBuilding()
@@ -1099,8 +1099,8 @@ public class ProcessingFacilityManager : MonoBehaviour
 		if (!(clip == null))
 		{
 			anime.clip = clip;
-			ReStartAnimation component = anime.GetComponent<ReStartAnimation>();
-			if (component == null)
+			ReStartAnimation restart = anime.GetComponent<ReStartAnimation>();
+			if (restart == null)
 			{
 				// Rewinds the clip to its start before playing, unless a ReStartAnimation
 				// component is present, in which case that component handles the restart.
@@ -1108,7 +1108,7 @@ public class ProcessingFacilityManager : MonoBehaviour
 			}
 			else
 			{
-				component.PreStart(clipName);
+				restart.PreStart(clipName);
 			}
 			anime.Play(clipName);
 			anime.Sample();
@@ -1165,14 +1165,14 @@ public class ProcessingFacilityManager : MonoBehaviour
 
 	private void ChildObjectAllActive()
 	{
-		ObjectManager component = GetComponent<ObjectManager>();
-		if (component != null)
+		ObjectManager objManager = GetComponent<ObjectManager>();
+		if (objManager != null)
 		{
-			for (int i = 0; i < component.m_ObjectAllSprite.Count; i++)
+			for (int i = 0; i < objManager.m_ObjectAllSprite.Count; i++)
 			{
-				if (component.m_ObjectAllSprite[i] != null)
+				if (objManager.m_ObjectAllSprite[i] != null)
 				{
-					component.m_ObjectAllSprite[i].gameObject.SetActive(true);
+					objManager.m_ObjectAllSprite[i].gameObject.SetActive(true);
 				}
 			}
 		}
@@ -1422,8 +1422,8 @@ public class ProcessingFacilityManager : MonoBehaviour
 
 	private float _GetXScale()
 	{
-		ObjectManager component = GetComponent<ObjectManager>();
-		return (!component.TurnFlag) ? 1f : (-1f);
+		ObjectManager objManager = GetComponent<ObjectManager>();
+		return (!objManager.TurnFlag) ? 1f : (-1f);
 	}
 
 	/// <summary>
@@ -1435,30 +1435,30 @@ public class ProcessingFacilityManager : MonoBehaviour
 		if (m_BuildingCover != null)
 		{
 			m_BuildingCover.SetActive(visibility);
-			Renderer component = m_BuildingCover.transform.FindChild("CoverLeft/Panel/BuildingIcon").GetComponent<Renderer>();
-			component.enabled = visibility;
+			Renderer buildingIcon = m_BuildingCover.transform.FindChild("CoverLeft/Panel/BuildingIcon").GetComponent<Renderer>();
+			buildingIcon.enabled = visibility;
 			m_BuildingCover.transform.FindChild("isPresent").gameObject.SetActive(isPresent);
 			m_BuildingCover.transform.FindChild("isBuilding").gameObject.SetActive(!isPresent);
 		}
-		float num = _GetXScale();
+		float xScale = _GetXScale();
 		if (visibility)
 		{
-			m_ThisSprite.scale = new Vector2(0.18f * num, 0.18f);
+			m_ThisSprite.scale = new Vector2(0.18f * xScale, 0.18f);
 			SpriteUtility.SetSpriteFromName(m_ThisSprite, "BuildingCoverCollider", ItemMaterialType.Default);
 			return;
 		}
 		// Facilities 16 and 24 use their own sprite scales. All others use 0.0315.
 		if (m_ProcessingFacilityId == 16)
 		{
-			m_ThisSprite.scale = new Vector2(0.025f * num, 0.025f);
+			m_ThisSprite.scale = new Vector2(0.025f * xScale, 0.025f);
 		}
 		else if (m_ProcessingFacilityId == 24)
 		{
-			m_ThisSprite.scale = new Vector2(0.026f * num, 0.026f);
+			m_ThisSprite.scale = new Vector2(0.026f * xScale, 0.026f);
 		}
 		else
 		{
-			m_ThisSprite.scale = new Vector2(0.0315f * num, 0.0315f);
+			m_ThisSprite.scale = new Vector2(0.0315f * xScale, 0.0315f);
 		}
 		SpriteUtility.SetSpriteFromName(m_ThisSprite, m_SpriteName, ItemMaterialType.Default);
 	}
