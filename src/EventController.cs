@@ -649,22 +649,10 @@ public class EventController : EL_Singleton<EventController>
     {
         // This rebuilds shop deco parts from the copy saved by SetServerEventParameters, for
         // sessions that have no server response.
-        string[] str_decolist = SplitTopLevelJson(PrefsAccessor.GetShopDecoPartsList()).ToArray();
-        List<string> list_decolist = new List<string>(str_decolist);
-        List<ShopDecoPartsModel> deco_list = new List<ShopDecoPartsModel>();
+        // The saved text is the parts' JSON joined by commas, so it reads back whole as a JSON
+        // array; an empty saved string gives no parts.
+        List<ShopDecoPartsModel> deco_list = JSONSerializer.Deserialize<List<ShopDecoPartsModel>>("[" + PrefsAccessor.GetShopDecoPartsList() + "]");
 
-        if (null != list_decolist && 0 < list_decolist.Count)
-        {
-            foreach (string str in list_decolist)
-            {
-                // Empty pieces are skipped, so an empty saved string deserializes nothing.
-                if (str != null && str != string.Empty)
-                {
-                    deco_list.Add(JSONSerializer.Deserialize<ShopDecoPartsModel>(str));
-                }
-            }
-        }
-        
         if (null != deco_list)
         {
             foreach (ShopDecoPartsModel model in deco_list)
@@ -672,34 +660,6 @@ public class EventController : EL_Singleton<EventController>
                 CampaignDecoPartsController.ShopDecoPartsUpdate(model.id, model.isSeason);
             }
         }
-    }
-
-    // カンマ区切りのJSON文字列を、オブジェクトの外側のカンマでのみ分割する
-    private static List<string> SplitTopLevelJson(string text)
-    {
-        List<string> result = new List<string>();
-        int depth = 0;
-        bool inString = false;
-        int start = 0;
-        for (int i = 0; i < text.Length; i++)
-        {
-            char c = text[i];
-            if (inString)
-            {
-                if (c == '\\') i++;
-                else if (c == '"') inString = false;
-            }
-            else if (c == '"') inString = true;
-            else if (c == '{' || c == '[') depth++;
-            else if (c == '}' || c == ']') depth--;
-            else if (c == ',' && depth == 0)
-            {
-                result.Add(text.Substring(start, i - start));
-                start = i + 1;
-            }
-        }
-        result.Add(text.Substring(start));
-        return result;
     }
 
 	/// <summary>
