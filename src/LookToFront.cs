@@ -102,12 +102,12 @@ public class LookToFront : MonoBehaviour {
 			AngleGap = afterZ-newZ;
 			this.transform.localRotation = Quaternion.Euler (0, 0, newZ);
 
-			// Only updated when turning, so otherwise the delta keeps growing from the old
-			// position.
 			beforePosition = newPosition;
 		} else {
 			//動いてなかったらリセットしておく
 			AngleGap = 0;
+			// Already facing the way it moves: the next move is measured from here too.
+			beforePosition = newPosition;
 		}
 	}
 }

@@ -1097,8 +1097,8 @@ public class TutorialBase2<TutorialParts> : TutorialBase
     {
         if (waitTapPopupItem == itemName)
         {
-            NextTutorial();
             waitTapPopupItem = string.Empty;
+            NextTutorial();
         }
     }
 

@@ -177,6 +177,7 @@ public class WhiteGhost : DecopartsManager
 
 		Vector3	charaDist = chara.transform.localPosition - this.transform.localPosition;
 		Vector3	entryPoint = this.RevisionTurn(this.entryPoint);
+		if ((entryPoint - charaDist).sqrMagnitude > ENTRY_DISTANCE_LIMIT_SQR) return null;
 
 		RoutineParam param = new RoutineParam() {
 				entryPoint = entryPoint,
