@@ -101,13 +101,11 @@ public class LookToFront : MonoBehaviour {
 			// Degrees still to turn; zero when unlimited.
 			AngleGap = afterZ-newZ;
 			this.transform.localRotation = Quaternion.Euler (0, 0, newZ);
-
-			beforePosition = newPosition;
 		} else {
 			//動いてなかったらリセットしておく
 			AngleGap = 0;
-			// Already facing the way it moves: the next move is measured from here too.
-			beforePosition = newPosition;
 		}
+		// Turning or not, the next move is measured from here.
+		beforePosition = newPosition;
 	}
 }
